@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Welravia
+{
+    public class GameMessageUIView : GameMessageUIViewBase
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using UniRx;
+using uFrame.Attributes;
+using uFrame.Kernel;
+using uFrame.Kernel.Serialization;
+using uFrame.MVVM;
+using uFrame.MVVM.ViewModels;
+using uFrame.Systems;
+using uFrame.MVVM.Services;
+
+
+namespace Welravia
+{
+    public class AchievementUIViewModel : AchievementUIViewModelBase 
+    {
+        public AchievementUIViewModel (uFrame.Kernel.IEventAggregator aggregator) : 
+                base(aggregator)
+        {
+        }
+    }
+}

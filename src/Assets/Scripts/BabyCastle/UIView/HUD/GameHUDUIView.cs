@@ -1,0 +1,81 @@
+using System;
+using UniRx;
+using uFrame.MVVM;
+using uFrame.Kernel;
+using uFrame.MVVM.ViewModels;
+using uFrame.Serialization;
+using uFrame.IOC;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Lunari.Tile.View;using Lunari.Tile;using Welravia;using RoomInfo = Welravia.RoomInfo;using uFrame.Attributes;namespace Welravia
+{
+    public class GameHUDUIViewBase : BaseUIView
+    {
+        [UnityEngine.HideInInspector]
+        [uFrame.MVVM.Attributes.UFToggleGroup("ShowDirectly")]
+        public bool _BindShowDirectly = true;
+
+        public GameHUDUIViewBase()
+        {
+        }
+
+        public override string DefaultIdentifier
+        {
+            get
+            {
+                return base.DefaultIdentifier;
+            }
+        }
+
+        public override System.Type ViewModelType
+        {
+            get
+            {
+                return typeof(GameHUDUIViewModel);
+            }
+        }
+        
+        
+        public GameHUDUIViewModel GameHUDUI
+        {
+            get
+            {
+                
+                return (GameHUDUIViewModel)this.ViewModelObject;
+            }
+        }
+        
+        
+        protected override void InitializeViewModel(uFrame.MVVM.ViewModels.ViewModel model)
+        {
+            base.InitializeViewModel(model);
+        }
+        
+        public override void Bind()
+        {
+            base.Bind();
+            if (_BindShowDirectly)
+            {
+                uFrame.MVVM.Bindings.ViewBindings.BindCommandExecuted<Welravia.ShowDirectlyCommand>(this, GameHUDUI.ShowDirectly, this.ShowDirectlyExecuted);
+            }
+        }
+        
+        public virtual void ShowDirectlyExecuted(Welravia.ShowDirectlyCommand command)
+        {
+        }
+
+        public virtual void ExecuteShowDirectly()
+        {
+            uFrame.MVVM.ViewModels.Signal<Welravia.ShowDirectlyCommand> signal = GameHUDUI.ShowDirectly;
+            Welravia.ShowDirectlyCommand cmd = new Welravia.ShowDirectlyCommand();
+            cmd.Sender = GameHUDUI;
+            signal.OnNext(cmd);
+        }
+
+        public virtual void ExecuteShowDirectly(ShowDirectlyCommand command)
+        {
+            command.Sender = GameHUDUI;
+            GameHUDUI.ShowDirectly.OnNext(command);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Welravia { 
+    using uFrame.MVVM;
+    using UniRx;
+    
+    
+    public class GameEndReadyEvent : GameEndReadyEventBase {
+    }
+}

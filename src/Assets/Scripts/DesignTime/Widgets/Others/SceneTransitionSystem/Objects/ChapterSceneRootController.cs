@@ -1,0 +1,13 @@
+namespace Welravia { 
+    using UniRx;
+    using uFrame.MVVM;
+    using uFrame.Kernel;
+    using uFrame.IOC;
+    using uFrame.Attributes;
+    using UnityEngine;
+    using uFrame.MVVM.ViewModels;
+    
+    
+    public class ChapterSceneRootController : ChapterSceneRootControllerBase {
+    }
+}

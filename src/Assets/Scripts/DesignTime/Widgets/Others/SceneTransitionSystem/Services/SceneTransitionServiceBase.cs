@@ -1,0 +1,21 @@
+namespace Welravia { 
+    using UniRx;
+    using uFrame.MVVM;
+    using uFrame.Kernel;
+    using uFrame.Attributes;
+    using UnityEngine;
+    
+    
+    public class SceneTransitionServiceBase : SystemServiceMonoBehavior {
+        
+        public SceneTransitionServiceBase() {
+        }
+        
+        /// <summary>
+        /// Setup: Called once at game start.
+        /// </summary>
+        public override void Setup() {
+            base.Setup();
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace Welravia {
+    using UnityEngine;
+    using uFrame.MVVM;
+    using uFrame.MVVM.Services;
+    using uFrame.MVVM.Bindings;
+    using uFrame.MVVM.ViewModels;
+    using uFrame.MVVM.Views;
+    using uFrame.IOC;
+    using Welravia;
+    using uFrame.Attributes;
+    using uFrame.Kernel;
+    using UnityEngine;
+    using UnityEngine.UI;
+    using UniRx;
+    using uFrame.MVVM.Bindings;
+  
+    
+    public class BaseConvenienceDebugUIView : BaseConvenienceDebugUIViewBase {
+        
+    }
+}

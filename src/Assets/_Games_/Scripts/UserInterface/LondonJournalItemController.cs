@@ -1,0 +1,5 @@
+using GameDataEditor;
+namespace Welravia{
+	    public class LondonJournalItemController : LondonJournalItemControllerBase {
+    }
+}

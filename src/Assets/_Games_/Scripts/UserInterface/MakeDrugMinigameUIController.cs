@@ -1,0 +1,13 @@
+using Kopio.JsonContracts;
+using SmoothMoves;
+using Spine.Unity;
+using UnityEngine;
+namespace Welravia{
+	    public class MakeDrugMinigameUIController : MakeDrugMinigameUIControllerBase {
+        public override void InitializeMakeDrugMinigameUI(MakeDrugMinigameUIViewModel viewModel)
+        {
+            base.InitializeMakeDrugMinigameUI(viewModel);
+
+        }
+    }
+}

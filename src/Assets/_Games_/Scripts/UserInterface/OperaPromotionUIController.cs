@@ -1,0 +1,12 @@
+using Kopio.JsonContracts;
+using SmoothMoves;
+using Spine.Unity;
+using UnityEngine;
+namespace Welravia{
+	    public class OperaPromotionUIController : OperaPromotionUIControllerBase {
+        public override void InitializeOperaPromotionUI(OperaPromotionUIViewModel viewModel)
+        {
+            base.InitializeOperaPromotionUI(viewModel);
+        }
+    }
+}

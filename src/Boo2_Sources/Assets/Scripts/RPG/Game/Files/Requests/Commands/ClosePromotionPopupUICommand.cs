@@ -1,0 +1,7 @@
+namespace Welravia
+{
+    public class ClosePromotionPopupUICommand : Welravia.ClosePromotionPopupUICommandBase
+    {
+
+    }
+}

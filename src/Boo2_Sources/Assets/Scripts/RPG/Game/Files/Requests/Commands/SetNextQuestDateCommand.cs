@@ -1,0 +1,43 @@
+using System;
+using System.Linq;
+using UnityEngine;
+
+namespace Welravia
+{
+    public struct SetNextQuestDateCommand : uFrame.MVVM.IJSonSerializable
+    {
+        //********************************************************************//
+        //vars
+        //********************************************************************//
+        private System.DateTime _NextQuestDateTime;
+
+        //********************************************************************//
+        //properties
+        //********************************************************************//
+        public System.DateTime NextQuestDateTime { get { return _NextQuestDateTime; } set { _NextQuestDateTime = value; } }
+
+        //********************************************************************//
+        //functions
+        //********************************************************************//
+
+        /// <summary>
+        /// Serializes all the properties inside this Command
+        /// </summary>
+        /// <returns>The serialize.</returns>
+        public string Serialize()
+        {
+            var jsonObject = new uFrame.Json.JSONClass();
+            return jsonObject.ToString();
+        }
+
+        /// <summary>
+        /// Assigns the values from the Json Serialized string passed in
+        /// Assumes that the string that passed in was serialized using 
+        /// the SetNextQuestDateCommand.Serialize method.
+        /// </summary>
+        /// <param name="json">Json.</param>
+        public void Deserialize(string json)
+        {
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System.Linq;
+using UnityEngine;
+
+namespace Welravia
+{
+    public struct ShowCrownEventHUDCommand : uFrame.MVVM.IJSonSerializable
+    {
+        //********************************************************************//
+        //vars
+        //********************************************************************//
+        private GameDataEditor.GDEGame_CrownEventData _CrownEventGDEData;
+
+        //********************************************************************//
+        //properties
+        //********************************************************************//
+        public GameDataEditor.GDEGame_CrownEventData CrownEventGDEData { get { return _CrownEventGDEData; } set { _CrownEventGDEData = value; } }
+
+        //********************************************************************//
+        //functions
+        //********************************************************************//
+
+        /// <summary>
+        /// Serializes all the properties inside this Command
+        /// </summary>
+        /// <returns>The serialize.</returns>
+        public string Serialize()
+        {
+            var jsonObject = new uFrame.Json.JSONClass();
+            return jsonObject.ToString();
+        }
+
+        /// <summary>
+        /// Assigns the values from the Json Serialized string passed in
+        /// Assumes that the string that passed in was serialized using 
+        /// the ShowCrownEventHUDCommand.Serialize method.
+        /// </summary>
+        /// <param name="json">Json.</param>
+        public void Deserialize(string json)
+        {
+        }
+    }
+}

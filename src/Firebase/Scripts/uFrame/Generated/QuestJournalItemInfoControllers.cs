@@ -1,0 +1,16 @@
+using uFrame.IOC;
+using uFrame.Kernel;
+using uFrame.MVVM;
+using uFrame.MVVM.Services;
+using uFrame.MVVM.ViewModels;
+using OTBehaviours ;
+using uFrame.Logging;
+using UnityEngine;
+using PixelCrushers.DialogueSystem;
+
+namespace Welravia
+{
+    public class QuestJournalItemInfoController : QuestJournalItemInfoControllerBase
+    {
+    }
+}

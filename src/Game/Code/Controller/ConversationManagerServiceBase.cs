@@ -1,0 +1,22 @@
+using System;
+using uFrame;
+using uFrame.IOC;
+using uFrame.Kernel;
+using uFrame.Attributes;
+using UniRx;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using SickDev.CommandSystem;
+
+namespace Welravia {
+    public class ConversationManagerServiceBase : uFrame.Kernel.SystemServiceMonoBehavior  {
+        public ConversationManagerServiceBase() {
+        }
+        public override void Setup() {
+            base.Setup();
+            this.OnEvent<FindValidConversationCommand>().Subscribe(this.FindValidConversationCommandHandler);
+        }
+        public virtual void FindValidConversationCommandHandler(FindValidConversationCommand data) {
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+using UniRx;
+using uFrame.Attributes;
+using uFrame.Kernel;
+using uFrame.MVVM.Converters;
+using uFrame.MVVM.Services;
+using uFrame.MVVM.ViewModels;
+using uFrame.MVVM;
+using uFrame.Unities;
+using uFrame.IOC;
+using uFrame.Logging;
+using uFrame.Packages.CanvasManager;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+using uFrame.Serialization;
+
+namespace Welravia
+{
+    public class GameSoundServiceBase : SystemServiceMonoBehavior
+    {
+        public override void Setup()
+        {
+            base.Setup();
+            this.OnEvent<PlayEffectSoundCommand>().Subscribe(PlayEffectSoundCommandHandler);
+            this.OnEvent<PlayUIEffectSoundCommand>().Subscribe(PlayUIEffectSoundCommandHandler);
+            this.OnEvent<ClearMusicCommand>().Subscribe(ClearMusicCommandHandler);
+            this.OnEvent<ClearAllMusicCommand>().Subscribe(ClearAllMusicCommandHandler);
+            this.OnEvent<SetVolumeCommand>().Subscribe(SetVolumeCommandHandler);
+            this.OnEvent<SetMusicCommand>().Subscribe(SetMusicCommandHandler);
+        }
+        public virtual void PlayEffectSoundCommandHandler(PlayEffectSoundCommand data)
+        {
+        }
+        public virtual void PlayUIEffectSoundCommandHandler(PlayUIEffectSoundCommand data)
+        {
+        }
+        public virtual void ClearMusicCommandHandler(ClearMusicCommand data)
+        {
+        }
+        public virtual void ClearAllMusicCommandHandler(ClearAllMusicCommand data)
+        {
+        }
+        public virtual void SetVolumeCommandHandler(SetVolumeCommand data)
+        {
+        }
+        public virtual void SetMusicCommandHandler(SetMusicCommand data)
+        {
+        }
+
+    }
+}

@@ -1,0 +1,17 @@
+using DG.Tweening;
+using LinqTools;
+using uFrame.MVVM;
+using uFrame.MVVM.Services;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Welravia
+{
+    public class BaseGameMessageUIController : BaseGameMessageUIControllerBase
+    {
+        public override void InitializeBaseGameMessageUI(BaseGameMessageUIViewModel viewModel)
+        {
+            base.InitializeBaseGameMessageUI(viewModel);
+        }
+    }
+}

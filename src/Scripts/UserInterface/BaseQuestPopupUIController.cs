@@ -1,0 +1,15 @@
+using LinqTools;
+using MH.Utilities;
+using uFrame.MVVM;
+using UnityEngine;
+
+namespace Welravia
+{
+    public class BaseQuestPopupUIController : BaseQuestPopupUIControllerBase
+    {
+        public override void InitializeBaseQuestPopupUI(BaseQuestPopupUIViewModel viewModel)
+        {
+            base.InitializeBaseQuestPopupUI(viewModel);
+        }
+    }
+}

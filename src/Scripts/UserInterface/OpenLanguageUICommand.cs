@@ -1,0 +1,19 @@
+using uFrame.MVVM;
+using uFrame.MVVM.Services;
+
+namespace Welravia
+{
+    public struct OpenLanguageUICommand : uFrame.MVVM.IJSonSerializable
+    {
+        public string Serialize()
+        {
+            uFrame.Json.JSONClass jsonObject = new uFrame.Json.JSONClass();
+            return jsonObject.ToString();
+        }
+
+        public void Deserialize(string json)
+        {
+
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using Welravia;
+using UniRx;
+using UnityEngine;
+using uFrame.Attributes;
+using uFrame.IOC;
+using uFrame.Kernel;
+using uFrame.Kernel.Serialization;
+using uFrame.MVVM.Services;
+using uFrame.MVVM;
+using uFrame.MVVM.Bindings;
+using uFrame.MVVM.ViewModels;
+using uFrame.MVVM.Views;
+
+namespace Welravia
+{
+	public class DialogueDebugUIController : DialogueDebugUIControllerBase
+	{
+		
+		/// <summary>
+		/// Initialize the view model
+		/// </summary>
+		/// <param name="viewModel">The view model to initialize</param>
+		public override void InitializeDialogueDebugUI(DialogueDebugUIViewModel viewModel)
+		{
+			base.InitializeDialogueDebugUI(viewModel);
+		}
+	}
+}

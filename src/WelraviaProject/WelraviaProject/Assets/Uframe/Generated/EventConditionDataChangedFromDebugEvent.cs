@@ -1,0 +1,23 @@
+using Welravia;
+using UniRx;
+using UnityEngine;
+using uFrame.Attributes;
+using uFrame.IOC;
+using uFrame.Kernel;
+using uFrame.Kernel.Serialization;
+using uFrame.MVVM.Services;
+using uFrame.MVVM;
+using uFrame.MVVM.Bindings;
+using uFrame.MVVM.ViewModels;
+using uFrame.MVVM.Views;
+
+namespace Welravia
+{
+    public class EventConditionDataChangedFromDebugEvent : EventConditionDataChangedFromDebugEventBase
+    {
+        
+        public EventConditionDataChangedFromDebugEvent()
+        {
+        }
+    }
+}

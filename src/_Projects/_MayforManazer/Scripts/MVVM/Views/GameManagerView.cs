@@ -1,0 +1,12 @@
+using GameDataEditor;
+using Stores;
+using UnityEngine;
+
+using UniRx;
+
+namespace Welravia
+{
+    public class GameManagerView : GameManagerViewBase
+    {
+	}
+}
