@@ -1,0 +1,47 @@
+// Replacement for UniRx: the reactive members the game calls, handing on to System.Reactive.
+using System;
+using System.Reactive.Linq;
+using uFrame.Kernel;
+
+namespace UniRx
+{
+    public static class ObservableExtensions
+    {
+        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext)
+        {
+            return System.ObservableExtensions.Subscribe(source, onNext);
+        }
+
+        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action onCompleted)
+        {
+            return System.ObservableExtensions.Subscribe(source, onNext, onCompleted);
+        }
+
+        public static IObservable<T> Where<T>(this IObservable<T> source, Func<T, bool> predicate)
+        {
+            return Observable.Where(source, predicate);
+        }
+
+        public static IObservable<TResult> Select<T, TResult>(this IObservable<T> source, Func<T, TResult> selector)
+        {
+            return Observable.Select(source, selector);
+        }
+
+        public static IObservable<T> First<T>(this IObservable<T> source)
+        {
+            return Observable.Take(source, 1);
+        }
+
+        public static IObservable<T> Take<T>(this IObservable<T> source, int count)
+        {
+            return Observable.Take(source, count);
+        }
+
+        public static IDisposable DisposeWith(this IDisposable disposable, IDisposableContainer container)
+        {
+            container.Disposer.Add(disposable);
+            return disposable;
+        }
+
+    }
+}
