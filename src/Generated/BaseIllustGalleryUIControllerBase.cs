@@ -7,10 +7,8 @@ namespace Welravia {
     using uFrame.Kernel;
     using uFrame.IOC;
     using uFrame.MVVM;
-    using uFrame.Logging;
     using System.Collections.Generic;
     using uFrame.MVVM.ViewModels;
-    using Welravia.ViewModels;
     using Welravia;
     using System.Collections;
 

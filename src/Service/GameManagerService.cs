@@ -3,8 +3,6 @@ using UnityEngine;
 using uFrame.Kernel;
 using System;
 using System.Collections.Generic;
-using uFrame.MVVM.Services;
-using Kunos;
 using UnityEngine.Events;
 using UniRx;
 

@@ -1,6 +1,5 @@
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
-using welravia.conversation;
 using UnityEngine;
 
 [TaskCategory("Welravia")]

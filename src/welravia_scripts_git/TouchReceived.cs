@@ -2,7 +2,6 @@ using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using HedgehogTeam.EasyTouch;
 using Welravia;
-using welravia.conversation;
 using uFrame.Kernel;
 using UnityEngine;
 

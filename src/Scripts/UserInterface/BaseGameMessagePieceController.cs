@@ -1,6 +1,4 @@
-using LinqTools;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,5 @@
 using DG.Tweening;
-using LinqTools;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 using UnityEngine;
 using UnityEngine.UI;
 

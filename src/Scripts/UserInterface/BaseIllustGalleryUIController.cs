@@ -1,7 +1,6 @@
 using GameDataEditor;
 using UnityEngine.UI;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 
 namespace Welravia
 {

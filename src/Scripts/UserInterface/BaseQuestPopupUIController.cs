@@ -1,5 +1,3 @@
-using LinqTools;
-using MH.Utilities;
 using uFrame.MVVM;
 using UnityEngine;
 

@@ -1,10 +1,7 @@
-using MH.Utilities;
-using uFrame.MVVM.Services;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using uFrame.MVVM;
 using uFrame.Json;
-using uFrame.Serialization;
 using PixelCrushers.DialogueSystem;
 
 namespace Welravia

@@ -1,7 +1,5 @@
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 using UnityEngine;
-using LinqTools;
 
 namespace Welravia
 {

@@ -1,5 +1,4 @@
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 
 namespace Welravia
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PixelCrushers.DialogueSystem.SequencerCommands;
-using LinqTools;
 
 namespace Welravia
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
-using LinqTools;
 
 namespace Welravia
 {

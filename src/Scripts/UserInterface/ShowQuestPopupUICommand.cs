@@ -1,6 +1,5 @@
 using UnityEngine;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 using UnityEngine.Events;
 
 namespace Welravia

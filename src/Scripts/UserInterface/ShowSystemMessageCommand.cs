@@ -1,6 +1,5 @@
 using UnityEngine;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 
 namespace Welravia
 {

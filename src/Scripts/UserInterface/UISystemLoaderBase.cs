@@ -3,8 +3,6 @@ using uFrame.Kernel;
 using uFrame.MVVM;
 using uFrame.MVVM.ViewModels;
 using UnityEngine;
-using uFrame.MVVM.Services;
-using LinqTools;
 
 namespace Welravia
 {

@@ -1,5 +1,4 @@
 using uFrame.IOC;
-using uFrame.MVVM.Services;
 using uFrame.Kernel;
 using System;
 using UnityEngine.Events;
@@ -9,7 +8,6 @@ using GameDataEditor;
 using UnityEngine;
 using PixelCrushers;
 using PixelCrushers.DialogueSystem;
-using Kunos;
 
 namespace Welravia {
     public class ConversationManagerService : ConversationManagerServiceBase {

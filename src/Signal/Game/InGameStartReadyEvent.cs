@@ -1,13 +1,11 @@
 namespace Welravia
 {
     using System;
-    using uFrame.MVVM.Services;
     using uFrame.Kernel;
     using UnityEngine.Events;
     using uFrame.Json;
     using uFrame.MVVM;
 #if PHOTON_UNITY_NETWORKING
-using Photon;
 #endif
     using UnityEngine;
     using uFrame.IOC;

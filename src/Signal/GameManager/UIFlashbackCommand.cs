@@ -1,12 +1,10 @@
 namespace Welravia
 {
-    using uFrame.MVVM.Services;
     using uFrame.Kernel;
     using UnityEngine.Events;
     using uFrame.Json;
     using uFrame.MVVM;
 #if PHOTON_UNITY_NETWORKING
-using Photon;
 #endif
     using UnityEngine;
     using uFrame.IOC;

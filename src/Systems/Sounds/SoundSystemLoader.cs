@@ -1,4 +1,3 @@
-using Welravia.ViewModels;
 using uFrame.Attributes;
 using uFrame.Kernel;
 using uFrame.MVVM;

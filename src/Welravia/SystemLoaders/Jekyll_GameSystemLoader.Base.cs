@@ -1,8 +1,5 @@
 using uFrame.IOC;
-using uFrame.Unity.Systems;
-using uFrame.Unity.Addressable.Systems;
 using uFrame.Kernel;
-using uFrame.Unity.Assets;
 
 
 namespace  Welravia

@@ -3,15 +3,12 @@ using UnityEngine;
 using uFrame.Kernel;
 using uFrame.IOC;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Views;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Welravia.Data;
 using UnityEngine.Rendering.PostProcessing;
-using uFrame.MVVM.Services;
 using System.Xml.Serialization;
 using System.Collections;
 

@@ -6,17 +6,10 @@ using System.Linq;
 using UniRx;
 using uFrame.Kernel;
 using uFrame.MVVM;
-using uFrame.MVVM.Commands;
-using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Views;
-using uFrame.MVVM.Attributes;
 using uFrame.Attributes;
-using uFrame.MVVM.Events;
-using uFrame.Serialization;
 using uFrame.IOC;
-using uFrame.Kernel.UserInterface.Events;
-using uFrame.Kernel.UserInterface.Services;
 using PixelCrushers.DialogueSystem;
 namespace Welravia
 {

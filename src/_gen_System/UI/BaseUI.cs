@@ -6,18 +6,11 @@ namespace Welravia
     using System.Xml.Serialization;
     using UnityEngine;
     using UnityEngine.Serialization;
-    using RSG;
-    using uFrame;
     using uFrame.IOC;
-    using uFrame.Commands;
     using uFrame.MVVM;
     using uFrame.Attributes;
-    using uFrame.MVVM.Attributes;
     using uFrame.Kernel;
     using uFrame.Kernel.Serialization;
-    using ModestTree;
-    using Zenject;
-    using ObservableCollections;
     using uFrame.MVVM.ViewModels;
     using uFrame.MVVM.Bindings;
     using uFrame.MVVM.Views;

@@ -3,17 +3,11 @@ namespace Welravia
     using System.Linq.Expressions;
     using System.Xml.Serialization;
     using UnityEngine;
-    using RSG;
-    using uFrame;
     using uFrame.IOC;
-    using uFrame.Commands;
     using uFrame.MVVM;
     using uFrame.Attributes;
     using uFrame.Kernel;
     using uFrame.Kernel.Serialization;
-    using ModestTree;
-    using Zenject;
-    using ObservableCollections;
     using uFrame.MVVM.ViewModels;
     using uFrame.MVVM.Bindings;
     using uFrame.MVVM.Views;

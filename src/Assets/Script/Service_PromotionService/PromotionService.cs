@@ -4,7 +4,6 @@ using UnityEngine;
 using UniRx;
 using IAPHelper;
 using GameDataEditor;
-using CodeStage;
 using CodeStage.AntiCheat.ObscuredTypes;
 using PixelCrushers.DialogueSystem;
 

@@ -1,7 +1,6 @@
 using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 using UnityEngine;
 using UniRx;
 

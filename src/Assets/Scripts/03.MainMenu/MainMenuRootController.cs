@@ -2,8 +2,6 @@ using System;
 using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
-using uFrame.Services.Timer;
 using UnityEngine;
 using UniRx;
 

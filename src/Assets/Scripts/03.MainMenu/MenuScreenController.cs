@@ -2,7 +2,6 @@ using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.Json;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 using UnityEngine;
 using UniRx;
 

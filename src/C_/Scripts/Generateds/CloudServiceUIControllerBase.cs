@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using WelraVia.IOC;
 using UniRx;
 using UnityEngine;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 using uFrame.Kernel;
 using uFrame.MVVM.ViewModels;
 using uFrame.IOC;

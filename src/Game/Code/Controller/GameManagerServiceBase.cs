@@ -1,12 +1,10 @@
 using System;
-using uFrame;
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.Attributes;
 using UniRx;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using SickDev.CommandSystem;
 
 namespace Welravia {
     public class GameManagerServiceBase : uFrame.Kernel.SystemServiceMonoBehavior  {

@@ -1,11 +1,9 @@
-using uFrame;
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.Attributes;
 using UniRx;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using SickDev.CommandSystem;
 
 namespace Welravia {
     public class BaseDialogueScriptServiceBase : uFrame.Kernel.SystemServiceMonoBehavior  {

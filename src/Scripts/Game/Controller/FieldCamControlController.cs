@@ -1,4 +1,3 @@
-using SickDev.CommandSystem;
 using uFrame.MVVM;
 using UnityEngine;
 using UnityEngine.UI;

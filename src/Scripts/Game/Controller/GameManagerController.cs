@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SickDev.CommandSystem;
 using uFrame.MVVM;
 using UnityEngine;
 using UnityEngine.UI;

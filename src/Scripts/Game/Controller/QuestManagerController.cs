@@ -1,5 +1,4 @@
 using System;
-using SickDev.CommandSystem;
 using uFrame.MVVM;
 using UnityEngine;
 using UniRx;

@@ -10,13 +10,10 @@ using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.MVVM;
 using uFrame.MVVM.Bindings;
-using uFrame.MVVM.Services;
 using UnityEngine;
 using UnityEngine.UI;
 using SmoothMoves;
-using Zenject;
 using TMPro;
-using LitJson;
 using PathologicalGames;
 using Steamworks;
 

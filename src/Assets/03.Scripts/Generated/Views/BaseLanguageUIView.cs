@@ -9,10 +9,8 @@ namespace Welravia
     using PixelCrushers.DialogueSystem;
 using uFrame.MVVM.Views;
 using uFrame.MVVM.Bindings;
-using Zenject;
 using uFrame.Kernel;
 using uFrame.Attributes;
-using uFrame.Injection;
 using uFrame.Kernel.Serialization;
 using System;
 

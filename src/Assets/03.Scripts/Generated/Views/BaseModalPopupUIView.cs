@@ -10,10 +10,8 @@ namespace Welravia
     using GameDataEditor;
 using uFrame.MVVM.Views;
 using uFrame.MVVM.Bindings;
-using Zenject;
 using uFrame.Kernel;
 using uFrame.Attributes;
-using uFrame.Injection;
 using uFrame.Kernel.Serialization;
 
 

@@ -5,10 +5,8 @@ namespace Welravia
     using DG.Tweening;
 using uFrame.MVVM.Views;
 using uFrame.MVVM.Bindings;
-using Zenject;
 using uFrame.Kernel;
 using uFrame.Attributes;
-using uFrame.Injection;
 using uFrame.Kernel.Serialization;
 
 

@@ -7,7 +7,6 @@ using UniRx;
 using uFrame.Kernel.Serialization;
 using TMPro;
 using uFrame.Attributes;
-using uFrame.MVVM.Services;
 namespace Welravia {
     public class BaseSystemMessageUIView : BaseSystemMessageUIViewBase
     {

@@ -4,9 +4,7 @@ using uFrame.Kernel;
 using uFrame.Kernel.Serialization;
 using uFrame.MVVM;
 using uFrame.MVVM.ViewModels;
-using uFrame.Systems;
 using System.Collections.Generic;
-using uFrame.MVVM.Services;
 
 
 namespace Welravia

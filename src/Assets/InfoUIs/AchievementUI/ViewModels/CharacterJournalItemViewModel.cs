@@ -4,8 +4,6 @@ using uFrame.Kernel;
 using uFrame.Kernel.Serialization;
 using uFrame.MVVM;
 using uFrame.MVVM.ViewModels;
-using uFrame.Systems;
-using uFrame.MVVM.Services;
 
 
 namespace Welravia

@@ -2,9 +2,7 @@ using System;
 using uFrame.Json;
 using UnityEngine.Events;
 using uFrame.MVVM;
-using Stores;
 using uFrame.Kernel;
-using uFrame.MVVM.Services;
 using UnityEngine;
 
 namespace Welravia{

@@ -5,7 +5,6 @@ using uFrame.MVVM;
 using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.Kernel;
-using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 
 namespace Welravia{

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 using UniRx;
 using UnityEngine;
 

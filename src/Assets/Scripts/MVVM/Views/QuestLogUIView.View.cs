@@ -1,6 +1,5 @@
 using System;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 using UniRx;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
-using uFrame.MVVM.Services;
 using uFrame.Kernel;
 using uFrame.MVVM.Bindings;
 using uFrame.Attributes;

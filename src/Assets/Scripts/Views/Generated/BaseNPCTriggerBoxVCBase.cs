@@ -2,8 +2,6 @@ using System.Linq;
 using uFrame.Kernel;
 using uFrame.Attributes;
 using uFrame.MVVM;
-using uFrame.Serialization;
-using uFrame.MVVM.Services;
 using uFrame.IOC;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Views;

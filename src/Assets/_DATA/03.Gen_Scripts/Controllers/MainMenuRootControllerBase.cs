@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
-using uFrame.Services.Timer;
 using UnityEngine;
 
 namespace Welravia

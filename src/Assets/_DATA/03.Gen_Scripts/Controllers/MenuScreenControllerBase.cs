@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 using UnityEngine;
 
 namespace Welravia

@@ -1,4 +1,3 @@
-using Kopio.JsonContracts;
 using SmoothMoves;
 using Spine.Unity;
 using UnityEngine;

@@ -5,13 +5,9 @@ namespace Welravia {
     using UnityEngine;
     using uFrame.Core;
     using uFrame.Attributes;
-    using uFrame.MVVM.Attributes;
-    using uFrame.Injection;
     using UniRx;
     using uFrame.MVVM.Bindings;
-    using uFrame.MVVM.Services;
     using UnityEngine.UI;
-    using uFrame.MVVM.Services;
     using Welravia;
     
     public class TouchMinigameUIViewBase : BasePopupUIView {

@@ -5,7 +5,6 @@ using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using Stores;
 using PixelCrushers.DialogueSystem;
 using uFrame.Kernel;
 

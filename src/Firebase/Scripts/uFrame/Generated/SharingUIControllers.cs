@@ -1,8 +1,6 @@
 using uFrame.Kernel;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 using OTBehaviours ;
-using uFrame.Logging;
 using UnityEngine;
 using PixelCrushers.DialogueSystem;
 

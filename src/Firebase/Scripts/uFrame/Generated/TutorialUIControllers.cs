@@ -1,10 +1,8 @@
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 using OTBehaviours ;
-using uFrame.Logging;
 using UnityEngine;
 using PixelCrushers.DialogueSystem;
 

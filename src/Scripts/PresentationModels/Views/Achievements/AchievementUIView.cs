@@ -11,7 +11,6 @@ using TMPro;
 using PixelCrushers.DialogueSystem;
 using DG.Tweening;
 using UniRx;
-using Zenject;
 
 namespace Welravia
 {

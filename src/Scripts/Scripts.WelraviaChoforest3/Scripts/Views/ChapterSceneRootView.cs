@@ -1,4 +1,3 @@
-using CP.Utils.Sounds;
 using DG.Tweening;
 using System;
 using GameDataEditor;
@@ -10,12 +9,8 @@ using Welravia;
 using uFrame.Kernel;
 using uFrame.MVVM;
 using uFrame.MVVM.ViewModels;
-using uFrame.MVVM.Services;
 using uFrame.MVVM.Bindings;
-using uFrame.Unities;
 using UniRx;
-using uFrame.Routing;
-using uFrame.Serialization;
 using TMPro;
 using CodeStage.AntiCheat.ObscuredTypes;
 using PixelCrushers.DialogueSystem;

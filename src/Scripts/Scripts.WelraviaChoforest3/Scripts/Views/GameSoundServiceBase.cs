@@ -2,18 +2,12 @@ using System;
 using UniRx;
 using uFrame.Attributes;
 using uFrame.Kernel;
-using uFrame.MVVM.Converters;
-using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM;
-using uFrame.Unities;
 using uFrame.IOC;
-using uFrame.Logging;
-using uFrame.Packages.CanvasManager;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
-using uFrame.Serialization;
 
 namespace Welravia
 {

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using TMPro;
 using DG.Tweening;
 using UniRx;
-using UnityCADC_Internal;
 using uFrame.MVVM;
 
 namespace Welravia

@@ -1,7 +1,6 @@
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using Welravia;
-using AlvoLin.ConversationManager;
 using UniRx;
 using uFrame.Kernel;
 using UnityEngine;

@@ -6,16 +6,11 @@ using UnityEngine.Events;
 using UnityEngine.Serialization;
 using DG.Tweening;
 using TMPro;
-using ArmyPop;
 using DarkTonic.MasterAudio;
-using uFrame.Configurations;
-using uFrame.ECS;
 using uFrame.Kernel;
 using uFrame.MVVM;
 using uFrame.MVVM.Bindings;
-using uFrame.Logging;
 using UniRx;
-using ArmyPop.Database;
 using UnityEngine.Purchasing;
 using PixelCrushers.DialogueSystem;
 

@@ -3,7 +3,6 @@ using UniRx;
 using uFrame.MVVM;
 using uFrame.Kernel;
 using uFrame.MVVM.ViewModels;
-using uFrame.Serialization;
 using uFrame.IOC;
 using UnityEngine;
 using UnityEngine.SceneManagement;

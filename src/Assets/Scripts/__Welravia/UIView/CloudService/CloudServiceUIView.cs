@@ -3,13 +3,11 @@ using UniRx;
 using uFrame.MVVM;
 using uFrame.Kernel;
 using uFrame.MVVM.ViewModels;
-using uFrame.Serialization;
 using uFrame.IOC;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Lunari.Tile.View;using Lunari.Tile;using Welravia;using RoomInfo = Welravia.RoomInfo;using uFrame.Attributes;using UnityEngine.Purchasing;
 
-using Com.TallaNor.Welravia.Cloud;
 using static Com.TallaNor.Welravia.Cloud.CloudService;
 
 namespace Welravia

@@ -7,7 +7,6 @@ namespace Welravia
     using uFrame.MVVM;
     using uFrame.Kernel;
     using uFrame.IOC;
-    using uFrame.Serialization;
     using Welravia;
 
     public class KeywordBarControllerBase : Controller

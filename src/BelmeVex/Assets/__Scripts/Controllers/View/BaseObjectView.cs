@@ -3,7 +3,6 @@ namespace Welravia
     using Shared.SimpleIso;
     using uFrame.IOC;
     using uFrame.Kernel;
-    using uFrame.ECS;
     using System;
     using System.Collections;
     using System.Collections.Generic;

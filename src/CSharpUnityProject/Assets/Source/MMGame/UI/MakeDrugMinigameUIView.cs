@@ -3,7 +3,6 @@
 using DG.Tweening;
 using GameDataEditor;
 using HedgehogTeam.EasyTouch;
-using MMTools.Player;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,8 +14,6 @@ using UnityEngine.UI;
 using uFrame.Kernel;
 using uFrame.MVVM.Bindings;
 using UniRx;
-using uGUI;
-using Vexe.Runtime.Extensions;
 
 #endregion Using Clauses
 

@@ -1,7 +1,6 @@
 using System;
 using uFrame.IOC;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 using UniRx;
 using UnityEngine;
 

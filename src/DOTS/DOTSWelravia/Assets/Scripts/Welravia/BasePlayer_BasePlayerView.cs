@@ -1,4 +1,3 @@
-using SolnoMex.Tools;
 using System.Collections;
 using UnityEngine;
 using uFrame.Attributes;

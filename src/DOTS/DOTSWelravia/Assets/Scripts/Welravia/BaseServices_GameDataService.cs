@@ -1,4 +1,3 @@
-using SolnoMex;
 using System;
 using UnityEngine;
 using uFrame.Attributes;

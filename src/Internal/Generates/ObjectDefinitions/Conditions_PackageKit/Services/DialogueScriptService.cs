@@ -4,7 +4,6 @@ using DG.Tweening;
 using uFrame.Attributes;
 using uFrame.Kernel;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 using UnityEngine;
 using UnityEngine.Assertions;

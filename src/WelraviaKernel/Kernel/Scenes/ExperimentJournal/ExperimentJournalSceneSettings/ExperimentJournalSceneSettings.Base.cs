@@ -1,5 +1,4 @@
 using uFrame.Kernel;
-using uFrame.Unity.Assets;
 
 namespace  Welravia
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using GameDataEditor;
-using Stores;
 using UnityEngine;
 using uFrame.Kernel;
 

@@ -1,5 +1,4 @@
 using GameDataEditor;
-using Stores;
 using UnityEngine;
 
 using UniRx;

@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using GameDataEditor;
-using Stores;
 using UnityEngine;
 using uFrame.Kernel;
 

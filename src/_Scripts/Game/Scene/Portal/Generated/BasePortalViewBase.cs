@@ -1,5 +1,4 @@
 using System;
-using uFrame.MVVM.Attributes;
 using uFrame.MVVM.ViewModels;
 
 namespace Welravia

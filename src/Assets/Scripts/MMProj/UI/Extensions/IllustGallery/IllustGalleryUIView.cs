@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using DG.Tweening;
-using WelraviaAnalyticsService;
 using MMTools;
 using UnityEngine;
 using UnityEngine.UI;

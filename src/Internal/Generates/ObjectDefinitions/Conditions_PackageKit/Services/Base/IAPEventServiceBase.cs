@@ -1,9 +1,7 @@
 using uFrame.Attributes;
 using uFrame.MVVM.ViewModels;
-using uFrame.Serialization;
 using UnityEngine;
 using uFrame.Kernel;
-using uFrame.MVVM.Services;
 using UniRx;
 using PixelCrushers.DialogueSystem;
 using uFrame.IOC;

@@ -1,6 +1,5 @@
 using System;
 using uFrame.Attributes;
-using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 using uFrame.Kernel;
 using UnityEngine;

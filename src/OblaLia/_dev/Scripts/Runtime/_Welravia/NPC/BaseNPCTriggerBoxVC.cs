@@ -1,6 +1,5 @@
 using UnityEngine;
 using PixelCrushers.DialogueSystem;
-using uFrame.MVVM.Services;
 using uFrame.Kernel;
 using UniRx;
 

@@ -5,12 +5,9 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using System.Linq;
 using GameDataEditor;
-using Stores;
-using uFrame.MVVM.Attributes;
 using uFrame.Kernel;
 using uFrame.Kernel.Serialization;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 
 // ReSharper disable once CheckNamespace

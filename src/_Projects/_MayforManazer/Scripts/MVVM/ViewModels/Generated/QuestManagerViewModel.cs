@@ -1,13 +1,10 @@
-using uFrame.MVVM.Attributes;
 using DG.Tweening;
 using UniRx;
 using UnityEngine;
 using GameDataEditor;
-using Stores;
 using uFrame.Kernel;
 using uFrame.Kernel.Serialization;
 using uFrame.MVVM;
-using uFrame.MVVM.Services;
 
 namespace Welravia
 {

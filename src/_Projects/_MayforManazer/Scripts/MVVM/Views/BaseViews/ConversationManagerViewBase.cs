@@ -3,16 +3,12 @@ using System;
 using UniRx;
 using UnityEngine;
 using GameDataEditor;
-using Stores;
 
-using uFrame.MVVM.Attributes;
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.MVVM.Views;
 using uFrame.MVVM;
 using uFrame.MVVM.ViewModels;
-using uFrame.MVVM.Services;
-using uFrame.Serialization;
 using uFrame.Kernel.Serialization;
 
 // ReSharper disable once CheckNamespace

@@ -3,14 +3,11 @@ using System;
 using UniRx;
 using UnityEngine;
 
-using uFrame.MVVM.Attributes;
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.MVVM.Views;
 using uFrame.MVVM;
 using uFrame.MVVM.ViewModels;
-using uFrame.MVVM.Services;
-using uFrame.Serialization;
 using uFrame.Kernel.Serialization;
 
 // ReSharper disable once CheckNamespace

@@ -1,7 +1,6 @@
 namespace Welravia {
     using UnityEngine;
     using uFrame.MVVM;
-    using uFrame.MVVM.Services;
     using uFrame.MVVM.Bindings;
     using uFrame.MVVM.ViewModels;
     using uFrame.MVVM.Views;

@@ -5,9 +5,6 @@ using Welravia;
 using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.Kernel.Serialization;
-using uFrame.ECS;
-using uFrame.MVVM.Services;
-using TreeLibrary.ViewModels;
 
 
 namespace Welravia {

@@ -4,9 +4,6 @@ using Welravia;
 using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.Kernel.Serialization;
-using uFrame.ECS;
-using uFrame.MVVM.Services;
-using TreeLibrary.ViewModels;
 
 
 namespace Welravia

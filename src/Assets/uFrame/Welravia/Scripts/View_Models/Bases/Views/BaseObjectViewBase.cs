@@ -1,24 +1,15 @@
 using UnityEngine;
 using uFrame.Kernel;
 using uFrame.MVVM;
-using uFrame.Unity.Mvvm;
 using System;
 using System.Security.Cryptography;
 using uFrame.IOC;
 using uFrame.Kernel.Serialization;
-using uFrame.MVVM.Attributes;
 using uFrame.MVVM.Bindings;
-using uFrame.MVVM.CodeTemplates;
-using uFrame.MVVM.Interactions;
-using uFrame.MVVM.Lookups;
-using uFrame.MVVM.Notifications;
-using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Views;
-using uFrame.Unity.Mvvm.ViewModels;
 using UniRx;
 using TMPro;
-using uFrame.Serialization;
 using Welravia;
 
 namespace Welravia

@@ -1,10 +1,4 @@
-using DialogueSystemDataList;
 using GameDataEditor;
-using GameDataEditorSchemaKeysAllInOne;
-using Cytatix;
-using Cytatix.UI;
-using Cytatix.UI.Commands;
-using Cytatix.UI.Events;
 using PixelCrushers;
 using PixelCrushers.DialogueSystem;
 using PixelCrushers.DialogueSystem.DialogueUI.SequenceCommands;
@@ -21,14 +15,7 @@ using UnityEngine.UI;
 using uFrame.Attributes;
 using uFrame.Kernel;
 using uFrame.MVVM;
-using uFrame.Serialization;
-using uFrame.Services;
-using Belmelor.UI;
 using UniRx;
-using uFrame.ECS;
-using Belmelor.GameProgress.Serialization;
-using Moonstone.UI;
-using EventDetail;
 using System.Text;
 
 namespace Welravia

@@ -4,7 +4,6 @@ namespace Welravia {
     using UnityEngine.Serialization;
     using UnityEngine.UI;
     using uFrame.MVVM;
-    using uFrame.MVVM.Services;
     using uFrame.MVVM.Bindings;
     using uFrame.MVVM.ViewModels;
     using uFrame.MVVM.Views;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using uFrame.Kernel;
 using PixelCrushers.DialogueSystem;
-using Welravia.Data;
 using UniRx;
 
 namespace Welravia
