@@ -39,6 +39,11 @@ namespace uFrame.Kernel
         IEnumerator SetupAsync();
     }
 
+    public static class uFrameKernelExtensions
+    {
+        public static void Publish(this MonoBehaviour behaviour, object eventMessage) { uFrameKernel.EventAggregator.Publish(eventMessage); }
+    }
+
     public class SystemsLoadedEvent { public uFrameKernel Kernel { get; set; } }
     public class KernelLoadedEvent { public uFrameKernel Kernel { get; set; } }
 

@@ -372,6 +372,10 @@ public static class EncryptedStorage
 
             DecreaseCurrency(currencyType, cost);
         }
+        else
+        {
+            return false;
+        }
 
         Debug.Log($"Success purchasing product : {productID}");
         return true;
@@ -381,7 +385,7 @@ public static class EncryptedStorage
     {
         var productIDList = ObscuredPrefs.GetString("Key_PurchasedProduct");
         var exist = !string.IsNullOrEmpty(productIDList) &&
-            productIDList.Contains(new[] { '/' }, ProductList.NCIAPProductInfoDict[productID].productID);
+            productIDList.Contains(new[] { '/' }, productID);
         return exist;
     }
 
@@ -564,7 +568,7 @@ public static class EncryptedStorage
         Debug.Log("productId : " + productID);
         var rewaredeProductList = ObscuredPrefs.GetString("Key_RewardedProduct");
         var didReceive = !string.IsNullOrEmpty(rewaredeProductList) &&
-            rewaredeProductList.Contains(new[] { '/' }, ProductList.NRRewardProductInfoDict[productID].productID);
+            rewaredeProductList.Contains(new[] { '/' }, productID);
 
         if (didReceive)
         {
@@ -677,4 +681,6 @@ public static class EncryptedStorage
     }
 
     public struct EncryptedStorageResetedEvent { }
+
+    public struct EncryptedStorageRefreshedEvent { }
 }

@@ -1,0 +1,7 @@
+public static class IAPHelper
+{
+    public struct PurchasedStorePackageProductEvent
+    {
+        public string storeProductID;
+    }
+}
