@@ -126,23 +126,23 @@ namespace UnityEngine
         {
             this.name = name;
             sceneName = SceneManagement.SceneManager.activeSceneName;
-            var t = new Transform();
+            var t = Array.IndexOf(components, typeof(RectTransform)) >= 0 ? new RectTransform() : new Transform();
             t.gameObject = this;
             this.components.Add(t);
             transform = t;
             roots.Add(this);
-            foreach (var type in components) AddComponent(type);
+            foreach (var type in components) if (type != typeof(RectTransform)) AddComponent(type);
         }
 
         /// <summary>An object made by the host as a scene or prefab instance: missing children and components appear blank on demand.</summary>
         public static GameObject CreatePlaceholder(string name, Transform parent = null)
         {
-            var go = new GameObject(name) { isPlaceholder = true };
+            var go = new GameObject(name, typeof(RectTransform)) { isPlaceholder = true };
             if (parent != null) go.transform.SetParent(parent, false);
             return go;
         }
 
-        public Transform transform { get; }
+        public Transform transform { get; internal set; }
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
         public bool activeSelf => _activeSelf;
@@ -177,9 +177,11 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            if (type == typeof(RectTransform)) return RectTransform.Ensure(this);
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
+            if (c is IRequireRectTransform) RectTransform.Ensure(this);
             if (isPlaceholder) c.FillSerializedFields();
             if (c is Behaviour b && activeInHierarchy) b.ActiveChanged(true);
             return c;
@@ -253,13 +255,16 @@ namespace UnityEngine
                 foreach (var g in child.gameObject.SelfAndDescendants()) yield return g;
         }
 
+        private Type[] TransformType() { return transform is RectTransform ? new[] { typeof(RectTransform) } : Type.EmptyTypes; }
+
         internal GameObject CloneTree(Transform parent)
         {
-            var copy = new GameObject(name) { isPlaceholder = isPlaceholder, tag = tag, layer = layer, _activeSelf = false };
+            var copy = new GameObject(name, TransformType()) { isPlaceholder = isPlaceholder, tag = tag, layer = layer, _activeSelf = false };
             if (parent != null) copy.transform.SetParent(parent, false);
             copy.transform.localPosition = transform.localPosition;
             copy.transform.localScale = transform.localScale;
             copy.transform.localRotation = transform.localRotation;
+            if (transform is RectTransform rt) ((RectTransform)copy.transform).CopyLayoutFrom(rt);
             var map = new Dictionary<object, object> { [this] = copy, [transform] = copy.transform };
             CopyInto(copy, map);
             foreach (var c in copy.SelfAndDescendants().SelectMany(g => g.components).ToArray()) c.RemapReferences(map);
@@ -280,11 +285,12 @@ namespace UnityEngine
             foreach (var child in transform.children)
             {
                 var g = child.gameObject;
-                var cg = new GameObject(g.name) { isPlaceholder = g.isPlaceholder, tag = g.tag, layer = g.layer, _activeSelf = g._activeSelf };
+                var cg = new GameObject(g.name, g.TransformType()) { isPlaceholder = g.isPlaceholder, tag = g.tag, layer = g.layer, _activeSelf = g._activeSelf };
                 cg.transform.SetParent(copy.transform, false);
                 cg.transform.localPosition = child.localPosition;
                 cg.transform.localScale = child.localScale;
                 cg.transform.localRotation = child.localRotation;
+                if (child is RectTransform crt) ((RectTransform)cg.transform).CopyLayoutFrom(crt);
                 map[g] = cg;
                 map[child] = cg.transform;
                 g.CopyInto(cg, map);

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: RectTransform, the Transform of UI objects. Nothing is laid out: the anchors are
 // taken to meet at the parent's pivot, so anchoredPosition is the local position and rect is sizeDelta around pivot.
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -54,16 +53,9 @@ namespace UnityEngine
             }
             foreach (var child in old.children.ToArray()) child.SetParent(rt, false);
             go.components[go.components.IndexOf(old)] = rt;
-            SetTransform(go, rt);
+            go.transform = rt;
             return rt;
         }
-
-        // GameObject.transform has no setter yet (see the core change asked for in the ui branch's report);
-        // until it has one, its backing field is set here.
-        private static readonly FieldInfo TransformField =
-            typeof(GameObject).GetField("<transform>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic);
-
-        private static void SetTransform(GameObject go, Transform t) { TransformField.SetValue(go, t); }
     }
 
     /// <summary>Marks the components that live on a RectTransform (Unity's RequireComponent(typeof(RectTransform))).</summary>
