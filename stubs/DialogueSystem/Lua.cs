@@ -254,25 +254,8 @@ namespace PixelCrushers.DialogueSystem
             if (value is Table table) return DynValue.NewTable(table);
             // A float keeps its shortest text (0.1f is 0.1, not 0.100000001490116).
             if (value is float single) return DynValue.NewNumber(double.Parse(single.ToString("R", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture));
-            switch (Type.GetTypeCode(value.GetType()))
-            {
-                case TypeCode.Byte:
-                case TypeCode.SByte:
-                case TypeCode.Int16:
-                case TypeCode.UInt16:
-                case TypeCode.Int32:
-                case TypeCode.UInt32:
-                case TypeCode.Int64:
-                case TypeCode.UInt64:
-                case TypeCode.Single:
-                case TypeCode.Double:
-                case TypeCode.Decimal:
-                    return DynValue.NewNumber(Convert.ToDouble(value, CultureInfo.InvariantCulture));
-                case TypeCode.Char:
-                    return DynValue.NewString(value.ToString());
-                default:
-                    return DynValue.NewString(Convert.ToString(value, CultureInfo.InvariantCulture));
-            }
+            if (IsNumeric(value.GetType())) return DynValue.NewNumber(Convert.ToDouble(value, CultureInfo.InvariantCulture));
+            return DynValue.NewString(Convert.ToString(value, CultureInfo.InvariantCulture));
         }
 
         /// <summary>A Lua value as a plain C# value: string, bool, double, LuaTableWrapper, or null for nil.</summary>
