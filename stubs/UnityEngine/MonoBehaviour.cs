@@ -36,12 +36,6 @@ namespace UnityEngine
             EngineLoop.Schedule(this, Time.time + time, () => CallMessage(methodName, null));
         }
 
-        public void CancelInvoke() { EngineLoop.CancelScheduled(this); }
-
-        public void CancelInvoke(string methodName) { EngineLoop.CancelScheduled(this); }
-
-        public static void print(object message) { Debug.Log(message); }
-
         internal void CallMessage(string methodName, object value)
         {
             var m = FindMethod(GetType(), methodName, 1);
@@ -67,8 +61,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -82,13 +74,6 @@ namespace UnityEngine
         private readonly Func<bool> _predicate;
         public WaitUntil(Func<bool> predicate) { _predicate = predicate; }
         public override bool keepWaiting => !_predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-        public WaitWhile(Func<bool> predicate) { _predicate = predicate; }
-        public override bool keepWaiting => _predicate();
     }
 
     /// <summary>A running coroutine: a stack of enumerators advanced once a frame while its wait holds.</summary>
@@ -190,7 +175,6 @@ namespace UnityEngine
         internal static void Unregister(Behaviour b) { _behaviours.Remove(b); }
 
         internal static void Schedule(object owner, float time, Action action) { _scheduled.Add((owner, time, action)); }
-        internal static void CancelScheduled(object owner) { _scheduled.RemoveAll(s => s.owner == owner); }
         internal static void ScheduleDestroy(Object obj, float t) { _destroys.Add((obj, Time.time + t)); }
 
         public static void Step()
