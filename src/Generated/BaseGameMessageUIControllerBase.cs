@@ -3,7 +3,6 @@ namespace Welravia {
     using System;
     using UniRx;
     using UnityEngine;
-    using uFrame.Attributes;
     using uFrame.Kernel;
     using uFrame.IOC;
     using uFrame.MVVM;

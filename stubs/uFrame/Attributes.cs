@@ -1,7 +1,7 @@
 // Replacement for uFrame's inspector attributes: markers only, as in the engine's editor.
 using System;
 
-namespace uFrame.Attributes
+namespace uFrame.MVVM.Attributes
 {
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property, AllowMultiple = true)]
     public sealed class UFGroup : Attribute { public UFGroup(string name) { } }

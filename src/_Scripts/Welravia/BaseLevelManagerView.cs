@@ -8,7 +8,7 @@ using uFrame.Kernel;
 using uFrame.MVVM;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Views;
-using uFrame.Attributes;
+using uFrame.MVVM.Attributes;
 using uFrame.IOC;
 using PixelCrushers.DialogueSystem;
 namespace Welravia

@@ -8,7 +8,7 @@ namespace Welravia
     using UnityEngine.Serialization;
     using uFrame.IOC;
     using uFrame.MVVM;
-    using uFrame.Attributes;
+    using uFrame.MVVM.Attributes;
     using uFrame.Kernel;
     using uFrame.Kernel.Serialization;
     using uFrame.MVVM.ViewModels;

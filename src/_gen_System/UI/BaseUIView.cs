@@ -5,7 +5,6 @@ namespace Welravia
     using UnityEngine;
     using uFrame.IOC;
     using uFrame.MVVM;
-    using uFrame.Attributes;
     using uFrame.Kernel;
     using uFrame.Kernel.Serialization;
     using uFrame.MVVM.ViewModels;

@@ -1,5 +1,4 @@
 using System;
-using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.MVVM;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.Json;
 using uFrame.MVVM;

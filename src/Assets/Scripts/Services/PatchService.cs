@@ -5,7 +5,6 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using GameDataEditor;
 using IAPHelper;
 using PixelCrushers.DialogueSystem;
-using uFrame.Attributes;
 using uFrame.Kernel;
 using UniRx;
 using UnityEngine;

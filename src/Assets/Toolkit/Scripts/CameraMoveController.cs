@@ -1,5 +1,4 @@
 using System.Collections;
-using uFrame.Attributes;
 using uFrame.Kernel;
 using UnityEngine;
 using Welravia;

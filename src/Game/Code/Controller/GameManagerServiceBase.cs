@@ -1,7 +1,6 @@
 using System;
 using uFrame.IOC;
 using uFrame.Kernel;
-using uFrame.Attributes;
 using UniRx;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,6 +1,5 @@
 using uFrame.IOC;
 using uFrame.Kernel;
-using uFrame.Attributes;
 using UniRx;
 using UnityEngine;
 using UnityEngine.EventSystems;

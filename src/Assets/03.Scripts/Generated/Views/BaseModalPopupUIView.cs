@@ -11,7 +11,6 @@ namespace Welravia
 using uFrame.MVVM.Views;
 using uFrame.MVVM.Bindings;
 using uFrame.Kernel;
-using uFrame.Attributes;
 using uFrame.Kernel.Serialization;
 
 

@@ -9,7 +9,6 @@ using UniRx;
 using UniRx.Triggers;
 using uFrame.Kernel.Serialization;
 using TMPro;
-using uFrame.Attributes;
 using System.Text;
 using PixelCrushers.DialogueSystem;
 using PixelCrushers.DialogueSystem.Lua;

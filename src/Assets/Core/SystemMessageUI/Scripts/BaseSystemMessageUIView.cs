@@ -6,7 +6,6 @@ using UnityEngine.SceneManagement;
 using UniRx;
 using uFrame.Kernel.Serialization;
 using TMPro;
-using uFrame.Attributes;
 namespace Welravia {
     public class BaseSystemMessageUIView : BaseSystemMessageUIViewBase
     {

@@ -2,7 +2,6 @@ using UnityEngine;
 using uFrame.Json;
 using UnityEngine.Events;
 using uFrame.MVVM;
-using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.MVVM.ViewModels;

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using uFrame.Kernel;
 using uFrame.MVVM.Bindings;
-using uFrame.Attributes;
 using uFrame.MVVM;
 using uFrame.IOC;
 using UniRx;

@@ -1,6 +1,5 @@
 using System.Linq;
 using uFrame.Kernel;
-using uFrame.Attributes;
 using uFrame.MVVM;
 using uFrame.IOC;
 using uFrame.MVVM.ViewModels;

@@ -8,7 +8,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-using uFrame.Attributes;
 using uFrame.MVVM;
 using TMPro;
 using GameDataEditor;

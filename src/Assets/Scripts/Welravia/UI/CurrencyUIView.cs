@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UniRx;
 using DG.Tweening;
 using uFrame.MVVM;
-using uFrame.Attributes;
 
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.MVVM;
 using UnityEngine;

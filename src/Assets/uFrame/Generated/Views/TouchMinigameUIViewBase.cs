@@ -4,7 +4,7 @@ namespace Welravia {
     using System.Runtime.CompilerServices;
     using UnityEngine;
     using uFrame.Core;
-    using uFrame.Attributes;
+    using uFrame.MVVM.Attributes;
     using UniRx;
     using uFrame.MVVM.Bindings;
     using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using System;
 using UniRx;
-using uFrame.Attributes;
 using uFrame.Kernel;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM;

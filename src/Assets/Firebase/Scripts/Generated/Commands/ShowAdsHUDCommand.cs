@@ -1,6 +1,5 @@
 using UnityEngine;
 using uFrame.Kernel;
-using uFrame.Attributes;
 using uFrame.MVVM;
 using uFrame.IOC;
 using uFrame.Json;

@@ -3,7 +3,6 @@ namespace Welravia
     using System;
     using System.Collections.Generic;
     using UniRx;
-    using uFrame.Attributes;
     using uFrame.MVVM;
     using uFrame.Kernel;
     using uFrame.IOC;

@@ -3,7 +3,6 @@ using PixelCrushers;
 using PixelCrushers.DialogueSystem;
 using TMPro;
 using UnityEngine;
-using uFrame.Attributes;
 using uFrame.Kernel;
 using uFrame.MVVM;
 using UniRx;

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using DG.Tweening;
-using uFrame.Attributes;
 using uFrame.Kernel;
 using uFrame.MVVM;
 using uFrame.MVVM.ViewModels;

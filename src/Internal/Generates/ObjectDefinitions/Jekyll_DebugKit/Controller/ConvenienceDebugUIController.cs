@@ -1,4 +1,3 @@
-using uFrame.Attributes;
 using uFrame.MVVM.ViewModels;
 using uFrame.IOC;
 using Debug = UnityEngine.Debug;

@@ -1,4 +1,5 @@
 using System;
+using uFrame.MVVM.Attributes;
 using uFrame.MVVM.ViewModels;
 
 namespace Welravia

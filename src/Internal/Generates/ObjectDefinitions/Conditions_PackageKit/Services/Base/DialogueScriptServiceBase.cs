@@ -1,4 +1,3 @@
-using uFrame.Attributes;
 using uFrame.MVVM.ViewModels;
 using UnityEngine;
 using uFrame.Kernel;

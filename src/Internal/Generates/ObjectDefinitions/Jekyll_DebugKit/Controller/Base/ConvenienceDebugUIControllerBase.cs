@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using uFrame.Attributes;
 using uFrame.MVVM.ViewModels;
 using uFrame.IOC;
 using Debug = UnityEngine.Debug;

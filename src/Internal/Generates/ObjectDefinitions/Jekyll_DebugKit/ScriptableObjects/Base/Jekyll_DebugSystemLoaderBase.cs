@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using uFrame.Attributes;
 using uFrame.MVVM;
 using uFrame.MVVM.ViewModels;
 using UnityEngine;

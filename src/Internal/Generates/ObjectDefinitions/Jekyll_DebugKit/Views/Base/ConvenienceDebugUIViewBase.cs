@@ -1,5 +1,4 @@
 using System;
-using uFrame.Attributes;
 using uFrame.MVVM.ViewModels;
 using uFrame.Kernel;
 using UnityEngine;

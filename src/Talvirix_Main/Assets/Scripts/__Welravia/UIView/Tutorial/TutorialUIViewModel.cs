@@ -2,7 +2,6 @@ using UniRx;
 using uFrame.MVVM;
 using uFrame.Kernel;
 using uFrame.MVVM.ViewModels;
-using uFrame.Attributes;
 using uFrame.IOC;
 using Welravia;using Lunari.Tile.View;using Lunari.Tile;using RoomInfo = Welravia.RoomInfo;namespace Welravia
 {

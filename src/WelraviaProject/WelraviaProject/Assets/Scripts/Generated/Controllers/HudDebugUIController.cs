@@ -1,7 +1,6 @@
 using Welravia;
 using UniRx;
 using UnityEngine;
-using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.Kernel.Serialization;

@@ -5,7 +5,6 @@ using System.Linq;
 using Welravia;
 using UniRx;
 using UnityEngine;
-using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.Kernel.Serialization;

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using System.Linq;
 using GameDataEditor;
+using uFrame.MVVM.Attributes;
 using uFrame.Kernel;
 using uFrame.Kernel.Serialization;
 using uFrame.MVVM;

@@ -1,3 +1,4 @@
+using uFrame.MVVM.Attributes;
 using DG.Tweening;
 using UniRx;
 using UnityEngine;

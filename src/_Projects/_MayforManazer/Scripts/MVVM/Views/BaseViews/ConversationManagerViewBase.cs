@@ -4,6 +4,7 @@ using UniRx;
 using UnityEngine;
 using GameDataEditor;
 
+using uFrame.MVVM.Attributes;
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.MVVM.Views;

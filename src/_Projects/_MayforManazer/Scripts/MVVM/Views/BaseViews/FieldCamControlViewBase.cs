@@ -3,6 +3,7 @@ using System;
 using UniRx;
 using UnityEngine;
 
+using uFrame.MVVM.Attributes;
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.MVVM.Views;

@@ -3,7 +3,6 @@ namespace Welravia {
     using uFrame.MVVM;
     using uFrame.Kernel;
     using uFrame.IOC;
-    using uFrame.Attributes;
     using UnityEngine;
     using System;
     using uFrame.MVVM.ViewModels;

@@ -3,7 +3,6 @@ namespace Welravia {
     using UniRx;
     using uFrame.MVVM;
     using uFrame.Kernel;
-    using uFrame.Attributes;
     using UnityEngine;
     using System;
     using System.Linq;

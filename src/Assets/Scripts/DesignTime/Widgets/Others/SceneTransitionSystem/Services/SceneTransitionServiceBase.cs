@@ -2,7 +2,6 @@ namespace Welravia {
     using UniRx;
     using uFrame.MVVM;
     using uFrame.Kernel;
-    using uFrame.Attributes;
     using UnityEngine;
     
     

@@ -6,7 +6,6 @@ namespace Welravia {
     using uFrame.MVVM.Views;
     using uFrame.IOC;
     using Welravia;
-    using uFrame.Attributes;
     using uFrame.Kernel;
     using UnityEngine;
     using UnityEngine.UI;

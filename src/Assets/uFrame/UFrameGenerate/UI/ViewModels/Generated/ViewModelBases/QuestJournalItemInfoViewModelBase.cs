@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using uFrame.Kernel;
 using uFrame.MVVM.ViewModels;
 using Welravia;
-using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.Kernel.Serialization;
 

@@ -1,7 +1,6 @@
 using uFrame.Kernel;
 using uFrame.MVVM.ViewModels;
 using Welravia;
-using uFrame.Attributes;
 using uFrame.IOC;
 using uFrame.Kernel.Serialization;
 

@@ -5,6 +5,7 @@ using System;
 using System.Security.Cryptography;
 using uFrame.IOC;
 using uFrame.Kernel.Serialization;
+using uFrame.MVVM.Attributes;
 using uFrame.MVVM.Bindings;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Views;

@@ -12,7 +12,6 @@ using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using uFrame.Attributes;
 using uFrame.Kernel;
 using uFrame.MVVM;
 using UniRx;
