@@ -1,0 +1,93 @@
+// Replacement for uFrame MVVM views: ViewBase binds to its view model once the kernel is loaded (resolved by its
+// identifier, or created by the view model's controller), ViewComponent reaches the view beside it.
+using System;
+using System.Linq;
+using uFrame.Kernel;
+using uFrame.MVVM.ViewModels;
+using UnityEngine;
+
+namespace uFrame.MVVM.Views
+{
+    public class ViewBase : uFrameComponent
+    {
+        [SerializeField] private string _Identifier;
+
+        public virtual string DefaultIdentifier => null;
+
+        public string Identifier
+        {
+            get => string.IsNullOrEmpty(_Identifier) ? DefaultIdentifier : _Identifier;
+            set => _Identifier = value;
+        }
+
+        public virtual Type ViewModelType => typeof(ViewModel);
+
+        public ViewModel ViewModelObject { get; set; }
+
+        public bool IsBound { get; private set; }
+
+        public virtual void Awake() { }
+
+        public override void KernelLoaded()
+        {
+            base.KernelLoaded();
+            if (!IsBound) SetupBindings();
+        }
+
+        /// <summary>Gets or creates the view model, lets the view initialize a view model it created, then binds.</summary>
+        internal void SetupBindings()
+        {
+            var container = uFrameKernel.Container;
+            container.Inject(this);
+            if (ViewModelObject == null)
+            {
+                var id = Identifier;
+                if (id != null) ViewModelObject = container.Resolve(ViewModelType, id) as ViewModel;
+                if (ViewModelObject == null)
+                {
+                    var controller = container.ControllerFor(ViewModelType);
+                    ViewModelObject = controller != null
+                        ? controller.Create(id ?? Guid.NewGuid().ToString())
+                        : (ViewModel)Activator.CreateInstance(ViewModelType, EventAggregator);
+                    InitializeViewModel(ViewModelObject);
+                }
+            }
+            IsBound = true;
+            PreBind();
+            Bind();
+            AfterBind();
+        }
+
+        protected virtual void InitializeViewModel(ViewModel model) { }
+
+        protected virtual void PreBind() { }
+
+        public virtual void Bind() { }
+
+        public virtual void AfterBind() { }
+
+        /// <summary>A view for the view model: the view type named after it (FooViewModel -> FooView) on a new
+        /// placeholder object, bound at once.</summary>
+        public ViewBase InstantiateView(ViewModel viewModel)
+        {
+            var name = viewModel.GetType().Name;
+            name = name.EndsWith("Model") ? name.Substring(0, name.Length - "Model".Length) : name + "View";
+            var viewType = viewModel.GetType().Assembly.GetTypes().First(t => t.Name == name && typeof(ViewBase).IsAssignableFrom(t));
+            var view = (ViewBase)GameObject.CreatePlaceholder(name).AddComponent(viewType);
+            view.ViewModelObject = viewModel;
+            view.SetupBindings();
+            return view;
+        }
+    }
+
+    public class ViewComponent : uFrameComponent
+    {
+        private ViewBase _view;
+
+        public ViewBase View
+        {
+            get => _view ?? (_view = GetComponent<ViewBase>());
+            set => _view = value;
+        }
+    }
+}
