@@ -25,6 +25,7 @@ namespace Welravia.Example
         {
             typeof(Jekyll_GameSystemLoader),
             typeof(SoundSystemLoader),
+            typeof(ExperimentJournalSceneLoader),
         };
 
         /// <summary>The GDE data file, shipped from src/Resources.</summary>

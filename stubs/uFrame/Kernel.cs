@@ -132,6 +132,7 @@ namespace uFrame.Kernel
         {
             Instance = this;
             DontDestroyOnLoad(gameObject);
+            if (GetComponent<SceneManagementService>() == null) gameObject.AddComponent<SceneManagementService>();
         }
 
         protected virtual void Start()
