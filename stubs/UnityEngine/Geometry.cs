@@ -4,6 +4,7 @@ namespace UnityEngine
     public struct Rect
     {
         public float x, y, width, height;
+        public bool Contains(Vector3 point) { return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height; }
 
         public Rect(float x, float y, float width, float height)
         {
