@@ -22,32 +22,31 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>
-    /// The playing tweens. It hooks itself on EngineLoop.Updating whenever a tween is made (EngineLoop.Reset clears
-    /// that event), and drops the tweens of a run whose frames went by without it (a reset engine).
-    /// </summary>
+    /// <summary>The playing tweens, moved on once a frame; a reset engine drops them.</summary>
     internal static class TweenManager
     {
         private static readonly List<Tween> _tweens = new List<Tween>();
-        private static int _lastFrame = -1;
+
+        static TweenManager()
+        {
+            EngineLoop.Updating += Tick;
+            EngineLoop.Resetting += Clear;
+        }
 
         internal static T Add<T>(T tween) where T : Tween
         {
-            int frame = Time.frameCount;
-            if (frame < _lastFrame || frame > _lastFrame + 1)
-            {
-                foreach (var old in _tweens)
-                {
-                    old.active = false;
-                    old.playing = false;
-                }
-                _tweens.Clear();
-            }
-            EngineLoop.Updating -= Tick;
-            EngineLoop.Updating += Tick;
-            _lastFrame = frame;
             _tweens.Add(tween);
             return tween;
+        }
+
+        private static void Clear()
+        {
+            foreach (var old in _tweens)
+            {
+                old.active = false;
+                old.playing = false;
+            }
+            _tweens.Clear();
         }
 
         internal static void Remove(Tween tween)
@@ -58,7 +57,6 @@ namespace DG.Tweening
         /// <summary>One frame: each playing tween moves on by the frame's delta time; tweens of destroyed targets die.</summary>
         private static void Tick()
         {
-            _lastFrame = Time.frameCount;
             float dt = Time.deltaTime;
             foreach (var t in _tweens.ToArray())
             {

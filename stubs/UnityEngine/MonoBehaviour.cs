@@ -171,6 +171,9 @@ namespace UnityEngine
         /// <summary>Runs once a frame after coroutines (the tween engine hooks in here).</summary>
         public static event Action Updating;
 
+        /// <summary>Runs at the start of Reset (the tween engine drops its tweens here).</summary>
+        public static event Action Resetting;
+
         internal static void Register(Behaviour b) { _behaviours.Add(b); }
         internal static void Unregister(Behaviour b) { _behaviours.Remove(b); }
 
@@ -247,11 +250,11 @@ namespace UnityEngine
         /// <summary>Destroys every object and resets time, prefs and scenes: a fresh engine for the next run.</summary>
         public static void Reset()
         {
+            Resetting?.Invoke();
             foreach (var root in GameObject.roots.ToArray()) root.DestroyNow();
             _behaviours.Clear();
             _scheduled.Clear();
             _destroys.Clear();
-            Updating = null;
             Time.Reset();
             PlayerPrefs.DeleteAll();
             SceneManagement.SceneManager.Reset();
