@@ -8,9 +8,7 @@ using UniRx;
 using TMPro;
 using GameDataEditor;
 using PixelCrushers.DialogueSystem;
-using Doozy.Engine.UI;
 using DG.Tweening;
-using DarkTonic.MasterAudio;
 
 namespace Welravia
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Video;
 using UniRx;
 using uFrame.Kernel;
 using GameDataEditor;

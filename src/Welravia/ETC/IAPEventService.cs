@@ -8,7 +8,6 @@ using uFrame.MVVM.Views;
 using GameDataEditor;
 using PixelCrushers.DialogueSystem;
 using System;
-using Doozy.Engine;
 using UnityEngine.Events;
 
 namespace  Welravia

@@ -8,7 +8,6 @@ using uFrame.MVVM.Views;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using UnityEngine.Rendering.PostProcessing;
 using System.Xml.Serialization;
 using System.Collections;
 

@@ -14,7 +14,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using SmoothMoves;
 using TMPro;
-using PathologicalGames;
 using Steamworks;
 
 namespace Welravia

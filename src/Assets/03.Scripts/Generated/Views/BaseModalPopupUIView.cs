@@ -4,7 +4,6 @@ namespace Welravia
     using UnityEngine.UI;
     using UnityEngine.Events;
     using UniRx;
-    using UniRx.Triggers;
     using TMPro;    
     using DG.Tweening;
     using GameDataEditor;

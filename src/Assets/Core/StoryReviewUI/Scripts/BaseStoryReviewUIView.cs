@@ -6,12 +6,10 @@ using uFrame.Kernel;
 using uFrame.MVVM;
 using UnityEngine.SceneManagement;
 using UniRx;
-using UniRx.Triggers;
 using uFrame.Kernel.Serialization;
 using TMPro;
 using System.Text;
 using PixelCrushers.DialogueSystem;
-using PixelCrushers.DialogueSystem.Lua;
 using UnityEngine.UI;
 using UnityEngine.Events;
 

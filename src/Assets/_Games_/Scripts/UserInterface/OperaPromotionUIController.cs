@@ -1,5 +1,4 @@
 using SmoothMoves;
-using Spine.Unity;
 using UnityEngine;
 namespace Welravia{
 	    public class OperaPromotionUIController : OperaPromotionUIControllerBase {

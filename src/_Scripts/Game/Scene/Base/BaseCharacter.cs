@@ -1,7 +1,6 @@
 using GameDataEditor;
 using PixelCrushers.DialogueSystem;
 using PixelCrushers.DialogueSystem.TextMeshPro;
-using PixelCrushers.DialogueSystem.UnityGUI;
 using PolyNav;
 using UnityEngine;
 

@@ -6,10 +6,7 @@ using uFrame.IOC;
 using UniRx;
 using uFrame.MVVM;
 using PixelCrushers.DialogueSystem;
-using PixelCrushers.DialogueSystem.Lua;
 using UnityEngine.EventSystems;
-using DG.DeAudio;
-using MoreMountains.NiceVibrations;
 
 namespace Welravia
 {

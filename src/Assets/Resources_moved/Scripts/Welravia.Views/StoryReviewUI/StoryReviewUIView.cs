@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GameDataEditor;
 using Welravia;
 using PixelCrushers.DialogueSystem;
-using PixelCrushers.DialogueSystem.Lua;
 using TMPro;
 using uFrame.Kernel;
 using uFrame.MVVM;

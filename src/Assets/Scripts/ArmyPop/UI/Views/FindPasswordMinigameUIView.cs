@@ -6,7 +6,6 @@ using UnityEngine.Events;
 using UnityEngine.Serialization;
 using DG.Tweening;
 using TMPro;
-using DarkTonic.MasterAudio;
 using uFrame.Kernel;
 using uFrame.MVVM;
 using uFrame.MVVM.Bindings;

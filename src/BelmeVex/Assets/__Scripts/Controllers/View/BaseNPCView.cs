@@ -1,6 +1,5 @@
 namespace Welravia
 {
-    using Shared.SimpleIso;
     using uFrame.IOC;
     using uFrame.Kernel;
     using System;
@@ -11,9 +10,7 @@ namespace Welravia
     using UniRx;
     using TMPro;
     using PixelCrushers.DialogueSystem;
-    using SuperTiled2Unity;
     using SmoothMoves;
-    using MEC;
     using GameDataEditor;
 
     public class BaseNPCView : BaseNPCViewBase

@@ -1,6 +1,5 @@
 namespace Welravia
 {
-    using Shared.SimpleIso;
     using uFrame.IOC;
     using uFrame.Kernel;
     using System;
@@ -11,9 +10,6 @@ namespace Welravia
     using UniRx;
     using TMPro;
     using PixelCrushers.DialogueSystem;
-    using SuperTiled2Unity;
-    using PathologicalGames;
-    using MEC;
 
     [RequireComponent(typeof(IsoObject))]
     public class BaseObjectView : BaseObjectViewBase, IObjectPoolingAble

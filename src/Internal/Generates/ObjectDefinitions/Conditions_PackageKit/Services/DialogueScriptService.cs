@@ -5,7 +5,6 @@ using uFrame.Kernel;
 using uFrame.MVVM;
 using uFrame.MVVM.ViewModels;
 using UnityEngine;
-using UnityEngine.Assertions;
 using PixelCrushers.DialogueSystem;
 using UniRx;
 using Object = UnityEngine.Object;

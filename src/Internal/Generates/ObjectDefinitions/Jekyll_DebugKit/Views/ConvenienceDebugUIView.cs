@@ -14,7 +14,6 @@ using Image = UnityEngine.UI.Image;
 using UnityEngine.EventSystems;
 using PixelCrushers;
 using PixelCrushers.DialogueSystem;
-using PixelCrushers.DialogueSystem.DialogueEditor;
 using UniRx;
 using uFrame.MVVM.ViewModels;
 using System.Runtime.CompilerServices;

@@ -1,7 +1,6 @@
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
 using DG.Tweening;
-using MEC;
 using uFrame.Kernel;
 using uFrame.MVVM.Bindings;
 using UniRx;

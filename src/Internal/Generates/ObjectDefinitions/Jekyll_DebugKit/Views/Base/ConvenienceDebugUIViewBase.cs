@@ -10,7 +10,6 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using PixelCrushers;
 using PixelCrushers.DialogueSystem;
-using PixelCrushers.DialogueSystem.DialogueEditor;
 using uFrame.MVVM.Views;
 using UniRx;
 using uFrame.Kernel.Serialization;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PixelCrushers.DialogueSystem.SequencerCommands;
-using MEC;
 using UnityEngine.UI;
 
 namespace PixelCrushers.DialogueSystem.SequencerCommands

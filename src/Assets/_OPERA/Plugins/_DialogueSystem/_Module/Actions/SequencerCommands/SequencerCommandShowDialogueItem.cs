@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using PixelCrushers.DialogueSystem.SequencerCommands;
-using MEC;
 using UnityEngine.UI;
 
 namespace PixelCrushers.DialogueSystem.SequencerCommands

@@ -1,9 +1,7 @@
 using GameDataEditor;
 using PixelCrushers;
 using PixelCrushers.DialogueSystem;
-using PixelCrushers.DialogueSystem.DialogueUI.SequenceCommands;
 using PixelCrushers.DialogueSystem.SequencerCommands;
-using PixelCrushers.DialogueSystem.Wrappers;
 using System;
 using System.Collections;
 using System.Collections.Generic;
