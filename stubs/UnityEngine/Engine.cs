@@ -9,6 +9,8 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
+        /// <summary>The frame time smoothed over frames: the frames are all one fixed step, so it is deltaTime.</summary>
+        public static float smoothDeltaTime => deltaTime;
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
@@ -41,8 +43,12 @@ namespace UnityEngine
 
         public static bool isDebugBuild => true;
 
+        /// <summary>The default logger: while its logEnabled is off, nothing is logged.</summary>
+        public static ILogger unityLogger { get; } = new Logger();
+
         private static void Write(LogType type, object message)
         {
+            if (!unityLogger.logEnabled) return;
             var text = message?.ToString() ?? "Null";
             if (Logged != null) Logged(text, type);
             else Console.WriteLine((type == LogType.Log ? "" : "[" + type + "] ") + text);
@@ -51,6 +57,7 @@ namespace UnityEngine
         public static void Log(object message) { Write(LogType.Log, message); }
         public static void Log(object message, Object context) { Write(LogType.Log, message); }
         public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
+        public static void LogFormat(Object context, string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
         public static void LogWarning(object message) { Write(LogType.Warning, message); }
         public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
         public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
@@ -60,6 +67,16 @@ namespace UnityEngine
         public static void LogException(Exception exception) { Write(LogType.Exception, exception); }
     }
 
+    public interface ILogger
+    {
+        bool logEnabled { get; set; }
+    }
+
+    internal sealed class Logger : ILogger
+    {
+        public bool logEnabled { get; set; } = true;
+    }
+
     public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
 
     public static class Application
@@ -67,6 +84,10 @@ namespace UnityEngine
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static string persistentDataPath => System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Welravia");
         public static string dataPath => AppContext.BaseDirectory;
+
+        /// <summary>A folder for files that may be thrown away; it exists once asked for.</summary>
+        public static string temporaryCachePath =>
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Welravia", "Cache")).FullName;
 
         /// <summary>The network is closed: a URL is recorded, never opened.</summary>
         public static readonly List<string> OpenedURLs = new List<string>();

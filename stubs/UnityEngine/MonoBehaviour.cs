@@ -186,6 +186,7 @@ namespace UnityEngine
                 b.started = true;
                 b.Call("Start");
             }
+            Collider2D.UpdateTriggers();
             foreach (var b in _behaviours.ToArray())
             {
                 if (b.destroyed || !b.isActiveAndEnabled || !b.started) continue;

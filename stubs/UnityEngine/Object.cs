@@ -113,6 +113,8 @@ namespace UnityEngine
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal readonly List<Component> components = new List<Component>();
         internal bool isPlaceholder;
+        /// <summary>A prefab asset (Resources): kept inactive and out of the scenes; its copies are active.</summary>
+        internal bool isAsset;
         internal string sceneName;
         private bool _activeSelf = true;
 
@@ -204,6 +206,12 @@ namespace UnityEngine
                 .SelectMany(g => g.components.Where(x => !x.destroyed).OfType<T>()).ToArray();
         }
 
+        public void GetComponentsInChildren<T>(List<T> results)
+        {
+            results.Clear();
+            results.AddRange(GetComponentsInChildren<T>());
+        }
+
         public T GetComponentInParent<T>()
         {
             for (var t = transform; t != null; t = t.parent)
@@ -254,7 +262,7 @@ namespace UnityEngine
             var map = new Dictionary<object, object> { [this] = copy, [transform] = copy.transform };
             CopyInto(copy, map);
             foreach (var c in copy.SelfAndDescendants().SelectMany(g => g.components).ToArray()) c.RemapReferences(map);
-            copy.SetActive(_activeSelf);
+            copy.SetActive(_activeSelf || isAsset);
             return copy;
         }
 
@@ -342,7 +350,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A placeholder's null serialized fields of component or GameObject type get blank children.</summary>
+        /// <summary>A placeholder's null serialized fields of component or GameObject type get blank children, and
+        /// those of an asset type (sprite, clip, material, mixer...) get a blank asset named after the field.</summary>
         internal void FillSerializedFields()
         {
             foreach (var f in SerializedFields())
@@ -355,6 +364,13 @@ namespace UnityEngine
                 {
                     var child = GameObject.CreatePlaceholder(f.Name, transform);
                     f.SetValue(this, ft == typeof(Transform) ? child.transform : child.GetComponent(ft));
+                }
+                else if (typeof(Object).IsAssignableFrom(ft) && ft != typeof(Object) && !ft.IsAbstract && !typeof(Component).IsAssignableFrom(ft)
+                    && ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                {
+                    var asset = (Object)Activator.CreateInstance(ft, true);
+                    asset.name = f.Name;
+                    f.SetValue(this, asset);
                 }
             }
         }
