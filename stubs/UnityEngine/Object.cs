@@ -113,6 +113,8 @@ namespace UnityEngine
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal readonly List<Component> components = new List<Component>();
         internal bool isPlaceholder;
+        /// <summary>A prefab asset (Resources): kept inactive and out of the scenes; its copies are active.</summary>
+        internal bool isAsset;
         internal string sceneName;
         private bool _activeSelf = true;
 
@@ -176,6 +178,8 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             if (type == typeof(RectTransform)) return RectTransform.Ensure(this);
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (var t in r.types) if (!t.IsAbstract && components.All(x => x.destroyed || !t.IsInstanceOfType(x))) AddComponent(t);
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
@@ -202,6 +206,12 @@ namespace UnityEngine
         {
             return SelfAndDescendants().Where(g => includeInactive || g.activeInHierarchy)
                 .SelectMany(g => g.components.Where(x => !x.destroyed).OfType<T>()).ToArray();
+        }
+
+        public void GetComponentsInChildren<T>(List<T> results)
+        {
+            results.Clear();
+            results.AddRange(GetComponentsInChildren<T>());
         }
 
         public T GetComponentInParent<T>()
@@ -254,7 +264,7 @@ namespace UnityEngine
             var map = new Dictionary<object, object> { [this] = copy, [transform] = copy.transform };
             CopyInto(copy, map);
             foreach (var c in copy.SelfAndDescendants().SelectMany(g => g.components).ToArray()) c.RemapReferences(map);
-            copy.SetActive(_activeSelf);
+            copy.SetActive(_activeSelf || isAsset);
             return copy;
         }
 
@@ -342,7 +352,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A placeholder's null serialized fields of component or GameObject type get blank children.</summary>
+        /// <summary>A placeholder's null serialized fields of component or GameObject type get blank children, and
+        /// those of an asset type (sprite, clip, material, mixer...) get a blank asset named after the field.</summary>
         internal void FillSerializedFields()
         {
             foreach (var f in SerializedFields())
@@ -355,6 +366,13 @@ namespace UnityEngine
                 {
                     var child = GameObject.CreatePlaceholder(f.Name, transform);
                     f.SetValue(this, ft == typeof(Transform) ? child.transform : child.GetComponent(ft));
+                }
+                else if (typeof(Object).IsAssignableFrom(ft) && ft != typeof(Object) && !ft.IsAbstract && !typeof(Component).IsAssignableFrom(ft)
+                    && ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                {
+                    var asset = (Object)Activator.CreateInstance(ft, true);
+                    asset.name = f.Name;
+                    f.SetValue(this, asset);
                 }
             }
         }
