@@ -896,7 +896,7 @@ public static class MMTools
         GameObject instancedGo = null;
         string charName = string.Equals(objName, "Player") ? DialogueLua.GetActorField("Player", "CharacterType").AsString : objName;
 
-        ObjectStatus statusType = DialogueManager.MasterDatabase.GetActor(charName) == null ? ObjectStatus.StatusA : MMTools.ConvertStringToEnum<ObjectStatus>(DialogueLua.GetActorField(charName, "Status").AsString);
+        ObjectStatus statusType = DialogueManager.MasterDatabase.GetActor(charName) == null ? ObjectStatus.Status_1 : MMTools.ConvertStringToEnum<ObjectStatus>(DialogueLua.GetActorField(charName, "Status").AsString);
 
         string statusKey = charName + "_" + ((int)statusType-1);
         var statusData = new GDEGame_ObjectStatusDataData(statusKey);

@@ -335,7 +335,7 @@ namespace Welravia
 
         void SetPlayerCharacterType()
         {
-            if (_levelScene.Settings != null && _levelScene.Settings.playerCharacterType != LevelSceneCharacterType.NotDefined)
+            if (_levelScene.Settings != null && _levelScene.Settings.playerCharacterType != FellowName.NotDefined)
             {
                 this.Publish(new SetPlayerCharacterTypeCommand() { CharacterType = _levelScene.Settings.playerCharacterType });
             }

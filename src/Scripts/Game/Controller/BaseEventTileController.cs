@@ -1,0 +1,17 @@
+using uFrame.MVVM;
+using UnityEngine;
+
+namespace Welravia
+{
+    public class BaseEventTileController : BaseEventTileControllerBase
+    {
+        public BaseEventTileController()
+        {
+        }
+
+        protected override ObjectType GetObjectType(BaseObjectViewModel viewModel)
+        {
+            return ObjectType.Tile;
+        }
+    }
+}

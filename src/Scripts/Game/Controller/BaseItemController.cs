@@ -1,0 +1,17 @@
+using uFrame.MVVM;
+using UnityEngine;
+
+namespace Welravia
+{
+    public class BaseItemController : BaseItemControllerBase
+    {
+        public BaseItemController()
+        {
+        }
+
+        protected override ObjectType GetObjectType(BaseObjectViewModel viewModel)
+        {
+            return ObjectType.Item;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Welravia
+{
+    /// <summary>
+    /// The kind of a portal (BasePortalViewModel.Type). No code names a value yet.
+    /// </summary>
+    public enum PortalType
+    {
+    }
+}

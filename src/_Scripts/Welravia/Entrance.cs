@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Welravia
+{
+    /// <summary>
+    /// An entrance of a level ("_GameSceneRoot/Field/Position/Entrances/..."): the player placed there faces its direction.
+    /// </summary>
+    public class Entrance : MonoBehaviour
+    {
+        public ObjectDirection direction;
+    }
+}
