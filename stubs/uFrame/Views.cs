@@ -89,5 +89,7 @@ namespace uFrame.MVVM.Views
             get => _view ?? (_view = GetComponent<ViewBase>());
             set => _view = value;
         }
+
+        public virtual void Awake() { }
     }
 }

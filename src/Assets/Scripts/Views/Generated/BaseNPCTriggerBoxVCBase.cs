@@ -6,9 +6,6 @@ using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Views;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Strings = uFrame.Kernel.Serialization.Strings;
-using ConditionType = uFrame.IOC.ConditionType;
-using ViewFactory = uFrame.MVVM.Services.ViewFactory;
 
 namespace Welravia
 {
