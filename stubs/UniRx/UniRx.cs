@@ -44,4 +44,14 @@ namespace UniRx
         }
 
     }
+
+    /// <summary>Disposes every member with itself; a member added after that is disposed at once.</summary>
+    public sealed class CompositeDisposable : IDisposable
+    {
+        private readonly System.Reactive.Disposables.CompositeDisposable _inner = new System.Reactive.Disposables.CompositeDisposable();
+
+        public void Add(IDisposable item) { _inner.Add(item); }
+
+        public void Dispose() { _inner.Dispose(); }
+    }
 }

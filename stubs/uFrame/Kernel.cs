@@ -29,7 +29,7 @@ namespace uFrame.Kernel
 
     public interface IDisposableContainer
     {
-        ICollection<IDisposable> Disposer { get; }
+        UniRx.CompositeDisposable Disposer { get; set; }
     }
 
     public interface ISystemService
@@ -50,9 +50,13 @@ namespace uFrame.Kernel
     /// <summary>A MonoBehaviour joined to the kernel: it publishes and receives events and is told when the kernel is loaded.</summary>
     public class uFrameComponent : MonoBehaviour, IDisposableContainer
     {
-        private readonly List<IDisposable> _disposer = new List<IDisposable>();
+        private UniRx.CompositeDisposable _disposer;
 
-        public ICollection<IDisposable> Disposer => _disposer;
+        public UniRx.CompositeDisposable Disposer
+        {
+            get => _disposer ?? (_disposer = new UniRx.CompositeDisposable());
+            set => _disposer = value;
+        }
 
         public IEventAggregator EventAggregator
         {
@@ -83,8 +87,7 @@ namespace uFrame.Kernel
 
         protected virtual void OnDestroy()
         {
-            foreach (var d in _disposer.ToArray()) d.Dispose();
-            _disposer.Clear();
+            _disposer?.Dispose();
         }
     }
 

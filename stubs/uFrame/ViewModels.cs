@@ -132,7 +132,7 @@ namespace uFrame.MVVM.ViewModels
 
     public abstract class ViewModel : IDisposableContainer, IDisposable
     {
-        private readonly List<IDisposable> _disposer = new List<IDisposable>();
+        private UniRx.CompositeDisposable _disposer;
         private List<ViewModelCommandInfo> _commands;
         private List<ViewModelPropertyInfo> _properties;
 
@@ -144,7 +144,11 @@ namespace uFrame.MVVM.ViewModels
 
         public IEventAggregator Aggregator { get; set; }
         public string Identifier { get; set; }
-        public ICollection<IDisposable> Disposer => _disposer;
+        public UniRx.CompositeDisposable Disposer
+        {
+            get => _disposer ?? (_disposer = new UniRx.CompositeDisposable());
+            set => _disposer = value;
+        }
 
         public List<ViewModelCommandInfo> Commands
         {
@@ -180,8 +184,7 @@ namespace uFrame.MVVM.ViewModels
 
         public virtual void Dispose()
         {
-            foreach (var d in _disposer.ToArray()) d.Dispose();
-            _disposer.Clear();
+            _disposer?.Dispose();
         }
     }
 
