@@ -1,0 +1,46 @@
+namespace Welravia
+{
+    using System;
+    using UnityEngine;
+    using uFrame.MVVM.ViewModels;
+    using uFrame.MVVM.Views;
+    
+    
+    public class OperaPromotionUIViewBase : BasePopupUIView
+    {
+        
+        public override string DefaultIdentifier
+        {
+            get
+            {
+                return base.DefaultIdentifier;
+            }
+        }
+        
+        public override System.Type ViewModelType
+        {
+            get
+            {
+                return typeof(OperaPromotionUIViewModel);
+            }
+        }
+        
+        public OperaPromotionUIViewModel OperaPromotionUI
+        {
+            get
+            {
+                return ((OperaPromotionUIViewModel)(ViewModelObject));
+            }
+        }
+        
+        protected override void InitializeViewModel(ViewModel model)
+        {
+            base.InitializeViewModel(model);
+        }
+        
+        public override void Bind()
+        {
+            base.Bind();
+        }
+    }
+}

@@ -1,0 +1,46 @@
+namespace Welravia
+{
+    using System;
+    using UnityEngine;
+    using uFrame.MVVM.ViewModels;
+    using uFrame.MVVM.Views;
+    
+    
+    public class JournalUIViewBase : BasePopupUIView
+    {
+        
+        public override string DefaultIdentifier
+        {
+            get
+            {
+                return base.DefaultIdentifier;
+            }
+        }
+        
+        public override System.Type ViewModelType
+        {
+            get
+            {
+                return typeof(JournalUIViewModel);
+            }
+        }
+        
+        public JournalUIViewModel JournalUI
+        {
+            get
+            {
+                return ((JournalUIViewModel)(ViewModelObject));
+            }
+        }
+        
+        protected override void InitializeViewModel(ViewModel model)
+        {
+            base.InitializeViewModel(model);
+        }
+        
+        public override void Bind()
+        {
+            base.Bind();
+        }
+    }
+}

@@ -1,0 +1,38 @@
+namespace Welravia
+{
+    using System;
+    using UnityEngine;
+    using uFrame.MVVM.ViewModels;
+    using uFrame.MVVM.Views;
+    
+    
+    public class StreamerWarningPopupViewBase : BasePopupUIView
+    {
+        
+        public override string DefaultIdentifier
+        {
+            get
+            {
+                return base.DefaultIdentifier;
+            }
+        }
+        
+        public override System.Type ViewModelType
+        {
+            get
+            {
+                return typeof(BasePopupUIViewModel);
+            }
+        }
+        
+        protected override void InitializeViewModel(ViewModel model)
+        {
+            base.InitializeViewModel(model);
+        }
+        
+        public override void Bind()
+        {
+            base.Bind();
+        }
+    }
+}
