@@ -4,8 +4,6 @@ using System ;
  using GameDataEditor;
  using PixelCrushers.DialogueSystem;
  using TMPro;
- using UIEventHandlerView;
- using UIStates;
  using uFrame.IOC;
  using uFrame.MVVM.Bindings;
  using UnityEngine;

@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using uFrame.Kernel;
+using uFrame.MVVM.ViewModels;
+using Welravia;
+using uFrame.IOC;
+using uFrame.Kernel.Serialization;
+
+
+namespace Welravia {
+    public class PuzzleMinigameUIViewModelBase : BasePopupUIViewModel {
+        
+       
+        public PuzzleMinigameUIViewModelBase (uFrame.Kernel.IEventAggregator aggregator) : 
+                base(aggregator) {
+        }
+        
+        public override void Bind() {
+            base.Bind();
+        }
+
+        public override void Read(uFrame.Kernel.Serialization.ISerializerStream stream)
+		{
+			base.Read(stream);
+		}
+
+        public override void Write(uFrame.Kernel.Serialization.ISerializerStream stream)
+		{
+			base.Write(stream);
+		}
+
+        protected override void FillCommands(System.Collections.Generic.List<uFrame.MVVM.ViewModels.ViewModelCommandInfo> list)
+		{
+			base.FillCommands(list);
+		}
+
+        protected override void FillProperties(System.Collections.Generic.List<uFrame.MVVM.ViewModels.ViewModelPropertyInfo> list)
+		{
+			base.FillProperties(list);
+		}
+
+    }
+}

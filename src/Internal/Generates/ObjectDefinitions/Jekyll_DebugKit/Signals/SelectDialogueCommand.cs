@@ -1,0 +1,9 @@
+using uFrame.MVVM.ViewModels;
+
+namespace Welravia
+{
+	public class SelectDialogueCommand : ViewModelCommand
+	{
+        public SelectDialogueCommand() { }
+	}
+}

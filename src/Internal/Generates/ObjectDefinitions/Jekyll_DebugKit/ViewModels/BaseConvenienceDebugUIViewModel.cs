@@ -1,0 +1,10 @@
+using uFrame.MVVM.ViewModels;
+using uFrame.Kernel;
+
+namespace Welravia
+{
+    public class BaseConvenienceDebugUIViewModel : BaseConvenienceDebugUIViewModelBase
+    {
+        public BaseConvenienceDebugUIViewModel(IEventAggregator aggregator) : base(aggregator) { }
+    }
+}

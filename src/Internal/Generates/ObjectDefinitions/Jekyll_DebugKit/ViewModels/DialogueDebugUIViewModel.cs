@@ -1,0 +1,10 @@
+using uFrame.MVVM.ViewModels;
+using uFrame.Kernel;
+
+namespace Welravia
+{
+    public class DialogueDebugUIViewModel : DialogueDebugUIViewModelBase
+    {
+        public DialogueDebugUIViewModel(IEventAggregator aggregator) : base(aggregator) { }
+    }
+}

@@ -1,0 +1,10 @@
+using uFrame.MVVM.ViewModels;
+using uFrame.Kernel;
+
+namespace Welravia
+{
+    public class LevelSelectionDebugUIViewModel : LevelSelectionDebugUIViewModelBase
+    {
+        public LevelSelectionDebugUIViewModel(IEventAggregator aggregator) : base(aggregator) { }
+    }
+}

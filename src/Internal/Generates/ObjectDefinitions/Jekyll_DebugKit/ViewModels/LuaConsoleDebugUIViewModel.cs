@@ -1,0 +1,10 @@
+using uFrame.MVVM.ViewModels;
+using uFrame.Kernel;
+
+namespace Welravia
+{
+    public class LuaConsoleDebugUIViewModel : LuaConsoleDebugUIViewModelBase
+    {
+        public LuaConsoleDebugUIViewModel(IEventAggregator aggregator) : base(aggregator) { }
+    }
+}

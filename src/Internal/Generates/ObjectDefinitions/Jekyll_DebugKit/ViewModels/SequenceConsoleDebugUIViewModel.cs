@@ -1,0 +1,10 @@
+using uFrame.MVVM.ViewModels;
+using uFrame.Kernel;
+
+namespace Welravia
+{
+    public class SequenceConsoleDebugUIViewModel : SequenceConsoleDebugUIViewModelBase
+    {
+        public SequenceConsoleDebugUIViewModel(IEventAggregator aggregator) : base(aggregator) { }
+    }
+}
