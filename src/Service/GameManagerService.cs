@@ -3,6 +3,7 @@ using UnityEngine;
 using uFrame.Kernel;
 using System;
 using System.Collections.Generic;
+using uFrame.MVVM.Services;
 using UnityEngine.Events;
 using UniRx;
 

@@ -78,6 +78,11 @@ namespace uFrame.MVVM.Bindings
             return ViewBindings.Disposable(() => button.onClick.RemoveListener(listener)).DisposeWith(view);
         }
 
+        public static IDisposable BindButtonToCommand<T>(this uFrameComponent view, Button button, Signal<T> command) where T : ViewModelCommand, new()
+        {
+            return view.BindButtonToHandler(button, () => command.OnNext(new T()));
+        }
+
         public static IDisposable BindToggleToHandler(this uFrameComponent view, Toggle toggle, Action<bool> handler)
         {
             UnityEngine.Events.UnityAction<bool> listener = v => handler(v);

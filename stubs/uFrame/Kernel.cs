@@ -42,6 +42,8 @@ namespace uFrame.Kernel
     public static class uFrameKernelExtensions
     {
         public static void Publish(this MonoBehaviour behaviour, object eventMessage) { uFrameKernel.EventAggregator.Publish(eventMessage); }
+
+        public static IObservable<TEvent> OnEvent<TEvent>(this MonoBehaviour behaviour) { return uFrameKernel.EventAggregator.GetEvent<TEvent>(); }
     }
 
     public class SystemsLoadedEvent { public uFrameKernel Kernel { get; set; } }
@@ -67,6 +69,8 @@ namespace uFrame.Kernel
         public IObservable<TEvent> OnEvent<TEvent>() { return uFrameKernel.EventAggregator.GetEvent<TEvent>(); }
 
         public void Publish(object eventMessage) { uFrameKernel.EventAggregator.Publish(eventMessage); }
+
+        public void Publish<TEvent>() where TEvent : new() { Publish(new TEvent()); }
 
         protected virtual void Start()
         {

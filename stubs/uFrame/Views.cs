@@ -93,3 +93,18 @@ namespace uFrame.MVVM.Views
         public virtual void Awake() { }
     }
 }
+
+namespace uFrame.MVVM.Services
+{
+    using uFrame.MVVM.Views;
+
+    public static class ViewService
+    {
+        /// <summary>The view model of a view, bound first if the view has not bound yet.</summary>
+        public static ViewModel FetchViewModel(ViewBase view)
+        {
+            if (!view.IsBound) view.SetupBindings();
+            return view.ViewModelObject;
+        }
+    }
+}

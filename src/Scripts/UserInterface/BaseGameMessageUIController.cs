@@ -1,5 +1,6 @@
 using DG.Tweening;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using UnityEngine;
 using UnityEngine.UI;
 

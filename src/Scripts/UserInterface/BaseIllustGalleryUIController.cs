@@ -1,6 +1,7 @@
 using GameDataEditor;
 using UnityEngine.UI;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 
 namespace Welravia
 {

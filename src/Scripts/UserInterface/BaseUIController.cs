@@ -1,3 +1,4 @@
+using uFrame.MVVM.Services;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using uFrame.MVVM;

@@ -1,4 +1,5 @@
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using UnityEngine;
 
 namespace Welravia

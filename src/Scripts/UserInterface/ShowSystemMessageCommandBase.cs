@@ -1,5 +1,6 @@
 using UnityEngine;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 
 namespace Welravia
 {

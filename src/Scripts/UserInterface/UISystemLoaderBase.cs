@@ -3,6 +3,7 @@ using uFrame.Kernel;
 using uFrame.MVVM;
 using uFrame.MVVM.ViewModels;
 using UnityEngine;
+using uFrame.MVVM.Services;
 
 namespace Welravia
 {

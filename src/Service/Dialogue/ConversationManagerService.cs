@@ -1,4 +1,5 @@
 using uFrame.IOC;
+using uFrame.MVVM.Services;
 using uFrame.Kernel;
 using System;
 using UnityEngine.Events;

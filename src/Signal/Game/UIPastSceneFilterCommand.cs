@@ -1,6 +1,7 @@
 namespace Welravia
 {
     using System;
+    using uFrame.MVVM.Services;
     using uFrame.Kernel;
     using UnityEngine.Events;
     using uFrame.Json;

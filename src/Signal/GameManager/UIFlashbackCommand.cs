@@ -1,5 +1,6 @@
 namespace Welravia
 {
+    using uFrame.MVVM.Services;
     using uFrame.Kernel;
     using UnityEngine.Events;
     using uFrame.Json;

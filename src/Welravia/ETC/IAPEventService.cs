@@ -3,6 +3,7 @@ using UnityEngine;
 using uFrame.Kernel;
 using uFrame.IOC;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Views;
 using GameDataEditor;

@@ -3,11 +3,13 @@ using UnityEngine;
 using uFrame.Kernel;
 using uFrame.IOC;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Views;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using uFrame.MVVM.Services;
 using System.Xml.Serialization;
 using System.Collections;
 

@@ -1,5 +1,6 @@
 using uFrame.IOC;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using UnityEngine;
 using UniRx;
 

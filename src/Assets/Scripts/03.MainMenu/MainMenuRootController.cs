@@ -1,6 +1,7 @@
 using System;
 using uFrame.IOC;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using UnityEngine;
 using UniRx;
 

@@ -1,6 +1,7 @@
 using uFrame.IOC;
 using uFrame.Json;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using UnityEngine;
 using UniRx;
 

@@ -9,6 +9,7 @@ using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.MVVM;
 using uFrame.MVVM.Bindings;
+using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 
 namespace Welravia 

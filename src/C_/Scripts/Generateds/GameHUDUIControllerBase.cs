@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UniRx;
 using UnityEngine;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using uFrame.Kernel;
 using uFrame.MVVM.ViewModels;
 using uFrame.IOC;

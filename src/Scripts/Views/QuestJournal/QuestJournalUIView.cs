@@ -10,6 +10,7 @@ using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.MVVM;
 using uFrame.MVVM.Bindings;
+using uFrame.MVVM.Services;
 using UnityEngine;
 using UnityEngine.UI;
 using SmoothMoves;

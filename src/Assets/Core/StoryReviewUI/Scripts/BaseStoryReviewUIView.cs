@@ -8,6 +8,7 @@ using UnityEngine.SceneManagement;
 using UniRx;
 using uFrame.Kernel.Serialization;
 using TMPro;
+using uFrame.MVVM.Services;
 using System.Text;
 using PixelCrushers.DialogueSystem;
 using UnityEngine.UI;

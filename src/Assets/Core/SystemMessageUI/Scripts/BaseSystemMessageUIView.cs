@@ -6,6 +6,7 @@ using UnityEngine.SceneManagement;
 using UniRx;
 using uFrame.Kernel.Serialization;
 using TMPro;
+using uFrame.MVVM.Services;
 namespace Welravia {
     public class BaseSystemMessageUIView : BaseSystemMessageUIViewBase
     {

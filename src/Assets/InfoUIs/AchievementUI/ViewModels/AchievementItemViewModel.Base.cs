@@ -4,6 +4,7 @@ using uFrame.Kernel.Serialization;
 using uFrame.MVVM;
 using uFrame.MVVM.ViewModels;
 using System.Collections.Generic;
+using uFrame.MVVM.Services;
 
 
 namespace Welravia

@@ -3,6 +3,7 @@ using uFrame.Kernel;
 using uFrame.Kernel.Serialization;
 using uFrame.MVVM;
 using uFrame.MVVM.ViewModels;
+using uFrame.MVVM.Services;
 
 
 namespace Welravia

@@ -5,6 +5,7 @@ using UniRx;
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 
 namespace Welravia{

@@ -3,6 +3,7 @@ using uFrame.Json;
 using UnityEngine.Events;
 using uFrame.MVVM;
 using uFrame.Kernel;
+using uFrame.MVVM.Services;
 using UnityEngine;
 
 namespace Welravia{

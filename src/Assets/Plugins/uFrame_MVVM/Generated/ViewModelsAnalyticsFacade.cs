@@ -4,6 +4,7 @@ using UnityEngine.Events;
 using uFrame.MVVM;
 using uFrame.IOC;
 using uFrame.Kernel;
+using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 
 namespace Welravia{

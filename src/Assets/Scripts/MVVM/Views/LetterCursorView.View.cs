@@ -1,5 +1,6 @@
 using System;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using UniRx;
 using UnityEngine;
 

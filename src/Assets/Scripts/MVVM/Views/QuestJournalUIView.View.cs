@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using UniRx;
 using UnityEngine;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
+using uFrame.MVVM.Services;
 using uFrame.Kernel;
 using uFrame.MVVM.Bindings;
 using uFrame.MVVM;

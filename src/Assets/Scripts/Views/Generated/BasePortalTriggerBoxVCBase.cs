@@ -1,6 +1,7 @@
 using System.Linq;
 using uFrame.Kernel;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using uFrame.IOC;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Views;

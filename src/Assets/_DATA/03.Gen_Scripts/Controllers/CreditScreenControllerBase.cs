@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using uFrame.IOC;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using UnityEngine;
 
 namespace Welravia

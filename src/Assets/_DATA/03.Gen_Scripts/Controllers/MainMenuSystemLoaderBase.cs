@@ -1,6 +1,7 @@
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Views;
 namespace Welravia

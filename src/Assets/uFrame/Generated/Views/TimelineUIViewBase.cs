@@ -8,7 +8,9 @@ namespace Welravia {
     using uFrame.MVVM.Attributes;
     using UniRx;
     using uFrame.MVVM.Bindings;
+    using uFrame.MVVM.Services;
     using UnityEngine.UI;
+    using uFrame.MVVM.Services;
     using Welravia;
     
     public class TimelineUIViewBase : BasePopupUIView {

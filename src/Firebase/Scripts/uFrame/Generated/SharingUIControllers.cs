@@ -1,6 +1,6 @@
 using uFrame.Kernel;
 using uFrame.MVVM;
-using OTBehaviours ;
+using uFrame.MVVM.Services;
 using UnityEngine;
 using PixelCrushers.DialogueSystem;
 

@@ -1,8 +1,8 @@
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
-using OTBehaviours ;
 using UnityEngine;
 using PixelCrushers.DialogueSystem;
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using uFrame.MVVM;
 using uFrame.Kernel;
+using uFrame.MVVM.Services;
 using UniRx;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;

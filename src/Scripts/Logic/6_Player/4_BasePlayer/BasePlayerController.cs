@@ -5,6 +5,7 @@ using uFrame.Kernel;
 using uFrame.IOC;
 using UniRx;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 
 using UnityEngine;

@@ -9,6 +9,7 @@ using Welravia;
 using uFrame.Kernel;
 using uFrame.MVVM;
 using uFrame.MVVM.ViewModels;
+using uFrame.MVVM.Services;
 using uFrame.MVVM.Bindings;
 using UniRx;
 using TMPro;

@@ -1,6 +1,7 @@
 using System;
 using UniRx;
 using uFrame.Kernel;
+using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM;
 using uFrame.IOC;

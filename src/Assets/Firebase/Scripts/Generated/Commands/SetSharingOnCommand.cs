@@ -1,6 +1,8 @@
 using UnityEngine;
 using uFrame.Kernel;
+using uFrame.MVVM.Services;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using uFrame.IOC;
 using uFrame.Json;
 

@@ -6,7 +6,7 @@ using uFrame.MVVM.ViewModels;
 using uFrame.IOC;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Lunari.Tile.View;using Lunari.Tile;using Welravia;using RoomInfo = Welravia.RoomInfo;using uFrame.Attributes;namespace Welravia
+using Welravia;namespace Welravia
 {
     public class HintUIViewBase : BaseUIView
     {

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using DG.Tweening;
 using uFrame.Kernel;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 using UnityEngine;
 using PixelCrushers.DialogueSystem;

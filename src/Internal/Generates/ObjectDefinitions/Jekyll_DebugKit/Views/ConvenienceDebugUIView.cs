@@ -5,6 +5,7 @@ using DG.Tweening;
 using GameDataEditor;
 using uFrame.Kernel;
 using uFrame.MVVM.Bindings;
+using uFrame.MVVM.Services;
 using uFrame.MVVM.Views;
 using UnityEngine;
 using UnityEngine.SceneManagement;

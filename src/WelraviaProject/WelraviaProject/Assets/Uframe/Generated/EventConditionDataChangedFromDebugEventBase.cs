@@ -5,6 +5,7 @@ using uFrame.IOC;
 using uFrame.Json;
 using uFrame.Kernel;
 using uFrame.Kernel.Serialization;
+using uFrame.MVVM.Services;
 using uFrame.MVVM;
 using uFrame.MVVM.Bindings;
 using uFrame.MVVM.ViewModels;

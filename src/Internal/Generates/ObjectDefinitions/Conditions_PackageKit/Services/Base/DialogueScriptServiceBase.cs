@@ -1,6 +1,7 @@
 using uFrame.MVVM.ViewModels;
 using UnityEngine;
 using uFrame.Kernel;
+using uFrame.MVVM.Services;
 using UniRx;
 using PixelCrushers.DialogueSystem;
 using uFrame.IOC;

@@ -1,4 +1,5 @@
 using System;
+using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 using uFrame.Kernel;
 using UnityEngine;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using PixelCrushers.DialogueSystem;
+using uFrame.MVVM.Services;
 using uFrame.Kernel;
 using UniRx;
 

@@ -3,7 +3,7 @@ using uFrame.MVVM;
 using uFrame.Kernel;
 using uFrame.MVVM.ViewModels;
 using uFrame.IOC;
-using Welravia;using Lunari.Tile.View;using Lunari.Tile;using RoomInfo = Welravia.RoomInfo;namespace Welravia
+using Welravia;namespace Welravia
 {
     public class TutorialUIViewModel : TutorialUIViewModelBase
     {

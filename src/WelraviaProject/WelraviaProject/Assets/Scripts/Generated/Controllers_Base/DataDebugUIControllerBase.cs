@@ -8,6 +8,7 @@ using UnityEngine;
 using uFrame.IOC;
 using uFrame.Kernel;
 using uFrame.Kernel.Serialization;
+using uFrame.MVVM.Services;
 using uFrame.MVVM;
 using uFrame.MVVM.Bindings;
 using uFrame.MVVM.ViewModels;

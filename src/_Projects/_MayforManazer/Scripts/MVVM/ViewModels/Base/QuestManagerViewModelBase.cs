@@ -9,6 +9,7 @@ using uFrame.MVVM.Attributes;
 using uFrame.Kernel;
 using uFrame.Kernel.Serialization;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 
 // ReSharper disable once CheckNamespace

@@ -6,6 +6,7 @@ using GameDataEditor;
 using uFrame.Kernel;
 using uFrame.Kernel.Serialization;
 using uFrame.MVVM;
+using uFrame.MVVM.Services;
 
 namespace Welravia
 {

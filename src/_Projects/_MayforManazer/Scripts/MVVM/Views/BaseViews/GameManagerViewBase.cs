@@ -10,6 +10,7 @@ using uFrame.Kernel;
 using uFrame.MVVM.Views;
 using uFrame.MVVM;
 using uFrame.MVVM.ViewModels;
+using uFrame.MVVM.Services;
 using uFrame.Kernel.Serialization;
 
 // ReSharper disable once CheckNamespace

@@ -1,6 +1,7 @@
 namespace Welravia {
     using UnityEngine;
     using uFrame.MVVM;
+    using uFrame.MVVM.Services;
     using uFrame.MVVM.Bindings;
     using uFrame.MVVM.ViewModels;
     using uFrame.MVVM.Views;

@@ -4,6 +4,7 @@ using uFrame.MVVM.ViewModels;
 using Welravia;
 using uFrame.IOC;
 using uFrame.Kernel.Serialization;
+using uFrame.MVVM.Services;
 
 
 namespace Welravia {

@@ -7,6 +7,7 @@ using uFrame.IOC;
 using uFrame.Kernel.Serialization;
 using uFrame.MVVM.Attributes;
 using uFrame.MVVM.Bindings;
+using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Views;
 using UniRx;

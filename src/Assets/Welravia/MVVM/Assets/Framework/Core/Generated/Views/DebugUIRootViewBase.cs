@@ -4,6 +4,7 @@ namespace Welravia {
     using UnityEngine.Serialization;
     using UnityEngine.UI;
     using uFrame.MVVM;
+    using uFrame.MVVM.Services;
     using uFrame.MVVM.Bindings;
     using uFrame.MVVM.ViewModels;
     using uFrame.MVVM.Views;
