@@ -462,7 +462,7 @@ namespace Welravia
         {
             base.OnLevelStartReadyEvent(data);
 
-            if (data.State == LevelStartState.Start)
+            if (data.State == LevelStartReadyEventState.Start)
             {
                 if (_shouldShowDateAndLocationMessageWhenLevelStart || IsTimeChange())
                 {
@@ -501,7 +501,7 @@ namespace Welravia
         {
             Debug.Log("state : " + data.State);
 
-            if (data.State == IAPQuestState.Start)
+            if (data.State == IAPQuestEventState.Start)
             {
                 _timelineUIButtonImage.sprite = ResourceManager.GetSpriteByGDEKey(GDEItemKeys.Game_Sprite_Sprite_UI_Time_ReturnMainStoryButton, ResourceManager.CacheLifeTime.None);
                 _shouldShowDateAndLocationMessageWhenLevelStart = true;

@@ -183,7 +183,7 @@ namespace Welravia
         {
             base.OnLevelEndReadyEvent(data);
 
-			if(data.State == LevelEndState.ShowGameResultUI)
+			if(data.State == LevelEndReadyEventState.Start)
 			{
 				CurrencyUI.ExecuteClose();
 			}

@@ -385,7 +385,7 @@ namespace Welravia {
         
         protected override void OnLevelEndReadyEvent(LevelEndReadyEvent data) {
             base.OnLevelEndReadyEvent(data);
-            if (data.State == GameResult.Lose) {
+            if (data.State == LevelEndReadyEventState.Start) {
                 PauseGameMessage();
                 ResetTimeMessage();
             }

@@ -56,7 +56,7 @@ namespace Welravia
 
             switch (loadingType)
             {
-                case LoadingType.Black:
+                case LoadingType.BlackScreen:
                 default:
                     SetupBlackScreenLoadingUI();
                     break;

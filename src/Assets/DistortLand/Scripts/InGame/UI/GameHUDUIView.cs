@@ -367,7 +367,7 @@ namespace Welravia
         {
             base.OnLevelStartReadyEvent(data);
 
-            if (data.State == CommonFadeCmd.FadeState.FadeOutBefore)
+            if (data.State == LevelStartReadyEventState.Start)
             {
                 string curLevelName = DialogueLua.GetVariable("CurLevelName").AsString;
                 _mapUIButton.interactable = DialogueLua.GetLocationField(curLevelName, "IsGate").AsBool && !JHTools.IsOnAddtionalQuestEvent();
@@ -378,7 +378,7 @@ namespace Welravia
         {
             base.OnLevelEndReadyEvent(data);
 
-            if (data.State == CommonFadeCmd.FadeState.FadeOutBefore)
+            if (data.State == LevelEndReadyEventState.Start)
             {
                 ExecuteHidden();
             }

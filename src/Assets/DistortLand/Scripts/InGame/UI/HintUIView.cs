@@ -178,7 +178,7 @@ namespace Welravia
 
         void OnIAPQuestEvent(IAPQuestEventEvent data)
         {
-            if (data.State == CommonFadeCmd.FadeState.FadeOutBefore)
+            if (data.State == IAPQuestEventState.Start)
             {
                 _hintText.text = DialogueLua.GetLocalizedQuestField(data.IAPQuestEventMainName, "Entry_1_Hint").AsString;
             }

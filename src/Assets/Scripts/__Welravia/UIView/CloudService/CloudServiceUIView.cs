@@ -8,7 +8,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Lunari.Tile.View;using Lunari.Tile;using Welravia;using RoomInfo = Welravia.RoomInfo;using uFrame.Attributes;using UnityEngine.Purchasing;
 
-using static Com.TallaNor.Welravia.Cloud.CloudService;
 
 namespace Welravia
 {
@@ -17,12 +16,12 @@ namespace Welravia
 		[uFrame.MVVM.Attributes.UFGroup("View Model Properties")]
 		[UnityEngine.HideInInspector]
 		[UnityEngine.SerializeField]
-		public Com.TallaNor.Welravia.Cloud.CloudService.SyncResult _SyncResult;
+		public SyncResult _SyncResult;
 
 		[UnityEngine.HideInInspector]
 		[uFrame.MVVM.Attributes.UFGroup("View Model Properties")]
 		[UnityEngine.SerializeField]
-		public Com.TallaNor.Welravia.Cloud.CloudService.SyncMode _SyncMode;
+		public SyncMode _SyncMode;
 
 		public CloudServiceUIViewBase()
 		{
@@ -116,7 +115,7 @@ namespace Welravia
 			CloudServiceUI.RestoreFromCloud.OnNext(command);
 		}
 		
-		public virtual void ExecuteSynchronise(Com.TallaNor.Welravia.Cloud.CloudService.SyncMode arg)
+		public virtual void ExecuteSynchronise(SyncMode arg)
 		{
 			uFrame.MVVM.ViewModels.Signal<Welravia.SynchroniseCommand> signal = CloudServiceUI.Synchronise;
 			Welravia.SynchroniseCommand cmd = new Welravia.SynchroniseCommand();

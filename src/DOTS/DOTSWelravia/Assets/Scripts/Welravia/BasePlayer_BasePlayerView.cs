@@ -313,7 +313,7 @@ namespace Welravia
         {
             base.OnLevelEndReadyEvent(data);
 
-            if (data.State == LevelEndState.Ready)
+            if (data.State == LevelEndReadyEventState.Start)
             {
                 StopMove();
 

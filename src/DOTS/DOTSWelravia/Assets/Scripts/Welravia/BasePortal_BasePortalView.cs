@@ -146,7 +146,7 @@ namespace Welravia
         {
             base.OnLevelStartReadyEvent(data);
 
-            if (data.State == LevelStartState.Start)
+            if (data.State == LevelStartReadyEventState.Start)
             {
                 BasePortal.IsUnlocked = Lua.IsTrue(DialogueManager.MasterDatabase.GetActor(BasePortal.Name).LookupValue("PortalUnlockCondition"));
             }

@@ -419,7 +419,7 @@ namespace Welravia
             _illustPopupCloseButton.gameObject.SetActive(false);
             this.Publish(new HideCurrencyUICommand());
             
-            if (GameManager.GameStatus != WelraviaTypes.GameStatus.Event)
+            if (GameManager.GameStatus != GameStatus.Event)
             {
                 this.Publish(new UIDepthChangedEvent(UIDepthChangeType.Push, OnIllustPopupCloseButtonClicked));
 
@@ -658,7 +658,7 @@ namespace Welravia
 
         private void OnIllustPopupCloseButtonClicked()
         {
-            if (GameManager.GameStatus == WelraviaTypes.GameStatus.Event)
+            if (GameManager.GameStatus == GameStatus.Event)
             {
                 _purchaseGuideText.DOFade(0f, 2f);
                 _illustImage.DOFade(0f, 2f).OnComplete(() =>

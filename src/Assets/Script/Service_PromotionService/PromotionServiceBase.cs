@@ -1,0 +1,20 @@
+namespace Welravia { 
+    using UniRx;
+    using uFrame.MVVM;
+    using uFrame.Kernel;
+    using UnityEngine;
+    
+    
+    public class PromotionServiceBase : SystemServiceMonoBehavior {
+        
+        public PromotionServiceBase() {
+        }
+        
+        /// <summary>
+        /// Setup: Called once at game start.
+        /// </summary>
+        public override void Setup() {
+            base.Setup();
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Welravia
+{
+    public enum SyncMode
+    {
+        None,
+        Backup,
+    }
+
+    public enum SyncResult
+    {
+        None,
+    }
+}

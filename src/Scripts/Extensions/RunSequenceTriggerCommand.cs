@@ -1,0 +1,18 @@
+using uFrame.MVVM;
+using uFrame.Json;
+
+namespace Welravia
+{
+    public struct RunSequenceTriggerCommand : IJSonSerializable
+    {
+        public string Serialize()
+        {
+            var schema = new JSONClass();
+            return schema.ToString();
+        }
+        
+        public void Deserialize(string json)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Welravia
+{
+    public enum IAPQuestEventState
+    {
+        Start,
+        End,
+        Cancel,
+    }
+}

@@ -1,0 +1,11 @@
+namespace Welravia
+{
+    public enum EventConditionType
+    {
+        Chapter,
+        Status,
+        IsPlayer,
+        CharacterUnlock,
+        Event,
+    }
+}
