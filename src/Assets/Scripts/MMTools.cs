@@ -127,7 +127,7 @@ public static class MMTools
     /// <typeparam name="T"></typeparam>
     /// <param name="value"> The value camare from dialogue system lua ( its string format )</param>
     /// <returns></returns>
-    public static T ConvertStringToEnum<T>(string value) {
+    public static T ConvertStringToEnum<T>(this string value) {
 
         if (string.IsNullOrEmpty(value)) {
             Debug.LogError("value is null or empty : " + value);
@@ -164,7 +164,7 @@ public static class MMTools
     /// <param name="Find"></param>
     /// <param name="Replace"></param>
     /// <returns></returns>
-    public static string ReplaceLastOccurrence(string Source, string Find, string Replace) {
+    public static string ReplaceLastOccurrence(this string Source, string Find, string Replace) {
         int Place = Source.LastIndexOf(Find);
         string result = Source.Remove(Place, Find.Length).Insert(Place, Replace);
         return result;
@@ -185,7 +185,7 @@ public static class MMTools
     }
 
 
-    public static bool IsNullOrEmptyOrNil(string str) {
+    public static bool IsNullOrEmptyOrNil(this string str) {
         return string.IsNullOrEmpty(str) || string.Equals(str,"nil");
     }
 
@@ -236,7 +236,7 @@ public static class MMTools
         }
     }
 
-    public static List<bool> StringToListBoolean(string str ,char seperator) {
+    public static List<bool> StringToListBoolean(this string str ,char seperator = ',') {
         List<bool> valueList = new List<bool>();
 
         string[] arr = str.Split(seperator);
@@ -253,7 +253,7 @@ public static class MMTools
         return valueList;
     }
 
-    public static string ListBooleanToString(List<bool> boolList) {
+    public static string ListBooleanToString(this List<bool> boolList) {
 
         string str = boolList[0].ToString();
 

@@ -1,0 +1,9 @@
+namespace Welravia
+{
+    public enum TutorialOpenType
+    {
+        General,
+        Accumulated,
+        All,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Welravia
+{
+    public enum AcquisitionType
+    {
+        MainCampaign,
+        Ending,
+        Gold,
+    }
+}

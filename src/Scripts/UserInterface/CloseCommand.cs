@@ -1,0 +1,8 @@
+using uFrame.MVVM.ViewModels;
+
+namespace Welravia
+{
+    public class CloseCommand : ViewModelCommand
+    {
+    }
+}

@@ -1,0 +1,47 @@
+namespace Welravia
+{
+    using System;
+    using UnityEngine;
+    using uFrame.MVVM;
+    using uFrame.MVVM.ViewModels;
+    using uFrame.MVVM.Views;
+    
+    
+    public class SubMainMenuScreenViewBase : BaseUIView
+    {
+        
+        public override string DefaultIdentifier
+        {
+            get
+            {
+                return base.DefaultIdentifier;
+            }
+        }
+        
+        public override System.Type ViewModelType
+        {
+            get
+            {
+                return typeof(SubMainMenuScreenViewModel);
+            }
+        }
+        
+        public SubMainMenuScreenViewModel SubMainMenuScreen
+        {
+            get
+            {
+                return ((SubMainMenuScreenViewModel)(ViewModelObject));
+            }
+        }
+        
+        protected override void InitializeViewModel(ViewModel model)
+        {
+            base.InitializeViewModel(model);
+        }
+        
+        public override void Bind()
+        {
+            base.Bind();
+        }
+    }
+}
