@@ -289,7 +289,7 @@ namespace Welravia
         {
             BasePlayer.ForceBlockControl = shouldBlock;
             if (shouldBlock)
-                Player.StopMove();
+                MMTools.Player.StopMove();
         }
         
         void SetRandomPosition()

@@ -22,13 +22,4 @@ namespace PixelCrushers.DialogueSystem
     {
     }
 
-    public static class ComponentExtensions
-    {
-        /// <summary>The component of that type on the object, added when there is none.</summary>
-        public static T GetOrAddComponent<T>(this Component component) where T : Component
-        {
-            var existing = component.GetComponent<T>();
-            return existing != null ? existing : component.gameObject.AddComponent<T>();
-        }
-    }
 }

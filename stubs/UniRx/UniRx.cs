@@ -32,6 +32,21 @@ namespace UniRx
             return Observable.Take(source, 1);
         }
 
+        public static IObservable<Unit> OnClickAsObservable(this UnityEngine.UI.Button button)
+        {
+            return Observable.Create<Unit>(observer =>
+            {
+                UnityEngine.Events.UnityAction listener = () => observer.OnNext(Unit.Default);
+                button.onClick.AddListener(listener);
+                return () => button.onClick.RemoveListener(listener);
+            });
+        }
+
+        public static IObservable<T> Repeat<T>(this IObservable<T> source)
+        {
+            return Observable.Repeat(source);
+        }
+
         public static IObservable<T> Take<T>(this IObservable<T> source, int count)
         {
             return Observable.Take(source, count);
@@ -39,10 +54,14 @@ namespace UniRx
 
         public static IDisposable DisposeWith(this IDisposable disposable, IDisposableContainer container)
         {
-            container.Disposer.Add(disposable);
-            return disposable;
+            return uFrame.Kernel.DisposableContainerExtensions.DisposeWith(disposable, container);
         }
 
+    }
+
+    public struct Unit
+    {
+        public static readonly Unit Default = new Unit();
     }
 
     /// <summary>Disposes every member with itself; a member added after that is disposed at once.</summary>

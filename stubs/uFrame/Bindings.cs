@@ -21,7 +21,7 @@ namespace uFrame.MVVM.Bindings
             return UniRx.ObservableExtensions.Subscribe(property, changed).DisposeWith(view);
         }
 
-        public static IDisposable BindCommandExecuted<T>(this uFrameComponent view, Signal<T> signal, Action<T> executed) where T : ViewModelCommand
+        public static IDisposable BindCommandExecuted<T>(this uFrameComponent view, Signal<T> signal, Action<T> executed) where T : IViewModelCommand
         {
             return UniRx.ObservableExtensions.Subscribe(signal, executed).DisposeWith(view);
         }
@@ -73,21 +73,55 @@ namespace uFrame.MVVM.Bindings
     {
         public static IDisposable BindButtonToHandler(this uFrameComponent view, Button button, Action handler)
         {
-            UnityEngine.Events.UnityAction listener = () => handler();
-            button.onClick.AddListener(listener);
-            return ViewBindings.Disposable(() => button.onClick.RemoveListener(listener)).DisposeWith(view);
+            return button.BindButtonToHandler(handler).DisposeWith(view);
         }
 
-        public static IDisposable BindButtonToCommand<T>(this uFrameComponent view, Button button, Signal<T> command) where T : ViewModelCommand, new()
+        public static IDisposable BindButtonToHandler(this Button button, ViewBase view, Action handler)
         {
-            return view.BindButtonToHandler(button, () => command.OnNext(new T()));
+            return BindButtonToHandler(view, button, handler);
+        }
+
+        public static IDisposable BindButtonToHandler(this Button button, Action handler)
+        {
+            UnityEngine.Events.UnityAction listener = () => handler();
+            button.onClick.AddListener(listener);
+            return ViewBindings.Disposable(() => button.onClick.RemoveListener(listener));
+        }
+
+        public static IDisposable BindToggleToHandler(this Toggle toggle, Action<bool> handler)
+        {
+            UnityEngine.Events.UnityAction<bool> listener = v => handler(v);
+            toggle.onValueChanged.AddListener(listener);
+            return ViewBindings.Disposable(() => toggle.onValueChanged.RemoveListener(listener));
+        }
+
+        public static IDisposable BindSliderToHandler(this Slider slider, Action<float> handler)
+        {
+            UnityEngine.Events.UnityAction<float> listener = v => handler(v);
+            slider.onValueChanged.AddListener(listener);
+            return ViewBindings.Disposable(() => slider.onValueChanged.RemoveListener(listener));
+        }
+
+        public static IDisposable BindButtonToCommand<T>(this uFrameComponent view, Button button, Signal<T> command) where T : IViewModelCommand, new()
+        {
+            return BindButtonToHandler(view, button, () => command.OnNext(new T()));
         }
 
         public static IDisposable BindToggleToHandler(this uFrameComponent view, Toggle toggle, Action<bool> handler)
         {
-            UnityEngine.Events.UnityAction<bool> listener = v => handler(v);
-            toggle.onValueChanged.AddListener(listener);
-            return ViewBindings.Disposable(() => toggle.onValueChanged.RemoveListener(listener)).DisposeWith(view);
+            return toggle.BindToggleToHandler(handler).DisposeWith(view);
+        }
+    }
+}
+
+namespace uFrame.MVVM
+{
+    /// <summary>The uGUI controls bound from the control's side.</summary>
+    public static class UGUIExtensions
+    {
+        public static IDisposable BindButtonToHandler(this Button button, uFrameComponent view, Action handler)
+        {
+            return uFrame.MVVM.Bindings.UGUIExtensions.BindButtonToHandler(view, button, handler);
         }
     }
 }

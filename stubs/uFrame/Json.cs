@@ -22,6 +22,16 @@ namespace uFrame.Json
         public virtual double AsDouble => double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : 0d;
         public virtual bool AsBool => bool.TryParse(Value, out var v) ? v : !string.IsNullOrEmpty(Value) && Value != "0";
         public JSONArray AsArray => this as JSONArray;
+
+        /// <summary>A vector written as "x,y,z".</summary>
+        public UnityEngine.Vector3 AsVector3
+        {
+            get
+            {
+                var p = Value.Split(',').Select(v => float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : 0f).ToArray();
+                return p.Length == 3 ? new UnityEngine.Vector3(p[0], p[1], p[2]) : UnityEngine.Vector3.zero;
+            }
+        }
         public JSONClass AsObject => this as JSONClass;
 
         public virtual IEnumerator<JSONNode> GetEnumerator() { return Enumerable.Empty<JSONNode>().GetEnumerator(); }
@@ -82,6 +92,7 @@ namespace uFrame.Json
         public JSONData(float value) { _value = value.ToString("R", CultureInfo.InvariantCulture); }
         public JSONData(double value) { _value = value.ToString("R", CultureInfo.InvariantCulture); }
         public JSONData(bool value) { _value = value ? "true" : "false"; }
+        public JSONData(UnityEngine.Vector3 value) : this(string.Join(",", new[] { value.x, value.y, value.z }.Select(f => f.ToString("R", CultureInfo.InvariantCulture)))) { }
 
         public override string Value { get => _value; set => _value = value; }
 

@@ -44,6 +44,17 @@ namespace uFrame.Kernel
         public static void Publish(this MonoBehaviour behaviour, object eventMessage) { uFrameKernel.EventAggregator.Publish(eventMessage); }
 
         public static IObservable<TEvent> OnEvent<TEvent>(this MonoBehaviour behaviour) { return uFrameKernel.EventAggregator.GetEvent<TEvent>(); }
+
+        public static uFrameKernel Kernel(this MonoBehaviour behaviour) { return uFrameKernel.Instance; }
+    }
+
+    public static class DisposableContainerExtensions
+    {
+        public static T DisposeWith<T>(this T disposable, IDisposableContainer container) where T : IDisposable
+        {
+            container.Disposer.Add(disposable);
+            return disposable;
+        }
     }
 
     public class SystemsLoadedEvent { public uFrameKernel Kernel { get; set; } }
@@ -70,7 +81,13 @@ namespace uFrame.Kernel
 
         public void Publish(object eventMessage) { uFrameKernel.EventAggregator.Publish(eventMessage); }
 
+        public void Publish<TEvent>(TEvent eventMessage) { uFrameKernel.EventAggregator.Publish(eventMessage); }
+
         public void Publish<TEvent>() where TEvent : new() { Publish(new TEvent()); }
+
+        public void BindButtonToHandler(UnityEngine.UI.Button button, Action handler) { uFrame.MVVM.Bindings.UGUIExtensions.BindButtonToHandler(this, button, handler); }
+
+        public void BindToggleToHandler(UnityEngine.UI.Toggle toggle, Action<bool> handler) { uFrame.MVVM.Bindings.UGUIExtensions.BindToggleToHandler(this, toggle, handler); }
 
         protected virtual void Start()
         {

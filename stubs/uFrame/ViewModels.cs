@@ -58,13 +58,18 @@ namespace uFrame.MVVM.ViewModels
         public void OnNext(T value) { Value = value; }
     }
 
-    public class ViewModelCommand
+    public interface IViewModelCommand
+    {
+        ViewModel Sender { get; set; }
+    }
+
+    public class ViewModelCommand : IViewModelCommand
     {
         public ViewModel Sender { get; set; }
     }
 
     /// <summary>A view model's command: OnNext runs the controller's handler (Action), then tells the bindings.</summary>
-    public class Signal<T> : IObservable<T> where T : ViewModelCommand
+    public class Signal<T> : IObservable<T> where T : IViewModelCommand
     {
         private readonly Subject<T> _executed = new Subject<T>();
 

@@ -26,7 +26,12 @@ namespace uFrame.MVVM.Views
 
         public bool IsBound { get; private set; }
 
+        /// <summary>The scene root component of the scene this view is in.</summary>
+        public Scene ParentScene => gameObject.scene.GetRootGameObjects().Select(r => r.GetComponentInChildren<Scene>(true)).FirstOrDefault(s => s != null);
+
         public virtual void Awake() { }
+
+        public virtual void Update() { }
 
         public override void KernelLoaded()
         {

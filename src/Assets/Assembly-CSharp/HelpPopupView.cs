@@ -160,12 +160,12 @@ namespace Welravia
 			HintUIView component = GetComponent<HintUIView>();
 			if (component != null)
 			{
-				component.SetUsingTeatime(isUsingTeatime: true);
+				component.SetUsingTeatime(isUsing: true);
 			}
 			GameHUDUIView component2 = GetComponent<GameHUDUIView>();
 			if (component2 != null)
 			{
-				component2.ButtonActive(active: false);
+				component2.ButtonActive(isActive: false);
 			}
 		}
 

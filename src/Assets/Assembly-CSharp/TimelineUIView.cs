@@ -277,7 +277,7 @@ namespace Welravia
 		{
 			Debug.Log("questMainName : " + questMainName);
 			_iapQuestMainNameToFocusOn = questMainName;
-			TimelineUI.QuestNodeDict[questMainName].SetEventUnlocked(isUnlocked: true);
+			TimelineUI.QuestNodeDict[questMainName].SetEventUnlocked(isEventUnlocked: true);
 			TimelineUI.QuestNodeDict[questMainName].CheckAndUnlockNode();
 		}
 
@@ -317,15 +317,15 @@ namespace Welravia
 			{
 				if (TimelineUI.QuestNodeDict.ContainsKey(variable))
 				{
-					TimelineUI.QuestNodeDict[variable].SetPlayerIndicatorActive(isActive: false);
+					TimelineUI.QuestNodeDict[variable].SetPlayerIndicatorActive(active: false);
 				}
 				string name = DSHelper.GetNextItemInOrderOfQuestExceptAdditionalQuestAndExperimentJournal(variable).Name;
-				TimelineUI.QuestNodeDict[name].SetPlayerIndicatorActive(isActive: true);
+				TimelineUI.QuestNodeDict[name].SetPlayerIndicatorActive(active: true);
 				TimelineUI.CurPlayerIndicatorQuestMainName = name;
 			}
 			else
 			{
-				TimelineUI.QuestNodeDict[variable].SetPlayerIndicatorActive(isActive: true);
+				TimelineUI.QuestNodeDict[variable].SetPlayerIndicatorActive(active: true);
 				TimelineUI.CurPlayerIndicatorQuestMainName = variable;
 			}
 		}

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UniRx;
-using IAPHelper;
+using static IAPHelper;
 using GameDataEditor;
 using CodeStage.AntiCheat.ObscuredTypes;
 using PixelCrushers.DialogueSystem;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using CodeStage.AntiCheat.ObscuredTypes;
 using GameDataEditor;
-using IAPHelper;
+using static IAPHelper;
 using PixelCrushers.DialogueSystem;
 using uFrame.Kernel;
 using UniRx;

@@ -4,7 +4,6 @@ namespace Welravia {
     using System.Linq.Expressions;
     using System.Runtime.CompilerServices;
     using UnityEngine;
-    using uFrame.Core;
     using uFrame.MVVM.Attributes;
     using UniRx;
     using uFrame.MVVM.Bindings;

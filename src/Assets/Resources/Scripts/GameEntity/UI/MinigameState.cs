@@ -48,9 +48,9 @@ public class MinigameState : Conditional
         minigameResult.Value = true;
 
         _analyticsMinigameClearEvent.FailCount = _failCount;
-        if( QuestManager.CurQuestInfo != null )
+        if( MMTools.ConversationManager.QuestManager.CurQuestInfo != null )
         {
-            _analyticsMinigameClearEvent.GameName = QuestManager.CurQuestInfo.FullName;
+            _analyticsMinigameClearEvent.GameName = MMTools.ConversationManager.QuestManager.CurQuestInfo.FullName;
         }
         _analyticsMinigameClearEvent.ClearTimespan = (int)(System.DateTime.Now - _minigameStartDateTime).TotalSeconds;
         uFrameKernel.Instance.Publish(_analyticsMinigameClearEvent);

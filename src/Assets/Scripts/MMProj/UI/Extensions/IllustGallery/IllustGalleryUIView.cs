@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using DG.Tweening;
-using MMTools;
+using static MMTools;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;

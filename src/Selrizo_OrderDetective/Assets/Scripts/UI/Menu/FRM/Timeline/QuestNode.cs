@@ -262,7 +262,7 @@ namespace Welravia
 		private void PurchaseStory(EncryptedStorage.CurrencyType currencyType)
 		{
 			int price = 0;
-			if (currencyType == EncryptedStorage.CurrencyType.GoldCrown)
+			if (currencyType == EncryptedStorage.CurrencyType.GOLD)
 			{
 				price = _gdeNCIAPProductInfo.goldCrownPrice;
 			}
