@@ -17,15 +17,35 @@ namespace Welravia.Example
         /// <summary>Scene name -> the view types at its root (the scenes are engine assets, not rebuilt).</summary>
         public static readonly Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>
         {
-            { "MainMenuScene", new Type[0] },
+            { "MainMenuScene", new[] { typeof(MenuScreenView), typeof(SubMainMenuScreenView) } },
         };
 
         /// <summary>The kernel scene's system loaders and services, as they are in the build.</summary>
         public static readonly Type[] KernelComponents =
         {
+            typeof(GameSystemLoader),
             typeof(Jekyll_GameSystemLoader),
+            typeof(Jekyll_UISystemLoader),
+            typeof(UISystemLoader),
+            typeof(MainMenuSystemLoader),
+            typeof(SceneTransitionSystemLoader),
             typeof(SoundSystemLoader),
+            typeof(SaveSystemLoader),
+            typeof(Jekyll_DebugSystemLoader),
+            typeof(LevelSceneLoader),
+            typeof(LoadingSceneLoader),
+            typeof(ChapterSceneLoader),
             typeof(ExperimentJournalSceneLoader),
+            typeof(GameManagerService),
+            typeof(ConversationManagerService),
+            typeof(GameDataService),
+            typeof(PatchService),
+            typeof(SceneTransitionService),
+            typeof(GameSoundService),
+            typeof(DialogueScriptService),
+            typeof(BaseDialogueScriptService),
+            typeof(IAPEventService),
+            typeof(PromotionService),
         };
 
         /// <summary>The GDE data file, shipped from src/Resources.</summary>

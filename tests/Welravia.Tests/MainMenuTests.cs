@@ -1,0 +1,67 @@
+using System.Linq;
+using CodeStage.AntiCheat.ObscuredTypes;
+using PixelCrushers.DialogueSystem;
+using uFrame.Kernel;
+using UnityEngine;
+using Welravia.Example;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    [Collection("Engine")]
+    public class MainMenuTests
+    {
+        private static MenuScreenView BootToMenu()
+        {
+            Program.Boot();
+            EngineLoop.Step();
+            return Object.FindObjectOfType<MenuScreenView>();
+        }
+
+        [Fact]
+        public void TapToStartShowsTheMenuAndNewGameGoesToTheFirstLevel()
+        {
+            var menu = BootToMenu();
+            var starts = TestKit.Record<GameStartEvent>();
+            var transitions = TestKit.Record<SceneTransitionCommand>();
+            var menuGroup = menu.transform.Find("UIContainer/Background/Menu").gameObject;
+            menuGroup.SetActive(false);
+            Assert.True(menu._tapToStartButton.gameObject.activeSelf);
+
+            menu._tapToStartButton.onClick.Invoke();
+            Assert.False(menu._tapToStartButton.gameObject.activeSelf);
+            EngineLoop.RunFor(0.5f);
+            Assert.False(menuGroup.activeSelf);
+            EngineLoop.RunFor(0.6f);
+            Assert.True(menuGroup.activeSelf);
+
+            menu._playGameButton.onClick.Invoke();
+            Assert.Single(starts);
+            var transition = transitions.Single();
+            Assert.Equal("MainMenuScene", transition.UnloadSceneName);
+            Assert.Equal("Level_UttersonsMansion", transition.LoadSceneName);
+            Assert.Equal(LoadingType.BlackScreen, transition.LoadingType);
+            Assert.False(uFrameKernel.Container.Resolve<MainMenuRootViewModel>("MainMenuRoot").IsFirstMainMenuSinceLogin);
+        }
+
+        [Fact]
+        public void ContinueGoesToTheLastSavedSceneAndCreditReturnsToTheMenu()
+        {
+            var menu = BootToMenu();
+            var transitions = TestKit.Record<SceneTransitionCommand>();
+            ObscuredPrefs.SetString("Key_DSData", "saved");
+            DialogueLua.SetVariable("LastSavedSceneName", "Level_Soho");
+
+            menu._playGameButton.onClick.Invoke();
+            Assert.Equal("Level_Soho", transitions.Single().LoadSceneName);
+            Assert.Equal(LoadingType.Hint, transitions.Single().LoadingType);
+
+            var root = uFrameKernel.Container.Resolve<MainMenuRootViewModel>("MainMenuRoot");
+            menu.MenuScreen.ExecuteSelectCredit();
+            Assert.Equal(typeof(CreditScreenViewModel), root.CurrentScreenType);
+            var credit = uFrameKernel.Container.Resolve<CreditScreenController>().CreateCreditScreen();
+            credit.ExecuteClose();
+            Assert.Equal(typeof(MenuScreenViewModel), root.CurrentScreenType);
+        }
+    }
+}
