@@ -14,15 +14,28 @@ namespace Welravia.Example
 {
     public static class Program
     {
-        /// <summary>Scene name -> the view types at its root (the scenes are engine assets, not rebuilt).</summary>
+        /// <summary>Scene name (or a name prefix ending in "_", e.g. every "Level_" scene) -> the types at its root
+        /// (the scenes are engine assets, not rebuilt). A uFrame scene component sits on the root object itself,
+        /// tagged with its type name; the views are children.</summary>
         public static readonly Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>
         {
-            { "MainMenuScene", new[] { typeof(MenuScreenView), typeof(SubMainMenuScreenView) } },
+            { "MainMenuScene", new[] { typeof(uFrame.Kernel.Scene), typeof(MenuScreenView), typeof(SubMainMenuScreenView) } },
+            { "LoadingScene", new[] { typeof(LoadingScene), typeof(LoadingSceneRootView) } },
+            { "ChapterScene", new[] { typeof(ChapterScene), typeof(ChapterSceneRootView) } },
+            { "Level_", new[] { typeof(LevelScene), typeof(BaseLevelManagerView), typeof(GameManagerView), typeof(ConversationManagerView) } },
+        };
+
+        /// <summary>Scenes whose root object has its own name: a level's root is "_GameSceneRoot" (the game finds
+        /// "_GameSceneRoot/Field/..."), and its field is the LevelScene's levelField.</summary>
+        public static readonly Dictionary<string, string> SceneRootNames = new Dictionary<string, string>
+        {
+            { "Level_", "_GameSceneRoot" },
         };
 
         /// <summary>The kernel scene's system loaders and services, as they are in the build.</summary>
         public static readonly Type[] KernelComponents =
         {
+            typeof(PixelCrushers.DialogueSystem.DialogueSystemController),
             typeof(GameSystemLoader),
             typeof(Jekyll_GameSystemLoader),
             typeof(Jekyll_UISystemLoader),
@@ -59,6 +72,7 @@ namespace Welravia.Example
             SceneManager.SceneBuilder = BuildScene;
             var kernelObject = new GameObject("uFrameKernel");
             foreach (var type in KernelComponents) GameObject.CreatePlaceholder(type.Name, kernelObject.transform).AddComponent(type);
+            GameObject.CreatePlaceholder("UICamera", kernelObject.transform).AddComponent<UICameraFilter>();
             var kernel = kernelObject.AddComponent<uFrameKernel>();
             EngineLoop.RunUntil(() => uFrameKernel.IsKernelLoaded, 10f);
             if (firstScene != null) SceneManager.LoadScene(firstScene, LoadSceneMode.Additive);
@@ -67,9 +81,19 @@ namespace Welravia.Example
 
         private static void BuildScene(string sceneName)
         {
-            if (!Scenes.TryGetValue(sceneName, out var views)) return;
-            var root = GameObject.CreatePlaceholder(sceneName);
-            foreach (var view in views) GameObject.CreatePlaceholder(view.Name, root.transform).AddComponent(view);
+            var prefix = sceneName.Contains('_') ? sceneName.Substring(0, sceneName.IndexOf('_') + 1) : null;
+            if (!Scenes.TryGetValue(sceneName, out var views) && (prefix == null || !Scenes.TryGetValue(prefix, out views))) return;
+            var root = GameObject.CreatePlaceholder(SceneRootNames.TryGetValue(prefix ?? sceneName, out var rootName) ? rootName : sceneName);
+            foreach (var type in views)
+            {
+                if (!typeof(uFrame.Kernel.Scene).IsAssignableFrom(type))
+                    GameObject.CreatePlaceholder(type.Name, root.transform).AddComponent(type);
+                else
+                {
+                    if (type != typeof(uFrame.Kernel.Scene)) root.tag = type.Name;
+                    if (root.AddComponent(type) is LevelScene level) level.levelField = root.transform.Find("Field").gameObject;
+                }
+            }
         }
 
         public static int Main(string[] args)
