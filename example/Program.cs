@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GameDataEditor;
+using PixelCrushers.DialogueSystem;
 using uFrame.Kernel;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -22,7 +23,7 @@ namespace Welravia.Example
             { "MainMenuScene", new[] { typeof(uFrame.Kernel.Scene), typeof(MenuScreenView), typeof(SubMainMenuScreenView) } },
             { "LoadingScene", new[] { typeof(LoadingScene), typeof(LoadingSceneRootView) } },
             { "ChapterScene", new[] { typeof(ChapterScene), typeof(ChapterSceneRootView) } },
-            { "Level_", new[] { typeof(LevelScene), typeof(BaseLevelManagerView), typeof(GameManagerView), typeof(ConversationManagerView) } },
+            { "Level_", new[] { typeof(LevelScene), typeof(BaseLevelManagerView) } },
         };
 
         /// <summary>Scenes whose root object has its own name: a level's root is "_GameSceneRoot" (the game finds
@@ -35,7 +36,6 @@ namespace Welravia.Example
         /// <summary>The kernel scene's system loaders and services, as they are in the build.</summary>
         public static readonly Type[] KernelComponents =
         {
-            typeof(PixelCrushers.DialogueSystem.DialogueSystemController),
             typeof(GameSystemLoader),
             typeof(Jekyll_GameSystemLoader),
             typeof(Jekyll_UISystemLoader),
@@ -61,6 +61,19 @@ namespace Welravia.Example
             typeof(PromotionService),
         };
 
+        /// <summary>
+        /// The kernel scene's other root objects, each with its components: the dialogue manager, the views of the
+        /// game manager and the conversation manager that MMTools looks up, and the UI camera with its filter (the
+        /// scene transition's fade).
+        /// </summary>
+        public static readonly (string Name, Type[] Components)[] KernelObjects =
+        {
+            ("Dialogue Manager", new[] { typeof(DialogueSystemController) }),
+            ("GameManager", new[] { typeof(GameManagerView) }),
+            ("ConversationManager", new[] { typeof(ConversationManagerView) }),
+            ("UICamera", new[] { typeof(UICameraFilter) }),
+        };
+
         /// <summary>The GDE data file, shipped from src/Resources.</summary>
         public static string DataFile => Path.Combine(AppContext.BaseDirectory, "Resources", "gde_data.json");
 
@@ -68,15 +81,34 @@ namespace Welravia.Example
         public static uFrameKernel Boot(string firstScene = "MainMenuScene")
         {
             EngineLoop.Reset();
+            ReloadDomain();
             GDEDataManager.Init(DataFile);
             SceneManager.SceneBuilder = BuildScene;
+            foreach (var (name, components) in KernelObjects)
+            {
+                var slash = name.LastIndexOf('/');
+                var parent = slash < 0 ? null : GameObject.Find(name.Substring(0, slash)).transform;
+                var kernelSceneObject = GameObject.CreatePlaceholder(name.Substring(slash + 1), parent);
+                foreach (var type in components) kernelSceneObject.AddComponent(type);
+            }
             var kernelObject = new GameObject("uFrameKernel");
             foreach (var type in KernelComponents) GameObject.CreatePlaceholder(type.Name, kernelObject.transform).AddComponent(type);
-            GameObject.CreatePlaceholder("UICamera", kernelObject.transform).AddComponent<UICameraFilter>();
             var kernel = kernelObject.AddComponent<uFrameKernel>();
             EngineLoop.RunUntil(() => uFrameKernel.IsKernelLoaded, 10f);
             if (firstScene != null) SceneManager.LoadScene(firstScene, LoadSceneMode.Additive);
             return kernel;
+        }
+
+        /// <summary>
+        /// What Unity's domain reload does before play: the static caches the game keeps of scene objects and view
+        /// models (MMTools) start empty, so a second boot in one process does not see the first one's objects.
+        /// </summary>
+        private static void ReloadDomain()
+        {
+            foreach (var field in typeof(MMTools).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+            {
+                if (!field.IsLiteral && !field.IsInitOnly && !field.FieldType.IsValueType) field.SetValue(null, null);
+            }
         }
 
         private static void BuildScene(string sceneName)

@@ -1,34 +1,78 @@
 using System.Collections.Generic;
 using System.Linq;
+using PixelCrushers.DialogueSystem;
 using uFrame.Kernel;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UniRx;
 using Welravia.Example;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Welravia.Tests
 {
     [Collection("Engine")]
     public class SceneTransitionTests
     {
-        private readonly ITestOutputHelper _out;
-        public SceneTransitionTests(ITestOutputHelper o) { _out = o; }
+        private static GameManagerViewModel GameManager => uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
 
-        [Fact]
-        public void Explore()
+        private static string[] LoadedScenes => Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name).ToArray();
+
+        private static MenuScreenView BootToMenu()
         {
             Program.Boot();
             EngineLoop.Step();
-            var menu = Object.FindObjectOfType<MenuScreenView>();
+            return Object.FindObjectOfType<MenuScreenView>();
+        }
+
+        /// <summary>Runs the frame loop until the level has started (LevelStartReadyEvent End and the status back to Normal).</summary>
+        private static void RunUntilLevelStarted(List<LevelStartReadyEvent> starts, int count = 1)
+        {
+            Assert.True(EngineLoop.RunUntil(() => starts.Count(s => s.State == LevelStartReadyEventState.End) >= count && GameManager.GameStatus == GameStatus.Normal, 20f));
+        }
+
+        private static bool Placed(string name) => GameManager.CharacterCollection.Any(c => c != null && c.name == name);
+
+        [Fact]
+        public void NewGameUnloadsTheMenuAndStartsTheFirstLevelBehindTheBlackLoadingScreen()
+        {
+            var menu = BootToMenu();
             var scenes = TestKit.Record<SceneLoaderEvent>();
-            var loadingEnd = TestKit.Record<LoadingEndEvent>();
+            var setups = TestKit.Record<LevelSceneSetupEvent>();
+            var sceneSetups = TestKit.Record<SceneSetupEvent>();
+            var starts = TestKit.Record<LevelStartReadyEvent>();
+            var loadingEnds = TestKit.Record<LoadingEndEvent>();
+            LoadingSceneRootView loadingView = null;
+            uFrameKernel.EventAggregator.GetEvent<LoadingStartEvent>().Subscribe(_ => loadingView = Object.FindObjectOfType<LoadingSceneRootView>());
+
             menu._playGameButton.onClick.Invoke();
-            EngineLoop.RunUntil(() => loadingEnd.Count > 0, 20f);
-            EngineLoop.RunFor(2f);
-            foreach (var e in scenes) _out.WriteLine(e.State + " " + e.Name);
-            _out.WriteLine("status " + uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager").GameStatus);
-            for (int i = 0; i < SceneManager.sceneCount; i++) _out.WriteLine("scene " + SceneManager.GetSceneAt(i).name);
+            RunUntilLevelStarted(starts);
+
+            string Seen(SceneState state, string name) => state + " " + name;
+            var seen = scenes.Select(e => Seen(e.State, e.Name)).ToList();
+            Assert.True(seen.IndexOf(Seen(SceneState.Destructed, "MainMenuScene")) < seen.IndexOf(Seen(SceneState.Loaded, "LoadingScene")));
+            Assert.True(seen.IndexOf(Seen(SceneState.Loaded, "Level_UttersonsMansion")) < seen.IndexOf(Seen(SceneState.Unloaded, "LoadingScene")));
+            var loadingSettings = ((LoadingScene)scenes.First(e => e.State == SceneState.Loaded && e.Name == "LoadingScene").SceneRoot).Settings;
+            Assert.Equal(("MainMenuScene", "Level_UttersonsMansion", LoadingType.BlackScreen), (loadingSettings.prevSceneName, loadingSettings.nextSceneName, loadingSettings.loadingType));
+            Assert.True(loadingView.transform.Find("PnlBlackScreenLoading").gameObject.activeSelf);
+            Assert.True(string.IsNullOrEmpty(loadingView.transform.Find("PnlMessageLoading/Hint/TextHint").GetComponent<TMPro.TextMeshProUGUI>().text));
+
+            Assert.Equal(new[] { LevelSceneSetupEventState.SetupStart, LevelSceneSetupEventState.SetupEnd, LevelSceneSetupEventState.Instantiating, LevelSceneSetupEventState.Instantiated },
+                setups.Select(s => s.State));
+            var level = setups.Last().LevelScene;
+            Assert.Equal(("Level_UttersonsMansion", "UttersonsMansion", "MainMenuScene"), (level.sceneName, level.levelName, level.Settings.prevSceneName));
+            Assert.Equal(SceneSetupEventState.End, sceneSetups.Single().State);
+            Assert.Equal("Level_UttersonsMansion", loadingEnds.Single().NextLevel);
+            Assert.Equal(new[] { LevelStartReadyEventState.Start, LevelStartReadyEventState.End }, starts.Select(s => s.State));
+            Assert.True(starts.Last().IsFirstLevelSincePlay);
+            Assert.Equal(new[] { "Level_UttersonsMansion" }, LoadedScenes);
+            Assert.Equal(GameStatus.Normal, GameManager.GameStatus);
+            Assert.Equal("UttersonsMansion", DialogueLua.GetVariable("CurLevelName").AsString);
+
+            // The player at the entrance and the level's objects from GDE Game_LevelObjectSetting whose condition holds.
+            Assert.True(Placed("Player"));
+            Assert.True(Placed("Maid"));
+            Assert.False(Placed("Butler"));
+            Assert.True(DialogueLua.GetVariable("MaidAppeared").AsBool);
         }
     }
 }

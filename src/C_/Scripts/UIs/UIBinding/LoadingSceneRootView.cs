@@ -35,18 +35,6 @@ namespace Welravia
         public override void Bind()
         {
             base.Bind();
-
-            this.OnEvent<SceneLoaderEvent>()
-                .Where(a => a.State == SceneState.Instantiating).Subscribe(a =>
-                {
-                    OnSceneInstantiating(a);
-                }).DisposeWith(this);
-
-            this.OnEvent<SceneLoaderEvent>()
-                .Where(a => a.State == SceneState.Unloaded).Subscribe(a =>
-                {
-                    OnSceneInstantiating(a);
-                }).DisposeWith(this);
         }
 
         protected override void SetLoadingUI(LoadingType loadingType)

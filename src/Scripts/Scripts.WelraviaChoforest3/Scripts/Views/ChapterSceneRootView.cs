@@ -38,6 +38,9 @@ namespace Welravia
 
         private ChapterScene _chapterScene;
 
+        // The chapter direction playing: null before it starts and once it has ended.
+        private GDEGame_ChapterDirectionData _gdeData;
+
         private void Awake()
         {
             _trChapterUIPanel = transform.Find("PnlChapterUI");
@@ -74,6 +77,7 @@ namespace Welravia
             Debug.Log("gdeChapterDirectionKey : " + gdeChapterDirectionKey);
 
             GDEGame_ChapterDirectionData gdeData = new GDEGame_ChapterDirectionData(gdeChapterDirectionKey);
+            _gdeData = gdeData;
             
             _textChapterNum.text = ResourceManager.GetLocalizedText(gdeData.chapterNumLocalKey);
             _textChapterName.text = ResourceManager.GetLocalizedText(gdeData.chapterNameLocalKey);
@@ -82,6 +86,16 @@ namespace Welravia
             yield return new WaitForSeconds(_timeStandByChapterDirection);
 
             yield return StartCoroutine(ShowChapterHeader());
+
+            if (_gdeData != null)
+                EndChapterDirection();
+        }
+
+        // Ends the chapter direction once, with its chapter: when it is skipped, or at the end of its header.
+        void EndChapterDirection()
+        {
+            var gdeData = _gdeData;
+            _gdeData = null;
 
             DialogueLua.SetVariable("Chapter", gdeData.chapterNum);
             DialogueLua.SetVariable("IsChapterChanged", false);
@@ -139,8 +153,11 @@ namespace Welravia
 
         void OnSkipClicked()
         {
+            if (_gdeData == null)
+                return;
+
             DialogueLua.SetVariable("IsChapterChanged", false);
-            this.Publish(new ChapterDirectionEndEvent());
+            EndChapterDirection();
         }
 
 
