@@ -20,10 +20,10 @@ namespace Welravia.Example
         /// tagged with its type name; the views are children.</summary>
         public static readonly Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>
         {
-            { "MainMenuScene", new[] { typeof(uFrame.Kernel.Scene), typeof(MenuScreenView), typeof(SubMainMenuScreenView) } },
+            { "MainMenuScene", new[] { typeof(uFrame.Kernel.Scene), typeof(MainMenuRootView), typeof(MenuScreenView), typeof(SubMainMenuScreenView) } },
             { "LoadingScene", new[] { typeof(LoadingScene), typeof(LoadingSceneRootView) } },
             { "ChapterScene", new[] { typeof(ChapterScene), typeof(ChapterSceneRootView) } },
-            { "Level_", new[] { typeof(LevelScene), typeof(BaseLevelManagerView) } },
+            { "Level_", new[] { typeof(LevelScene) } },
         };
 
         /// <summary>Scenes whose root object has its own name: a level's root is "_GameSceneRoot" (the game finds
@@ -72,6 +72,7 @@ namespace Welravia.Example
             ("GameManager", new[] { typeof(GameManagerView) }),
             ("ConversationManager", new[] { typeof(ConversationManagerView) }),
             ("UICamera", new[] { typeof(UICameraFilter) }),
+            ("LevelManager", new[] { typeof(BaseLevelManagerView) }),
         };
 
         /// <summary>The GDE data file, shipped from src/Resources.</summary>

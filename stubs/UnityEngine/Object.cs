@@ -353,12 +353,13 @@ namespace UnityEngine
         }
 
         /// <summary>A placeholder's null serialized fields of component or GameObject type get blank children, and
-        /// those of an asset type (sprite, clip, material, mixer...) get a blank asset named after the field.</summary>
+        /// those of an asset type (sprite, clip, material, mixer...) get a blank asset named after the field. Fields
+        /// hidden in the inspector stay null: nobody could set them in the scene.</summary>
         internal void FillSerializedFields()
         {
             foreach (var f in SerializedFields())
             {
-                if (f.GetValue(this) != null || f.IsInitOnly) continue;
+                if (f.GetValue(this) != null || f.IsInitOnly || f.IsDefined(typeof(HideInInspector), true)) continue;
                 var ft = f.FieldType;
                 if (ft == typeof(GameObject))
                     f.SetValue(this, GameObject.CreatePlaceholder(f.Name, transform));

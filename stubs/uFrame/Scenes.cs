@@ -120,6 +120,8 @@ namespace uFrame.Kernel
             }
             scene.Name = name;
             if (command.Settings != null) scene._SettingsObject = command.Settings;
+            // As in uFrame, the scene is set up after its objects have started (their views are bound by then).
+            yield return null;
             Publish(new SceneLoaderEvent { State = SceneState.Instantiated, Name = name, SceneRoot = scene });
             Publish(new SceneLoaderEvent { State = SceneState.Loading, Name = name, SceneRoot = scene });
             var loader = LoaderFor(scene);

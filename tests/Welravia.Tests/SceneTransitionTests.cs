@@ -74,5 +74,57 @@ namespace Welravia.Tests
             Assert.False(Placed("Butler"));
             Assert.True(DialogueLua.GetVariable("MaidAppeared").AsBool);
         }
+    
+        private static List<LevelStartReadyEvent> StartNewGame()
+        {
+            var menu = BootToMenu();
+            var starts = TestKit.Record<LevelStartReadyEvent>();
+            menu._playGameButton.onClick.Invoke();
+            RunUntilLevelStarted(starts);
+            return starts;
+        }
+
+        [Fact]
+        public void ChangeLevelEndsTheLevelBehindAFadeAndStartsTheNext()
+        {
+            var starts = StartNewGame();
+            var levelEnds = TestKit.Record<LevelEndReadyEvent>();
+            var fades = TestKit.Record<UICameraFilterCommand>();
+            var statuses = TestKit.Record<GameStatusChangedEvent>();
+            var setups = TestKit.Record<LevelSceneSetupEvent>();
+            var filter = Object.FindObjectOfType<UICameraFilter>();
+
+            DialogueManager.PlaySequence("ChangeLevel(Soho, Pos_Gate)");
+            EngineLoop.RunFor(1f);
+            Assert.Equal(LevelEndReadyEventState.Start, levelEnds.Single().State);
+            Assert.Equal(Color.black, fades.Single().Color);
+            Assert.Equal(GameStatus.LevelLoading, GameManager.GameStatus);
+            Assert.Contains("Level_UttersonsMansion", LoadedScenes);
+            RunUntilLevelStarted(starts, 2);
+
+            Assert.Equal(Color.gray, filter.screenColor);
+            Assert.Equal(new[] { LevelEndReadyEventState.Start, LevelEndReadyEventState.End }, levelEnds.Select(e => e.State));
+            Assert.Equal(new[] { "Level_Soho" }, LoadedScenes);
+            var level = setups.Last().LevelScene;
+            Assert.Equal(("Soho", "Level_UttersonsMansion", "Pos_Gate"), (level.levelName, level.Settings.prevSceneName, level.Settings.playerPosName));
+            Assert.False(starts.Last().IsFirstLevelSincePlay);
+            Assert.Equal("Soho", DialogueLua.GetVariable("CurLevelName").AsString);
+            Assert.Equal(GameStatus.Normal, statuses.Last().Status);
+        }
+
+        [Fact]
+        public void GoToMainMenuFromALevelBringsTheMenuBack()
+        {
+            StartNewGame();
+            var scenes = TestKit.Record<SceneLoaderEvent>();
+
+            DialogueManager.PlaySequence("GoToMainMenu()");
+            Assert.True(EngineLoop.RunUntil(() => scenes.Any(e => e.State == SceneState.Unloaded && e.Name == "LoadingScene"), 20f));
+
+            Assert.Equal(new[] { "MainMenuScene" }, LoadedScenes);
+            Assert.True(Object.FindObjectOfType<MenuScreenView>().IsBound);
+            Assert.Equal(GameStatus.GameToMainMenu, GameManager.GameStatus);
+            Assert.DoesNotContain(GameManager.CharacterCollection, c => c != null);
+        }
     }
 }

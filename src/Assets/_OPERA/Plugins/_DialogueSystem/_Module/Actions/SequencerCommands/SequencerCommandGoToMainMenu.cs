@@ -9,6 +9,9 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
     {
         public void Start()
         {
+            // The current scene, read before the reset reverts the Lua variables.
+            string curSceneName = DialogueLua.GetVariable("CurSceneName").AsString;
+
             Publish(new ResetAllDataCommand());
 
             Publish(new GameStatusChangeCommand()
@@ -18,7 +21,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
 
             Publish(new SceneTransitionCommand()
             {
-                UnloadSceneName = DialogueLua.GetVariable("CurSceneName").AsString,
+                UnloadSceneName = curSceneName,
                 LoadSceneName = "MainMenuScene",
                 LoadingType = LoadingType.BlackScreen
             });
