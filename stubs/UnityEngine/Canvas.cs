@@ -8,7 +8,10 @@ namespace UnityEngine
 
     public sealed class CanvasGroup : Behaviour
     {
-        public float alpha { get; set; } = 1f;
+        private float _alpha = 1f;
+
+        /// <summary>Kept between 0 and 1, as Unity does.</summary>
+        public float alpha { get => _alpha; set => _alpha = Mathf.Clamp01(value); }
         public bool interactable { get; set; } = true;
     }
 }

@@ -30,6 +30,32 @@ namespace Welravia.Tests
             Assert.True(EngineLoop.RunUntil(() => starts.Count(s => s.State == LevelStartReadyEventState.End) >= count && GameManager.GameStatus == GameStatus.Normal, 20f));
         }
 
+        /// <summary>What the loading screen shows, read when the next scene is set up (the loading scene is still there).</summary>
+        private class LoadingScreen
+        {
+            public bool BlackScreen, HintShown;
+            public string Hint, WorldIllust;
+            public float StartTime, EndTime;
+        }
+
+        private static LoadingScreen RecordLoadingScreen()
+        {
+            var screen = new LoadingScreen();
+            var events = uFrameKernel.EventAggregator;
+            events.GetEvent<LoadingStartEvent>().Subscribe(_ => screen.StartTime = Time.realtimeSinceStartup);
+            events.GetEvent<LoadingEndEvent>().Subscribe(_ => screen.EndTime = Time.realtimeSinceStartup);
+            events.GetEvent<SceneSetupEvent>().Subscribe(_ =>
+            {
+                var view = Object.FindObjectOfType<LoadingSceneRootView>().transform;
+                var hint = view.Find("PnlMessageLoading/Hint");
+                screen.BlackScreen = view.Find("PnlBlackScreenLoading").gameObject.activeSelf;
+                screen.HintShown = hint.gameObject.activeSelf;
+                screen.Hint = hint.Find("TextHint").GetComponent<TMPro.TextMeshProUGUI>().text;
+                screen.WorldIllust = hint.Find("ImgWorldIllust").GetComponent<UnityEngine.UI.Image>().sprite?.name;
+            });
+            return screen;
+        }
+
         private static bool Placed(string name) => GameManager.CharacterCollection.Any(c => c != null && c.name == name);
 
         [Fact]
@@ -41,8 +67,7 @@ namespace Welravia.Tests
             var sceneSetups = TestKit.Record<SceneSetupEvent>();
             var starts = TestKit.Record<LevelStartReadyEvent>();
             var loadingEnds = TestKit.Record<LoadingEndEvent>();
-            LoadingSceneRootView loadingView = null;
-            uFrameKernel.EventAggregator.GetEvent<LoadingStartEvent>().Subscribe(_ => loadingView = Object.FindObjectOfType<LoadingSceneRootView>());
+            var loadingScreen = RecordLoadingScreen();
 
             menu._playGameButton.onClick.Invoke();
             RunUntilLevelStarted(starts);
@@ -53,8 +78,8 @@ namespace Welravia.Tests
             Assert.True(seen.IndexOf(Seen(SceneState.Loaded, "Level_UttersonsMansion")) < seen.IndexOf(Seen(SceneState.Unloaded, "LoadingScene")));
             var loadingSettings = ((LoadingScene)scenes.First(e => e.State == SceneState.Loaded && e.Name == "LoadingScene").SceneRoot).Settings;
             Assert.Equal(("MainMenuScene", "Level_UttersonsMansion", LoadingType.BlackScreen), (loadingSettings.prevSceneName, loadingSettings.nextSceneName, loadingSettings.loadingType));
-            Assert.True(loadingView.transform.Find("PnlBlackScreenLoading").gameObject.activeSelf);
-            Assert.True(string.IsNullOrEmpty(loadingView.transform.Find("PnlMessageLoading/Hint/TextHint").GetComponent<TMPro.TextMeshProUGUI>().text));
+            Assert.True(loadingScreen.BlackScreen);
+            Assert.Empty(loadingScreen.Hint);
 
             Assert.Equal(new[] { LevelSceneSetupEventState.SetupStart, LevelSceneSetupEventState.SetupEnd, LevelSceneSetupEventState.Instantiating, LevelSceneSetupEventState.Instantiated },
                 setups.Select(s => s.State));
@@ -125,6 +150,86 @@ namespace Welravia.Tests
             Assert.True(Object.FindObjectOfType<MenuScreenView>().IsBound);
             Assert.Equal(GameStatus.GameToMainMenu, GameManager.GameStatus);
             Assert.DoesNotContain(GameManager.CharacterCollection, c => c != null);
+        }
+    
+        [Fact]
+        public void LevelObjectsArePlacedWhenTheirConditionHoldsAndOnlyOnceObjectsOnlyOnce()
+        {
+            var starts = StartNewGame();
+            DialogueLua.SetVariable("Chapter", 3);
+
+            DialogueManager.PlaySequence("ChangeLevel(UttersonsMansion)");
+            RunUntilLevelStarted(starts, 2);
+
+            Assert.True(Placed("Butler"));
+            Assert.False(Placed("Maid"));
+            Assert.True(new GameDataEditor.GDEGame_LevelObjectSettingData("UttersonsMansion_Maid").didAction);
+        }
+
+        [Fact]
+        public void ContinueShowsTheWorldAndAHintWhoseConditionHoldsForTheMessageTime()
+        {
+            var menu = BootToMenu();
+            CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetString("Key_DSData", "saved");
+            DialogueLua.SetVariable("LastSavedSceneName", "Level_UttersonsMansion");
+            DialogueLua.SetLocationField("UttersonsMansion", "LevelGroup", "Utterson");
+            var starts = TestKit.Record<LevelStartReadyEvent>();
+            var loadingScreen = RecordLoadingScreen();
+
+            menu._playGameButton.onClick.Invoke();
+            RunUntilLevelStarted(starts);
+
+            Assert.True(loadingScreen.HintShown);
+            // Hints 3 and 8 hold; the eighth is never picked.
+            Assert.Equal("Talk to everyone twice.", loadingScreen.Hint);
+            Assert.Equal("Loading_Utterson", loadingScreen.WorldIllust);
+            Assert.InRange(loadingScreen.EndTime - loadingScreen.StartTime, 2.5f, 3f);
+            Assert.Equal(GameStatus.Normal, GameManager.GameStatus);
+        }
+
+        private static ChapterSceneRootView LoadChapterScene(string chapterDirectionKey)
+        {
+            // As the level manager loads it when the chapter has changed (BaseLevelManagerView.CheckAndPlayChapterDirection).
+            TestKit.Publish(new LoadSceneCommand { SceneName = "ChapterScene", Settings = new ChapterSceneSettings { gdeChapterDirectionKey = chapterDirectionKey } });
+            EngineLoop.RunFor(1f);
+            return Object.FindObjectOfType<ChapterSceneRootView>();
+        }
+
+        [Fact]
+        public void ChapterIntroShowsTheChapterThenEndsItWithItsChapter()
+        {
+            StartNewGame();
+            DialogueLua.SetVariable("IsChapterChanged", true);
+            var ends = TestKit.Record<ChapterDirectionEndEvent>();
+            var achievements = TestKit.Record<UnlockWelraviaAchievementCommand>();
+
+            var chapter = LoadChapterScene("ChapterDirection_2");
+            var header = chapter.transform.Find("PnlChapterUI/PnlChapterHeader");
+            Assert.Equal("Chapter 2", header.Find("TextChapterNum").GetComponent<TMPro.TextMeshProUGUI>().text);
+            Assert.Equal("The Will", header.Find("TextChapterName").GetComponent<TMPro.TextMeshProUGUI>().text);
+            Assert.True(EngineLoop.RunUntil(() => ends.Count > 0, 20f));
+
+            Assert.Equal(1, ends.Single().Chapter);
+            Assert.Equal(1, DialogueLua.GetVariable("Chapter").AsInt);
+            Assert.False(DialogueLua.GetVariable("IsChapterChanged").AsBool);
+            Assert.Equal("ChapterTwo", achievements.Single().AchievementName);
+            Assert.Equal(0f, header.GetComponent<CanvasGroup>().alpha, 2);
+        }
+
+        [Fact]
+        public void SkippingTheChapterIntroEndsItOnceWithItsChapter()
+        {
+            StartNewGame();
+            var ends = TestKit.Record<ChapterDirectionEndEvent>();
+            var chapter = LoadChapterScene("ChapterDirection_2");
+
+            chapter.transform.Find("PnlChapterUI/BtnSkip").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.Equal(1, ends.Single().Chapter);
+            Assert.Equal(1, DialogueLua.GetVariable("Chapter").AsInt);
+
+            EngineLoop.RunFor(15f);
+            chapter.transform.Find("PnlChapterUI/BtnSkip").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.Single(ends);
         }
     }
 }
