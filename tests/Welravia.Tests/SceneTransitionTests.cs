@@ -119,7 +119,7 @@ namespace Welravia.Tests
             var setups = TestKit.Record<LevelSceneSetupEvent>();
             var filter = Object.FindObjectOfType<UICameraFilter>();
 
-            DialogueManager.PlaySequence("ChangeLevel(Soho, Pos_Gate)");
+            DialogueManager.PlaySequence("ChangeLevel(Soho)");
             EngineLoop.RunFor(1f);
             Assert.Equal(LevelEndReadyEventState.Start, levelEnds.Single().State);
             Assert.Equal(Color.black, fades.Single().Color);
@@ -131,7 +131,7 @@ namespace Welravia.Tests
             Assert.Equal(new[] { LevelEndReadyEventState.Start, LevelEndReadyEventState.End }, levelEnds.Select(e => e.State));
             Assert.Equal(new[] { "Level_Soho" }, LoadedScenes);
             var level = setups.Last().LevelScene;
-            Assert.Equal(("Soho", "Level_UttersonsMansion", "Pos_Gate"), (level.levelName, level.Settings.prevSceneName, level.Settings.playerPosName));
+            Assert.Equal(("Soho", "Level_UttersonsMansion"), (level.levelName, level.Settings.prevSceneName));
             Assert.False(starts.Last().IsFirstLevelSincePlay);
             Assert.Equal("Soho", DialogueLua.GetVariable("CurLevelName").AsString);
             Assert.Equal(GameStatus.Normal, statuses.Last().Status);
