@@ -37,9 +37,13 @@ namespace UnityEngine
             _playEnd = Time.unscaledTime + (clip != null ? clip.length : 0f);
         }
 
+        /// <summary>The clips played as one-shots, in order (the stand-in's record: nothing is heard).</summary>
+        public readonly List<AudioClip> oneShots = new List<AudioClip>();
+
         public void PlayOneShot(AudioClip clip)
         {
             if (!isActiveAndEnabled || clip == null) return;
+            oneShots.Add(clip);
             _oneShotEnd = Math.Max(_oneShotEnd, Time.unscaledTime + clip.length);
         }
 
@@ -101,10 +105,16 @@ namespace UnityEngine.Audio
 
         internal AudioMixerSnapshot() { }
 
+        /// <summary>The snapshot last transitioned to, and the time it was given to reach it (the stand-in's record).</summary>
+        public static AudioMixerSnapshot lastTransitioned { get; private set; }
+        public static float lastTimeToReach { get; private set; }
+
         /// <summary>Makes this the mixer's snapshot (at once: nothing is heard to blend).</summary>
         public void TransitionTo(float timeToReach)
         {
             if (audioMixer != null) audioMixer.snapshot = this;
+            lastTransitioned = this;
+            lastTimeToReach = timeToReach;
         }
     }
 }

@@ -348,7 +348,7 @@ namespace Welravia
             {
                 if (_isPlaying == true)
                 {
-                    this.FadeOut(_DEFAULT_FADE_OUT_DURATION);
+                    this.FadeOut(cmd != null ? cmd.FadeOutDuration : _DEFAULT_FADE_OUT_DURATION);
                     if (cmd != null)
                     {
                         yield return new WaitForSeconds(cmd.FadeOutDuration);
@@ -363,7 +363,7 @@ namespace Welravia
 
                 Play();
 
-                this.FadeIn(_DEFAULT_FADE_IN_DURATION);
+                this.FadeIn(cmd != null ? cmd.FadeInDuration : _DEFAULT_FADE_IN_DURATION);
                 if (cmd != null)
                 {
                     yield return new WaitForSeconds(cmd.FadeInDuration);
