@@ -18,6 +18,25 @@ namespace Welravia.Example
         public static readonly Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>
         {
             { "MainMenuScene", new[] { typeof(MenuScreenView), typeof(SubMainMenuScreenView) } },
+            { KernelScene, new[] { typeof(PixelCrushers.DialogueSystem.DialogueSystemController), typeof(DebugUIRootView) } },
+        };
+
+        /// <summary>The kernel scene (the uFrame scenes' DefaultKernelScene): the kernel and the views that live beside it.</summary>
+        public const string KernelScene = "WelraviaKernelScene";
+
+        /// <summary>View type -> the child object under which its instance holds child views, and their types (the
+        /// views present in the host's scene under it; a view-first collection binding takes them).</summary>
+        public static readonly Dictionary<Type, (string parent, Type[] views)> ChildViews = new Dictionary<Type, (string, Type[])>
+        {
+            { typeof(DebugUIRootView), ("_CollectionsParent", new[] { typeof(DashBoardDebugUIView), typeof(HudDebugUIView), typeof(DataDebugUIView),
+                typeof(DialogueDebugUIView), typeof(LevelSelectionDebugUIView), typeof(LuaConsoleDebugUIView), typeof(SequenceConsoleDebugUIView),
+                typeof(ConvenienceDebugUIView) }) },
+        };
+
+        /// <summary>View type -> serialized values its scene instance carries that differ from the code's defaults.</summary>
+        public static readonly Dictionary<Type, (string field, object value)[]> SceneValues = new Dictionary<Type, (string, object)[]>
+        {
+            { typeof(DebugUIRootView), new (string, object)[] { ("_CollectionsViewFirst", true) } },
         };
 
         /// <summary>The kernel scene's system loaders and services, as they are in the build.</summary>
@@ -60,6 +79,7 @@ namespace Welravia.Example
             var kernelObject = new GameObject("uFrameKernel");
             foreach (var type in KernelComponents) GameObject.CreatePlaceholder(type.Name, kernelObject.transform).AddComponent(type);
             var kernel = kernelObject.AddComponent<uFrameKernel>();
+            BuildScene(KernelScene);
             EngineLoop.RunUntil(() => uFrameKernel.IsKernelLoaded, 10f);
             if (firstScene != null) SceneManager.LoadScene(firstScene, LoadSceneMode.Additive);
             return kernel;
@@ -69,7 +89,17 @@ namespace Welravia.Example
         {
             if (!Scenes.TryGetValue(sceneName, out var views)) return;
             var root = GameObject.CreatePlaceholder(sceneName);
-            foreach (var view in views) GameObject.CreatePlaceholder(view.Name, root.transform).AddComponent(view);
+            foreach (var view in views) AddView(view, root.transform);
+        }
+
+        private static void AddView(Type type, Transform parent)
+        {
+            var view = GameObject.CreatePlaceholder(type.Name, parent).AddComponent(type);
+            if (SceneValues.TryGetValue(type, out var values))
+                foreach (var (field, value) in values)
+                    type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(view, value);
+            if (ChildViews.TryGetValue(type, out var children))
+                foreach (var child in children.views) AddView(child, view.transform.Find(children.parent));
         }
 
         public static int Main(string[] args)

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's audio: AudioClip, AudioSource, AudioListener and (UnityEngine.Audio) the mixer.
 // Nothing is heard: a source plays for its clip's length in simulated (unscaled) time, or until stopped when it
-// loops; a blank clip (made by Resources for a name) lasts no time. A mixer keeps its exposed parameters' values.
+// loops; a blank clip (made by Resources for a name) lasts no time. A mixer keeps its exposed parameters' values. Sources
+// record the clips they play as one-shots, and the last snapshot transition (snapshot and time) is kept.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Audio;

@@ -352,8 +352,9 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A placeholder's null serialized fields of component or GameObject type get blank children, and
-        /// those of an asset type (sprite, clip, material, mixer...) get a blank asset named after the field.</summary>
+        /// <summary>A placeholder's null serialized fields of component or GameObject type get blank children, those
+        /// of an asset type (sprite, clip, material, mixer...) a blank asset named after the field, and arrays and
+        /// lists an empty one (as Unity's serializer leaves them).</summary>
         internal void FillSerializedFields()
         {
             foreach (var f in SerializedFields())
@@ -362,6 +363,10 @@ namespace UnityEngine
                 var ft = f.FieldType;
                 if (ft == typeof(GameObject))
                     f.SetValue(this, GameObject.CreatePlaceholder(f.Name, transform));
+                else if (ft.IsArray)
+                    f.SetValue(this, Array.CreateInstance(ft.GetElementType(), 0));
+                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+                    f.SetValue(this, Activator.CreateInstance(ft));
                 else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)
                 {
                     var child = GameObject.CreatePlaceholder(f.Name, transform);

@@ -26,7 +26,8 @@ namespace uFrame.MVVM.Bindings
             return UniRx.ObservableExtensions.Subscribe(signal, executed).DisposeWith(view);
         }
 
-        /// <summary>Keeps one view per item of the collection under the parent, created by the callback.</summary>
+        /// <summary>Keeps one view per item of the collection under the parent, created by the callback. View first:
+        /// the views already under the parent (the scene's or the prefab's) come first, each adding its view model.</summary>
         public static IDisposable BindToViewCollection<T>(this uFrameComponent view, ModelCollection<T> collection, Func<ViewModel, ViewBase> createView,
             Action<ViewBase> added, Action<ViewBase> removed, Transform parent, bool viewFirst = false)
         {
@@ -46,7 +47,17 @@ namespace uFrame.MVVM.Bindings
                 removed?.Invoke(v);
                 UnityEngine.Object.Destroy(v.gameObject);
             }
-            foreach (var item in collection.ToList()) Add(item);
+            if (viewFirst)
+            {
+                foreach (Transform child in parent ?? view.transform)
+                {
+                    var childView = child.GetComponents<ViewBase>().FirstOrDefault();
+                    if (childView == null || !(Services.ViewService.FetchViewModel(childView) is T item)) continue;
+                    views[item] = childView;
+                    if (!collection.Contains(item)) collection.Add(item);
+                }
+            }
+            foreach (var item in collection.ToList()) if (!views.ContainsKey(item)) Add(item);
             NotifyCollectionChangedEventHandler handler = (s, e) =>
             {
                 if (e.Action == NotifyCollectionChangedAction.Reset)

@@ -49,6 +49,26 @@ namespace Welravia.Tests
         }
 
         [Fact]
+        public void LevelMusicTakesItsAlternatePlayPointWhenTheConditionHoldsAndUnknownPlayPointsAreIgnored()
+        {
+            var sound = BootSound();
+            var bgm = sound.GetComponents<AudioSource>()[0];
+            var level = new GameObject("Level_UttersonsMansion").AddComponent<LevelScene>();
+            level.levelName = "UttersonsMansion";
+            PixelCrushers.DialogueSystem.DialogueLua.SetQuestField("Quest_1", "State", "success");
+
+            TestKit.Publish(new LevelStartReadyEvent { State = LevelStartReadyEventState.Start, LevelScene = level });
+            EngineLoop.RunFor(1.1f);
+            Assert.Equal("Tension", bgm.clip.name);
+
+            TestKit.Publish(new SetMusicCommand { SoundLayer = SoundLayer.Event, PlayPoint = "NoSuchPlayPoint" });
+            TestKit.Publish(new RefreshMusicCommand());
+            EngineLoop.RunFor(3f);
+            Assert.Equal("Tension", bgm.clip.name);
+            Assert.True(bgm.isPlaying);
+        }
+
+        [Fact]
         public void UiEffectSoundPlaysItsClipAndUiDepthSwitchesTheSnapshot()
         {
             var sound = BootSound();

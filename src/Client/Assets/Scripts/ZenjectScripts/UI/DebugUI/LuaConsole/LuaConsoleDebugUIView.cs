@@ -48,7 +48,7 @@ namespace Welravia
             }
 
             _historyPosition = _history.Count;
-            input = string.Empty;
+            inputLuaCommand.text = string.Empty;
         }
         
         private string GetLuaResultString(Lua.Result result)
