@@ -79,6 +79,28 @@ namespace Welravia.Tests
         }
 
         [Fact]
+        public void DataPanelResetsAndReloadsDataAndResetsCurrencyAndProducts()
+        {
+            var root = BootDebug();
+            var resets = TestKit.Record<ResetAllDataCommand>();
+            var loads = TestKit.Record<LoadAllDataCommand>();
+            var data = SelectTab<DataDebugUIView>(root, "Data");
+
+            data.btnGameDataReset.onClick.Invoke();
+            Assert.True(resets.Single().DebugMode);
+            Assert.Single(loads);
+
+            EncryptedStorage.SetCurrency(EncryptedStorage.CurrencyType.GOLD, 40);
+            data.btnCurrencyReset.onClick.Invoke();
+            Assert.Equal(0, EncryptedStorage.GetCurrency(EncryptedStorage.CurrencyType.GOLD));
+            Assert.Equal(500, EncryptedStorage.GetCurrency(EncryptedStorage.CurrencyType.SILVER));
+
+            ObscuredPrefs.SetString("Key_PurchasedProduct", "IAP_Quest_3");
+            data.btnAllSavedProductInEncryptedStorageReset.onClick.Invoke();
+            Assert.False(EncryptedStorage.IsNCIAPProductPurchased("IAP_Quest_3"));
+        }
+
+        [Fact]
         public void DialoguePanelStepsTheChapterInLua()
         {
             var root = BootDebug();

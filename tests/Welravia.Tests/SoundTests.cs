@@ -69,6 +69,31 @@ namespace Welravia.Tests
         }
 
         [Fact]
+        public void VolumeMovesOverItsDurationAndClearAllMusicStopsTheBgm()
+        {
+            var sound = BootSound();
+            var bgm = sound.GetComponents<AudioSource>()[0];
+            TestKit.Publish(new SetMusicCommand { SoundLayer = SoundLayer.Menu, PlayPoint = "Event_Tension" });
+            TestKit.Publish(new RefreshMusicCommand());
+            EngineLoop.RunUntil(() => sound.setMusicEnd, 5f);
+            Assert.True(bgm.isPlaying);
+
+            TestKit.Publish(new SetVolumeCommand { ChannelName = "BGMVolume", Volume = 0f, Duration = 1f });
+            Assert.False(sound.setVolumeEnd);
+            EngineLoop.RunUntil(() => sound.setVolumeEnd, 2f);
+            sound.mixer.GetFloat("BGMVolume", out var volume);
+            Assert.Equal(-80f, volume, 3);
+            TestKit.Publish(new SetVolumeCommand { ChannelName = "BGMVolume", Volume = 10f, Duration = 0f });
+            sound.mixer.GetFloat("BGMVolume", out volume);
+            Assert.Equal(0f, volume, 3);
+
+            TestKit.Publish(new ClearAllMusicCommand());
+            TestKit.Publish(new RefreshMusicCommand());
+            EngineLoop.RunUntil(() => sound.setMusicEnd, 5f);
+            Assert.False(bgm.isPlaying);
+        }
+
+        [Fact]
         public void UiEffectSoundPlaysItsClipAndUiDepthSwitchesTheSnapshot()
         {
             var sound = BootSound();
