@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GameDataEditor;
+using PixelCrushers.DialogueSystem;
 using uFrame.Kernel;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -48,6 +49,19 @@ namespace Welravia.Example
             typeof(PromotionService),
         };
 
+        /// <summary>
+        /// The kernel scene's other root objects, each with its components: the dialogue manager (with the game's
+        /// conversation callback and sequence trigger on it, and the game's dialogue UI under it), and the views of
+        /// the game manager and the conversation manager that MMTools looks up.
+        /// </summary>
+        public static readonly (string Name, Type[] Components)[] KernelObjects =
+        {
+            ("Dialogue Manager", new[] { typeof(DialogueSystemController), typeof(ConversationCallback), typeof(MMSequenceTrigger) }),
+            ("Dialogue Manager/MMDialogueUI", new[] { typeof(MMDialogueUI) }),
+            ("GameManager", new[] { typeof(GameManagerView) }),
+            ("ConversationManager", new[] { typeof(ConversationManagerView) }),
+        };
+
         /// <summary>The GDE data file, shipped from src/Resources.</summary>
         public static string DataFile => Path.Combine(AppContext.BaseDirectory, "Resources", "gde_data.json");
 
@@ -55,14 +69,37 @@ namespace Welravia.Example
         public static uFrameKernel Boot(string firstScene = "MainMenuScene")
         {
             EngineLoop.Reset();
+            ReloadDomain();
             GDEDataManager.Init(DataFile);
             SceneManager.SceneBuilder = BuildScene;
+            foreach (var (name, components) in KernelObjects)
+            {
+                var slash = name.LastIndexOf('/');
+                var parent = slash < 0 ? null : GameObject.Find(name.Substring(0, slash)).transform;
+                // The views' serialized view fields are empty in the scene: plain objects, not placeholders.
+                var kernelSceneObject = components.All(t => typeof(uFrame.MVVM.Views.ViewBase).IsAssignableFrom(t))
+                    ? new GameObject(name.Substring(slash + 1))
+                    : GameObject.CreatePlaceholder(name.Substring(slash + 1), parent);
+                foreach (var type in components) kernelSceneObject.AddComponent(type);
+            }
             var kernelObject = new GameObject("uFrameKernel");
             foreach (var type in KernelComponents) GameObject.CreatePlaceholder(type.Name, kernelObject.transform).AddComponent(type);
             var kernel = kernelObject.AddComponent<uFrameKernel>();
             EngineLoop.RunUntil(() => uFrameKernel.IsKernelLoaded, 10f);
             if (firstScene != null) SceneManager.LoadScene(firstScene, LoadSceneMode.Additive);
             return kernel;
+        }
+
+        /// <summary>
+        /// What Unity's domain reload does before play: the static caches the game keeps of scene objects and view
+        /// models (MMTools) start empty, so a second boot in one process does not see the first one's objects.
+        /// </summary>
+        private static void ReloadDomain()
+        {
+            foreach (var field in typeof(MMTools).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+            {
+                if (!field.IsLiteral && !field.IsInitOnly && !field.FieldType.IsValueType) field.SetValue(null, null);
+            }
         }
 
         private static void BuildScene(string sceneName)

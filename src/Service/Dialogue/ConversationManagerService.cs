@@ -24,7 +24,7 @@ namespace Welravia {
         #region LifeCycles
         private void OnEnable() {
             Lua.RegisterFunction("CheckEventCondition", this, SymbolExtensions.GetMethodInfo(() => CheckEventCondition(null)));
-            Lua.RegisterFunction("CheckQuestEventCondition", this, typeof(ConversationManagerService).GetMethod("CheckQuestEventCondition"));
+            Lua.RegisterFunction("CheckQuestEventCondition", this, typeof(ConversationManagerService).GetMethod("CheckEventCondition"));
         }
 
         private void OnDisable() {

@@ -129,7 +129,7 @@ namespace Welravia
 
         public void SetObjStatus(string objType, string objName, string status)
         {
-            var lastChara = DialogueLua.GetActorField(objName, "ObjectStatus");
+            var lastChara = DialogueLua.GetActorField(objName, "Status");
 
             if (string.Equals(lastChara.AsString, status))
             {

@@ -79,11 +79,12 @@ namespace Welravia
             base.SetupQuest(questManager, questInfo);
 
             Debug.Log("SetupQuest");
-            Debug.LogFormat("eventNum : {0}, entryNum : {1}", questInfo.EventNum, questInfo.EntryNum);
             Debug.Log("questManager.CurQuestInfo == null : " + (questManager.CurQuestInfo == null));
 
             if (questInfo == null)
                 return;
+
+            Debug.LogFormat("eventNum : {0}, entryNum : {1}", questInfo.EventNum, questInfo.EntryNum);
 
             if (questInfo.EntryNum == 1) {
                 questManager.CurQuestInfo = questInfo;
