@@ -352,8 +352,9 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A placeholder's null serialized fields of component or GameObject type get blank children, and
-        /// those of an asset type (sprite, clip, material, mixer...) get a blank asset named after the field.</summary>
+        /// <summary>A placeholder's null serialized fields of component or GameObject type get blank children, those
+        /// of an asset type (sprite, clip, material, mixer...) get a blank asset named after the field, and arrays
+        /// are empty.</summary>
         internal void FillSerializedFields()
         {
             foreach (var f in SerializedFields())
@@ -373,6 +374,11 @@ namespace UnityEngine
                     var asset = (Object)Activator.CreateInstance(ft, true);
                     asset.name = f.Name;
                     f.SetValue(this, asset);
+                }
+                else if (ft.IsArray && ft.GetArrayRank() == 1)
+                {
+                    // Unity deserializes a serialized array as an empty array, never null.
+                    f.SetValue(this, Array.CreateInstance(ft.GetElementType(), 0));
                 }
             }
         }
