@@ -1,5 +1,6 @@
 using System.Linq;
 using PixelCrushers.DialogueSystem;
+using PixelCrushers.DialogueSystem.TextMeshPro;
 using uFrame.Kernel;
 using UnityEngine;
 using Welravia.Example;
@@ -79,6 +80,28 @@ namespace Welravia.Tests
             Assert.Equal(GameStatus.Event, MMTools.GameManager.GameStatus);
             Assert.Equal(QuestState.Active, QuestLog.GetQuestState("Quest_1"));
             Assert.Same(trigger.ConversationInfo, conversationManager.CurConversationInfo);
+        }
+
+        [Fact]
+        public void GossipBarksItsLinesInTurnOnlyInNormalStatusAndAnActionConversationRunsItsScript()
+        {
+            Boot();
+            var bark = new GameObject("Poole").AddComponent<TextMeshProBarkUI>();
+            var history = new BarkHistory(BarkOrder.Sequential);
+            TestKit.Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Popup });
+            TestKit.Publish(new StartNPCGossipCommand("GossipTouch/Poole", bark.transform, history));
+            Assert.False(bark.IsPlaying);
+
+            TestKit.Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Normal });
+            TestKit.Publish(new StartNPCGossipCommand("GossipTouch/Poole", bark.transform, history));
+            Assert.Equal("Good day, sir.", bark.textMeshProUGUI.text);
+            EngineLoop.RunFor(3f);
+            TestKit.Publish(new StartNPCGossipCommand("GossipTouch/Poole", bark.transform, history));
+            Assert.Equal("Fine weather.", bark.textMeshProUGUI.text);
+
+            TestKit.Publish(new StartActionConversationCommand { ConversationInfo = new ConversationInfo("Action/Door") });
+            ReadToTheEnd();
+            Assert.True(DialogueLua.GetActorField("Portal_Door", "IsUnlocked").AsBool);
         }
 
         [Fact]

@@ -53,6 +53,35 @@ namespace Welravia.Tests
         }
 
         [Fact]
+        public void TheGameSavesAtLevelStartOutsideAdditionalQuestsAndTheEndingKeepsOnlyThePersistentData()
+        {
+            Program.Boot();
+            EngineLoop.Step();
+            var saves = TestKit.Record<ShowSaveMessageCommand>();
+            TestKit.Publish(new GameStatusChangeCommand { NextStatus = GameStatus.LevelLoaded });
+            DialogueLua.SetVariable("CurAdditionalQuestEventMainName", "Quest_30");
+            TestKit.Publish(new LevelStartReadyEvent { State = LevelStartReadyEventState.End });
+            Assert.Empty(saves);
+            DialogueLua.SetVariable("CurAdditionalQuestEventMainName", "");
+            TestKit.Publish(new LevelStartReadyEvent { State = LevelStartReadyEventState.End });
+            Assert.Single(saves);
+
+            DialogueLua.SetVariable("Chapter", 4);
+            DialogueLua.SetVariable("PlayingTime", 120);
+            DialogueLua.SetQuestField("Quest_1", "IsCompletedAtLeastOnce", true);
+            QuestLog.SetQuestState("Quest_1", QuestState.Success);
+            DialogueLua.SetLocationField("LevelGroup_Soho", "IsUnlocked", true);
+            TestKit.Publish(new EndingSceneStartEvent());
+            Assert.Equal(1, DialogueLua.GetVariable("Chapter").AsInt);
+            Assert.Equal(QuestState.Unassigned, QuestLog.GetQuestState("Quest_1"));
+            Assert.Equal(120, DialogueLua.GetVariable("PlayingTime").AsInt);
+            Assert.True(DialogueLua.GetQuestField("Quest_1", "IsCompletedAtLeastOnce").AsBool);
+            Assert.True(DialogueLua.GetLocationField("LevelGroup_Soho", "IsUnlocked").AsBool);
+            Assert.Equal(1, new GDEGame_SaveDataData(GDEItemKeys.Game_SaveData_SaveData).endingCount);
+            Assert.Contains("Item[\"Quest_1\"].IsCompletedAtLeastOnce=\"True\"", ObscuredPrefs.GetString(GameDataService.OP_KEY_DS_DATA));
+        }
+
+        [Fact]
         public void ARestoredSaveOfAnOlderVersionRunsItsPatchStepsAndSavesTheNewVersion()
         {
             Program.Boot();
