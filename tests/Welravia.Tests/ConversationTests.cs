@@ -64,6 +64,7 @@ namespace Welravia.Tests
             var popups = TestKit.Record<ShowQuestPopupUICommand>();
             QuestLog.SetQuestState("Direction_1", QuestState.Success);
             var trigger = new Trigger();
+            Assert.True(Lua.IsTrue("CheckQuestEventCondition(\"Quest_1_1\") and not CheckEventCondition(\"Quest_1_2\")"));
 
             TestKit.Publish(new FindValidConversationCommand { AvailableConversationList = "Direction/Jekyll,Quest/Poole", Sender = trigger });
             Assert.Equal("Quest/Poole", trigger.ConversationInfo.Name);
@@ -149,6 +150,26 @@ namespace Welravia.Tests
             Assert.Null(questManager.CurQuestInfo);
             TestKit.Publish(new RefreshQuestCommand { Argument = new EventDetailInfo("Quest_1_1") });
             Assert.Equal("Quest_1_0", questManager.CurQuestInfo.FullName);
+        }
+
+        [Fact]
+        public void ADirectionEndsWhenItsLastEntryEndsAndTheGameManagerDropsARemovedObject()
+        {
+            var conversationManager = Boot();
+            var trigger = new Trigger();
+            TestKit.Publish(new FindValidConversationCommand { AvailableConversationList = "Direction/Jekyll", Sender = trigger });
+            TestKit.Publish(new StartEventCommand { ConversationInfo = trigger.ConversationInfo });
+            Assert.True(conversationManager.DirectionManager.IsOnDirection);
+            ReadToTheEnd();
+            Assert.Null(conversationManager.DirectionManager.CurDirectionInfo);
+            Assert.Equal(QuestState.Success, QuestLog.GetQuestState("Direction_1"));
+            Assert.Equal("Direction_1_1", DialogueLua.GetVariable("LastSavedDirectionFullName").AsString);
+
+            var gameManager = MMTools.GameManager;
+            var poole = new GameObject("Poole");
+            gameManager.CharacterCollection.Add(poole);
+            TestKit.Publish(new RemoveItemInGameManagerCollectionCommand { CollectionType = CollectionType.Character, Item = poole });
+            Assert.Empty(gameManager.CharacterCollection);
         }
 
         [Fact]
