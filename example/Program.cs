@@ -21,6 +21,7 @@ namespace Welravia.Example
         public static readonly Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>
         {
             { "MainMenuScene", new[] { typeof(uFrame.Kernel.Scene), typeof(MainMenuRootView), typeof(MenuScreenView), typeof(SubMainMenuScreenView) } },
+            { KernelScene, new[] { typeof(PixelCrushers.DialogueSystem.DialogueSystemController), typeof(DebugUIRootView) } },
             { "LoadingScene", new[] { typeof(LoadingScene), typeof(LoadingSceneRootView) } },
             { "ChapterScene", new[] { typeof(ChapterScene), typeof(ChapterSceneRootView) } },
             { "Level_", new[] { typeof(LevelScene) } },
@@ -31,6 +32,24 @@ namespace Welravia.Example
         public static readonly Dictionary<string, string> SceneRootNames = new Dictionary<string, string>
         {
             { "Level_", "_GameSceneRoot" },
+        };
+
+        /// <summary>The kernel scene (the uFrame scenes' DefaultKernelScene): the kernel and the views that live beside it.</summary>
+        public const string KernelScene = "WelraviaKernelScene";
+
+        /// <summary>View type -> the child object under which its instance holds child views, and their types (the
+        /// views present in the host's scene under it; a view-first collection binding takes them).</summary>
+        public static readonly Dictionary<Type, (string parent, Type[] views)> ChildViews = new Dictionary<Type, (string, Type[])>
+        {
+            { typeof(DebugUIRootView), ("_CollectionsParent", new[] { typeof(DashBoardDebugUIView), typeof(HudDebugUIView), typeof(DataDebugUIView),
+                typeof(DialogueDebugUIView), typeof(LevelSelectionDebugUIView), typeof(LuaConsoleDebugUIView), typeof(SequenceConsoleDebugUIView),
+                typeof(ConvenienceDebugUIView) }) },
+        };
+
+        /// <summary>View type -> serialized values its scene instance carries that differ from the code's defaults.</summary>
+        public static readonly Dictionary<Type, (string field, object value)[]> SceneValues = new Dictionary<Type, (string, object)[]>
+        {
+            { typeof(DebugUIRootView), new (string, object)[] { ("_CollectionsViewFirst", true) } },
         };
 
         /// <summary>The kernel scene's system loaders and services, as they are in the build.</summary>
@@ -62,13 +81,15 @@ namespace Welravia.Example
         };
 
         /// <summary>
-        /// The kernel scene's other root objects, each with its components: the dialogue manager, the views of the
-        /// game manager and the conversation manager that MMTools looks up, and the UI camera with its filter (the
-        /// scene transition's fade).
+        /// The kernel scene's other root objects, each with its components: the dialogue manager (with the game's
+        /// conversation callback and sequence trigger on it, and the game's dialogue UI under it), the views of the
+        /// game manager and the conversation manager that MMTools looks up, the UI camera with its filter (the scene
+        /// transition's fade), and the level manager that sets up every level scene as it loads.
         /// </summary>
         public static readonly (string Name, Type[] Components)[] KernelObjects =
         {
-            ("Dialogue Manager", new[] { typeof(DialogueSystemController) }),
+            ("Dialogue Manager", new[] { typeof(DialogueSystemController), typeof(ConversationCallback), typeof(MMSequenceTrigger) }),
+            ("Dialogue Manager/MMDialogueUI", new[] { typeof(MMDialogueUI) }),
             ("GameManager", new[] { typeof(GameManagerView) }),
             ("ConversationManager", new[] { typeof(ConversationManagerView) }),
             ("UICamera", new[] { typeof(UICameraFilter) }),
@@ -89,12 +110,16 @@ namespace Welravia.Example
             {
                 var slash = name.LastIndexOf('/');
                 var parent = slash < 0 ? null : GameObject.Find(name.Substring(0, slash)).transform;
-                var kernelSceneObject = GameObject.CreatePlaceholder(name.Substring(slash + 1), parent);
+                // The views' serialized view fields are empty in the scene: plain objects, not placeholders.
+                var kernelSceneObject = components.All(t => typeof(uFrame.MVVM.Views.ViewBase).IsAssignableFrom(t))
+                    ? new GameObject(name.Substring(slash + 1))
+                    : GameObject.CreatePlaceholder(name.Substring(slash + 1), parent);
                 foreach (var type in components) kernelSceneObject.AddComponent(type);
             }
             var kernelObject = new GameObject("uFrameKernel");
             foreach (var type in KernelComponents) GameObject.CreatePlaceholder(type.Name, kernelObject.transform).AddComponent(type);
             var kernel = kernelObject.AddComponent<uFrameKernel>();
+            BuildScene(KernelScene);
             EngineLoop.RunUntil(() => uFrameKernel.IsKernelLoaded, 10f);
             if (firstScene != null) SceneManager.LoadScene(firstScene, LoadSceneMode.Additive);
             return kernel;
@@ -120,13 +145,23 @@ namespace Welravia.Example
             foreach (var type in views)
             {
                 if (!typeof(uFrame.Kernel.Scene).IsAssignableFrom(type))
-                    GameObject.CreatePlaceholder(type.Name, root.transform).AddComponent(type);
+                    AddView(type, root.transform);
                 else
                 {
                     if (type != typeof(uFrame.Kernel.Scene)) root.tag = type.Name;
                     if (root.AddComponent(type) is LevelScene level) level.levelField = root.transform.Find("Field").gameObject;
                 }
             }
+        }
+
+        private static void AddView(Type type, Transform parent)
+        {
+            var view = GameObject.CreatePlaceholder(type.Name, parent).AddComponent(type);
+            if (SceneValues.TryGetValue(type, out var values))
+                foreach (var (field, value) in values)
+                    type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(view, value);
+            if (ChildViews.TryGetValue(type, out var children))
+                foreach (var child in children.views) AddView(child, view.transform.Find(children.parent));
         }
 
         public static int Main(string[] args)

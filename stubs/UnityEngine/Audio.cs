@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's audio: AudioClip, AudioSource, AudioListener and (UnityEngine.Audio) the mixer.
 // Nothing is heard: a source plays for its clip's length in simulated (unscaled) time, or until stopped when it
-// loops; a blank clip (made by Resources for a name) lasts no time. A mixer keeps its exposed parameters' values.
+// loops; a blank clip (made by Resources for a name) lasts no time. A mixer keeps its exposed parameters' values. Sources
+// record the clips they play as one-shots, and the last snapshot transition (snapshot and time) is kept.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Audio;
@@ -37,9 +38,13 @@ namespace UnityEngine
             _playEnd = Time.unscaledTime + (clip != null ? clip.length : 0f);
         }
 
+        /// <summary>The clips played as one-shots, in order (the stand-in's record: nothing is heard).</summary>
+        public readonly List<AudioClip> oneShots = new List<AudioClip>();
+
         public void PlayOneShot(AudioClip clip)
         {
             if (!isActiveAndEnabled || clip == null) return;
+            oneShots.Add(clip);
             _oneShotEnd = Math.Max(_oneShotEnd, Time.unscaledTime + clip.length);
         }
 
@@ -101,10 +106,16 @@ namespace UnityEngine.Audio
 
         internal AudioMixerSnapshot() { }
 
+        /// <summary>The snapshot last transitioned to, and the time it was given to reach it (the stand-in's record).</summary>
+        public static AudioMixerSnapshot lastTransitioned { get; private set; }
+        public static float lastTimeToReach { get; private set; }
+
         /// <summary>Makes this the mixer's snapshot (at once: nothing is heard to blend).</summary>
         public void TransitionTo(float timeToReach)
         {
             if (audioMixer != null) audioMixer.snapshot = this;
+            lastTransitioned = this;
+            lastTimeToReach = timeToReach;
         }
     }
 }
