@@ -14,10 +14,21 @@ namespace Welravia.Example
 {
     public static class Program
     {
+        /// <summary>The UI views a level scene holds: HUD, messages and popups (before the table, which uses it).</summary>
+        public static readonly Type[] LevelUIViews =
+        {
+            typeof(GameHUDUIView), typeof(DateAndLocationUIView), typeof(QuestLogUIView), typeof(TeatimeHUDView), typeof(HintUIView),
+            typeof(AdsHUDView), typeof(CurrencyUIView), typeof(GameMessageUIView), typeof(BaseSystemMessageUIView),
+            typeof(BaseModalPopupUIView), typeof(PauseUIView), typeof(OptionUIView), typeof(TutorialUIView), typeof(BaseQuestPopupUIView),
+        };
+
         /// <summary>Scene name -> the view types at its root (the scenes are engine assets, not rebuilt).</summary>
         public static readonly Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>
         {
-            { "MainMenuScene", new[] { typeof(MenuScreenView), typeof(SubMainMenuScreenView) } },
+            { "MainMenuScene", new[] { typeof(MenuScreenView), typeof(SubMainMenuScreenView), typeof(BaseLanguageUIView),
+                typeof(BaseModalPopupUIView), typeof(BaseSystemMessageUIView), typeof(PolicyPopupView), typeof(StreamerWarningPopupView),
+                typeof(WarningPopupView) } },
+            { "Level_UttersonsMansion", LevelUIViews },
         };
 
         /// <summary>The kernel scene's system loaders and services, as they are in the build.</summary>
