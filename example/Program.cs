@@ -17,8 +17,7 @@ namespace Welravia.Example
         /// <summary>The UI views a level scene holds: HUD, messages and popups (before the table, which uses it).</summary>
         public static readonly Type[] LevelUIViews =
         {
-            typeof(GameHUDUIView), typeof(DateAndLocationUIView), typeof(QuestLogUIView), typeof(TeatimeHUDView), typeof(HintUIView),
-            typeof(AdsHUDView), typeof(CurrencyUIView), typeof(GameMessageUIView), typeof(BaseSystemMessageUIView),
+            typeof(GameHUDUIView), typeof(DateAndLocationUIView), typeof(QuestLogUIView), typeof(AdsHUDView), typeof(CurrencyUIView), typeof(GameMessageUIView), typeof(BaseSystemMessageUIView),
             typeof(BaseModalPopupUIView), typeof(PauseUIView), typeof(OptionUIView), typeof(TutorialUIView), typeof(BaseQuestPopupUIView),
         };
 
@@ -29,6 +28,12 @@ namespace Welravia.Example
                 typeof(BaseModalPopupUIView), typeof(BaseSystemMessageUIView), typeof(PolicyPopupView), typeof(StreamerWarningPopupView),
                 typeof(WarningPopupView) } },
             { "Level_UttersonsMansion", LevelUIViews },
+        };
+
+        /// <summary>Views on one object with another view (its GetComponent finds them there): view -> the views beside it.</summary>
+        public static readonly Dictionary<Type, Type[]> SharedObjects = new Dictionary<Type, Type[]>
+        {
+            { typeof(GameHUDUIView), new[] { typeof(HintUIView), typeof(TeatimeHUDView) } },
         };
 
         /// <summary>The kernel scene's system loaders and services, as they are in the build.</summary>
@@ -80,7 +85,26 @@ namespace Welravia.Example
         {
             if (!Scenes.TryGetValue(sceneName, out var views)) return;
             var root = GameObject.CreatePlaceholder(sceneName);
-            foreach (var view in views) GameObject.CreatePlaceholder(view.Name, root.transform).AddComponent(view);
+            foreach (var view in views) AddView(view, root.transform);
+        }
+
+        private static void AddView(Type view, Transform parent)
+        {
+            var go = GameObject.CreatePlaceholder(view.Name, parent);
+            if (SharedObjects.TryGetValue(view, out var shared)) foreach (var type in shared) go.AddComponent(type);
+            if (view != typeof(GameMessageUIView))
+            {
+                go.AddComponent(view);
+                return;
+            }
+
+            // The message queue's three pieces, bound view-first into its piece collection (the scene's inspector values).
+            var pieces = go.transform.Find("UIContainer/GameMessageUI");
+            for (int i = 0; i < 3; i++) GameObject.CreatePlaceholder("GameMessagePiece" + i, pieces).AddComponent<GameMessagePieceView>();
+            var messages = go.AddComponent(view);
+            var fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            typeof(BaseGameMessageUIViewBase).GetField("_GameMessagePieceCollectionParent", fields).SetValue(messages, pieces);
+            typeof(BaseGameMessageUIViewBase).GetField("_GameMessagePieceCollectionViewFirst", fields).SetValue(messages, true);
         }
 
         public static int Main(string[] args)

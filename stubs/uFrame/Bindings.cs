@@ -46,7 +46,21 @@ namespace uFrame.MVVM.Bindings
                 removed?.Invoke(v);
                 UnityEngine.Object.Destroy(v.gameObject);
             }
-            foreach (var item in collection.ToList()) Add(item);
+            if (viewFirst && parent != null)
+            {
+                // View first: the views already under the parent bring their view models into the collection.
+                for (int i = 0; i < parent.childCount; i++)
+                {
+                    var existing = parent.GetChild(i).GetComponents<ViewBase>().FirstOrDefault();
+                    if (existing == null) continue;
+                    if (!existing.IsBound) existing.SetupBindings();
+                    if (!(existing.ViewModelObject is T item) || views.ContainsKey(item)) continue;
+                    views[item] = existing;
+                    if (!collection.Contains(item)) collection.Add(item);
+                    added?.Invoke(existing);
+                }
+            }
+            foreach (var item in collection.ToList()) if (!views.ContainsKey(item)) Add(item);
             NotifyCollectionChangedEventHandler handler = (s, e) =>
             {
                 if (e.Action == NotifyCollectionChangedAction.Reset)

@@ -95,6 +95,9 @@ namespace Welravia {
             this.OnEvent<ShowSaveMessageCommand>().Subscribe( _ => {
             	ShowSaveMessage();
             }).DisposeWith(this);
+            this.OnEvent<LevelMessageCommand>().Subscribe( a => {
+            	StartLevelMessage(a.Message);
+            }).DisposeWith(this);
         }
         
         private System.Collections.IEnumerator StartGameMessage() {
@@ -281,9 +284,9 @@ namespace Welravia {
         private System.Collections.IEnumerator ShowLevelMessage(string message) {
             Debug.Log("ShowLevelMessage : " + message);
             _levelMessage.text = message;
-            yield return StartCoroutine(MMHelper.Instance.FadeIn(_timeMessageContainerCanvasGroup, _levelMessageCanvasFadeInDurationTime));
+            yield return StartCoroutine(MMHelper.Instance.FadeIn(_levelMessageContainerCanvasGroup, _levelMessageCanvasFadeInDurationTime));
             yield return new WaitForSeconds(_levelMessageDurationTime);
-            yield return StartCoroutine(MMHelper.Instance.FadeOut(_timeMessageContainerCanvasGroup, _levelMessageCanvasFadeOutDurationTime));
+            yield return StartCoroutine(MMHelper.Instance.FadeOut(_levelMessageContainerCanvasGroup, _levelMessageCanvasFadeOutDurationTime));
         }
         
         private void PauseLevelMessage() {

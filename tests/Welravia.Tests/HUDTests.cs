@@ -1,0 +1,94 @@
+using System.Linq;
+using CodeStage.AntiCheat.ObscuredTypes;
+using PixelCrushers.DialogueSystem;
+using uFrame.Kernel;
+using UnityEngine;
+using UnityEngine.UI;
+using Welravia.Example;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    [Collection("Engine")]
+    public class HUDTests
+    {
+        private static GameManagerViewModel BootLevel()
+        {
+            Program.Boot("Level_UttersonsMansion");
+            EngineLoop.Step();
+            return uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
+        }
+
+        private static T Child<T>(Component view, string path) where T : Component
+        {
+            return view.transform.Find("UIContainer/" + path).GetComponent<T>();
+        }
+
+        private static void SetStatus(GameStatus status)
+        {
+            TestKit.Publish(new GameStatusChangeCommand { NextStatus = status });
+        }
+
+        [Fact]
+        public void GameMessagesWaitForTheNormalStatusThenShowAndFade()
+        {
+            BootLevel();
+            var view = Object.FindObjectOfType<GameMessageUIView>();
+            var pieces = view.BaseGameMessageUI.GameMessagePieceCollection;
+            Assert.Equal(3, pieces.Count);
+            SetStatus(GameStatus.Event);
+
+            TestKit.Publish(new EnqueueGameMessageCommand { MessageInfo = new GameMessageInfo { MessageType = GameMessageType.QuestJournal, Message = "Journal" } });
+            TestKit.Publish(new EnqueueGameMessageCommand { MessageInfo = new GameMessageInfo { MessageType = GameMessageType.Achievement, Message = "Medal" } });
+            EngineLoop.RunFor(1f);
+            Assert.All(pieces, p => Assert.False(p.IsActive));
+
+            SetStatus(GameStatus.Normal);
+            EngineLoop.RunFor(0.5f);
+            var shown = pieces.Where(p => p.IsActive).Select(p => p.TextMessage.text).ToList();
+            Assert.Equal(2, shown.Count);
+            Assert.StartsWith("Local_GameMessage_Achievement", shown[0]);
+            Assert.Contains("'Journal'", shown[1]);
+
+            EngineLoop.RunFor(6f);
+            Assert.All(pieces, p => Assert.False(p.IsActive));
+        }
+
+        [Fact]
+        public void TimeLevelAndSaveMessagesFadeTheirOwnContainers()
+        {
+            BootLevel();
+            var view = Object.FindObjectOfType<GameMessageUIView>();
+            var time = Child<CanvasGroup>(view, "TimeMessageUI/TimeMessageContainer");
+            var level = Child<CanvasGroup>(view, "LevelMessageUI/LevelMessageContainer");
+            var save = Child<CanvasGroup>(view, "SaveMessageUI/SaveMessageContainer");
+            time.alpha = level.alpha = save.alpha = 0;
+
+            TestKit.Publish(new ShowTimeMessageCommand { Message = "1886, London" });
+            TestKit.Publish(new LevelMessageCommand { Message = "Soho" });
+            TestKit.Publish(new ShowSaveMessageCommand());
+            EngineLoop.RunFor(1.2f);
+            Assert.Equal("1886, London", Child<TMPro.TextMeshProUGUI>(view, "TimeMessageUI/TimeMessageContainer/TextTimeMessage").text);
+            Assert.Equal("Soho", Child<TMPro.TextMeshProUGUI>(view, "LevelMessageUI/LevelMessageContainer/TextLevelMessage").text);
+            Assert.Equal(1f, time.alpha, 2);
+            Assert.Equal(1f, level.alpha, 2);
+            Assert.Equal(1f, save.alpha, 2);
+
+            EngineLoop.RunFor(5f);
+            Assert.Equal(0f, time.alpha, 2);
+            Assert.Equal(0f, level.alpha, 2);
+            Assert.Equal(0f, save.alpha, 2);
+        }
+
+        [Fact]
+        public void SystemMessageToastShowsItsText()
+        {
+            BootLevel();
+            var toast = Object.FindObjectOfType<BaseSystemMessageUIView>();
+            TestKit.Publish(new ShowSystemMessageCommand { Message = "Saved" });
+            Assert.True(toast.BaseSystemMessageUI.IsActive);
+            Assert.True(toast.transform.Find("UIContainer").gameObject.activeSelf);
+            Assert.Equal("Saved", Child<TMPro.TextMeshProUGUI>(toast, "PnlSystemMessage/TextMessage").text);
+        }
+    }
+}
