@@ -90,5 +90,81 @@ namespace Welravia.Tests
             Assert.True(toast.transform.Find("UIContainer").gameObject.activeSelf);
             Assert.Equal("Saved", Child<TMPro.TextMeshProUGUI>(toast, "PnlSystemMessage/TextMessage").text);
         }
+
+        [Fact]
+        public void HUDButtonsOpenTheirScreensAndNewBadgesShowWhenBackToNormal()
+        {
+            var gameManager = BootLevel();
+            var hud = Object.FindObjectOfType<GameHUDUIView>();
+            var journal = TestKit.Record<OpenJournalUICommand>();
+            var map = TestKit.Record<ShowMapUICommand>();
+            var review = TestKit.Record<OpenStoryReviewUICommand>();
+            var achievements = TestKit.Record<OpenAchievementUICommand>();
+            var gallery = TestKit.Record<OpenIllustGalleryUICommand>();
+            var buttons = "GroupGameHUD/GroupTopSideUI/TweenParent/";
+            SetStatus(GameStatus.Normal);
+            Assert.True(hud.GameHUDUI.IsActive);
+
+            SetStatus(GameStatus.Event);
+            Assert.False(hud.GameHUDUI.IsActive);
+            TestKit.Publish(new ShowJournalUINewNoticeCommand());
+            var badge = Child<Transform>(hud, buttons + "ButtonJournal/ImageNotice").gameObject;
+            badge.SetActive(false);
+            SetStatus(GameStatus.Normal);
+            Assert.True(hud.GameHUDUI.IsActive);
+            Assert.True(badge.activeSelf);
+
+            Child<Button>(hud, buttons + "ButtonJournal").onClick.Invoke();
+            Assert.Single(journal);
+            Assert.False(badge.activeSelf);
+            Child<Button>(hud, buttons + "ButtonMap").onClick.Invoke();
+            Child<Button>(hud, buttons + "ButtonStoryReview").onClick.Invoke();
+            Child<Button>(hud, buttons + "ButtonAchievement").onClick.Invoke();
+            Child<Button>(hud, buttons + "ButtonIllustGallery").onClick.Invoke();
+            Assert.Single(map);
+            Assert.Single(review);
+            Assert.Equal(string.Empty, achievements.Single().AchievementCategory);
+            Assert.Single(gallery);
+
+            var bottom = hud.transform.Find("_bottomGroup").gameObject;
+            Assert.False(bottom.activeSelf);
+            Child<Button>(hud, buttons + "ButtonRB").onClick.Invoke();
+            Assert.True(bottom.activeSelf);
+        }
+
+        [Fact]
+        public void DateAndLocationAndQuestLogShowTheSavedQuestAtLevelStart()
+        {
+            BootLevel();
+            var date = Object.FindObjectOfType<DateAndLocationUIView>();
+            var questLog = Object.FindObjectOfType<QuestLogUIView>();
+            var timeMessages = TestKit.Record<ShowTimeMessageCommand>();
+            var timeline = TestKit.Record<OpenTimelineUICommand>();
+            Localization.Language = "en";
+            if (DialogueManager.Instance == null) new GameObject("Dialogue Manager").AddComponent<DialogueSystemController>();
+            DialogueManager.MasterDatabase.locations.AddRange(DialogueDatabase.LoadFromJson(
+                "{ \"locations\": [ { \"id\": 1, \"fields\": { \"Name\": \"Soho\", \"Name_en\": \"Soho\" } } ] }").locations);
+            DialogueLua.SetVariable("CurLevelName", "Soho");
+            DialogueLua.SetVariable("LastSavedQuestFullName", "Quest_1_1");
+            DialogueLua.SetQuestField("Quest_1", "Entry_Count", 2);
+            DialogueLua.SetQuestField("Quest_1", "EventName", "The Door");
+            DialogueLua.SetQuestField("Quest_1", "Entry_2_Date", "1885-10-01");
+            QuestLog.SetQuestEntryState("Quest_1", 1, QuestState.Success);
+
+            TestKit.Publish(new LoadAllDataCommand());
+            Assert.True(questLog.transform.Find("UIContainer").gameObject.activeSelf);
+            Assert.Equal("The Door", Child<TMPro.TextMeshProUGUI>(questLog, "TextQuestName").text);
+
+            var level = new GameObject("Level_Soho").AddComponent<LevelScene>();
+            level.levelName = "Soho";
+            TestKit.Publish(new LevelStartReadyEvent { State = LevelStartReadyEventState.Start, LevelScene = level });
+            Assert.Equal("Soho", Child<TMPro.TextMeshProUGUI>(date, "TextLevelName").text);
+            Assert.Equal("Oct 1, 1885", Child<TMPro.TextMeshProUGUI>(date, "TextQuestDate").text);
+            Assert.Equal("Oct 1885, Soho", timeMessages.Single().Message);
+
+            Child<Button>(date, "ButtonTimeline").onClick.Invoke();
+            Assert.Single(timeline);
+
+        }
     }
 }
