@@ -62,6 +62,7 @@ namespace Welravia.Example
             typeof(BaseDialogueScriptService),
             typeof(IAPEventService),
             typeof(PromotionService),
+            typeof(AdsService),
         };
 
         /// <summary>The GDE data file, shipped from src/Resources.</summary>

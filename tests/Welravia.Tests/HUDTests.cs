@@ -15,6 +15,7 @@ namespace Welravia.Tests
         private static GameManagerViewModel BootLevel()
         {
             Program.Boot("Level_UttersonsMansion");
+            if (DialogueManager.Instance == null) new GameObject("Dialogue Manager").AddComponent<DialogueSystemController>();
             EngineLoop.Step();
             return uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
         }
@@ -141,7 +142,6 @@ namespace Welravia.Tests
             var timeMessages = TestKit.Record<ShowTimeMessageCommand>();
             var timeline = TestKit.Record<OpenTimelineUICommand>();
             Localization.Language = "en";
-            if (DialogueManager.Instance == null) new GameObject("Dialogue Manager").AddComponent<DialogueSystemController>();
             DialogueManager.MasterDatabase.locations.AddRange(DialogueDatabase.LoadFromJson(
                 "{ \"locations\": [ { \"id\": 1, \"fields\": { \"Name\": \"Soho\", \"Name_en\": \"Soho\" } } ] }").locations);
             DialogueLua.SetVariable("CurLevelName", "Soho");
@@ -165,6 +165,54 @@ namespace Welravia.Tests
             Child<Button>(date, "ButtonTimeline").onClick.Invoke();
             Assert.Single(timeline);
 
+        }
+
+        [Fact]
+        public void AFreeCupOfTeaShowsTheHintBoardUntilTimeShifts()
+        {
+            BootLevel();
+            SetStatus(GameStatus.Normal);
+            var teatime = Object.FindObjectOfType<TeatimeHUDView>();
+            var hintBoard = Object.FindObjectOfType<HintUIView>().transform.Find("UIContainer/HintBoard").gameObject;
+            var modal = Object.FindObjectOfType<BaseModalPopupUIView>();
+            var hints = TestKit.Record<ShowHintUICommand>();
+            var teaButton = teatime.transform.Find("UIContainer").GetComponent<Button>();
+            Assert.Same(teatime.gameObject, Object.FindObjectOfType<GameHUDUIView>().gameObject);
+            Assert.False(hintBoard.activeSelf);
+
+            teaButton.onClick.Invoke();
+            Assert.True(modal.BaseModalPopupUI.IsActive);
+            Assert.Equal("Local_Teatime_DrinkTea", Child<TMPro.TextMeshProUGUI>(modal, "PanelPopupUI/PanelButton/ButtonButton1/Text").text);
+            Child<Button>(modal, "PanelPopupUI/PanelButton/ButtonButton1").onClick.Invoke();
+            Assert.Single(hints);
+            Assert.True(new GameDataEditor.GDEGame_SaveDataData(GameDataEditor.GDEItemKeys.Game_SaveData_SaveData).isUsingTeatime);
+            Assert.Equal(1, ObscuredPrefs.GetInt("Key_CumulatedUsedHint"));
+            Assert.False(teaButton.interactable);
+            Assert.True(hintBoard.activeSelf);
+
+            TestKit.Publish(new TimeShiftEvent());
+            Assert.True(teaButton.interactable);
+            Assert.False(hintBoard.activeSelf);
+        }
+
+        [Fact]
+        public void WithoutFreeCupsTeaIsOfferedForAnAdAndTheAdServiceHasNone()
+        {
+            Program.Boot("Level_UttersonsMansion");
+            new GameDataEditor.GDEGame_SaveDataData(GameDataEditor.GDEItemKeys.Game_SaveData_SaveData).remainingFreeTeatime = 0;
+            EngineLoop.Step();
+            SetStatus(GameStatus.Normal);
+            var teatime = Object.FindObjectOfType<TeatimeHUDView>();
+            var modal = Object.FindObjectOfType<BaseModalPopupUIView>();
+
+            teatime.transform.Find("UIContainer").GetComponent<Button>().onClick.Invoke();
+            Assert.True(modal.BaseModalPopupUI.IsActive);
+            Assert.Equal("Local_WatchAds", Child<TMPro.TextMeshProUGUI>(modal, "PanelPopupUI/PanelButton/ButtonButton1/Text").text);
+
+            bool rewarded = false, failed = false;
+            TestKit.Publish(new ShowAdsPopupCommand { AdsType = AdsType.Hint, CallbackOnSuccess = () => rewarded = true, CallbackOnFail = () => failed = true });
+            Assert.False(rewarded);
+            Assert.True(failed);
         }
     }
 }
