@@ -89,23 +89,41 @@ namespace Welravia.Example
             foreach (var view in views) AddView(view, root.transform);
         }
 
+        /// <summary>
+        /// Scene content that the game's code finds by position (GetChild, childCount) rather than by name, laid out
+        /// under a view's object before the view wakes: the message queue's three pieces (bound view-first into its
+        /// piece collection, as the scene's inspector sets it), the tutorial's page circles (one for each tutorial
+        /// page of the data) and its three image slots.
+        /// </summary>
+        public static readonly Dictionary<Type, Action<Transform>> SceneContent = new Dictionary<Type, Action<Transform>>
+        {
+            { typeof(GameMessageUIView), view => AddChildren(view.Find("UIContainer/GameMessageUI"), "GameMessagePiece", 3, typeof(GameMessagePieceView)) },
+            { typeof(TutorialUIView), view =>
+                {
+                    AddChildren(view.Find("UIContainer/PageCircles"), "PageCircle",
+                        GDEDataManager.GetAllDataKeysBySchema(GDESchemaKeys.Game_Tutorial, out var pages) ? pages.Count : 0, typeof(UnityEngine.UI.Image));
+                    AddChildren(view.Find("UIContainer/ImageContainer"), "Image", 3, typeof(UnityEngine.UI.Image));
+                }
+            },
+        };
+
+        private static void AddChildren(Transform parent, string name, int count, Type component)
+        {
+            for (int i = 0; i < count; i++) GameObject.CreatePlaceholder(name + i, parent).AddComponent(component);
+        }
+
         private static void AddView(Type view, Transform parent)
         {
             var go = GameObject.CreatePlaceholder(view.Name, parent);
             if (SharedObjects.TryGetValue(view, out var shared)) foreach (var type in shared) go.AddComponent(type);
-            if (view != typeof(GameMessageUIView))
+            if (SceneContent.TryGetValue(view, out var content)) content(go.transform);
+            var component = go.AddComponent(view);
+            if (component is BaseGameMessageUIViewBase messages)
             {
-                go.AddComponent(view);
-                return;
+                var fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                typeof(BaseGameMessageUIViewBase).GetField("_GameMessagePieceCollectionParent", fields).SetValue(messages, go.transform.Find("UIContainer/GameMessageUI"));
+                typeof(BaseGameMessageUIViewBase).GetField("_GameMessagePieceCollectionViewFirst", fields).SetValue(messages, true);
             }
-
-            // The message queue's three pieces, bound view-first into its piece collection (the scene's inspector values).
-            var pieces = go.transform.Find("UIContainer/GameMessageUI");
-            for (int i = 0; i < 3; i++) GameObject.CreatePlaceholder("GameMessagePiece" + i, pieces).AddComponent<GameMessagePieceView>();
-            var messages = go.AddComponent(view);
-            var fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-            typeof(BaseGameMessageUIViewBase).GetField("_GameMessagePieceCollectionParent", fields).SetValue(messages, pieces);
-            typeof(BaseGameMessageUIViewBase).GetField("_GameMessagePieceCollectionViewFirst", fields).SetValue(messages, true);
         }
 
         public static int Main(string[] args)

@@ -214,5 +214,48 @@ namespace Welravia.Tests
             Assert.False(rewarded);
             Assert.True(failed);
         }
+
+        [Fact]
+        public void AdsButtonShowsUnlessThePackageIsBoughtAndCountsItsAds()
+        {
+            BootLevel();
+            var ads = Object.FindObjectOfType<AdsHUDView>();
+            Assert.True(ads.GameHUDUI.IsActive);
+            Assert.True(ads.transform.Find("UIContainer").gameObject.activeSelf);
+            EngineLoop.Step();
+            Assert.True(ads.transform.Find("UIContainer").GetComponent<Button>().interactable);
+            Assert.True(Child<Transform>(ads, "TextName").gameObject.activeSelf);
+
+            ObscuredPrefs.SetInt("Key_RemainingShopAdsCount", 2);
+            TestKit.Publish(new SetAdsCountBadgeCommand());
+            Assert.Equal("2", Child<TMPro.TextMeshProUGUI>(ads, "ImageRemaining/Text").text);
+            Assert.True(Child<Transform>(ads, "ImageRemaining").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void CurrencyHUDCountsUpToTheNewBalanceAndItsGoldButtonOpensTheShop()
+        {
+            BootLevel();
+            var currency = Object.FindObjectOfType<CurrencyUIView>();
+            var shop = TestKit.Record<OpenIAPShopCommand>();
+            var sounds = TestKit.Record<PlayUIEffectSoundCommand>();
+            var gold = Child<TMPro.TextMeshProUGUI>(currency, "ButtonGoldCrownUI/TextCurrency");
+
+            TestKit.Publish(new ShowCurrencyUICommand());
+            Assert.True(currency.CurrencyUI.IsActive);
+            Assert.Equal("0", gold.text);
+
+            EncryptedStorage.IncreaseCurrency(EncryptedStorage.CurrencyType.GOLD, 30);
+            Assert.Equal("Coins_01", sounds.Single().SoundName);
+            EngineLoop.Step();
+            Assert.NotEqual("30", gold.text);
+            EngineLoop.RunFor(0.5f);
+            Assert.Equal("30", gold.text);
+
+            Child<Button>(currency, "ButtonGoldCrownUI").onClick.Invoke();
+            Assert.Single(shop);
+            TestKit.Publish(new HideCurrencyUICommand());
+            Assert.False(currency.CurrencyUI.IsActive);
+        }
     }
 }
