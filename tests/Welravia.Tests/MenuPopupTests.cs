@@ -148,5 +148,32 @@ namespace Welravia.Tests
             TestKit.Publish(new OpenTutorialCommand { Category = "Timeline", TutorialOpenType = TutorialOpenType.Accumulated });
             Assert.False(tutorial.TutorialUI.IsActive);
         }
+
+        [Fact]
+        public void QuestPopupShowsTheQuestAndPlayStartsItWhileCancelOnlyCloses()
+        {
+            var gameManager = BootLevelInNormalStatus();
+            var popup = Object.FindObjectOfType<BaseQuestPopupUIView>();
+            DialogueLua.SetQuestField("Quest_2", "EventName", "The Letter");
+            DialogueLua.SetQuestField("Quest_2", "TriggerDescription", "Read it?");
+            int started = 0;
+
+            TestKit.Publish(new ShowQuestPopupUICommand { QuestInfo = new EventDetailInfo("Quest_2_1"), OkCallback = () => started++ });
+            Assert.True(popup.BaseQuestPopupUI.IsActive);
+            Assert.Equal(GameStatus.Popup, gameManager.GameStatus);
+            Assert.Equal("The Letter", Child<TMPro.TextMeshProUGUI>(popup, "Title/Text").text);
+            Assert.Equal("Read it?", Child<TMPro.TextMeshProUGUI>(popup, "Description/Text").text);
+            Assert.False(Child<Transform>(popup, "PanelPurchase").gameObject.activeSelf);
+
+            Click(popup, "ButtonCancel");
+            Assert.False(popup.BaseQuestPopupUI.IsActive);
+            Assert.Equal(GameStatus.Normal, gameManager.GameStatus);
+            Assert.Equal(0, started);
+
+            TestKit.Publish(new ShowQuestPopupUICommand { QuestInfo = new EventDetailInfo("Quest_2_1"), OkCallback = () => started++ });
+            Click(popup, "ButtonPlay");
+            Assert.False(popup.BaseQuestPopupUI.IsActive);
+            Assert.Equal(1, started);
+        }
     }
 }
