@@ -56,6 +56,29 @@ namespace Welravia.Tests
         }
 
         [Fact]
+        public void AtMostThreeGameMessagesShowAtOnceAndAPopupPausesThem()
+        {
+            BootLevel();
+            var pieces = Object.FindObjectOfType<GameMessageUIView>().BaseGameMessageUI.GameMessagePieceCollection;
+            SetStatus(GameStatus.Event);
+            foreach (var name in new[] { "Soho", "Whitechapel", "Mayfair", "Limehouse" })
+                TestKit.Publish(new EnqueueGameMessageCommand { MessageInfo = new GameMessageInfo { MessageType = GameMessageType.LevelGroup, Message = name } });
+
+            SetStatus(GameStatus.Normal);
+            EngineLoop.RunFor(0.5f);
+            Assert.Equal(3, pieces.Count(p => p.IsActive));
+            Assert.DoesNotContain(pieces, p => p.TextMessage.text.Contains("Limehouse"));
+
+            SetStatus(GameStatus.Popup);
+            EngineLoop.RunFor(8f);
+            Assert.Equal(3, pieces.Count(p => p.IsActive));
+
+            TestKit.Publish(new GameStatusChangeToPrevStatusCommand());
+            EngineLoop.RunFor(6f);
+            Assert.Contains(pieces, p => p.IsActive && p.TextMessage.text.Contains("Limehouse"));
+        }
+
+        [Fact]
         public void TimeLevelAndSaveMessagesFadeTheirOwnContainers()
         {
             BootLevel();

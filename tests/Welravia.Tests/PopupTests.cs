@@ -34,7 +34,7 @@ namespace Welravia.Tests
             var status = gameManager.GameStatus;
             Localization.Language = "en";
 
-            TestKit.Publish(new OpenLanguageUICommand());
+            menu.transform.Find("UIContainer/Background/Menu/ButtonLanguage").GetComponent<Button>().onClick.Invoke();
             Assert.True(picker.BaseLanguageUI.IsActive);
             Assert.Equal(GameStatus.Popup, gameManager.GameStatus);
             Assert.True(Child<Toggle>(picker, "PnlBackground/ToggleGroupLanguage/ToggleEnglish").isOn);
@@ -43,6 +43,9 @@ namespace Welravia.Tests
             Assert.Equal("de", Localization.Language);
             Assert.Equal("de", ObscuredPrefs.GetString("Key_Language"));
             Assert.Equal("de", changes.Single().Language);
+            Child<Toggle>(picker, "PnlBackground/ToggleGroupLanguage/ToggleGerman").isOn = false;
+            Child<Toggle>(picker, "PnlBackground/ToggleGroupLanguage/ToggleGerman").isOn = true;
+            Assert.Single(changes);
 
             Child<Button>(picker, "PnlBackground/ButtonClose").onClick.Invoke();
             Assert.False(picker.BaseLanguageUI.IsActive);
