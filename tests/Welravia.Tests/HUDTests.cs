@@ -168,11 +168,11 @@ namespace Welravia.Tests
             DialogueManager.MasterDatabase.locations.AddRange(DialogueDatabase.LoadFromJson(
                 "{ \"locations\": [ { \"id\": 1, \"fields\": { \"Name\": \"Soho\", \"Name_en\": \"Soho\" } } ] }").locations);
             DialogueLua.SetVariable("CurLevelName", "Soho");
-            DialogueLua.SetVariable("LastSavedQuestFullName", "Quest_1_1");
-            DialogueLua.SetQuestField("Quest_1", "Entry_Count", 2);
-            DialogueLua.SetQuestField("Quest_1", "EventName", "The Door");
-            DialogueLua.SetQuestField("Quest_1", "Entry_2_Date", "1885-10-01");
-            QuestLog.SetQuestEntryState("Quest_1", 1, QuestState.Success);
+            DialogueLua.SetVariable("LastSavedQuestFullName", "Quest_901_1");
+            DialogueLua.SetQuestField("Quest_901", "Entry_Count", 2);
+            DialogueLua.SetQuestField("Quest_901", "EventName", "The Door");
+            DialogueLua.SetQuestField("Quest_901", "Entry_2_Date", "1885-10-01");
+            QuestLog.SetQuestEntryState("Quest_901", 1, QuestState.Success);
 
             TestKit.Publish(new LoadAllDataCommand());
             Assert.True(questLog.transform.Find("UIContainer").gameObject.activeSelf);

@@ -154,11 +154,11 @@ namespace Welravia.Tests
         {
             var gameManager = BootLevelInNormalStatus();
             var popup = Object.FindObjectOfType<BaseQuestPopupUIView>();
-            DialogueLua.SetQuestField("Quest_2", "EventName", "The Letter");
-            DialogueLua.SetQuestField("Quest_2", "TriggerDescription", "Read it?");
+            DialogueLua.SetQuestField("Quest_902", "EventName", "The Letter");
+            DialogueLua.SetQuestField("Quest_902", "TriggerDescription", "Read it?");
             int started = 0;
 
-            TestKit.Publish(new ShowQuestPopupUICommand { QuestInfo = new EventDetailInfo("Quest_2_1"), OkCallback = () => started++ });
+            TestKit.Publish(new ShowQuestPopupUICommand { QuestInfo = new EventDetailInfo("Quest_902_1"), OkCallback = () => started++ });
             Assert.True(popup.BaseQuestPopupUI.IsActive);
             Assert.Equal(GameStatus.Popup, gameManager.GameStatus);
             Assert.Equal("The Letter", Child<TMPro.TextMeshProUGUI>(popup, "Title/Text").text);
@@ -170,7 +170,7 @@ namespace Welravia.Tests
             Assert.Equal(GameStatus.Normal, gameManager.GameStatus);
             Assert.Equal(0, started);
 
-            TestKit.Publish(new ShowQuestPopupUICommand { QuestInfo = new EventDetailInfo("Quest_2_1"), OkCallback = () => started++ });
+            TestKit.Publish(new ShowQuestPopupUICommand { QuestInfo = new EventDetailInfo("Quest_902_1"), OkCallback = () => started++ });
             Click(popup, "ButtonPlay");
             Assert.False(popup.BaseQuestPopupUI.IsActive);
             Assert.Equal(1, started);

@@ -87,7 +87,7 @@ namespace Welravia.Tests
         }
 
         [Fact]
-        public void PredefinedShortageOfCurrencyPopupSendsToTheShop()
+        public void PredefinedPopupsSendToTheShopOrQuitTheGame()
         {
             var modal = BootMenu<BaseModalPopupUIView>();
             var shop = TestKit.Record<OpenIAPShopCommand>();
@@ -98,6 +98,11 @@ namespace Welravia.Tests
             Child<Button>(modal, "PanelPopupUI/PanelButton/ButtonButton1").onClick.Invoke();
             Assert.Single(shop);
             Assert.False(modal.BaseModalPopupUI.IsActive);
+
+            TestKit.Publish(new ShowPredefinedPopupCommand { PredefinedPopupType = PredefinedPopupType.QuitGame });
+            Assert.Equal("Local_QuitGame", Child<TMPro.TextMeshProUGUI>(modal, "PanelPopupUI/PanelHeader/Header/Text").text);
+            Child<Button>(modal, "PanelPopupUI/PanelButton/ButtonButton1").onClick.Invoke();
+            Assert.True(ExtraLogicManager.instance.IsQuitRequested);
         }
 
         [Fact]
