@@ -17,8 +17,9 @@ namespace Welravia.Example
         /// <summary>The UI views a level scene holds: HUD, messages and popups (before the table, which uses it).</summary>
         public static readonly Type[] LevelUIViews =
         {
-            typeof(GameHUDUIView), typeof(DateAndLocationUIView), typeof(QuestLogUIView), typeof(AdsHUDView), typeof(CurrencyUIView), typeof(GameMessageUIView), typeof(BaseSystemMessageUIView),
-            typeof(BaseModalPopupUIView), typeof(PauseUIView), typeof(OptionUIView), typeof(TutorialUIView), typeof(BaseQuestPopupUIView),
+            typeof(GameHUDUIView), typeof(DateAndLocationUIView), typeof(QuestLogUIView), typeof(AdsHUDView), typeof(CurrencyUIView),
+            typeof(GameMessageUIView), typeof(BaseSystemMessageUIView), typeof(BaseModalPopupUIView), typeof(PauseUIView),
+            typeof(OptionUIView), typeof(TutorialUIView), typeof(BaseQuestPopupUIView),
         };
 
         /// <summary>Scene name -> the view types at its root (the scenes are engine assets, not rebuilt).</summary>
