@@ -15,10 +15,21 @@ namespace Welravia.Example
 {
     public static class Program
     {
+        /// <summary>The UI views a level scene holds: HUD, messages and popups (before the table, which uses it).</summary>
+        public static readonly Type[] LevelUIViews =
+        {
+            typeof(GameHUDUIView), typeof(DateAndLocationUIView), typeof(QuestLogUIView), typeof(AdsHUDView), typeof(CurrencyUIView),
+            typeof(GameMessageUIView), typeof(BaseSystemMessageUIView), typeof(BaseModalPopupUIView), typeof(PauseUIView),
+            typeof(OptionUIView), typeof(TutorialUIView), typeof(BaseQuestPopupUIView),
+        };
+
         /// <summary>Scene name -> the view types at its root (the scenes are engine assets, not rebuilt).</summary>
         public static readonly Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>
         {
-            { "MainMenuScene", new[] { typeof(MenuScreenView), typeof(SubMainMenuScreenView) } },
+            { "MainMenuScene", new[] { typeof(MenuScreenView), typeof(SubMainMenuScreenView), typeof(BaseLanguageUIView),
+                typeof(BaseModalPopupUIView), typeof(BaseSystemMessageUIView), typeof(PolicyPopupView), typeof(StreamerWarningPopupView),
+                typeof(WarningPopupView) } },
+            { "Level_UttersonsMansion", LevelUIViews },
             { KernelScene, new[] { typeof(PixelCrushers.DialogueSystem.DialogueSystemController), typeof(DebugUIRootView) } },
         };
 
@@ -32,12 +43,22 @@ namespace Welravia.Example
             { typeof(DebugUIRootView), ("_CollectionsParent", new[] { typeof(DashBoardDebugUIView), typeof(HudDebugUIView), typeof(DataDebugUIView),
                 typeof(DialogueDebugUIView), typeof(LevelSelectionDebugUIView), typeof(LuaConsoleDebugUIView), typeof(SequenceConsoleDebugUIView),
                 typeof(ConvenienceDebugUIView) }) },
+            { typeof(GameMessageUIView), ("UIContainer/GameMessageUI", new[] { typeof(GameMessagePieceView), typeof(GameMessagePieceView), typeof(GameMessagePieceView) }) },
         };
 
-        /// <summary>View type -> serialized values its scene instance carries that differ from the code's defaults.</summary>
-        public static readonly Dictionary<Type, (string field, object value)[]> SceneValues = new Dictionary<Type, (string, object)[]>
+        /// <summary>View type -> serialized values its scene instance carries that differ from the code's defaults
+        /// (a value computed from the view's object where it is a reference into the scene).</summary>
+        public static readonly Dictionary<Type, (string field, Func<Transform, object> value)[]> SceneValues = new Dictionary<Type, (string, Func<Transform, object>)[]>
         {
-            { typeof(DebugUIRootView), new (string, object)[] { ("_CollectionsViewFirst", true) } },
+            { typeof(DebugUIRootView), new (string, Func<Transform, object>)[] { ("_CollectionsViewFirst", _ => true) } },
+            { typeof(GameMessageUIView), new (string, Func<Transform, object>)[] {
+                ("_GameMessagePieceCollectionParent", view => view.Find("UIContainer/GameMessageUI")), ("_GameMessagePieceCollectionViewFirst", _ => true) } },
+        };
+
+        /// <summary>Views on one object with another view (its GetComponent finds them there): view -> the views beside it.</summary>
+        public static readonly Dictionary<Type, Type[]> SharedObjects = new Dictionary<Type, Type[]>
+        {
+            { typeof(GameHUDUIView), new[] { typeof(HintUIView), typeof(TeatimeHUDView) } },
         };
 
         /// <summary>The kernel scene's system loaders and services, as they are in the build.</summary>
@@ -66,6 +87,7 @@ namespace Welravia.Example
             typeof(BaseDialogueScriptService),
             typeof(IAPEventService),
             typeof(PromotionService),
+            typeof(AdsService),
         };
 
         /// <summary>
@@ -129,14 +151,49 @@ namespace Welravia.Example
             foreach (var view in views) AddView(view, root.transform);
         }
 
+        /// <summary>
+        /// Scene content that the game's code finds by position (GetChild, childCount) rather than by name, laid out
+        /// under a view's object before the view wakes: the tutorial's page circles (one for each tutorial page of
+        /// the data) and its three image slots.
+        /// </summary>
+        public static readonly Dictionary<Type, Action<Transform>> SceneContent = new Dictionary<Type, Action<Transform>>
+        {
+            { typeof(TutorialUIView), view =>
+                {
+                    AddChildren(view.Find("UIContainer/PageCircles"), "PageCircle",
+                        GDEDataManager.GetAllDataKeysBySchema(GDESchemaKeys.Game_Tutorial, out var pages) ? pages.Count : 0, typeof(UnityEngine.UI.Image));
+                    AddChildren(view.Find("UIContainer/ImageContainer"), "Image", 3, typeof(UnityEngine.UI.Image));
+                }
+            },
+        };
+
+        private static void AddChildren(Transform parent, string name, int count, Type component)
+        {
+            for (int i = 0; i < count; i++) GameObject.CreatePlaceholder(name + i, parent).AddComponent(component);
+        }
+
         private static void AddView(Type type, Transform parent)
         {
-            var view = GameObject.CreatePlaceholder(type.Name, parent).AddComponent(type);
+            var go = GameObject.CreatePlaceholder(type.Name, parent);
+            if (SharedObjects.TryGetValue(type, out var shared)) foreach (var other in shared) go.AddComponent(other);
+            if (SceneContent.TryGetValue(type, out var content)) content(go.transform);
+            var view = go.AddComponent(type);
             if (SceneValues.TryGetValue(type, out var values))
-                foreach (var (field, value) in values)
-                    type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(view, value);
+                foreach (var (field, value) in values) SetField(view, field, value(go.transform));
             if (ChildViews.TryGetValue(type, out var children))
-                foreach (var child in children.views) AddView(child, view.transform.Find(children.parent));
+                foreach (var child in children.views) AddView(child, go.transform.Find(children.parent));
+        }
+
+        private static void SetField(object target, string name, object value)
+        {
+            for (var t = target.GetType(); t != null; t = t.BaseType)
+            {
+                var field = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                    | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+                if (field == null) continue;
+                field.SetValue(target, value);
+                return;
+            }
         }
 
         public static int Main(string[] args)

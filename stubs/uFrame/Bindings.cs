@@ -47,14 +47,19 @@ namespace uFrame.MVVM.Bindings
                 removed?.Invoke(v);
                 UnityEngine.Object.Destroy(v.gameObject);
             }
+            var root = parent ?? view.transform;
             if (viewFirst)
             {
-                foreach (Transform child in parent ?? view.transform)
+                // View first: the views already under the parent bring their view models into the collection.
+                for (int i = 0; i < root.childCount; i++)
                 {
-                    var childView = child.GetComponents<ViewBase>().FirstOrDefault();
-                    if (childView == null || !(Services.ViewService.FetchViewModel(childView) is T item)) continue;
-                    views[item] = childView;
+                    var existing = root.GetChild(i).GetComponents<ViewBase>().FirstOrDefault();
+                    if (existing == null) continue;
+                    if (!existing.IsBound) existing.SetupBindings();
+                    if (!(existing.ViewModelObject is T item) || views.ContainsKey(item)) continue;
+                    views[item] = existing;
                     if (!collection.Contains(item)) collection.Add(item);
+                    added?.Invoke(existing);
                 }
             }
             foreach (var item in collection.ToList()) if (!views.ContainsKey(item)) Add(item);
