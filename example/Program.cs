@@ -17,7 +17,17 @@ namespace Welravia.Example
         /// <summary>Scene name -> the view types at its root (the scenes are engine assets, not rebuilt).</summary>
         public static readonly Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>
         {
-            { "MainMenuScene", new[] { typeof(MenuScreenView), typeof(SubMainMenuScreenView) } },
+            { "MainMenuScene", new[] { typeof(MenuScreenView), typeof(SubMainMenuScreenView),
+                typeof(CloudServiceUIView), typeof(OperaPromotionUIView), typeof(IAPShopUIView), typeof(PackagePopupRootView), typeof(SNSRewardUIView) } },
+            { "Level_UttersonsMansion", new[] { typeof(IAPShopUIView), typeof(PackagePopupRootView), typeof(SNSRewardUIView), typeof(PromotionHUDView),
+                typeof(PromotionPopupRootView), typeof(CrownEventHUDView), typeof(CrownEventPopupUIView), typeof(SharingUIView), typeof(OperaPromotionUIView) } },
+        };
+
+        /// <summary>What a scene sets in a view's inspector: the popups under a popup root, one per GDE item.</summary>
+        public static readonly Dictionary<Type, Action<Component>> ViewContent = new Dictionary<Type, Action<Component>>
+        {
+            { typeof(PackagePopupRootView), c => ((PackagePopupRootView)c).packagePopupViews = ChildViews<PackagePopupView>(c, GDESchemaKeys.Game_StoreProduct, (v, key) => v.storeProductGDEKey = key) },
+            { typeof(PromotionPopupRootView), c => ((PromotionPopupRootView)c).promotionPopupViews = ChildViews<PromotionPopupUIView>(c, GDESchemaKeys.Game_Promotion, (v, key) => v.promotionGDEKey = key) },
         };
 
         /// <summary>The kernel scene's system loaders and services, as they are in the build.</summary>
@@ -57,6 +67,7 @@ namespace Welravia.Example
             EngineLoop.Reset();
             GDEDataManager.Init(DataFile);
             SceneManager.SceneBuilder = BuildScene;
+            SceneManager.sceneLoaded += (scene, mode) => FillViewContent(scene);
             var kernelObject = new GameObject("uFrameKernel");
             foreach (var type in KernelComponents) GameObject.CreatePlaceholder(type.Name, kernelObject.transform).AddComponent(type);
             var kernel = kernelObject.AddComponent<uFrameKernel>();
@@ -70,6 +81,26 @@ namespace Welravia.Example
             if (!Scenes.TryGetValue(sceneName, out var views)) return;
             var root = GameObject.CreatePlaceholder(sceneName);
             foreach (var view in views) GameObject.CreatePlaceholder(view.Name, root.transform).AddComponent(view);
+        }
+
+        private static void FillViewContent(UnityEngine.SceneManagement.Scene scene)
+        {
+            foreach (var view in scene.GetRootGameObjects().SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>(true)).ToArray())
+                if (ViewContent.TryGetValue(view.GetType(), out var fill)) fill(view);
+        }
+
+        /// <summary>One inactive child view per item of the schema, its key set before it wakes (as a scene sets it).</summary>
+        private static T[] ChildViews<T>(Component parent, string schema, Action<T, string> setKey) where T : Component
+        {
+            GDEDataManager.GetAllDataKeysBySchema(schema, out List<string> keys);
+            return (keys ?? new List<string>()).Select(key =>
+            {
+                var child = GameObject.CreatePlaceholder(key, parent.transform);
+                child.SetActive(false);
+                var view = child.AddComponent<T>();
+                setKey(view, key);
+                return view;
+            }).ToArray();
         }
 
         public static int Main(string[] args)

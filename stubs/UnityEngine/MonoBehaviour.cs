@@ -259,6 +259,7 @@ namespace UnityEngine
             Time.Reset();
             PlayerPrefs.DeleteAll();
             SceneManagement.SceneManager.Reset();
+            NetworkStandIn.Reset();
         }
     }
 }

@@ -54,7 +54,12 @@ namespace UnityEngine
             if (wasActive != isActive) gameObject.HierarchyActiveChanged(isActive);
         }
 
-        public Transform GetChild(int index) { return children[index]; }
+        /// <summary>The child at the index; under a placeholder the missing children up to it are created blank.</summary>
+        public Transform GetChild(int index)
+        {
+            while (index >= children.Count && gameObject.isPlaceholder) GameObject.CreatePlaceholder("Child" + children.Count, this);
+            return children[index];
+        }
 
         /// <summary>Finds a child by name or path; under a placeholder a missing child is created blank.</summary>
         public Transform Find(string path)

@@ -77,6 +77,12 @@ namespace Welravia
         }
 
         private void RunPromotion() {
+            foreach (var gdeKey in _gdePromotionDict.Keys) {
+                if (IsPromotionPossible(gdeKey)) {
+                    StartPromotion(gdeKey);
+                    break;
+                }
+            }
         }
 
         private void StartPromotion(string gdePromotionKey) {

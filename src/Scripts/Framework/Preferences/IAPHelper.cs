@@ -6,11 +6,15 @@ using UnityEngine.Purchasing;
 
 /// <summary>
 /// The game's wrapper around Unity IAP: the store products of GDE Game_StoreProduct, their prices, purchases and
-/// restores. A purchase the store confirms is recorded in EncryptedStorage and published.
+/// restores. A purchase the store confirms is recorded in EncryptedStorage and published; a currency product (one
+/// with a GDE crownAmount, consumable) adds its gold crowns instead.
 /// </summary>
 public static class IAPHelper
 {
     private static StoreListener _listener;
+
+    /// <summary>Gold crowns a currency product gives (GDE crownAmount); such products are consumable.</summary>
+    private static readonly Dictionary<string, int> _crownAmounts = new Dictionary<string, int>();
 
     public struct PurchasedStorePackageProductEvent
     {
@@ -31,7 +35,8 @@ public static class IAPHelper
                     foreach (var key in keys)
                     {
                         var data = new GDEGame_StoreProductData(key);
-                        builder.AddProduct(data.storeProductID, ProductType.NonConsumable);
+                        _crownAmounts[data.storeProductID] = data.crownAmount;
+                        builder.AddProduct(data.storeProductID, data.crownAmount > 0 ? ProductType.Consumable : ProductType.NonConsumable);
                         if (!string.IsNullOrEmpty(data.originStoreProductID))
                         {
                             builder.AddProduct(data.originStoreProductID, ProductType.NonConsumable);
@@ -94,6 +99,11 @@ public static class IAPHelper
         public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)
         {
             var storeProductID = e.purchasedProduct.definition.id;
+            if (e.purchasedProduct.definition.type == ProductType.Consumable)
+            {
+                EncryptedStorage.IncreaseCurrency(EncryptedStorage.CurrencyType.GOLD, _crownAmounts[storeProductID]);
+                return PurchaseProcessingResult.Complete;
+            }
             EncryptedStorage.AddProductToPurchasedStoreProductList(storeProductID);
             uFrameKernel.EventAggregator.Publish(new PurchasedStorePackageProductEvent { storeProductID = storeProductID });
             return PurchaseProcessingResult.Complete;

@@ -68,7 +68,7 @@ namespace Welravia {
                 ResetAtConversationConditionChanged();
             }).DisposeWith(_baseNPCView);
             
-            _baseNPCView.OnEvent<IAPHelper.PurchasedStorePackageProductEvent>().Where(a => string.Equals(a.storeProductID, "gseeds.jekyllandhyde.package1") || string.Equals(a.storeProductID, "gseeds.jekyllandhyde.package1dc") || string.Equals(a.storeProductID, "gseeds.jekyllandhyde.storypackage") || string.Equals(a.storeProductID, "gseeds.jekyllandhyde.storypackagedc")).Subscribe(_ => {
+            _baseNPCView.OnEvent<IAPHelper.PurchasedStorePackageProductEvent>().Where(a => string.Equals(a.storeProductID, "dorvivex.jekyllandhyde.package1") || string.Equals(a.storeProductID, "dorvivex.jekyllandhyde.package1dc") || string.Equals(a.storeProductID, "dorvivex.jekyllandhyde.storypackage") || string.Equals(a.storeProductID, "dorvivex.jekyllandhyde.storypackagedc")).Subscribe(_ => {
                 ResetAtConversationConditionChanged();
                 CheckAndSetTriggerIconActive();
             }).DisposeWith(_baseNPCView);

@@ -211,6 +211,7 @@ namespace Welravia
 
             this.BindButtonToHandler( _closeButton, OnCloseButtonClicked );
             this.BindButtonToHandler( _adsButton, OnAdsButtonClicked );
+            this.BindButtonToHandler( _restorePurchaseButton, OnRestorePurchaseButtonClicked );
 
             this.BindButtonToHandler( _crownGuideButton, OnCrownGuideButtonClicked );
             this.BindButtonToHandler( _closeCrownGuidePopupButton, OnCrownGuidePopupCloseButtonClicked );

@@ -46,6 +46,12 @@ namespace Welravia
 		protected override void SubscribeEvent()
 		{
 			base.SubscribeEvent();
+			this.OnEvent<ShowPromotionHUDCommand>().Subscribe(a =>
+			{
+				this._promotionGDEData = new GameDataEditor.GDEGame_PromotionData(a.PromotionGDEKey);
+				this.BaseUI.IsActive = true;
+			}).DisposeWith(this);
+
 			this.OnEvent<ClosePromotionHUDCommand>().Subscribe(_ =>
 			{
 				this._promotionGDEData = null;
