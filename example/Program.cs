@@ -18,7 +18,7 @@ namespace Welravia.Example
         public static readonly Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>
         {
             { "MainMenuScene", new[] { typeof(MenuScreenView), typeof(SubMainMenuScreenView),
-                typeof(CloudServiceUIView), typeof(OperaPromotionUIView), typeof(IAPShopUIView), typeof(PackagePopupRootView), typeof(SNSRewardUIView) } },
+                typeof(CloudServiceUIView), typeof(IAPShopUIView), typeof(PackagePopupRootView), typeof(SNSRewardUIView) } },
             { "Level_UttersonsMansion", new[] { typeof(IAPShopUIView), typeof(PackagePopupRootView), typeof(SNSRewardUIView), typeof(PromotionHUDView),
                 typeof(PromotionPopupRootView), typeof(CrownEventHUDView), typeof(CrownEventPopupUIView), typeof(SharingUIView), typeof(OperaPromotionUIView) } },
         };

@@ -54,10 +54,10 @@ namespace UnityEngine
             if (wasActive != isActive) gameObject.HierarchyActiveChanged(isActive);
         }
 
-        /// <summary>The child at the index; under a placeholder the missing children up to it are created blank.</summary>
+        /// <summary>The child at an index; under a placeholder a missing child (and those before it) is created blank.</summary>
         public Transform GetChild(int index)
         {
-            while (index >= children.Count && gameObject.isPlaceholder) GameObject.CreatePlaceholder("Child" + children.Count, this);
+            while (index >= children.Count && gameObject.isPlaceholder) GameObject.CreatePlaceholder("Child_" + children.Count, this);
             return children[index];
         }
 

@@ -1,0 +1,141 @@
+using System.Linq;
+using CodeStage.AntiCheat.ObscuredTypes;
+using GameDataEditor;
+using PixelCrushers.DialogueSystem;
+using uFrame.Kernel;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+using Welravia.Example;
+using Xunit;
+using static EncryptedStorage;
+
+namespace Welravia.Tests
+{
+    [Collection("Engine")]
+    public class PromotionTests
+    {
+        private const string PromotionProduct = "dorvivex.jekyllandhyde.package1dc";
+
+        private static GameManagerViewModel BootLevel()
+        {
+            Program.Boot("Level_UttersonsMansion");
+            // The kernel scene's dialogue manager (the promotion HUD counts quests in its database), where this
+            // branch's kernel scene does not have one yet.
+            if (DialogueManager.Instance == null) new GameObject("Dialogue Manager").AddComponent<DialogueSystemController>();
+            EngineLoop.Step();
+            return uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
+        }
+
+        private static void BackToNormal()
+        {
+            TestKit.Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Normal });
+            EngineLoop.RunFor(0.1f);
+        }
+
+        [Fact]
+        public void PromotionShowsItsHudAndPopupAndEndsWhenItsProductIsBought()
+        {
+            var game = BootLevel();
+            var hud = Object.FindObjectOfType<PromotionHUDView>();
+            var root = Object.FindObjectOfType<PromotionPopupRootView>();
+            var popup = root.promotionPopupViews.Single();
+            DialogueLua.SetVariable("Chapter", 2);
+
+            TestKit.Publish(new LoadAllDataCommand());
+            Assert.True(hud.GameHUDUI.IsActive);
+            BackToNormal();
+            Assert.True(root.BasePopupUI.IsActive);
+            Assert.True(popup.gameObject.activeSelf);
+            Assert.Equal(GameStatus.Popup, game.GameStatus);
+
+            EngineLoop.RunFor(0.1f);
+            popup.transform.Find("UIContainer/CloseButton").GetComponent<Button>().onClick.Invoke();
+            Assert.False(root.BasePopupUI.IsActive);
+            Assert.Equal(GameStatus.Normal, game.GameStatus);
+
+            hud.transform.Find("UIContainer").GetComponent<Button>().onClick.Invoke();
+            Assert.True(root.BasePopupUI.IsActive);
+            popup.transform.Find("UIContainer/Bottom/PurchaseButton").GetComponent<Button>().onClick.Invoke();
+            Assert.False(IsStoreProductPurchased(PromotionProduct));
+            Assert.True(hud.GameHUDUI.IsActive);
+
+            Assert.True(PurchasingStandIn.ConfirmPurchase(PromotionProduct));
+            Assert.False(hud.GameHUDUI.IsActive);
+            Assert.True(ObscuredPrefs.GetBool("Key_IsPromotionOver_AllinonePackage"));
+        }
+
+        [Fact]
+        public void NoPromotionBeforeItsChapterOrWhenTheFullPackageIsOwned()
+        {
+            BootLevel();
+            var hud = Object.FindObjectOfType<PromotionHUDView>();
+            var shown = TestKit.Record<ShowPromotionHUDCommand>();
+            DialogueLua.SetVariable("Chapter", 1);
+            TestKit.Publish(new LoadAllDataCommand());
+            TestKit.Publish(new ChapterDirectionEndEvent());
+            Assert.Empty(shown);
+
+            DialogueLua.SetVariable("Chapter", 2);
+            AddProductToPurchasedStoreProductList("dorvivex.jekyllandhyde.package1");
+            TestKit.Publish(new ChapterDirectionEndEvent());
+            Assert.Empty(shown);
+            Assert.False(hud.GameHUDUI.IsActive);
+        }
+
+        [Fact]
+        public void CrownEventHudOpensThePopupWhoseButtonGrantsTheRewardOnce()
+        {
+            var game = BootLevel();
+            var status = game.GameStatus;
+            var events = TestKit.Record<CrownEventEvent>();
+            var hud = Object.FindObjectOfType<CrownEventHUDView>();
+            var popup = Object.FindObjectOfType<CrownEventPopupUIView>();
+            TestKit.Publish(new ShowCrownEventHUDCommand { CrownEventGDEData = new GDEGame_CrownEventData("CrownEvent_Chapter1") });
+            Assert.True(hud.GameHUDUI.IsActive);
+
+            hud.transform.Find("UIContainer").GetComponent<Button>().onClick.Invoke();
+            Assert.True(popup.CrownEventPopupUI.IsActive);
+            Assert.Equal(GameStatus.Popup, game.GameStatus);
+            var receive = popup.transform.Find("UIContainer/PanelBackground/ReceiveButton").GetComponent<Button>();
+            Assert.True(receive.interactable);
+            int silver = GetCurrency(CurrencyType.SILVER);
+
+            receive.onClick.Invoke();
+            Assert.Equal(silver + 50, GetCurrency(CurrencyType.SILVER));
+            Assert.False(receive.interactable);
+            Assert.True(new GDEGame_CrownEventData("CrownEvent_Chapter1").didGetReward);
+            Assert.Equal(new[] { CrownEventState.GetReward, CrownEventState.End }, events.Select(e => e.CrownEventState));
+            Assert.False(hud.GameHUDUI.IsActive);
+
+            popup.transform.Find("UIContainer/PanelBackground/CloseButton").GetComponent<Button>().onClick.Invoke();
+            Assert.False(popup.CrownEventPopupUI.IsActive);
+            Assert.Equal(status, game.GameStatus);
+        }
+
+        [Fact]
+        public void OperaPromotionPopupLinksOutAndCanBeSilenced()
+        {
+            var game = BootLevel();
+            var status = game.GameStatus;
+            var opera = Object.FindObjectOfType<OperaPromotionUIView>();
+            var neverAgain = opera.transform.Find("UIContainer/Panel/ToggleNeverShowAgain");
+            int opened = Application.OpenedURLs.Count;
+
+            TestKit.Publish(new ShowOperaPromotionUICommand { HideNeverShowAgainOption = true });
+            Assert.True(opera.OperaPromotionUI.IsActive);
+            Assert.Equal(GameStatus.Popup, game.GameStatus);
+            Assert.False(neverAgain.gameObject.activeSelf);
+            opera.transform.Find("UIContainer/Panel/ButtonOperaLink").GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(opened + 1, Application.OpenedURLs.Count);
+            opera.transform.Find("UIContainer/Panel/ButtonClose").GetComponent<Button>().onClick.Invoke();
+            Assert.False(opera.OperaPromotionUI.IsActive);
+            Assert.Equal(status, game.GameStatus);
+
+            TestKit.Publish(new ShowOperaPromotionUICommand());
+            Assert.True(neverAgain.gameObject.activeSelf);
+            neverAgain.GetComponent<Toggle>().isOn = true;
+            Assert.True(ObscuredPrefs.GetBool("Key_KickstarterPopupNeverShowAgain"));
+        }
+    }
+}
