@@ -72,21 +72,22 @@ namespace UnityEngine
         /// <summary>The pixels as an 8-bit RGBA PNG file.</summary>
         public byte[] EncodeToPNG()
         {
-            var raw = new MemoryStream();
+            var raw = new byte[height * (1 + 4 * width)];
+            int i = 0;
             for (int y = height - 1; y >= 0; y--) // PNG rows go top down; Unity's rows go bottom up
             {
-                raw.WriteByte(0);
+                raw[i++] = 0;
                 for (int x = 0; x < width; x++)
                 {
                     var c = Pixels[y * width + x];
-                    raw.WriteByte(ToByte(c.r));
-                    raw.WriteByte(ToByte(c.g));
-                    raw.WriteByte(ToByte(c.b));
-                    raw.WriteByte(ToByte(c.a));
+                    raw[i++] = ToByte(c.r);
+                    raw[i++] = ToByte(c.g);
+                    raw[i++] = ToByte(c.b);
+                    raw[i++] = ToByte(c.a);
                 }
             }
             var packed = new MemoryStream();
-            using (var z = new ZLibStream(packed, CompressionLevel.Optimal, true)) raw.WriteTo(z);
+            using (var z = new ZLibStream(packed, CompressionLevel.Optimal, true)) z.Write(raw, 0, raw.Length);
 
             var png = new MemoryStream();
             png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
