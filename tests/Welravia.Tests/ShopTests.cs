@@ -36,12 +36,14 @@ namespace Welravia.Tests
         public void ShopBuysCrownsAndPackagesOnlyWhenTheStoreConfirms()
         {
             var shop = Boot();
+            var game = uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
+            var status = game.GameStatus;
             using (new LoopbackInternet())
             {
                 Open();
                 var purchases = TestKit.Record<IAPHelper.PurchasedStorePackageProductEvent>();
                 Assert.True(shop.IAPShopUI.IsActive);
-                Assert.Equal(GameStatus.Popup, uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager").GameStatus);
+                Assert.Equal(GameStatus.Popup, game.GameStatus);
 
                 int gold = GetCurrency(CurrencyType.GOLD);
                 Product(shop, 0).onClick.Invoke();
@@ -65,6 +67,12 @@ namespace Welravia.Tests
                 Assert.False(buy.interactable);
                 Assert.False(Product(shop, 5).interactable);
                 Assert.False(Product(shop, 3).interactable);
+
+                popup.transform.Find("UIContainer/CloseButton").GetComponent<Button>().onClick.Invoke();
+                Assert.False(popup.gameObject.activeSelf);
+                shop.transform.Find("UIContainer/PanelShopUI/Header/ButtonClose").GetComponent<Button>().onClick.Invoke();
+                Assert.False(shop.IAPShopUI.IsActive);
+                Assert.Equal(status, game.GameStatus);
             }
         }
     
