@@ -21,13 +21,32 @@ namespace Welravia.Example
                 typeof(CloudServiceUIView), typeof(IAPShopUIView), typeof(PackagePopupRootView), typeof(SNSRewardUIView) } },
             { "Level_UttersonsMansion", new[] { typeof(IAPShopUIView), typeof(PackagePopupRootView), typeof(SNSRewardUIView), typeof(PromotionHUDView),
                 typeof(PromotionPopupRootView), typeof(CrownEventHUDView), typeof(CrownEventPopupUIView), typeof(SharingUIView), typeof(OperaPromotionUIView) } },
+            { KernelScene, new[] { typeof(PixelCrushers.DialogueSystem.DialogueSystemController), typeof(DebugUIRootView) } },
+        };
+
+        /// <summary>The kernel scene (the uFrame scenes' DefaultKernelScene): the kernel and the views that live beside it.</summary>
+        public const string KernelScene = "WelraviaKernelScene";
+
+        /// <summary>View type -> the child object under which its instance holds child views, and their types (the
+        /// views present in the host's scene under it; a view-first collection binding takes them).</summary>
+        public static readonly Dictionary<Type, (string parent, Type[] views)> ChildViews = new Dictionary<Type, (string, Type[])>
+        {
+            { typeof(DebugUIRootView), ("_CollectionsParent", new[] { typeof(DashBoardDebugUIView), typeof(HudDebugUIView), typeof(DataDebugUIView),
+                typeof(DialogueDebugUIView), typeof(LevelSelectionDebugUIView), typeof(LuaConsoleDebugUIView), typeof(SequenceConsoleDebugUIView),
+                typeof(ConvenienceDebugUIView) }) },
+        };
+
+        /// <summary>View type -> serialized values its scene instance carries that differ from the code's defaults.</summary>
+        public static readonly Dictionary<Type, (string field, object value)[]> SceneValues = new Dictionary<Type, (string, object)[]>
+        {
+            { typeof(DebugUIRootView), new (string, object)[] { ("_CollectionsViewFirst", true) } },
         };
 
         /// <summary>What a scene sets in a view's inspector: the popups under a popup root, one per GDE item.</summary>
         public static readonly Dictionary<Type, Action<Component>> ViewContent = new Dictionary<Type, Action<Component>>
         {
-            { typeof(PackagePopupRootView), c => ((PackagePopupRootView)c).packagePopupViews = ChildViews<PackagePopupView>(c, GDESchemaKeys.Game_StoreProduct, (v, key) => v.storeProductGDEKey = key) },
-            { typeof(PromotionPopupRootView), c => ((PromotionPopupRootView)c).promotionPopupViews = ChildViews<PromotionPopupUIView>(c, GDESchemaKeys.Game_Promotion, (v, key) => v.promotionGDEKey = key) },
+            { typeof(PackagePopupRootView), c => ((PackagePopupRootView)c).packagePopupViews = PopupViews<PackagePopupView>(c, GDESchemaKeys.Game_StoreProduct, (v, key) => v.storeProductGDEKey = key) },
+            { typeof(PromotionPopupRootView), c => ((PromotionPopupRootView)c).promotionPopupViews = PopupViews<PromotionPopupUIView>(c, GDESchemaKeys.Game_Promotion, (v, key) => v.promotionGDEKey = key) },
         };
 
         /// <summary>The kernel scene's system loaders and services, as they are in the build.</summary>
@@ -71,6 +90,7 @@ namespace Welravia.Example
             var kernelObject = new GameObject("uFrameKernel");
             foreach (var type in KernelComponents) GameObject.CreatePlaceholder(type.Name, kernelObject.transform).AddComponent(type);
             var kernel = kernelObject.AddComponent<uFrameKernel>();
+            BuildScene(KernelScene);
             EngineLoop.RunUntil(() => uFrameKernel.IsKernelLoaded, 10f);
             if (firstScene != null) SceneManager.LoadScene(firstScene, LoadSceneMode.Additive);
             return kernel;
@@ -80,7 +100,17 @@ namespace Welravia.Example
         {
             if (!Scenes.TryGetValue(sceneName, out var views)) return;
             var root = GameObject.CreatePlaceholder(sceneName);
-            foreach (var view in views) GameObject.CreatePlaceholder(view.Name, root.transform).AddComponent(view);
+            foreach (var view in views) AddView(view, root.transform);
+        }
+
+        private static void AddView(Type type, Transform parent)
+        {
+            var view = GameObject.CreatePlaceholder(type.Name, parent).AddComponent(type);
+            if (SceneValues.TryGetValue(type, out var values))
+                foreach (var (field, value) in values)
+                    type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(view, value);
+            if (ChildViews.TryGetValue(type, out var children))
+                foreach (var child in children.views) AddView(child, view.transform.Find(children.parent));
         }
 
         private static void FillViewContent(UnityEngine.SceneManagement.Scene scene)
@@ -90,7 +120,7 @@ namespace Welravia.Example
         }
 
         /// <summary>One inactive child view per item of the schema, its key set before it wakes (as a scene sets it).</summary>
-        private static T[] ChildViews<T>(Component parent, string schema, Action<T, string> setKey) where T : Component
+        private static T[] PopupViews<T>(Component parent, string schema, Action<T, string> setKey) where T : Component
         {
             GDEDataManager.GetAllDataKeysBySchema(schema, out List<string> keys);
             return (keys ?? new List<string>()).Select(key =>

@@ -20,9 +20,6 @@ namespace Welravia.Tests
         private static GameManagerViewModel BootLevel()
         {
             Program.Boot("Level_UttersonsMansion");
-            // The kernel scene's dialogue manager (the promotion HUD counts quests in its database), where this
-            // branch's kernel scene does not have one yet.
-            if (DialogueManager.Instance == null) new GameObject("Dialogue Manager").AddComponent<DialogueSystemController>();
             EngineLoop.Step();
             return uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
         }
