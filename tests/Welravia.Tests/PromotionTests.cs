@@ -134,5 +134,26 @@ namespace Welravia.Tests
             neverAgain.GetComponent<Toggle>().isOn = true;
             Assert.True(ObscuredPrefs.GetBool("Key_KickstarterPopupNeverShowAgain"));
         }
+
+        [Fact]
+        public void StoryQueuesTheOperaPromotionUntilThePlayerIsFreeButNotAfterAnEnding()
+        {
+            var game = BootLevel();
+            var opera = Object.FindObjectOfType<OperaPromotionUIView>();
+            DialogueManager.PlaySequence("ShowOperaPromotionUI()");
+            EngineLoop.RunFor(0.1f);
+            Assert.False(opera.OperaPromotionUI.IsActive);
+            BackToNormal();
+            Assert.True(opera.OperaPromotionUI.IsActive);
+            Assert.False(opera.transform.Find("UIContainer/Panel/ToggleNeverShowAgain").gameObject.activeSelf);
+
+            BootLevel();
+            var shown = TestKit.Record<ShowOperaPromotionUICommand>();
+            new GDEGame_SaveDataData(GDEItemKeys.Game_SaveData_SaveData).endingCount = 1;
+            DialogueManager.PlaySequence("ShowOperaPromotionUI()");
+            EngineLoop.RunFor(0.1f);
+            BackToNormal();
+            Assert.Empty(shown);
+        }
     }
 }
