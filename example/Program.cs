@@ -21,6 +21,8 @@ namespace Welravia.Example
             typeof(GameHUDUIView), typeof(DateAndLocationUIView), typeof(QuestLogUIView), typeof(AdsHUDView), typeof(CurrencyUIView),
             typeof(GameMessageUIView), typeof(BaseSystemMessageUIView), typeof(BaseModalPopupUIView), typeof(PauseUIView),
             typeof(OptionUIView), typeof(TutorialUIView), typeof(BaseQuestPopupUIView),
+            typeof(IAPShopUIView), typeof(PackagePopupRootView), typeof(SNSRewardUIView), typeof(PromotionHUDView),
+            typeof(PromotionPopupRootView), typeof(CrownEventHUDView), typeof(CrownEventPopupUIView), typeof(SharingUIView), typeof(OperaPromotionUIView),
         };
 
         /// <summary>Scene name -> the view types at its root (the scenes are engine assets, not rebuilt).</summary>
@@ -28,7 +30,7 @@ namespace Welravia.Example
         {
             { "MainMenuScene", new[] { typeof(MenuScreenView), typeof(SubMainMenuScreenView), typeof(BaseLanguageUIView),
                 typeof(BaseModalPopupUIView), typeof(BaseSystemMessageUIView), typeof(PolicyPopupView), typeof(StreamerWarningPopupView),
-                typeof(WarningPopupView) } },
+                typeof(WarningPopupView), typeof(CloudServiceUIView), typeof(IAPShopUIView), typeof(PackagePopupRootView), typeof(SNSRewardUIView) } },
             { "Level_UttersonsMansion", LevelUIViews },
             { KernelScene, new[] { typeof(PixelCrushers.DialogueSystem.DialogueSystemController), typeof(DebugUIRootView) } },
         };
@@ -59,6 +61,13 @@ namespace Welravia.Example
         public static readonly Dictionary<Type, Type[]> SharedObjects = new Dictionary<Type, Type[]>
         {
             { typeof(GameHUDUIView), new[] { typeof(HintUIView), typeof(TeatimeHUDView) } },
+        };
+
+        /// <summary>What a scene sets in a view's inspector: the popups under a popup root, one per GDE item.</summary>
+        public static readonly Dictionary<Type, Action<Component>> ViewContent = new Dictionary<Type, Action<Component>>
+        {
+            { typeof(PackagePopupRootView), c => ((PackagePopupRootView)c).packagePopupViews = PopupViews<PackagePopupView>(c, GDESchemaKeys.Game_StoreProduct, (v, key) => v.storeProductGDEKey = key) },
+            { typeof(PromotionPopupRootView), c => ((PromotionPopupRootView)c).promotionPopupViews = PopupViews<PromotionPopupUIView>(c, GDESchemaKeys.Game_Promotion, (v, key) => v.promotionGDEKey = key) },
         };
 
         /// <summary>The kernel scene's system loaders and services, as they are in the build.</summary>
@@ -123,6 +132,7 @@ namespace Welravia.Example
                     : GameObject.CreatePlaceholder(name.Substring(slash + 1), parent);
                 foreach (var type in components) kernelSceneObject.AddComponent(type);
             }
+            SceneManager.sceneLoaded += (scene, mode) => FillViewContent(scene);
             var kernelObject = new GameObject("uFrameKernel");
             foreach (var type in KernelComponents) GameObject.CreatePlaceholder(type.Name, kernelObject.transform).AddComponent(type);
             var kernel = kernelObject.AddComponent<uFrameKernel>();
@@ -194,6 +204,26 @@ namespace Welravia.Example
                 field.SetValue(target, value);
                 return;
             }
+        }
+
+        private static void FillViewContent(UnityEngine.SceneManagement.Scene scene)
+        {
+            foreach (var view in scene.GetRootGameObjects().SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>(true)).ToArray())
+                if (ViewContent.TryGetValue(view.GetType(), out var fill)) fill(view);
+        }
+
+        /// <summary>One inactive child view per item of the schema, its key set before it wakes (as a scene sets it).</summary>
+        private static T[] PopupViews<T>(Component parent, string schema, Action<T, string> setKey) where T : Component
+        {
+            GDEDataManager.GetAllDataKeysBySchema(schema, out List<string> keys);
+            return (keys ?? new List<string>()).Select(key =>
+            {
+                var child = GameObject.CreatePlaceholder(key, parent.transform);
+                child.SetActive(false);
+                var view = child.AddComponent<T>();
+                setKey(view, key);
+                return view;
+            }).ToArray();
         }
 
         public static int Main(string[] args)

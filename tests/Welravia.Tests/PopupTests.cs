@@ -97,7 +97,8 @@ namespace Welravia.Tests
             Assert.Equal("Local_NotEnoughCrowns_Description", Child<TMPro.TextMeshProUGUI>(modal, "PanelPopupUI/Description/Text").text);
             Child<Button>(modal, "PanelPopupUI/PanelButton/ButtonButton1").onClick.Invoke();
             Assert.Single(shop);
-            Assert.False(modal.BaseModalPopupUI.IsActive);
+            Assert.Equal(ResourceManager.GetLocalizedText(GameDataEditor.GDEItemKeys.Game_LocalizedText_Local_InternetConnectionCheck),
+                Child<TMPro.TextMeshProUGUI>(modal, "PanelPopupUI/Description/Text").text);
 
             TestKit.Publish(new ShowPredefinedPopupCommand { PredefinedPopupType = PredefinedPopupType.QuitGame });
             Assert.Equal("Local_QuitGame", Child<TMPro.TextMeshProUGUI>(modal, "PanelPopupUI/PanelHeader/Header/Text").text);
