@@ -15,16 +15,28 @@ namespace Welravia.Example
 {
     public static class Program
     {
+        /// <summary>The UI views a level scene holds: HUD, messages and popups (before the table, which uses it).</summary>
+        public static readonly Type[] LevelUIViews =
+        {
+            typeof(GameHUDUIView), typeof(DateAndLocationUIView), typeof(QuestLogUIView), typeof(AdsHUDView), typeof(CurrencyUIView),
+            typeof(GameMessageUIView), typeof(BaseSystemMessageUIView), typeof(BaseModalPopupUIView), typeof(PauseUIView),
+            typeof(OptionUIView), typeof(TutorialUIView), typeof(BaseQuestPopupUIView),
+            typeof(IAPShopUIView), typeof(PackagePopupRootView), typeof(SNSRewardUIView), typeof(PromotionHUDView),
+            typeof(PromotionPopupRootView), typeof(CrownEventHUDView), typeof(CrownEventPopupUIView), typeof(SharingUIView), typeof(OperaPromotionUIView),
+        };
+
         /// <summary>Scene name (or a name prefix ending in "_", e.g. every "Level_" scene) -> the types at its root
         /// (the scenes are engine assets, not rebuilt). A uFrame scene component sits on the root object itself,
         /// tagged with its type name; the views are children.</summary>
         public static readonly Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>
         {
-            { "MainMenuScene", new[] { typeof(uFrame.Kernel.Scene), typeof(MainMenuRootView), typeof(MenuScreenView), typeof(SubMainMenuScreenView) } },
+            { "MainMenuScene", new[] { typeof(uFrame.Kernel.Scene), typeof(MainMenuRootView), typeof(MenuScreenView), typeof(SubMainMenuScreenView), typeof(BaseLanguageUIView),
+                typeof(BaseModalPopupUIView), typeof(BaseSystemMessageUIView), typeof(PolicyPopupView), typeof(StreamerWarningPopupView),
+                typeof(WarningPopupView), typeof(CloudServiceUIView), typeof(IAPShopUIView), typeof(PackagePopupRootView), typeof(SNSRewardUIView) } },
             { KernelScene, new[] { typeof(PixelCrushers.DialogueSystem.DialogueSystemController), typeof(DebugUIRootView) } },
             { "LoadingScene", new[] { typeof(LoadingScene), typeof(LoadingSceneRootView) } },
             { "ChapterScene", new[] { typeof(ChapterScene), typeof(ChapterSceneRootView) } },
-            { "Level_", new[] { typeof(LevelScene) } },
+            { "Level_", new[] { typeof(LevelScene) }.Concat(LevelUIViews).ToArray() },
         };
 
         /// <summary>Scenes whose root object has its own name: a level's root is "_GameSceneRoot" (the game finds
@@ -44,12 +56,29 @@ namespace Welravia.Example
             { typeof(DebugUIRootView), ("_CollectionsParent", new[] { typeof(DashBoardDebugUIView), typeof(HudDebugUIView), typeof(DataDebugUIView),
                 typeof(DialogueDebugUIView), typeof(LevelSelectionDebugUIView), typeof(LuaConsoleDebugUIView), typeof(SequenceConsoleDebugUIView),
                 typeof(ConvenienceDebugUIView) }) },
+            { typeof(GameMessageUIView), ("UIContainer/GameMessageUI", new[] { typeof(GameMessagePieceView), typeof(GameMessagePieceView), typeof(GameMessagePieceView) }) },
         };
 
-        /// <summary>View type -> serialized values its scene instance carries that differ from the code's defaults.</summary>
-        public static readonly Dictionary<Type, (string field, object value)[]> SceneValues = new Dictionary<Type, (string, object)[]>
+        /// <summary>View type -> serialized values its scene instance carries that differ from the code's defaults
+        /// (a value computed from the view's object where it is a reference into the scene).</summary>
+        public static readonly Dictionary<Type, (string field, Func<Transform, object> value)[]> SceneValues = new Dictionary<Type, (string, Func<Transform, object>)[]>
         {
-            { typeof(DebugUIRootView), new (string, object)[] { ("_CollectionsViewFirst", true) } },
+            { typeof(DebugUIRootView), new (string, Func<Transform, object>)[] { ("_CollectionsViewFirst", _ => true) } },
+            { typeof(GameMessageUIView), new (string, Func<Transform, object>)[] {
+                ("_GameMessagePieceCollectionParent", view => view.Find("UIContainer/GameMessageUI")), ("_GameMessagePieceCollectionViewFirst", _ => true) } },
+        };
+
+        /// <summary>Views on one object with another view (its GetComponent finds them there): view -> the views beside it.</summary>
+        public static readonly Dictionary<Type, Type[]> SharedObjects = new Dictionary<Type, Type[]>
+        {
+            { typeof(GameHUDUIView), new[] { typeof(HintUIView), typeof(TeatimeHUDView) } },
+        };
+
+        /// <summary>What a scene sets in a view's inspector: the popups under a popup root, one per GDE item.</summary>
+        public static readonly Dictionary<Type, Action<Component>> ViewContent = new Dictionary<Type, Action<Component>>
+        {
+            { typeof(PackagePopupRootView), c => ((PackagePopupRootView)c).packagePopupViews = PopupViews<PackagePopupView>(c, GDESchemaKeys.Game_StoreProduct, (v, key) => v.storeProductGDEKey = key) },
+            { typeof(PromotionPopupRootView), c => ((PromotionPopupRootView)c).promotionPopupViews = PopupViews<PromotionPopupUIView>(c, GDESchemaKeys.Game_Promotion, (v, key) => v.promotionGDEKey = key) },
         };
 
         /// <summary>The kernel scene's system loaders and services, as they are in the build.</summary>
@@ -78,6 +107,7 @@ namespace Welravia.Example
             typeof(BaseDialogueScriptService),
             typeof(IAPEventService),
             typeof(PromotionService),
+            typeof(AdsService),
         };
 
         /// <summary>
@@ -116,6 +146,7 @@ namespace Welravia.Example
                     : GameObject.CreatePlaceholder(name.Substring(slash + 1), parent);
                 foreach (var type in components) kernelSceneObject.AddComponent(type);
             }
+            SceneManager.sceneLoaded += (scene, mode) => FillViewContent(scene);
             var kernelObject = new GameObject("uFrameKernel");
             foreach (var type in KernelComponents) GameObject.CreatePlaceholder(type.Name, kernelObject.transform).AddComponent(type);
             var kernel = kernelObject.AddComponent<uFrameKernel>();
@@ -154,14 +185,69 @@ namespace Welravia.Example
             }
         }
 
+        /// <summary>
+        /// Scene content that the game's code finds by position (GetChild, childCount) rather than by name, laid out
+        /// under a view's object before the view wakes: the tutorial's page circles (one for each tutorial page of
+        /// the data) and its three image slots.
+        /// </summary>
+        public static readonly Dictionary<Type, Action<Transform>> SceneContent = new Dictionary<Type, Action<Transform>>
+        {
+            { typeof(TutorialUIView), view =>
+                {
+                    AddChildren(view.Find("UIContainer/PageCircles"), "PageCircle",
+                        GDEDataManager.GetAllDataKeysBySchema(GDESchemaKeys.Game_Tutorial, out var pages) ? pages.Count : 0, typeof(UnityEngine.UI.Image));
+                    AddChildren(view.Find("UIContainer/ImageContainer"), "Image", 3, typeof(UnityEngine.UI.Image));
+                }
+            },
+        };
+
+        private static void AddChildren(Transform parent, string name, int count, Type component)
+        {
+            for (int i = 0; i < count; i++) GameObject.CreatePlaceholder(name + i, parent).AddComponent(component);
+        }
+
         private static void AddView(Type type, Transform parent)
         {
-            var view = GameObject.CreatePlaceholder(type.Name, parent).AddComponent(type);
+            var go = GameObject.CreatePlaceholder(type.Name, parent);
+            if (SharedObjects.TryGetValue(type, out var shared)) foreach (var other in shared) go.AddComponent(other);
+            if (SceneContent.TryGetValue(type, out var content)) content(go.transform);
+            var view = go.AddComponent(type);
             if (SceneValues.TryGetValue(type, out var values))
-                foreach (var (field, value) in values)
-                    type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).SetValue(view, value);
+                foreach (var (field, value) in values) SetField(view, field, value(go.transform));
             if (ChildViews.TryGetValue(type, out var children))
-                foreach (var child in children.views) AddView(child, view.transform.Find(children.parent));
+                foreach (var child in children.views) AddView(child, go.transform.Find(children.parent));
+        }
+
+        private static void SetField(object target, string name, object value)
+        {
+            for (var t = target.GetType(); t != null; t = t.BaseType)
+            {
+                var field = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                    | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+                if (field == null) continue;
+                field.SetValue(target, value);
+                return;
+            }
+        }
+
+        private static void FillViewContent(UnityEngine.SceneManagement.Scene scene)
+        {
+            foreach (var view in scene.GetRootGameObjects().SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>(true)).ToArray())
+                if (ViewContent.TryGetValue(view.GetType(), out var fill)) fill(view);
+        }
+
+        /// <summary>One inactive child view per item of the schema, its key set before it wakes (as a scene sets it).</summary>
+        private static T[] PopupViews<T>(Component parent, string schema, Action<T, string> setKey) where T : Component
+        {
+            GDEDataManager.GetAllDataKeysBySchema(schema, out List<string> keys);
+            return (keys ?? new List<string>()).Select(key =>
+            {
+                var child = GameObject.CreatePlaceholder(key, parent.transform);
+                child.SetActive(false);
+                var view = child.AddComponent<T>();
+                setKey(view, key);
+                return view;
+            }).ToArray();
         }
 
         public static int Main(string[] args)

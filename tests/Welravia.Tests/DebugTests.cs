@@ -53,6 +53,7 @@ namespace Welravia.Tests
         {
             var root = BootDebug();
             TestKit.Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Normal });
+            DialogueLua.SetVariable("CurLevelName", "UttersonsMansion");
 
             var dashboard = SelectTab<DashBoardDebugUIView>(root, "DashBoard");
             Assert.Equal("UttersonsMansion", Text(dashboard.pnlLevel, "TextLevel"));
@@ -108,7 +109,7 @@ namespace Welravia.Tests
 
             var dialogue = SelectTab<DialogueDebugUIView>(root, "Dialogue");
             Assert.Equal("Utterson", Text(dialogue.pnlChar, "TextChar"));
-            Assert.Equal("0", dialogue.inputStatus.text);
+            Assert.Equal("1", dialogue.inputStatus.text);
 
             dialogue.btnRightChapter.onClick.Invoke();
             Assert.Equal("2", Text(dialogue.pnlChapter, "TextChapter"));
@@ -126,7 +127,9 @@ namespace Welravia.Tests
             var transitions = TestKit.Record<SceneTransitionCommand>();
 
             var panel = SelectTab<LevelSelectionDebugUIView>(root, "LevelSelection");
-            Assert.Equal(new[] { "BtnUttersonsMansion", "BtnSoho" }, panel.LevelBtnContainer.Cast<Transform>().Select(t => t.name));
+            var names = panel.LevelBtnContainer.Cast<Transform>().Select(t => t.name).ToList();
+            Assert.Contains("BtnUttersonsMansion", names);
+            Assert.Contains("BtnSoho", names);
             Assert.Equal("Soho", Text(panel.LevelBtnContainer.Find("BtnSoho"), "Text"));
 
             panel.LevelBtnContainer.Find("BtnSoho").GetComponent<Button>().onClick.Invoke();

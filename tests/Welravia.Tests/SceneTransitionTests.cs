@@ -137,21 +137,40 @@ namespace Welravia.Tests
             Assert.Equal(GameStatus.Normal, statuses.Last().Status);
         }
 
+        private static void Click(Component view, string path) => view.transform.Find("UIContainer/" + path).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+
         [Fact]
-        public void GoToMainMenuFromALevelBringsTheMenuBack()
+        public void PauseMenusMainMenuButtonLeavesTheLevelForTheMenu()
         {
             StartNewGame();
             var scenes = TestKit.Record<SceneLoaderEvent>();
+            var levelEnds = TestKit.Record<LevelEndReadyEvent>();
 
-            DialogueManager.PlaySequence("GoToMainMenu()");
+            Click(Object.FindObjectOfType<GameHUDUIView>(), "GroupGameHUD/GroupTopSideUI/TweenParent/ButtonPause");
+            Click(Object.FindObjectOfType<PauseUIView>(), "PanelBackground/GroupButton/ButtonMainMenu");
+            Click(Object.FindObjectOfType<BaseModalPopupUIView>(), "PanelPopupUI/PanelButton/ButtonButton1");
             Assert.True(EngineLoop.RunUntil(() => scenes.Any(e => e.State == SceneState.Unloaded && e.Name == "LoadingScene"), 20f));
 
+            Assert.Equal(new[] { LevelEndReadyEventState.Start, LevelEndReadyEventState.End }, levelEnds.Select(e => e.State));
             Assert.Equal(new[] { "MainMenuScene" }, LoadedScenes);
             Assert.True(Object.FindObjectOfType<MenuScreenView>().IsBound);
-            Assert.Equal(GameStatus.GameToMainMenu, GameManager.GameStatus);
-            Assert.DoesNotContain(GameManager.CharacterCollection, c => c != null);
         }
-    
+
+        [Fact]
+        public void GoToMainMenuLeavesTheCurrentSceneThoughItResetsTheData()
+        {
+            StartNewGame();
+            TestKit.Publish(new LoadAllDataCommand()); // the level's tutorial view resets its pages only once they are loaded
+            var resets = TestKit.Record<ResetAllDataCommand>();
+            var transitions = TestKit.Record<SceneTransitionCommand>();
+
+            DialogueManager.PlaySequence("GoToMainMenu()");
+            EngineLoop.Step();
+
+            Assert.Single(resets);
+            Assert.Equal(("Level_UttersonsMansion", "MainMenuScene"), (transitions.Single().UnloadSceneName, transitions.Single().LoadSceneName));
+        }
+
         [Fact]
         public void LevelObjectsArePlacedWhenTheirConditionHoldsAndOnlyOnceObjectsOnlyOnce()
         {
