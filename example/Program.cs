@@ -18,7 +18,27 @@ namespace Welravia.Example
         public static readonly Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>
         {
             { "MainMenuScene", new[] { typeof(MenuScreenView), typeof(SubMainMenuScreenView) } },
+            { "Level_UttersonsMansion", new[] { typeof(JournalUIView), typeof(AchievementUIView), typeof(IllustGalleryUIView), typeof(StoryReviewUIView),
+                typeof(TimelineUIView), typeof(MapUIView) } },
         };
+
+        /// <summary>Scene name -> objects of the scene asset that its views count or find by tag rather than by name
+        /// (paths under the scene root; "path#Tag" tags the object), made before the views.</summary>
+        public static readonly Dictionary<string, string[]> SceneContent = new Dictionary<string, string[]>
+        {
+            { "Level_UttersonsMansion", JournalSceneContent() },
+        };
+
+        private static string[] JournalSceneContent()
+        {
+            var paths = new List<string> { "GameUICanvas#GameUICanvas" };
+            for (int i = 1; i <= 4; i++) paths.Add("JournalUIView/UIContainer/UpperCategory/ToggleChapter" + i);
+            for (int i = 1; i <= 5; i++) paths.Add("AchievementUIView/UIContainer/PnlPopup/PnlBoard/Contents/LondonJournalButtonGroup/Button" + i);
+            for (int i = 1; i <= 4; i++) paths.Add("IllustGalleryUIView/UIContainer/IllustList/ButtonIllust" + i);
+            foreach (var node in new[] { "Quest_1", "Quest_2", "Quest_3", "Chapter_1" })
+                paths.Add("TimelineUIView/UIContainer/PanelBackground/PanelTimeline/ScrollViewTimeline/Viewport/Contents/" + node);
+            return paths.ToArray();
+        }
 
         /// <summary>The kernel scene's system loaders and services, as they are in the build.</summary>
         public static readonly Type[] KernelComponents =
@@ -69,7 +89,9 @@ namespace Welravia.Example
         {
             if (!Scenes.TryGetValue(sceneName, out var views)) return;
             var root = GameObject.CreatePlaceholder(sceneName);
-            foreach (var view in views) GameObject.CreatePlaceholder(view.Name, root.transform).AddComponent(view);
+            if (SceneContent.TryGetValue(sceneName, out var content))
+                foreach (var path in content) root.transform.Find(path.Split('#')[0]).gameObject.tag = path.Contains('#') ? path.Split('#')[1] : "Untagged";
+            foreach (var view in views) root.transform.Find(view.Name).gameObject.AddComponent(view);
         }
 
         public static int Main(string[] args)

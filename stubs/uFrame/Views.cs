@@ -39,7 +39,8 @@ namespace uFrame.MVVM.Views
             if (!IsBound) SetupBindings();
         }
 
-        /// <summary>Gets or creates the view model, lets the view initialize a view model it created, then binds.</summary>
+        /// <summary>Gets or creates the view model (a created one takes the view's inspector values, then its controller's
+        /// initialization), then binds.</summary>
         internal void SetupBindings()
         {
             var container = uFrameKernel.Container;
@@ -50,11 +51,12 @@ namespace uFrame.MVVM.Views
                 if (id != null) ViewModelObject = container.Resolve(ViewModelType, id) as ViewModel;
                 if (ViewModelObject == null)
                 {
+                    // The inspector's values go in first; the controller's initialization comes after them.
                     var controller = container.ControllerFor(ViewModelType);
-                    ViewModelObject = controller != null
-                        ? controller.Create(id ?? Guid.NewGuid().ToString())
-                        : (ViewModel)Activator.CreateInstance(ViewModelType, EventAggregator);
+                    ViewModelObject = controller != null ? controller.CreateEmpty() : (ViewModel)Activator.CreateInstance(ViewModelType, EventAggregator);
+                    if (controller != null) ViewModelObject.Identifier = id ?? Guid.NewGuid().ToString();
                     InitializeViewModel(ViewModelObject);
+                    if (controller != null) controller.Initialize(ViewModelObject);
                 }
             }
             IsBound = true;

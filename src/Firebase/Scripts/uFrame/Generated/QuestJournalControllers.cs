@@ -85,7 +85,7 @@ namespace Welravia
                     int targetIndex = questJournal.ItemCollection.ToList().FindIndex(a => string.Equals(a.QuestName, gdeQuestJournalItemInfoData.questName));
                     questJournal.ItemCollection[targetIndex].InfoCollection.Add(questJournalItemInfo);
                 }
-                catch (ArgumentNullException e)
+                catch (ArgumentOutOfRangeException e)
                 {
                     Debug.LogError("Can't find match QuestJournalItem data. : " + gdeQuestJournalItemInfoData.questName);
                 }
@@ -171,7 +171,7 @@ namespace Welravia
                         questJournalItemInfo.IsUnlocked = GetQuestJournalItemInfoIsUnlocked(questJournalItemInfo.QuestName, questJournalItemInfo.StoneNum);
                         questJournalItemInfo.IsVerified = isVerifiedList[questJournalItemInfo.OrderNum];
                     }
-                    catch (ArgumentNullException e)
+                    catch (ArgumentOutOfRangeException e)
                     {
                         Debug.LogError("Can't find match QuestJournalItem.");
                     }

@@ -338,7 +338,7 @@ namespace Welravia
             var achievementItem = AchievementUI.AchievementItemCollection.FirstOrDefault(item => string.Equals(category, item.GDEData.name));
             if(achievementItem != null)
             {
-                achievementIndex = AchievementUI.AchievementItemCollection.IndexOf(achievementItem);
+                achievementIndex = achievementItem.GDEData.order;
             }
 
             Debug.Log("Open with category popup : " + category);

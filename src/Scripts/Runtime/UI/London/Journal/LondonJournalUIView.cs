@@ -283,7 +283,7 @@ namespace Welravia
             }
             else if (controllNumber == XBoxControll.PressRB)
             {
-                if (_leftPageButton.gameObject.activeSelf)
+                if (_rightPageButton.gameObject.activeSelf)
                 {
                     OnRightPageButtonClicked();
                     SetFocusItemListToggles();
@@ -712,7 +712,7 @@ namespace Welravia
 
         private void ResetViewData()
         {
-            _startOpenType = LondonJournalOpenType.Default;
+            _prevStartOpenType = LondonJournalOpenType.Default;
             _startOpenType = LondonJournalOpenType.Default;
             _startChapter = 0;
             _startPage = 1;
@@ -835,7 +835,7 @@ namespace Welravia
         {
             // Validate. 이미 활성화 되었다면, 처리하지 않는다.
             int itemIndex = LondonJournal.ItemCollection.IndexOf(LondonJournal.ItemCollection.FirstOrDefault(item => string.Equals(item.GDEData.name, command.ItemGDEKey.Split('_')[1])));
-            if (LondonJournal.ItemCollection[itemIndex].GDEData.isUnlocked)
+            if (itemIndex == -1 || LondonJournal.ItemCollection[itemIndex].GDEData.isUnlocked)
             {
                 return;
             }

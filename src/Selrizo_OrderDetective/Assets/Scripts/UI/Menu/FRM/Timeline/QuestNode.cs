@@ -315,6 +315,7 @@ namespace Welravia
 		
 		public void SetPlayerIndicatorActive(bool active)
 		{
+			_playerIndicator.gameObject.SetActive(active);
 		}
 		
 		public void SetPlayerIndicatorInactive()

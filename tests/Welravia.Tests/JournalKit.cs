@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using System.Text.Json;
+using PixelCrushers.DialogueSystem;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Welravia.Example;
+
+namespace Welravia.Tests
+{
+    /// <summary>Boots into the level scene that holds the journals, with the kernel scene's dialogue manager (added
+    /// with an empty database when the kernel has none) and the database items and locations a test names
+    /// (JSON of the database file: { "items": [ { "fields": { "Name": "Quest_1", ... } } ], "locations": [...] }).</summary>
+    public static class JournalKit
+    {
+        public const string Level = "Level_UttersonsMansion";
+
+        /// <summary>The cast the character journal names, added when the database lacks it.</summary>
+        private const string Cast = "{ \"actors\": [ { \"fields\": { \"Name\": \"Utterson\" } }, { \"fields\": { \"Name\": \"Hyde\" } }, "
+            + "{ \"fields\": { \"Name\": \"Jekyll\" } }, { \"fields\": { \"Name\": \"Lanyon\" } } ] }";
+
+        public static void BootLevel(string assets = "{}")
+        {
+            Program.Boot(null);
+            if (DialogueManager.Instance == null)
+            {
+                var host = new GameObject("DialogueManager");
+                host.SetActive(false);
+                host.AddComponent<DialogueSystemController>().initialDatabase = new DialogueDatabase();
+                host.SetActive(true);
+            }
+            if (DialogueManager.MasterDatabase.GetActor("Lanyon") == null) Add(Cast);
+            Add(assets);
+            SceneManager.LoadScene(Level, LoadSceneMode.Additive);
+            EngineLoop.Step();
+        }
+
+        private static void Add(string assets)
+        {
+            var added = DialogueDatabase.LoadFromJson(assets);
+            DialogueManager.MasterDatabase.actors.AddRange(added.actors);
+            DialogueManager.MasterDatabase.items.AddRange(added.items);
+            DialogueManager.MasterDatabase.locations.AddRange(added.locations);
+            using (var doc = JsonDocument.Parse(assets))
+            {
+                foreach (var (table, set) in new (string, System.Action<string, string, object>)[] { ("actors", DialogueLua.SetActorField), ("items", DialogueLua.SetQuestField), ("locations", DialogueLua.SetLocationField) })
+                {
+                    if (!doc.RootElement.TryGetProperty(table, out var list)) continue;
+                    foreach (var asset in list.EnumerateArray())
+                    {
+                        var fields = asset.GetProperty("fields");
+                        var name = fields.GetProperty("Name").GetString();
+                        foreach (var f in fields.EnumerateObject())
+                            set(name, f.Name, f.Value.ValueKind == JsonValueKind.Number ? f.Value.GetInt32()
+                                : f.Value.ValueKind == JsonValueKind.String ? f.Value.GetString() : (object)f.Value.GetBoolean());
+                    }
+                }
+            }
+        }
+
+        public static List<string> Errors()
+        {
+            var list = new List<string>();
+            Debug.Logged += (text, type) => { if (type == LogType.Exception || type == LogType.Error) list.Add(text); };
+            return list;
+        }
+    }
+}
