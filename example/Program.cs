@@ -19,7 +19,7 @@ namespace Welravia.Example
         {
             { "MainMenuScene", new[] { typeof(MenuScreenView), typeof(SubMainMenuScreenView) } },
             { "Level_UttersonsMansion", new[] { typeof(JournalUIView), typeof(AchievementUIView), typeof(IllustGalleryUIView), typeof(StoryReviewUIView),
-                typeof(TimelineUIView), typeof(MapUIView) } },
+                typeof(TimelineUIView), typeof(MapUIView), typeof(GameHUDUIView) } },
         };
 
         /// <summary>Scene name -> objects of the scene asset that its views count or find by tag rather than by name
@@ -33,6 +33,7 @@ namespace Welravia.Example
         {
             var paths = new List<string> { "GameUICanvas#GameUICanvas" };
             for (int i = 1; i <= 4; i++) paths.Add("JournalUIView/UIContainer/UpperCategory/ToggleChapter" + i);
+            for (int i = 1; i <= 5; i++) paths.Add("JournalUIView/UIContainer/Board/QuestCount" + i);
             for (int i = 1; i <= 5; i++) paths.Add("AchievementUIView/UIContainer/PnlPopup/PnlBoard/Contents/LondonJournalButtonGroup/Button" + i);
             for (int i = 1; i <= 4; i++) paths.Add("IllustGalleryUIView/UIContainer/IllustList/ButtonIllust" + i);
             foreach (var node in new[] { "Quest_1", "Quest_2", "Quest_3", "Chapter_1" })

@@ -18,6 +18,16 @@ namespace Welravia.Tests
         private const string Cast = "{ \"actors\": [ { \"fields\": { \"Name\": \"Utterson\" } }, { \"fields\": { \"Name\": \"Hyde\" } }, "
             + "{ \"fields\": { \"Name\": \"Jekyll\" } }, { \"fields\": { \"Name\": \"Lanyon\" } } ] }";
 
+        /// <summary>Three quests of chapter 1 and its experiment journal, as the timeline's nodes name them.</summary>
+        private const string Story = "{ \"items\": [ "
+            + "{ \"fields\": { \"Name\": \"Quest_1\", \"State\": \"active\", \"EventName\": \"First\", \"Entry_1_Date\": \"10/1\", \"Entry_1_Level\": \"UttersonsMansion\", \"Entry_Count\": 1, "
+            + "\"QuestGameOrder\": 1, \"EventGameOrder\": 1, \"Chapter\": 1, \"IsEventUnlocked\": true, \"QuestJournalInfoItemVerifiedList\": \"false\" } }, "
+            + "{ \"fields\": { \"Name\": \"Quest_2\", \"State\": \"unassigned\", \"EventName\": \"Second\", \"Entry_1_Date\": \"10/2\", \"Entry_1_Level\": \"Soho\", \"Entry_Count\": 1, "
+            + "\"QuestGameOrder\": 2, \"EventGameOrder\": 2, \"Chapter\": 1, \"IsEventUnlocked\": true, \"QuestJournalInfoItemVerifiedList\": \"false\" } }, "
+            + "{ \"fields\": { \"Name\": \"Quest_3\", \"State\": \"unassigned\", \"EventName\": \"Third\", \"Entry_1_Date\": \"10/3\", \"Entry_1_Level\": \"Soho\", \"Entry_Count\": 1, "
+            + "\"QuestGameOrder\": 3, \"EventGameOrder\": 3, \"Chapter\": 1, \"IsEventUnlocked\": false, \"QuestJournalInfoItemVerifiedList\": \"false\" } }, "
+            + "{ \"fields\": { \"Name\": \"Quest_ExperimentJournal_1\", \"State\": \"unassigned\", \"IsExperimentJournal\": true, \"Chapter\": 1 } } ] }";
+
         public static void BootLevel(string assets = "{}")
         {
             Program.Boot(null);
@@ -29,6 +39,7 @@ namespace Welravia.Tests
                 host.SetActive(true);
             }
             if (DialogueManager.MasterDatabase.GetActor("Lanyon") == null) Add(Cast);
+            if (DialogueManager.MasterDatabase.GetItem("Quest_1") == null) Add(Story);
             Add(assets);
             SceneManager.LoadScene(Level, LoadSceneMode.Additive);
             EngineLoop.Step();

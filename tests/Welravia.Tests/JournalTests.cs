@@ -1,29 +1,57 @@
 using System.Linq;
+using GameDataEditor;
 using PixelCrushers.DialogueSystem;
-using uFrame.Kernel;
 using UnityEngine;
-using Welravia.Example;
+using UnityEngine.UI;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Welravia.Tests
 {
     [Collection("Engine")]
     public class JournalTests
     {
-        private readonly ITestOutputHelper _out;
-        public JournalTests(ITestOutputHelper o) { _out = o; }
+        private static Button HudButton(string name)
+        {
+            return Object.FindObjectOfType<GameHUDUIView>().transform.Find("UIContainer/GroupGameHUD/GroupTopSideUI/TweenParent/" + name).GetComponent<Button>();
+        }
 
         [Fact]
-        public void Probe()
+        public void TheHudOpensTheJournalOnTheQuestTabAndTheTabsSwitchAndClose()
         {
-            System.Action<string, LogType> h = (c, t) => { if (t != LogType.Log) _out.WriteLine(t + ": " + c); }; Debug.Logged += h;
             JournalKit.BootLevel();
-            EngineLoop.RunFor(1f);
-            _out.WriteLine("actor " + (PixelCrushers.DialogueSystem.DialogueManager.MasterDatabase.GetActor("Utterson") != null) + " names " + (uFrameKernel.Container.Resolve<CharacterJournalViewModel>("CharacterJournal")?.CharacterNames == null));
-            foreach (var root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
-                _out.WriteLine("  " + root.name + ": " + string.Join(", ", root.GetComponentsInChildren<MonoBehaviour>().Select(c => c.GetType().Name)));
-            Debug.Logged -= h;
+            TestKit.Publish(new LoadAllDataCommand());
+            var journal = Object.FindObjectOfType<JournalUIView>();
+            var tabs = journal.transform.Find("UIContainer/CenterRoot/CanvasToggle/ToggleGroup");
+
+            HudButton("ButtonJournal").onClick.Invoke();
+            Assert.True(journal.JournalUI.IsActive);
+            Assert.True(journal.GetComponent<QuestJournalUIView>().QuestJournal.IsActive);
+
+            tabs.Find("ToggleQuest").GetComponent<Toggle>().isOn = false;
+            tabs.Find("ToggleCharacter").GetComponent<Toggle>().isOn = true;
+            Assert.False(journal.GetComponent<QuestJournalUIView>().QuestJournal.IsActive);
+            Assert.True(journal.GetComponent<CharacterJournalUIView>().CharacterJournal.IsActive);
+
+            journal.transform.Find("UIContainer/ButtonCloseJournal").GetComponent<Button>().onClick.Invoke();
+            Assert.False(journal.JournalUI.IsActive);
+            Assert.False(journal.GetComponent<CharacterJournalUIView>().CharacterJournal.IsActive);
+        }
+
+        [Fact]
+        public void AQuestJournalInfoUnlocksWithItsNoticesAndGameMessage()
+        {
+            JournalKit.BootLevel();
+            TestKit.Publish(new LoadAllDataCommand());
+            var notices = TestKit.Record<ShowNoticeInJournalCommand>();
+            var messages = TestKit.Record<EnqueueGameMessageCommand>();
+            var questJournal = Object.FindObjectOfType<QuestJournalUIView>().QuestJournal;
+            Assert.True(questJournal.ItemCollection.Single().IsUnlocked);
+
+            TestKit.Publish(new UnlockQuestJournalItemInfoCommand { QuestName = "Quest_1", ItemInfoGDEKey = "QuestJournalItemInfo_Letter", ShouldShowMessage = true });
+
+            Assert.True(questJournal.ItemCollection.Single().InfoCollection.Single().IsUnlocked);
+            Assert.True(notices.Single().ShouldShowQuestNotice);
+            Assert.Equal(GameMessageType.QuestJournal, messages.Single().MessageInfo.MessageType);
         }
     }
 }
