@@ -53,5 +53,33 @@ namespace Welravia.Tests
             Assert.True(notices.Single().ShouldShowQuestNotice);
             Assert.Equal(GameMessageType.QuestJournal, messages.Single().MessageInfo.MessageType);
         }
+
+        [Fact]
+        public void ALondonJournalItemUnlocksWithItsNoticeAndAchievement()
+        {
+            JournalKit.BootLevel();
+            TestKit.Publish(new LoadAllDataCommand());
+            var notices = TestKit.Record<ShowNoticeInJournalCommand>();
+            var achievements = TestKit.Record<UnlockWelraviaAchievementCommand>();
+
+            TestKit.Publish(new UnlockLondonJournalItemCommand { ItemGDEKey = "LondonJournalItem_Pipe" });
+
+            Assert.True(new GDEUser_LondonJournalItemData("LondonJournalItem_Pipe").isUnlocked);
+            Assert.True(notices.Single().ShouldShowLondonNotice);
+            Assert.Equal(new[] { "AboutLondon", "AboutLondon" }, achievements.Select(a => a.AchievementName));
+        }
+
+        [Fact]
+        public void AnUnknownLondonJournalItemIsLeftAlone()
+        {
+            JournalKit.BootLevel();
+            TestKit.Publish(new LoadAllDataCommand());
+            var notices = TestKit.Record<ShowNoticeInJournalCommand>();
+
+            TestKit.Publish(new UnlockLondonJournalItemCommand { ItemGDEKey = "LondonJournalItem_Nothing" });
+
+            Assert.Empty(notices);
+            Assert.False(new GDEUser_LondonJournalItemData("LondonJournalItem_Pipe").isUnlocked);
+        }
     }
 }
