@@ -19,7 +19,8 @@ namespace Welravia.Example
         {
             { "MainMenuScene", new[] { typeof(MenuScreenView), typeof(SubMainMenuScreenView) } },
             { "Level_UttersonsMansion", new[] { typeof(JournalUIView), typeof(AchievementUIView), typeof(IllustGalleryUIView), typeof(StoryReviewUIView),
-                typeof(TimelineUIView), typeof(MapUIView), typeof(GameHUDUIView) } },
+                typeof(TimelineUIView), typeof(MapUIView), typeof(GameHUDUIView),
+                typeof(UnityEngine.EventSystems.EventSystem) } },
         };
 
         /// <summary>Scene name -> objects of the scene asset that its views count or find by tag rather than by name
