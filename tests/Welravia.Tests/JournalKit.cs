@@ -18,7 +18,7 @@ namespace Welravia.Tests
         private const string Cast = "{ \"actors\": [ { \"fields\": { \"Name\": \"Utterson\" } }, { \"fields\": { \"Name\": \"Hyde\" } }, "
             + "{ \"fields\": { \"Name\": \"Jekyll\" } }, { \"fields\": { \"Name\": \"Lanyon\" } } ] }";
 
-        /// <summary>Three quests of chapter 1 and its experiment journal, as the timeline's nodes name them.</summary>
+        /// <summary>Three quests of chapter 1 and its experiment journal, as the timeline's nodes name them, and their levels.</summary>
         private const string Story = "{ \"items\": [ "
             + "{ \"fields\": { \"Name\": \"Quest_1\", \"State\": \"active\", \"EventName\": \"First\", \"Entry_1_Date\": \"10/1\", \"Entry_1_Level\": \"UttersonsMansion\", \"Entry_Count\": 1, "
             + "\"QuestGameOrder\": 1, \"EventGameOrder\": 1, \"Chapter\": 1, \"IsEventUnlocked\": true, \"QuestJournalInfoItemVerifiedList\": \"false\" } }, "
@@ -26,7 +26,9 @@ namespace Welravia.Tests
             + "\"QuestGameOrder\": 2, \"EventGameOrder\": 2, \"Chapter\": 1, \"IsEventUnlocked\": true, \"QuestJournalInfoItemVerifiedList\": \"false\" } }, "
             + "{ \"fields\": { \"Name\": \"Quest_3\", \"State\": \"unassigned\", \"EventName\": \"Third\", \"Entry_1_Date\": \"10/3\", \"Entry_1_Level\": \"Soho\", \"Entry_Count\": 1, "
             + "\"QuestGameOrder\": 3, \"EventGameOrder\": 3, \"Chapter\": 1, \"IsEventUnlocked\": false, \"QuestJournalInfoItemVerifiedList\": \"false\" } }, "
-            + "{ \"fields\": { \"Name\": \"Quest_ExperimentJournal_1\", \"State\": \"unassigned\", \"IsExperimentJournal\": true, \"Chapter\": 1 } } ] }";
+            + "{ \"fields\": { \"Name\": \"Quest_ExperimentJournal_1\", \"State\": \"unassigned\", \"IsExperimentJournal\": true, \"Chapter\": 1 } } ], "
+            + "\"locations\": [ { \"fields\": { \"Name\": \"UttersonsMansion\", \"LevelGroup\": \"Mayfair\", \"IsGate\": true } }, "
+            + "{ \"fields\": { \"Name\": \"Soho\", \"LevelGroup\": \"Soho\", \"IsGate\": true } } ] }";
 
         public static void BootLevel(string assets = "{}")
         {

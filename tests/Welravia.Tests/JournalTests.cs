@@ -31,6 +31,7 @@ namespace Welravia.Tests
             tabs.Find("ToggleCharacter").GetComponent<Toggle>().isOn = true;
             Assert.False(journal.GetComponent<QuestJournalUIView>().QuestJournal.IsActive);
             Assert.True(journal.GetComponent<CharacterJournalUIView>().CharacterJournal.IsActive);
+            Assert.True(journal.transform.Find("UIContainer").gameObject.activeSelf);
 
             journal.transform.Find("UIContainer/ButtonCloseJournal").GetComponent<Button>().onClick.Invoke();
             Assert.False(journal.JournalUI.IsActive);
@@ -80,6 +81,44 @@ namespace Welravia.Tests
 
             Assert.Empty(notices);
             Assert.False(new GDEUser_LondonJournalItemData("LondonJournalItem_Pipe").isUnlocked);
+        }
+
+        [Fact]
+        public void ACharacterJournalEntryUnlocksItsCharactersTabWithANotice()
+        {
+            JournalKit.BootLevel();
+            DialogueLua.SetActorField("Hyde", "CharInfoID", "Hyde1");
+            TestKit.Publish(new LoadAllDataCommand());
+            var notices = TestKit.Record<ShowNoticeInJournalCommand>();
+            var view = Object.FindObjectOfType<CharacterJournalUIView>();
+            var hydeTab = view.transform.Find("UIContainer/Description/CharacterToggle/ToggleHyde").gameObject;
+            Assert.False(hydeTab.activeSelf);
+
+            TestKit.Publish(new UnlockCharacterJournalItemInfoCommand { ItemGDEKey = "CharacterJournal_Hyde_2" });
+
+            Assert.True(view.CharacterJournal.ItemCollection.Single(i => i.CharInfoID == "Hyde2").IsUnlocked);
+            Assert.Equal("Hyde1,Hyde2", DialogueLua.GetActorField("Hyde", "CharInfoID").AsString);
+            Assert.Equal(FellowName.Hyde, view.CharacterJournal.CurrentCharacter);
+            Assert.True(notices.Single().ShouldShowCharacterNotice);
+            Assert.True(hydeTab.activeSelf);
+        }
+
+        [Fact]
+        public void TheCharacterJournalIsRestoredFromCompletedQuestsOnlyAfterTheFirstEnding()
+        {
+            JournalKit.BootLevel();
+            DialogueLua.SetActorField("Hyde", "CharInfoID", "Hyde1");
+            DialogueLua.SetQuestField("Quest_1", "IsCompletedAtLeastOnce", true);
+            DialogueLua.SetQuestField("Quest_1", "EntryCompletedAtLeastOnceList", "1");
+            DialogueLua.SetQuestField("Quest_1", "Entry_1_Journal", "LondonJournalItem_Pipe,CharacterJournal_Hyde_2");
+            TestKit.Publish(new LoadAllDataCommand());
+
+            TestKit.Publish(new RestoreCharacterJournalCommand());
+            Assert.Equal("Hyde1", DialogueLua.GetActorField("Hyde", "CharInfoID").AsString);
+
+            new GDEGame_SaveDataData(GDEItemKeys.Game_SaveData_SaveData).endingCount = 1;
+            TestKit.Publish(new RestoreCharacterJournalCommand());
+            Assert.Equal("Hyde1,Hyde2", DialogueLua.GetActorField("Hyde", "CharInfoID").AsString);
         }
     }
 }
