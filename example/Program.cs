@@ -37,6 +37,12 @@ namespace Welravia.Example
             for (int i = 1; i <= 5; i++) paths.Add("JournalUIView/UIContainer/Board/QuestCount" + i);
             for (int i = 1; i <= 5; i++) paths.Add("AchievementUIView/UIContainer/PnlPopup/PnlBoard/Contents/LondonJournalButtonGroup/Button" + i);
             for (int i = 1; i <= 4; i++) paths.Add("IllustGalleryUIView/UIContainer/IllustList/ButtonIllust" + i);
+            const string review = "StoryReviewUIView/UIContainer/Contents/";
+            paths.Add(review + "ToggleGroupCategory/ToggleQuestJournal");
+            paths.Add(review + "ToggleGroupCategory/ToggleExperimentJournal");
+            for (int i = 0; i < 5; i++) paths.Add(review + "PanelContents/ToggleGroupChapter/ToggleChapter" + i);
+            for (int i = 1; i <= 5; i++) paths.Add(review + "PanelContents/PanelList/ScrollViewElementList/Viewport/Content/ToggleQuest" + i);
+            for (int i = 1; i <= 10; i++) paths.Add(review + "PanelContents/PanelDialogue/StoneIndicator/StoneNodes/ImageStone" + i);
             foreach (var node in new[] { "Quest_1", "Quest_2", "Quest_3", "Chapter_1" })
                 paths.Add("TimelineUIView/UIContainer/PanelBackground/PanelTimeline/ScrollViewTimeline/Viewport/Contents/" + node);
             return paths.ToArray();

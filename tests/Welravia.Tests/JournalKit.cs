@@ -9,7 +9,7 @@ namespace Welravia.Tests
 {
     /// <summary>Boots into the level scene that holds the journals, with the kernel scene's dialogue manager (added
     /// with an empty database when the kernel has none) and the database items and locations a test names
-    /// (JSON of the database file: { "items": [ { "fields": { "Name": "Quest_1", ... } } ], "locations": [...] }).</summary>
+    /// (JSON of the database file: { "items": [ { "fields": { "Name": "Quest_1", ... } } ], "locations": [...], "conversations": [...] }).</summary>
     public static class JournalKit
     {
         public const string Level = "Level_UttersonsMansion";
@@ -53,6 +53,7 @@ namespace Welravia.Tests
             DialogueManager.MasterDatabase.actors.AddRange(added.actors);
             DialogueManager.MasterDatabase.items.AddRange(added.items);
             DialogueManager.MasterDatabase.locations.AddRange(added.locations);
+            DialogueManager.MasterDatabase.conversations.AddRange(added.conversations);
             using (var doc = JsonDocument.Parse(assets))
             {
                 foreach (var (table, set) in new (string, System.Action<string, string, object>)[] { ("actors", DialogueLua.SetActorField), ("items", DialogueLua.SetQuestField), ("locations", DialogueLua.SetLocationField) })
