@@ -54,5 +54,46 @@ namespace Welravia.Tests
             Assert.False(IsNCIAPProductPurchased("IAP_Illust_1"));
             Assert.Equal(4, GetCurrency(CurrencyType.GOLD));
         }
+
+        [Fact]
+        public void PurchasedIllustsUnlockOnceTheirQuestIsDone()
+        {
+            JournalKit.BootLevel();
+            SetCurrency(CurrencyType.GOLD, 5);
+            Assert.True(PurchaseNCIAPProduct(CurrencyType.GOLD, "IAP_Illust_1"));
+            TestKit.Publish(new LoadAllDataCommand());
+
+            TestKit.Publish(new UnlockAllPurchasedIllustsCommand());
+            Assert.False(new GDEGame_IllustDataData("Illust_1").isUnlocked);
+
+            DialogueLua.SetQuestField("Quest_1", "EntryCompletedAtLeastOnceList", "1");
+            TestKit.Publish(new UnlockAllPurchasedIllustsCommand());
+            Assert.True(new GDEGame_IllustDataData("Illust_1").isUnlocked);
+        }
+
+        [Fact]
+        public void TheViewerFadesAnUnlockedIllustInAndItsCloseButtonClosesIt()
+        {
+            JournalKit.BootLevel();
+            TestKit.Publish(new LoadAllDataCommand());
+            TestKit.Publish(new UnlockIllustCommand { IllustID = "Illust_1" });
+            var view = Object.FindObjectOfType<IllustGalleryUIView>();
+            var popup = view.transform.Find("IllustPopup");
+            var close = popup.Find("CloseButton").GetComponent<Button>();
+            TestKit.Publish(new OpenIllustGalleryUICommand());
+
+            var music = TestKit.Record<SetMusicCommand>();
+            view.ShowIllust(0);
+            EngineLoop.RunFor(1.5f);
+            Assert.True(popup.gameObject.activeSelf);
+            Assert.False(close.gameObject.activeSelf);
+            Assert.Equal(SoundLayer.Stone, music.Single().SoundLayer);
+            EngineLoop.RunFor(2f);
+            Assert.True(close.gameObject.activeSelf);
+
+            close.onClick.Invoke();
+            Assert.False(popup.gameObject.activeSelf);
+            Assert.True(view.IllustGalleryUI.IsActive);
+        }
     }
 }

@@ -7,8 +7,8 @@ using Welravia.Example;
 
 namespace Welravia.Tests
 {
-    /// <summary>Boots into the level scene that holds the journals, with the kernel scene's dialogue manager (added
-    /// with an empty database when the kernel has none) and the database items and locations a test names
+    /// <summary>Boots into the level scene that holds the journals, with the kernel scene's dialogue manager and game
+    /// manager view (added, the manager with an empty database, when the kernel has none) and the database items and locations a test names
     /// (JSON of the database file: { "items": [ { "fields": { "Name": "Quest_1", ... } } ], "locations": [...], "conversations": [...] }).</summary>
     public static class JournalKit
     {
@@ -40,6 +40,7 @@ namespace Welravia.Tests
                 host.AddComponent<DialogueSystemController>().initialDatabase = new DialogueDatabase();
                 host.SetActive(true);
             }
+            if (Object.FindObjectOfType<GameManagerView>() == null) GameObject.CreatePlaceholder("GameManager").AddComponent<GameManagerView>();
             if (DialogueManager.MasterDatabase.GetActor("Lanyon") == null) Add(Cast);
             if (DialogueManager.MasterDatabase.GetItem("Quest_1") == null) Add(Story);
             Add(assets);
@@ -71,11 +72,5 @@ namespace Welravia.Tests
             }
         }
 
-        public static List<string> Errors()
-        {
-            var list = new List<string>();
-            Debug.Logged += (text, type) => { if (type == LogType.Exception || type == LogType.Error) list.Add(text); };
-            return list;
-        }
     }
 }
