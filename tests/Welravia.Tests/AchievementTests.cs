@@ -1,5 +1,8 @@
 using System.Linq;
 using GameDataEditor;
+using PixelCrushers.DialogueSystem;
+using TMPro;
+using UnityEngine.UI;
 using Steamworks;
 using UnityEngine;
 using Xunit;
@@ -17,9 +20,9 @@ namespace Welravia.Tests
             var messages = TestKit.Record<EnqueueGameMessageCommand>();
             var illusts = TestKit.Record<UnlockIllustCommand>();
 
-            TestKit.Publish(new UnlockWelraviaAchievementCommand { AchievementName = "FirstCase" });
-            Assert.True(new GDEUser_AchievementItemData("Achievement_FirstCase").isUnlocked);
-            Assert.True(SteamUserStats.GetAchievement("FirstCase", out var achieved) && achieved);
+            TestKit.Publish(new UnlockWelraviaAchievementCommand { AchievementName = "BeginningOfStory" });
+            Assert.True(new GDEUser_AchievementItemData("Achievement_BeginningOfStory").isUnlocked);
+            Assert.True(SteamUserStats.GetAchievement("BeginningOfStory", out var achieved) && achieved);
             Assert.Equal(GameMessageType.Achievement, messages.Single().MessageInfo.MessageType);
             Assert.Empty(illusts);
 
@@ -28,8 +31,8 @@ namespace Welravia.Tests
             Assert.Equal("Illust_3", illusts.Single().IllustID);
             Assert.True(new GDEGame_IllustDataData("Illust_3").isUnlocked);
 
-            TestKit.Publish(new LockWelraviaAchievementCommand { AchievementName = "FirstCase" });
-            Assert.False(new GDEUser_AchievementItemData("Achievement_FirstCase").isUnlocked);
+            TestKit.Publish(new LockWelraviaAchievementCommand { AchievementName = "BeginningOfStory" });
+            Assert.False(new GDEUser_AchievementItemData("Achievement_BeginningOfStory").isUnlocked);
         }
 
         [Fact]
@@ -46,7 +49,30 @@ namespace Welravia.Tests
             Assert.True(view.transform.Find("UIContainer/PnlPopup").gameObject.activeSelf);
             Assert.True(contents.Find("LondonJournalButtonGroup/Button1").gameObject.activeSelf);
             Assert.True(new GDEUser_AchievementItemData("Achievement_AboutLondon").isVerified);
-            Assert.False(new GDEUser_AchievementItemData("Achievement_FirstCase").isVerified);
+            Assert.False(new GDEUser_AchievementItemData("Achievement_BeginningOfStory").isVerified);
+        }
+
+        [Fact]
+        public void AGridButtonShowsItsPopupAndUnlockedOnesCanBeHidden()
+        {
+            JournalKit.BootLevel();
+            TestKit.Publish(new LoadAllDataCommand());
+            DialogueLua.SetQuestField("Quest_1", "IsCompletedAtLeastOnce", true);
+            TestKit.Publish(new RestoreAchievementItemCommand());
+            Assert.True(new GDEUser_AchievementItemData("Achievement_BeginningOfStory").isUnlocked);
+            var view = Object.FindObjectOfType<AchievementUIView>();
+            var ui = view.transform.Find("UIContainer");
+            TestKit.Publish(new OpenAchievementUICommand { AchievementCategory = string.Empty });
+
+            view.ShowPopup(0);
+            Assert.True(ui.Find("PnlPopup").gameObject.activeSelf);
+            Assert.Equal("Local_Achievement_BeginningOfStory", ui.Find("PnlPopup/PnlBoard/Contents/TextAchievementTitle").GetComponent<TextMeshProUGUI>().text);
+            ui.Find("PnlPopup/PnlBoard/ButtonClosePopup").GetComponent<Button>().onClick.Invoke();
+            Assert.False(ui.Find("PnlPopup").gameObject.activeSelf);
+
+            ui.Find("ButtonHideCompletion").GetComponent<Button>().onClick.Invoke();
+            Assert.False(ui.Find("Buttons/Button1").gameObject.activeSelf);
+            Assert.True(ui.Find("Buttons/Button2").gameObject.activeSelf);
         }
     }
 }
