@@ -1,6 +1,7 @@
 using System.Linq;
 using GameDataEditor;
 using PixelCrushers.DialogueSystem;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -119,6 +120,39 @@ namespace Welravia.Tests
             new GDEGame_SaveDataData(GDEItemKeys.Game_SaveData_SaveData).endingCount = 1;
             TestKit.Publish(new RestoreCharacterJournalCommand());
             Assert.Equal("Hyde1,Hyde2", DialogueLua.GetActorField("Hyde", "CharInfoID").AsString);
+        }
+
+        [Fact]
+        public void AQuestJournalReloadWithoutItsItemsLogsTheMissingItemInsteadOfFailing()
+        {
+            JournalKit.BootLevel();
+            var errors = new System.Collections.Generic.List<string>();
+            System.Action<string, LogType> log = (text, type) => { if (type == LogType.Error) errors.Add(text); };
+            var view = Object.FindObjectOfType<QuestJournalUIView>();
+            view.QuestJournal.ItemCollection.Clear();
+
+            Debug.Logged += log;
+            try { view.ExecuteReload(); }
+            finally { Debug.Logged -= log; }
+
+            Assert.Equal("Can't find match QuestJournalItem.", errors.Single());
+        }
+
+        [Fact]
+        public void ThePadsRightBumperTurnsTheLondonJournalPageWhenTheRightButtonIsThere()
+        {
+            JournalKit.BootLevel();
+            TestKit.Publish(new LoadAllDataCommand());
+            var london = Object.FindObjectOfType<LondonJournalUIView>();
+            var pages = london.transform.Find("UIContainer/ItemList/PageButtons");
+
+            TestKit.Publish(new OpenLondonJournalUICommand { ItemName = "Pipe" });
+            Assert.True(london.LondonJournal.IsActive);
+            Assert.Equal("1/2", pages.Find("TextPageIndex").GetComponent<TextMeshProUGUI>().text);
+
+            pages.Find("ButtonLeft").gameObject.SetActive(false);
+            london.OnControllDialog_SecondStep(XBoxControll.PressRB);
+            Assert.Equal("2/2", pages.Find("TextPageIndex").GetComponent<TextMeshProUGUI>().text);
         }
     }
 }
