@@ -51,6 +51,7 @@ namespace Welravia.Example
         /// <summary>The kernel scene's system loaders and services, as they are in the build.</summary>
         public static readonly Type[] KernelComponents =
         {
+            typeof(PixelCrushers.DialogueSystem.DialogueSystemController),
             typeof(GameSystemLoader),
             typeof(Jekyll_GameSystemLoader),
             typeof(Jekyll_UISystemLoader),
