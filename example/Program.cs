@@ -25,6 +25,14 @@ namespace Welravia.Example
             typeof(PromotionPopupRootView), typeof(CrownEventHUDView), typeof(CrownEventPopupUIView), typeof(SharingUIView), typeof(OperaPromotionUIView),
         };
 
+        /// <summary>The journal screens a level scene holds (the quest, London and character journals share the
+        /// journal's object: it finds them with GetComponent), and the scene's event system.</summary>
+        public static readonly Type[] JournalUIViews =
+        {
+            typeof(JournalUIView), typeof(AchievementUIView), typeof(IllustGalleryUIView), typeof(StoryReviewUIView),
+            typeof(TimelineUIView), typeof(UnityEngine.EventSystems.EventSystem),
+        };
+
         /// <summary>Scene name (or a name prefix ending in "_", e.g. every "Level_" scene) -> the types at its root
         /// (the scenes are engine assets, not rebuilt). A uFrame scene component sits on the root object itself,
         /// tagged with its type name; the views are children.</summary>
@@ -33,10 +41,10 @@ namespace Welravia.Example
             { "MainMenuScene", new[] { typeof(uFrame.Kernel.Scene), typeof(MainMenuRootView), typeof(MenuScreenView), typeof(SubMainMenuScreenView), typeof(BaseLanguageUIView),
                 typeof(BaseModalPopupUIView), typeof(BaseSystemMessageUIView), typeof(PolicyPopupView), typeof(StreamerWarningPopupView),
                 typeof(WarningPopupView), typeof(CloudServiceUIView), typeof(IAPShopUIView), typeof(PackagePopupRootView), typeof(SNSRewardUIView) } },
-            { KernelScene, new[] { typeof(PixelCrushers.DialogueSystem.DialogueSystemController), typeof(DebugUIRootView) } },
+            { KernelScene, new[] { typeof(DebugUIRootView) } },
             { "LoadingScene", new[] { typeof(LoadingScene), typeof(LoadingSceneRootView) } },
             { "ChapterScene", new[] { typeof(ChapterScene), typeof(ChapterSceneRootView) } },
-            { "Level_", new[] { typeof(LevelScene) }.Concat(LevelUIViews).ToArray() },
+            { "Level_", new[] { typeof(LevelScene) }.Concat(LevelUIViews).Concat(JournalUIViews).ToArray() },
         };
 
         /// <summary>Scenes whose root object has its own name: a level's root is "_GameSceneRoot" (the game finds
@@ -45,6 +53,33 @@ namespace Welravia.Example
         {
             { "Level_", "_GameSceneRoot" },
         };
+
+        /// <summary>Scene name (or prefix, as in Scenes) -> objects of the scene asset that its views count by index
+        /// or find by tag rather than by name (paths under the scene root; "path#Tag" tags the object), laid out
+        /// before the views (a view then goes on the object of its name that is already there).</summary>
+        public static readonly Dictionary<string, string[]> ScenePaths = new Dictionary<string, string[]>
+        {
+            { "Level_", JournalScenePaths() },
+        };
+
+        private static string[] JournalScenePaths()
+        {
+            var paths = new List<string> { "GameUICanvas#GameUICanvas" };
+            for (int i = 1; i <= 4; i++) paths.Add("JournalUIView/UIContainer/UpperCategory/ToggleChapter" + i);
+            for (int i = 1; i <= 5; i++) paths.Add("JournalUIView/UIContainer/Board/QuestCount" + i);
+            for (int i = 1; i <= 5; i++) paths.Add("AchievementUIView/UIContainer/PnlPopup/PnlBoard/Contents/LondonJournalButtonGroup/Button" + i);
+            for (int i = 1; i <= 4; i++) paths.Add("IllustGalleryUIView/UIContainer/IllustList/ButtonIllust" + i);
+            const string review = "StoryReviewUIView/UIContainer/Contents/";
+            paths.Add(review + "ToggleGroupCategory/ToggleQuestJournal");
+            paths.Add(review + "ToggleGroupCategory/ToggleExperimentJournal");
+            for (int i = 0; i < 5; i++) paths.Add(review + "PanelContents/ToggleGroupChapter/ToggleChapter" + i);
+            for (int i = 1; i <= 5; i++) paths.Add(review + "PanelContents/PanelList/ScrollViewElementList/Viewport/Content/ToggleQuest" + i);
+            for (int i = 1; i <= 10; i++) paths.Add(review + "PanelContents/PanelDialogue/StoneIndicator/StoneNodes/ImageStone" + i);
+            // The timeline's nodes, one for each quest of the database it shows, and the chapter's node.
+            foreach (var node in new[] { "Quest_1", "Quest_2", "Quest_30", "Chapter_1" })
+                paths.Add("TimelineUIView/UIContainer/PanelBackground/PanelTimeline/ScrollViewTimeline/Viewport/Contents/" + node);
+            return paths.ToArray();
+        }
 
         /// <summary>The kernel scene (the uFrame scenes' DefaultKernelScene): the kernel and the views that live beside it.</summary>
         public const string KernelScene = "WelraviaKernelScene";
@@ -173,6 +208,8 @@ namespace Welravia.Example
             var prefix = sceneName.Contains('_') ? sceneName.Substring(0, sceneName.IndexOf('_') + 1) : null;
             if (!Scenes.TryGetValue(sceneName, out var views) && (prefix == null || !Scenes.TryGetValue(prefix, out views))) return;
             var root = GameObject.CreatePlaceholder(SceneRootNames.TryGetValue(prefix ?? sceneName, out var rootName) ? rootName : sceneName);
+            if (ScenePaths.TryGetValue(sceneName, out var paths) || (prefix != null && ScenePaths.TryGetValue(prefix, out paths)))
+                foreach (var path in paths) root.transform.Find(path.Split('#')[0]).gameObject.tag = path.Contains('#') ? path.Split('#')[1] : "Untagged";
             foreach (var type in views)
             {
                 if (!typeof(uFrame.Kernel.Scene).IsAssignableFrom(type))
@@ -208,7 +245,9 @@ namespace Welravia.Example
 
         private static void AddView(Type type, Transform parent)
         {
-            var go = GameObject.CreatePlaceholder(type.Name, parent);
+            // An object of the view's name laid out by ScenePaths (without that view yet) takes it; otherwise a new one.
+            var go = parent.Cast<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == type.Name && g.GetComponents<Component>().All(c => c.GetType() != type))
+                ?? GameObject.CreatePlaceholder(type.Name, parent);
             if (SharedObjects.TryGetValue(type, out var shared)) foreach (var other in shared) go.AddComponent(other);
             if (SceneContent.TryGetValue(type, out var content)) content(go.transform);
             var view = go.AddComponent(type);

@@ -40,7 +40,7 @@ namespace Welravia.Tests
             Assert.False(JHTools.IsOnAddtionalQuestEvent());
             Assert.Equal("Quest_1", DialogueLua.GetVariable("LastSavedQuestMainName").AsString);
             Assert.Equal("Quest_1_2", DialogueLua.GetVariable("LastSavedQuestFullName").AsString);
-            Assert.Equal("1885-10-05", DialogueLua.GetVariable("CurQuestDate").AsString);
+            Assert.Equal("10/5/1885", DialogueLua.GetVariable("CurQuestDate").AsString);
             var back = transitions.Last();
             Assert.Equal("Level_JekyllsMansion", back.LoadSceneName);
             Assert.Equal(FellowName.Utterson, ((LevelSceneSettings)back.SceneSettings).playerCharacterType);

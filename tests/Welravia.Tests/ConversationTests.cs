@@ -124,7 +124,7 @@ namespace Welravia.Tests
             Assert.Equal(new[] { InGameStartReadyEventState.Start, InGameStartReadyEventState.End }, ready.Select(r => r.State));
             Assert.Equal(GameStatus.Normal, MMTools.GameManager.GameStatus);
             Assert.True(DialogueLua.GetVariable("MetPoole").AsBool);
-            Assert.Equal("QuestJournalItemInfo_1", journal.Single().ItemInfoGDEKey);
+            Assert.Equal("QuestJournalItemInfo_Letter", journal.Single().ItemInfoGDEKey);
             Assert.Equal("BeginningOfStory", achievements.Single().AchievementName);
             Assert.Null(conversationManager.CurConversationInfo);
         }

@@ -1,0 +1,78 @@
+using System.Linq;
+using GameDataEditor;
+using PixelCrushers.DialogueSystem;
+using TMPro;
+using UnityEngine.UI;
+using Steamworks;
+using UnityEngine;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    [Collection("Engine")]
+    public class AchievementTests
+    {
+        [Fact]
+        public void AnAchievementUnlocksOnSteamWithAMessageAndAllOfThemGiveTheIllust()
+        {
+            JournalKit.BootLevel();
+            TestKit.Publish(new LoadAllDataCommand());
+            var messages = TestKit.Record<EnqueueGameMessageCommand>();
+            var illusts = TestKit.Record<UnlockIllustCommand>();
+
+            TestKit.Publish(new UnlockWelraviaAchievementCommand { AchievementName = "BeginningOfStory" });
+            Assert.True(new GDEUser_AchievementItemData("Achievement_BeginningOfStory").isUnlocked);
+            Assert.True(SteamUserStats.GetAchievement("BeginningOfStory", out var achieved) && achieved);
+            Assert.Equal(GameMessageType.Achievement, messages.Single().MessageInfo.MessageType);
+            Assert.Empty(illusts);
+
+            TestKit.Publish(new UnlockLondonJournalItemCommand { ItemGDEKey = "LondonJournalItem_Pipe" });
+            Assert.True(new GDEUser_AchievementItemData("Achievement_AboutLondon").isUnlocked);
+            Assert.Equal("Illust_3", illusts.Single().IllustID);
+            Assert.True(new GDEGame_IllustDataData("Illust_3").isUnlocked);
+
+            TestKit.Publish(new LockWelraviaAchievementCommand { AchievementName = "BeginningOfStory" });
+            Assert.False(new GDEUser_AchievementItemData("Achievement_BeginningOfStory").isUnlocked);
+        }
+
+        [Fact]
+        public void OpeningWithACategoryShowsThatAchievementsPopupByItsOrder()
+        {
+            JournalKit.BootLevel();
+            TestKit.Publish(new LoadAllDataCommand());
+            var view = Object.FindObjectOfType<AchievementUIView>();
+            var contents = view.transform.Find("UIContainer/PnlPopup/PnlBoard/Contents");
+
+            TestKit.Publish(new OpenAchievementUICommand { AchievementCategory = "AboutLondon" });
+
+            Assert.True(view.AchievementUI.IsActive);
+            Assert.True(view.transform.Find("UIContainer/PnlPopup").gameObject.activeSelf);
+            Assert.True(contents.Find("LondonJournalButtonGroup/Button1").gameObject.activeSelf);
+            Assert.True(new GDEUser_AchievementItemData("Achievement_AboutLondon").isVerified);
+            Assert.False(new GDEUser_AchievementItemData("Achievement_BeginningOfStory").isVerified);
+        }
+
+        [Fact]
+        public void AGridButtonShowsItsPopupAndUnlockedOnesCanBeHidden()
+        {
+            JournalKit.BootLevel();
+            TestKit.Publish(new LoadAllDataCommand());
+            DialogueLua.SetQuestField("Quest_1", "IsCompletedAtLeastOnce", true);
+            TestKit.Publish(new RestoreAchievementItemCommand());
+            Assert.True(new GDEUser_AchievementItemData("Achievement_BeginningOfStory").isUnlocked);
+            var view = Object.FindObjectOfType<AchievementUIView>();
+            var ui = view.transform.Find("UIContainer");
+            TestKit.Publish(new OpenAchievementUICommand { AchievementCategory = string.Empty });
+
+            view.ShowPopup(0);
+            Assert.True(ui.Find("PnlPopup").gameObject.activeSelf);
+            Assert.Equal("Local_Achievement_BeginningOfStory", ui.Find("PnlPopup/PnlBoard/Contents/TextAchievementTitle").GetComponent<TextMeshProUGUI>().text);
+            ui.Find("PnlPopup/PnlBoard/ButtonClosePopup").GetComponent<Button>().onClick.Invoke();
+            Assert.False(ui.Find("PnlPopup").gameObject.activeSelf);
+
+            ui.Find("ButtonHideCompletion").GetComponent<Button>().onClick.Invoke();
+            Assert.False(ui.Find("Buttons/Button1").gameObject.activeSelf);
+            Assert.True(ui.Find("Buttons/Button2").gameObject.activeSelf);
+        }
+    }
+}
