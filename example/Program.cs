@@ -26,11 +26,11 @@ namespace Welravia.Example
         };
 
         /// <summary>The journal screens a level scene holds (the quest, London and character journals share the
-        /// journal's object: it finds them with GetComponent), and the scene's event system.</summary>
+        /// journal's object: it finds them with GetComponent), the map, and the scene's event system.</summary>
         public static readonly Type[] JournalUIViews =
         {
             typeof(JournalUIView), typeof(AchievementUIView), typeof(IllustGalleryUIView), typeof(StoryReviewUIView),
-            typeof(TimelineUIView), typeof(UnityEngine.EventSystems.EventSystem),
+            typeof(TimelineUIView), typeof(MapUIView), typeof(UnityEngine.EventSystems.EventSystem),
         };
 
         /// <summary>Scene name (or a name prefix ending in "_", e.g. every "Level_" scene) -> the types at its root
@@ -114,6 +114,8 @@ namespace Welravia.Example
         {
             { typeof(PackagePopupRootView), c => ((PackagePopupRootView)c).packagePopupViews = PopupViews<PackagePopupView>(c, GDESchemaKeys.Game_StoreProduct, (v, key) => v.storeProductGDEKey = key) },
             { typeof(PromotionPopupRootView), c => ((PromotionPopupRootView)c).promotionPopupViews = PopupViews<PromotionPopupUIView>(c, GDESchemaKeys.Game_Promotion, (v, key) => v.promotionGDEKey = key) },
+            { typeof(MapUIView), c => SetField(c, "mapPieceView", MapPieces.Select(name =>
+                GameObject.CreatePlaceholder(name, c.transform.Find("UIContainer/MapPieces")).AddComponent<MapPieceView>()).ToArray()) },
         };
 
         /// <summary>The kernel scene's system loaders and services, as they are in the build.</summary>
@@ -274,6 +276,9 @@ namespace Welravia.Example
             foreach (var view in scene.GetRootGameObjects().SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>(true)).ToArray())
                 if (ViewContent.TryGetValue(view.GetType(), out var fill)) fill(view);
         }
+
+        /// <summary>The map's six pieces, each named after its level group (the database's "LevelGroup_" + name location).</summary>
+        public static readonly string[] MapPieces = { "Mayfair", "Soho", "Westminster", "Marylebone", "Whitechapel", "Limehouse" };
 
         /// <summary>One inactive child view per item of the schema, its key set before it wakes (as a scene sets it).</summary>
         private static T[] PopupViews<T>(Component parent, string schema, Action<T, string> setKey) where T : Component
