@@ -352,7 +352,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A placeholder's null serialized fields of component or GameObject type get blank children, and
+        /// <summary>A placeholder's null serialized fields of component or GameObject type get blank children (a
+        /// component type that the object itself already carries gets that component), and
         /// those of an asset type (sprite, clip, material, mixer...) get a blank asset named after the field.</summary>
         internal void FillSerializedFields()
         {
@@ -364,6 +365,8 @@ namespace UnityEngine
                     f.SetValue(this, GameObject.CreatePlaceholder(f.Name, transform));
                 else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)
                 {
+                    var own = gameObject.components.FirstOrDefault(x => x != this && !x.destroyed && ft.IsInstanceOfType(x));
+                    if (own != null) { f.SetValue(this, own); continue; }
                     var child = GameObject.CreatePlaceholder(f.Name, transform);
                     f.SetValue(this, ft == typeof(Transform) ? child.transform : child.GetComponent(ft));
                 }

@@ -67,7 +67,7 @@ public class CameraMoveController : uFrame.Kernel.uFrameComponent
 
         this.OnEvent<LevelEndReadyEvent>().Where(a => a.State == LevelEndReadyEventState.End).Subscribe(_ =>
         {
-            OnFieldLoaded();
+            OnFieldUnloaded();
         }).DisposeWith(this);
     }
 

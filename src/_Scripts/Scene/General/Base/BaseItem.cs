@@ -60,7 +60,7 @@ namespace Welravia
 
 		public override System.Collections.IEnumerator FadeIn(float duration = 1.0f)
 		{
-			base.FadeIn(duration);
+			yield return base.FadeIn(duration);
 
 			Debug.Log("FadeIn", gameObject);
 

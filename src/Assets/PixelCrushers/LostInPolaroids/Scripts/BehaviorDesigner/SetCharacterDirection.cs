@@ -23,7 +23,7 @@ namespace BehaviorDesigner.Runtime.Tasks
         {
             if (target.IsNone)
             {
-                Debug.LogError("character not exist : " + target.Value.name);
+                Debug.LogError("character not exist : " + target.Name);
                 Debug.Log("CharacterDirection End");
                 return TaskStatus.Failure;
             }

@@ -139,7 +139,7 @@ namespace Welravia
                 var isFinded = false;
 				if (_baseNPCTriggerBoxVC.triggerBoxOffsetInfos != null && _baseNPCTriggerBoxVC.triggerBoxOffsetInfos.Length > 0)
 				{
-                    for (int i = 0; i < BaseNPCTriggerBoxVC.triggerBoxOffsetInfos.Length; i++)
+                    for (int i = 0; i < _baseNPCTriggerBoxVC.triggerBoxOffsetInfos.Length; i++)
                     {
                         if (_baseNPCTriggerBoxVC.triggerBoxOffsetInfos[i].objStatus == BaseNPC.ObjectStatus)
                         {

@@ -30,6 +30,10 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                             dontDestroy, 1.5f
                         ));
                     }
+                    else
+                    {
+                        yield return StartCoroutine(goObj.GetComponent<BaseObjectView>().FadeOut(dontDestroy, 0f));
+                    }
                 }
                 else
                 {

@@ -133,7 +133,7 @@ namespace Welravia
 			}).DisposeWith (_basePlayerView);
 
 			_basePlayerView.OnEvent<PlayerCharacterChangedEvent> ().Subscribe (a => {
-				_gossipTouchConversationTitle = "Gossip/" + a.nextPlayerName;
+				_gossipTouchConversationTitle = "GossipTouch/" + a.nextPlayerName;
 			}).DisposeWith (_basePlayerView);
 
 			_basePlayerView.OnEvent<ResetGameDataCommand> ().Subscribe (_ => {
