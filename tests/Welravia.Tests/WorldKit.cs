@@ -1,0 +1,134 @@
+using System.Linq;
+using PixelCrushers.DialogueSystem;
+using uFrame.Kernel;
+using UnityEngine;
+using Welravia.Example;
+
+namespace Welravia.Tests
+{
+    /// <summary>
+    /// The host's part for a level: the level scene's field (as the scene asset holds it), the prefabs of the player,
+    /// an NPC and a body (as the host's prefab assets hold them), and a dialogue manager with a small database.
+    /// </summary>
+    public static class WorldKit
+    {
+        public const string Database = @"{
+  ""actors"": [
+    { ""id"": 1, ""fields"": { ""Name"": ""Player"", ""CharacterType"": ""Utterson"", ""IsPlayer"": true } },
+    { ""id"": 2, ""fields"": { ""Name"": ""Utterson"", ""ObjectType"": ""Character"", ""Status"": ""Status_1"", ""Speed"": 3 } },
+    { ""id"": 3, ""fields"": { ""Name"": ""Poole"", ""ObjectType"": ""Character"", ""Status"": ""Status_1"", ""Speed"": 2 } }
+  ],
+  ""variables"": { ""CurLevelName"": ""Level_Test"" },
+  ""conversations"": [
+    { ""id"": 1, ""actor"": 3, ""conversant"": 2, ""fields"": { ""Title"": ""Quest/Poole"" },
+      ""entries"": [
+        { ""id"": 0, ""actor"": 3, ""conversant"": 2, ""fields"": { ""Title"": ""START"", ""Sequence"": ""None()"" }, ""links"": [ 1 ] },
+        { ""id"": 1, ""actor"": 3, ""conversant"": 2, ""fields"": { ""Title"": ""Quest_1_1"", ""Dialogue Text"": ""Sir."", ""Sequence"": ""None()"" }, ""links"": [] } ] }
+  ]
+}";
+
+        /// <summary>Boots the kernel, gives the dialogue manager the level's database and lays out the level's field.</summary>
+        public static readonly System.Collections.Generic.List<string> Log = new System.Collections.Generic.List<string>();
+        private static bool _listening;
+
+        public static GameObject BootLevel(string database = Database)
+        {
+            if (!_listening) { _listening = true; Debug.Logged += (m, t) => { if (t != LogType.Log) Log.Add(t + ": " + m); }; }
+            Log.Clear();
+            Program.Boot(null);
+            // A new play session: the game's static caches of scene objects start empty, as after Unity's domain reload.
+            foreach (var field in typeof(MMTools).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+                if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, null);
+            var old = Object.FindObjectOfType<DialogueSystemController>();
+            if (old != null) { Object.Destroy(old.gameObject); EngineLoop.Step(); }
+            var dialogueManager = new GameObject("DialogueManager");
+            dialogueManager.SetActive(false);
+            dialogueManager.AddComponent<DialogueSystemController>().initialDatabase = DialogueDatabase.LoadFromJson(database);
+            dialogueManager.SetActive(true);
+
+            PreparePrefabs();
+            var root = GameObject.CreatePlaceholder("_GameSceneRoot");
+            root.AddComponent<GameManagerView>();
+            GameObject.CreatePlaceholder("ConversationManager", root.transform).AddComponent<ConversationManagerView>();
+            foreach (var part in new[] { "Characters", "Items", "Positions", "Tiles", "Settings", "Triggers" })
+                GameObject.CreatePlaceholder(part, root.transform.Find("Field"));
+            var camera = GameObject.CreatePlaceholder("Main Camera", root.transform);
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            EngineLoop.Step();
+            return root;
+        }
+
+        /// <summary>The player and NPC parents the host's prefabs hold, kept in the object pool the game takes
+        /// characters from; the bodies are the host's body prefabs with their clips.</summary>
+        private static void PreparePrefabs()
+        {
+            var player = new GameObject("Player");
+            player.SetActive(false);
+            player.AddComponent<BasePlayerTouchControllerVC>();
+            player.AddComponent<BasePlayerGossipVC>();
+            player.AddComponent<BasePlayerView>();
+            AddTriggerParts(player).AddComponent<BasePlayerTriggerBoxVC>();
+            player.transform.Find("TriggerBox").gameObject.tag = "PlayerTriggerBox";
+            ObjectPoolingManager.Instance.PushToObjectPool("Player", player, "Player");
+
+            var npc = new GameObject("Poole");
+            npc.SetActive(false);
+            npc.AddComponent<BaseNPCView>();
+            AddTriggerParts(npc).AddComponent<BaseNPCTriggerBoxVC>();
+            GameObject.CreatePlaceholder("NameUI", npc.transform);
+            ObjectPoolingManager.Instance.PushToObjectPool("NPC", npc, "Poole");
+
+            foreach (var bodyType in new[] { "Utterson", "Hyde", "Poole", "Poole_Sad" })
+            {
+                var body = Resources.Load<GameObject>("Prefabs/Characters/Bodies/" + bodyType);
+                if (body.GetComponents<CharacterAutoAction>().Length > 0) continue;
+                body.AddComponent<SkinnedMeshRenderer>();
+                body.AddComponent<SmoothMoves.BoneAnimation>().mAnimationClips = Enumerable.Range(0, 9)
+                    .SelectMany(i => new[] { "Stand_" + i, "Walk_" + i, "Bow_" + i })
+                    .Select(n => new SmoothMoves.AnimationClipSM { animationName = n, wrapMode = n.StartsWith("Bow") ? WrapMode.Once : WrapMode.ClampForever })
+                    .ToArray();
+                body.AddComponent<CharacterAutoAction>();
+            }
+        }
+
+        private static GameObject AddTriggerParts(GameObject parent)
+        {
+            GameObject.CreatePlaceholder("TriggerIcon", parent.transform).AddComponent<TriggerIconNewVC>();
+            GameObject.CreatePlaceholder("BarkUI", parent.transform).AddComponent<PixelCrushers.DialogueSystem.TextMeshPro.TextMeshProBarkUI>();
+            var triggerBox = GameObject.CreatePlaceholder("TriggerBox", parent.transform);
+            triggerBox.AddComponent<BoxCollider2D>().isTrigger = true;
+            return triggerBox;
+        }
+
+        /// <summary>Places a character as the level's setup does, and lets its view bind and set up.</summary>
+        public static T Place<T>(string name, Vector3 position) where T : Component
+        {
+            var go = MMTools.CreateObject(ObjectType.Character, name, position, false, ObjectDirection.LeftDown);
+            EngineLoop.RunFor(0.2f);
+            return go.GetComponent<T>();
+        }
+
+        /// <summary>A tap on the screen where the world point is; the player walks there.</summary>
+        public static void WalkTo(BasePlayerView player, Vector2 point)
+        {
+            var screen = Camera.main.WorldToScreenPoint(point);
+            HedgehogTeam.EasyTouch.EasyTouch.RaiseTouchUp(new HedgehogTeam.EasyTouch.Gesture { position = screen });
+            EngineLoop.RunUntil(() => Vector2.Distance(player.transform.position, point) < 0.01f, 10f);
+            EngineLoop.Step();
+        }
+
+        /// <summary>A tap on a scene object (touch down and up over it).</summary>
+        public static void Tap(GameObject target)
+        {
+            var gesture = new HedgehogTeam.EasyTouch.Gesture { pickedObject = target };
+            HedgehogTeam.EasyTouch.EasyTouch.RaiseTouchDown(gesture);
+            HedgehogTeam.EasyTouch.EasyTouch.RaiseTouchUp(gesture);
+        }
+
+        public static void SetStatus(GameStatus status)
+        {
+            TestKit.Publish(new GameStatusChangeCommand { NextStatus = status });
+        }
+    }
+}
