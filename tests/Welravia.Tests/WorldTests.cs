@@ -47,5 +47,38 @@ namespace Welravia.Tests
             WorldKit.Tap(icon.gameObject);
             Assert.Equal(1, popups.Single().QuestInfo.EntryNum);
         }
+
+        [Fact]
+        public void CharacterSequencerCommandsTurnAndHideACharacterAndStop()
+        {
+            WorldKit.BootLevel();
+            WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(5f, 0f, 0f));
+
+            var sequencer = DialogueManager.PlaySequence("CharacterDirection(Poole, 6); Disappear(Character, Poole, true, false)@0.1");
+            EngineLoop.RunFor(0.5f);
+            Assert.True(npc.characterAutoAction.flipToRight);
+            Assert.False(npc.gameObject.activeSelf);
+            Assert.False(sequencer.IsPlaying);
+        }
+
+        [Fact]
+        public void SetCharacterDirectionTaskFailsWithoutATargetAndTurnsOne()
+        {
+            WorldKit.BootLevel();
+            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(5f, 0f, 0f));
+            var tree = npc.gameObject.AddComponent<BehaviorDesigner.Runtime.BehaviorTree>();
+
+            Assert.Equal(BehaviorDesigner.Runtime.Tasks.TaskStatus.Failure,
+                BehaviorDesigner.Runtime.TaskRunner.Run(new BehaviorDesigner.Runtime.Tasks.SetCharacterDirection(), tree));
+
+            var task = new BehaviorDesigner.Runtime.Tasks.SetCharacterDirection
+            {
+                target = new BehaviorDesigner.Runtime.SharedGameObject { Value = npc.gameObject },
+                directionIndex = new BehaviorDesigner.Runtime.SharedInt { Value = 6 },
+            };
+            Assert.Equal(BehaviorDesigner.Runtime.Tasks.TaskStatus.Success, BehaviorDesigner.Runtime.TaskRunner.Run(task, tree));
+            Assert.True(npc.characterAutoAction.flipToRight);
+        }
     }
 }
