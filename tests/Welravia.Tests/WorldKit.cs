@@ -23,7 +23,11 @@ namespace Welravia.Tests
     { ""id"": 1, ""actor"": 3, ""conversant"": 2, ""fields"": { ""Title"": ""Quest/Poole"" },
       ""entries"": [
         { ""id"": 0, ""actor"": 3, ""conversant"": 2, ""fields"": { ""Title"": ""START"", ""Sequence"": ""None()"" }, ""links"": [ 1 ] },
-        { ""id"": 1, ""actor"": 3, ""conversant"": 2, ""fields"": { ""Title"": ""Quest_1_1"", ""Dialogue Text"": ""Sir."", ""Sequence"": ""None()"" }, ""links"": [] } ] }
+        { ""id"": 1, ""actor"": 3, ""conversant"": 2, ""fields"": { ""Title"": ""Quest_1_1"", ""Dialogue Text"": ""Sir."", ""Sequence"": ""None()"" }, ""links"": [] } ] },
+    { ""id"": 2, ""actor"": 2, ""conversant"": 2, ""fields"": { ""Title"": ""GossipTouch/Utterson"" },
+      ""entries"": [
+        { ""id"": 0, ""actor"": 2, ""conversant"": 2, ""fields"": { ""Title"": ""START"", ""Sequence"": ""None()"" }, ""links"": [ 1 ] },
+        { ""id"": 1, ""actor"": 2, ""conversant"": 2, ""fields"": { ""Title"": ""Gossip_1"", ""Dialogue Text"": ""A quiet house."", ""Sequence"": ""None()"" }, ""links"": [] } ] }
   ]
 }";
 

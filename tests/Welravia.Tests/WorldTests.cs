@@ -49,6 +49,21 @@ namespace Welravia.Tests
         }
 
         [Fact]
+        public void ATapOnThePlayersGossipIconBarksItsLineAndHidesTheIconWhileItShows()
+        {
+            WorldKit.BootLevel();
+            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            WorldKit.SetStatus(GameStatus.Normal);
+            var icon = player.transform.Find("TriggerIcon").GetComponent<TriggerIconNewVC>();
+            Assert.True(icon.IsTriggerIconActive);
+
+            WorldKit.Tap(icon.gameObject);
+            EngineLoop.Step();
+            Assert.False(icon.IsTriggerIconActive);
+            Assert.Equal("A quiet house.", player.transform.Find("BarkUI").GetComponent<PixelCrushers.DialogueSystem.TextMeshPro.TextMeshProBarkUI>().textMeshProUGUI.text);
+        }
+
+        [Fact]
         public void CharacterSequencerCommandsTurnAndHideACharacterAndStop()
         {
             WorldKit.BootLevel();
