@@ -16,7 +16,8 @@ namespace Welravia.Tests
   ""actors"": [
     { ""id"": 1, ""fields"": { ""Name"": ""Player"", ""CharacterType"": ""Utterson"", ""IsPlayer"": true } },
     { ""id"": 2, ""fields"": { ""Name"": ""Utterson"", ""ObjectType"": ""Character"", ""Status"": ""Status_1"", ""Speed"": 3 } },
-    { ""id"": 3, ""fields"": { ""Name"": ""Poole"", ""ObjectType"": ""Character"", ""Status"": ""Status_1"", ""Speed"": 2 } }
+    { ""id"": 3, ""fields"": { ""Name"": ""Poole"", ""ObjectType"": ""Character"", ""Status"": ""Status_1"", ""Speed"": 2 } },
+    { ""id"": 4, ""fields"": { ""Name"": ""Portal_Soho"", ""ObjectType"": ""Portal"", ""IsUnlocked"": true, ""PortalUnlockCondition"": ""true"" } }
   ],
   ""variables"": { ""CurLevelName"": ""Level_Test"" },
   ""conversations"": [
@@ -53,6 +54,9 @@ namespace Welravia.Tests
             PreparePrefabs();
             var root = GameObject.CreatePlaceholder("_GameSceneRoot");
             root.AddComponent<GameManagerView>();
+            var levelScene = root.AddComponent<LevelScene>();
+            levelScene.sceneName = "Level_Test";
+            levelScene.levelName = "Test";
             GameObject.CreatePlaceholder("ConversationManager", root.transform).AddComponent<ConversationManagerView>();
             foreach (var part in new[] { "Characters", "Items", "Positions", "Tiles", "Settings", "Triggers" })
                 GameObject.CreatePlaceholder(part, root.transform.Find("Field"));
@@ -103,6 +107,23 @@ namespace Welravia.Tests
             var triggerBox = GameObject.CreatePlaceholder("TriggerBox", parent.transform);
             triggerBox.AddComponent<BoxCollider2D>().isTrigger = true;
             return triggerBox;
+        }
+
+        /// <summary>A portal of the level's field, as the scene holds it: it leads to the levels named.</summary>
+        public static BasePortalView PlacePortal(string name, string levels, Vector3 position)
+        {
+            var portal = new GameObject(name);
+            portal.SetActive(false);
+            portal.transform.SetParent(GameObject.Find("_GameSceneRoot/Field").transform, false);
+            portal.transform.position = position;
+            var view = portal.AddComponent<BasePortalView>();
+            view._LevelParameter = levels;
+            GameObject.CreatePlaceholder("NameUI", portal.transform);
+            GameObject.CreatePlaceholder("Arrow", portal.transform);
+            AddTriggerParts(portal).AddComponent<BasePortalTriggerBoxVC>();
+            portal.SetActive(true);
+            EngineLoop.RunFor(0.2f);
+            return view;
         }
 
         /// <summary>Places a character as the level's setup does, and lets its view bind and set up.</summary>

@@ -64,6 +64,23 @@ namespace Welravia.Tests
         }
 
         [Fact]
+        public void AnOpenPortalsIconTakesThePlayerToTheNextLevel()
+        {
+            WorldKit.BootLevel();
+            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            var portal = WorldKit.PlacePortal("Portal_Soho", "Soho", new Vector3(-5f, 0f, 0f));
+            WorldKit.SetStatus(GameStatus.Normal);
+            var transitions = TestKit.Record<SceneTransitionCommand>();
+            var icon = portal.transform.Find("TriggerIcon").GetComponent<TriggerIconNewVC>();
+
+            WorldKit.WalkTo(player, new Vector2(-4.5f, 0f));
+            Assert.True(icon.IsTriggerIconActive);
+            WorldKit.Tap(icon.gameObject);
+            Assert.Equal("Level_Soho", transitions.Single().LoadSceneName);
+            Assert.Equal("Level_Test", transitions.Single().UnloadSceneName);
+        }
+
+        [Fact]
         public void CharacterSequencerCommandsTurnAndHideACharacterAndStop()
         {
             WorldKit.BootLevel();
