@@ -17,6 +17,8 @@ namespace Welravia.Tests
     { ""id"": 1, ""fields"": { ""Name"": ""Player"", ""CharacterType"": ""Utterson"", ""IsPlayer"": true } },
     { ""id"": 2, ""fields"": { ""Name"": ""Utterson"", ""ObjectType"": ""Character"", ""Status"": ""Status_1"", ""Speed"": 3 } },
     { ""id"": 3, ""fields"": { ""Name"": ""Poole"", ""ObjectType"": ""Character"", ""Status"": ""Status_1"", ""Speed"": 2 } },
+    { ""id"": 5, ""fields"": { ""Name"": ""Letter"", ""ObjectType"": ""Item"", ""Status"": ""Status_1"" } },
+    { ""id"": 6, ""fields"": { ""Name"": ""Tile_Door"", ""ObjectType"": ""Tile"", ""Status"": ""Status_1"" } },
     { ""id"": 4, ""fields"": { ""Name"": ""Portal_Soho"", ""ObjectType"": ""Portal"", ""IsUnlocked"": true, ""PortalUnlockCondition"": ""true"" } }
   ],
   ""variables"": { ""CurLevelName"": ""Level_Test"" },
@@ -28,7 +30,15 @@ namespace Welravia.Tests
     { ""id"": 2, ""actor"": 2, ""conversant"": 2, ""fields"": { ""Title"": ""GossipTouch/Utterson"" },
       ""entries"": [
         { ""id"": 0, ""actor"": 2, ""conversant"": 2, ""fields"": { ""Title"": ""START"", ""Sequence"": ""None()"" }, ""links"": [ 1 ] },
-        { ""id"": 1, ""actor"": 2, ""conversant"": 2, ""fields"": { ""Title"": ""Gossip_1"", ""Dialogue Text"": ""A quiet house."", ""Sequence"": ""None()"" }, ""links"": [] } ] }
+        { ""id"": 1, ""actor"": 2, ""conversant"": 2, ""fields"": { ""Title"": ""Gossip_1"", ""Dialogue Text"": ""A quiet house."", ""Sequence"": ""None()"" }, ""links"": [] } ] },
+    { ""id"": 3, ""actor"": 2, ""conversant"": 5, ""fields"": { ""Title"": ""Action/Letter"" },
+      ""entries"": [
+        { ""id"": 0, ""actor"": 2, ""conversant"": 5, ""fields"": { ""Title"": ""START"", ""Sequence"": ""None()"" }, ""links"": [ 1 ] },
+        { ""id"": 1, ""actor"": 2, ""conversant"": 5, ""fields"": { ""Title"": ""Action_1"", ""Dialogue Text"": ""A letter."", ""Sequence"": ""None()"" }, ""links"": [] } ] },
+    { ""id"": 4, ""actor"": 2, ""conversant"": 6, ""fields"": { ""Title"": ""Direction/Tile_Door"" },
+      ""entries"": [
+        { ""id"": 0, ""actor"": 2, ""conversant"": 6, ""fields"": { ""Title"": ""START"", ""Sequence"": ""None()"" }, ""links"": [ 1 ] },
+        { ""id"": 1, ""actor"": 2, ""conversant"": 6, ""fields"": { ""Title"": ""Direction_1_1"", ""Dialogue Text"": ""The door."", ""Sequence"": ""None()"" }, ""links"": [] } ] }
   ]
 }";
 
@@ -124,6 +134,37 @@ namespace Welravia.Tests
             portal.SetActive(true);
             EngineLoop.RunFor(0.2f);
             return view;
+        }
+
+        /// <summary>An event tile of the level's field, as the scene holds it.</summary>
+        public static BaseEventTileView PlaceEventTile(string name, Vector3 position)
+        {
+            var tile = new GameObject(name);
+            tile.SetActive(false);
+            tile.transform.SetParent(GameObject.Find("_GameSceneRoot/Field/Tiles").transform, false);
+            tile.transform.position = position;
+            var view = tile.AddComponent<BaseEventTileView>();
+            AddTriggerParts(tile).AddComponent<BaseEventTileTriggerBoxVC>();
+            tile.SetActive(true);
+            EngineLoop.RunFor(0.2f);
+            return view;
+        }
+
+        /// <summary>Places an item as the level's setup does (its prefab as the host's item prefab holds it).</summary>
+        public static BaseItemView PlaceItem(string name, Vector3 position)
+        {
+            var prefab = Resources.Load<GameObject>("Prefabs/Items/" + name);
+            if (prefab.GetComponents<BaseItemView>().Length == 0)
+            {
+                prefab.AddComponent<BaseItemView>();
+                var triggerBox = prefab.transform.Find("TriggerBox").gameObject;
+                triggerBox.AddComponent<BoxCollider2D>().isTrigger = true;
+                triggerBox.AddComponent<BaseItemTriggerBoxVC>();
+            }
+            var go = MMTools.CreateObject(ObjectType.Item, name, position, false, ObjectDirection.LeftDown);
+            go.transform.position = position;
+            EngineLoop.RunFor(0.2f);
+            return go.GetComponent<BaseItemView>();
         }
 
         /// <summary>Places a character as the level's setup does, and lets its view bind and set up.</summary>

@@ -81,6 +81,35 @@ namespace Welravia.Tests
         }
 
         [Fact]
+        public void AnItemsIconStartsItsActionConversation()
+        {
+            WorldKit.BootLevel();
+            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            var item = WorldKit.PlaceItem("Letter", new Vector3(0f, 3f, 0f));
+            WorldKit.SetStatus(GameStatus.Normal);
+            var actions = TestKit.Record<StartActionConversationCommand>();
+            var icon = item.transform.Find("TriggerIcon").GetComponent<TriggerIconNewVC>();
+
+            WorldKit.WalkTo(player, new Vector2(0f, 2.5f));
+            Assert.True(icon.IsTriggerIconActive);
+            WorldKit.Tap(icon.gameObject);
+            Assert.Equal("Action/Letter", actions.Single().ConversationInfo.Name);
+        }
+
+        [Fact]
+        public void SteppingOnAnEventTileStartsItsEvent()
+        {
+            WorldKit.BootLevel();
+            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            WorldKit.PlaceEventTile("Tile_Door", new Vector3(0f, -3f, 0f));
+            WorldKit.SetStatus(GameStatus.Normal);
+            var events = TestKit.Record<StartEventCommand>();
+
+            WorldKit.WalkTo(player, new Vector2(0f, -2.8f));
+            Assert.Equal("Direction/Tile_Door", events.Single().ConversationInfo.Name);
+        }
+
+        [Fact]
         public void CharacterSequencerCommandsTurnAndHideACharacterAndStop()
         {
             WorldKit.BootLevel();
