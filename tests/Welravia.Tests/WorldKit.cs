@@ -70,9 +70,23 @@ namespace Welravia.Tests
             GameObject.CreatePlaceholder("ConversationManager", root.transform).AddComponent<ConversationManagerView>();
             foreach (var part in new[] { "Characters", "Items", "Positions", "Tiles", "Settings", "Triggers" })
                 GameObject.CreatePlaceholder(part, root.transform.Find("Field"));
+            GameObject.CreatePlaceholder("CameraBoundary", root.transform.Find("Field")).AddComponent<BoxCollider2D>().size = new Vector2(100f, 100f);
             var camera = GameObject.CreatePlaceholder("Main Camera", root.transform);
+            camera.SetActive(false);
             camera.tag = "MainCamera";
             camera.AddComponent<Camera>();
+            camera.AddComponent<Skybox>();
+            camera.AddComponent<CameraMoveController>().smoothing = new Vector2(5f, 5f);
+            camera.AddComponent<CameraFilter>();
+            camera.AddComponent<FieldCamControlView>();
+            camera.SetActive(true);
+            var uiCamera = GameObject.CreatePlaceholder("UICamera");
+            uiCamera.SetActive(false);
+            uiCamera.AddComponent<Camera>();
+            uiCamera.AddComponent<UICameraFilter>();
+            uiCamera.AddComponent<CameraFilterPack_Color_Sepia>().enabled = false;
+            uiCamera.AddComponent<UICamControlView>();
+            uiCamera.SetActive(true);
             EngineLoop.Step();
             return root;
         }
@@ -190,6 +204,13 @@ namespace Welravia.Tests
             var gesture = new HedgehogTeam.EasyTouch.Gesture { pickedObject = target };
             HedgehogTeam.EasyTouch.EasyTouch.RaiseTouchDown(gesture);
             HedgehogTeam.EasyTouch.EasyTouch.RaiseTouchUp(gesture);
+        }
+
+        /// <summary>The level starts as the level manager announces it (the cameras take the field).</summary>
+        public static void StartLevel()
+        {
+            TestKit.Publish(new LevelStartReadyEvent { State = LevelStartReadyEventState.Start, LevelScene = Object.FindObjectOfType<LevelScene>() });
+            EngineLoop.Step();
         }
 
         public static void SetStatus(GameStatus status)

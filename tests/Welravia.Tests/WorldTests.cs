@@ -110,6 +110,67 @@ namespace Welravia.Tests
         }
 
         [Fact]
+        public void TheFieldCameraTakesTheLevelsBackgroundAndFollowsThePlayerUntilTheLevelEnds()
+        {
+            WorldKit.BootLevel();
+            var player = WorldKit.Place<BasePlayerView>("Player", new Vector3(2f, 1f, 0f));
+            var camera = Camera.main;
+            var mover = camera.GetComponent<CameraMoveController>();
+            mover.target = player.transform;
+            mover.isFollowing = true;
+
+            WorldKit.StartLevel();
+            Assert.Equal("UttersonsMansion_Background", camera.GetComponent<Skybox>().material.name);
+            Assert.Equal(new Vector2(2f, 1f), (Vector2)camera.transform.position);
+
+            WorldKit.SetStatus(GameStatus.Normal);
+            WorldKit.WalkTo(player, new Vector2(8f, 1f));
+            EngineLoop.RunFor(2f);
+            Assert.True(camera.transform.position.x > 4f);
+
+            TestKit.Publish(new LevelEndReadyEvent { State = LevelEndReadyEventState.End });
+            float x = camera.transform.position.x;
+            player.transform.position = new Vector3(-8f, 1f, 0f);
+            EngineLoop.RunFor(1f);
+            Assert.Equal(x, camera.transform.position.x);
+        }
+
+        [Fact]
+        public void CameraSequencerCommandsZoomAndFilterTheViewAndStop()
+        {
+            WorldKit.BootLevel();
+            WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            WorldKit.StartLevel();
+            var size = Camera.main.orthographicSize;
+
+            var sequencer = DialogueManager.PlaySequence("CameraZoom(2, 0.5); CameraFade(out, 0.3); UICamPastSceneFilter(true)");
+            EngineLoop.RunFor(1f);
+            Assert.Equal(size / 2f, Camera.main.orthographicSize, 3);
+            Assert.Equal(Color.black, Camera.main.GetComponent<CameraFilter>().screenColor);
+            Assert.True(GameObject.Find("UICamera").GetComponent<CameraFilterPack_Color_Sepia>().enabled);
+            Assert.False(sequencer.IsPlaying);
+        }
+
+        [Fact]
+        public void FxSequencerCommandsRainOnTheFieldAndPublishTheirFx()
+        {
+            WorldKit.BootLevel();
+            var generated = TestKit.Record<GenerateFxCommand>();
+
+            var sequencer = DialogueManager.PlaySequence("ControlRainFx(40, 0.5); GenerateFx(Smoke, Fx_Smoke, 1, 2)");
+            EngineLoop.RunFor(1f);
+            var rain = Camera.main.GetComponentsInChildren<ParticleSystem>().Single();
+            Assert.Equal(40f, rain.emission.rateOverTime.constant);
+            Assert.Equal("Fx_Smoke", generated.Single().FxName);
+            Assert.Equal(new Vector3(1f, 2f, 0f), generated.Single().Position);
+            Assert.False(sequencer.IsPlaying);
+
+            DialogueManager.PlaySequence("ClearRainFx()");
+            EngineLoop.RunFor(0.2f);
+            Assert.Empty(Camera.main.GetComponentsInChildren<ParticleSystem>());
+        }
+
+        [Fact]
         public void CharacterSequencerCommandsTurnAndHideACharacterAndStop()
         {
             WorldKit.BootLevel();

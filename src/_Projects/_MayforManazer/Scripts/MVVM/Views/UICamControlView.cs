@@ -30,6 +30,11 @@ namespace Welravia
                 Flashback(cmd);
             }).DisposeWith(this);
             
+            this.OnEvent<UIPastSceneFilterCommand>().Subscribe(cmd =>
+            {
+                PastSceneFilter(cmd);
+            }).DisposeWith(this);
+            
             this.OnEvent<IAPQuestEventEvent>().Subscribe(_ =>
             {
                 ResetFilter();
@@ -67,6 +72,12 @@ namespace Welravia
             
             sequence2.Play();
             sequence.Play();
+        }
+        
+        private void PastSceneFilter(UIPastSceneFilterCommand cmd)
+        {
+            _sepia.enabled = cmd.Enable;
+            cmd.EndCallback();
         }
         
         private void ResetFilter()
