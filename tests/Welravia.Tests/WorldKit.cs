@@ -17,6 +17,7 @@ namespace Welravia.Tests
     { ""id"": 1, ""fields"": { ""Name"": ""Player"", ""CharacterType"": ""Utterson"", ""IsPlayer"": true } },
     { ""id"": 2, ""fields"": { ""Name"": ""Utterson"", ""ObjectType"": ""Character"", ""Status"": ""Status_1"", ""Speed"": 3 } },
     { ""id"": 3, ""fields"": { ""Name"": ""Poole"", ""ObjectType"": ""Character"", ""Status"": ""Status_1"", ""Speed"": 2 } },
+    { ""id"": 7, ""fields"": { ""Name"": ""Hyde"", ""ObjectType"": ""Character"", ""Status"": ""Status_1"", ""Speed"": 4 } },
     { ""id"": 5, ""fields"": { ""Name"": ""Letter"", ""ObjectType"": ""Item"", ""Status"": ""Status_1"" } },
     { ""id"": 6, ""fields"": { ""Name"": ""Tile_Door"", ""ObjectType"": ""Tile"", ""Status"": ""Status_1"" } },
     { ""id"": 4, ""fields"": { ""Name"": ""Portal_Soho"", ""ObjectType"": ""Portal"", ""IsUnlocked"": true, ""PortalUnlockCondition"": ""true"" } }
@@ -106,6 +107,7 @@ namespace Welravia.Tests
 
             var npc = new GameObject("Poole");
             npc.SetActive(false);
+            npc.AddComponent<PolyNav.PolyNavAgent>();
             npc.AddComponent<BaseNPCView>();
             AddTriggerParts(npc).AddComponent<BaseNPCTriggerBoxVC>();
             GameObject.CreatePlaceholder("NameUI", npc.transform);
@@ -148,6 +150,14 @@ namespace Welravia.Tests
             portal.SetActive(true);
             EngineLoop.RunFor(0.2f);
             return view;
+        }
+
+        /// <summary>A named position of the level's field.</summary>
+        public static void AddPosition(string name, Vector3 position)
+        {
+            var go = new GameObject(name, typeof(IsoObject));
+            go.transform.SetParent(GameObject.Find("_GameSceneRoot/Field/Positions").transform, false);
+            go.transform.position = position;
         }
 
         /// <summary>An event tile of the level's field, as the scene holds it.</summary>

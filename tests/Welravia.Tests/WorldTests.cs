@@ -185,6 +185,52 @@ namespace Welravia.Tests
         }
 
         [Fact]
+        public void SequencerCommandsBringACharacterWalkItAndChangeThePlayer()
+        {
+            WorldKit.BootLevel();
+            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            WorldKit.AddPosition("Pos_Hall", new Vector3(3f, 0f, 0f));
+            WorldKit.AddPosition("Pos_Door", new Vector3(6f, 0f, 0f));
+            var changes = TestKit.Record<PlayerCharacterChangedEvent>();
+
+            var sequencer = DialogueManager.PlaySequence("Appear(Character, Poole, Position, Pos_Hall, false); CharacterMove(Poole, Position, Pos_Door)@0.2; ChangePlayer(Hyde)@0.1");
+            EngineLoop.RunFor(3f);
+            var poole = MMTools.GetObject(ObjectType.Character, "Poole");
+            Assert.Equal(new Vector2(6f, 0f), (Vector2)poole.transform.position);
+            Assert.Equal(FellowName.Hyde, player.BasePlayer.CharacterType);
+            Assert.Equal("Hyde", DialogueLua.GetActorField("Player", "CharacterType").AsString);
+            Assert.Equal("Hyde", changes.Single().nextPlayerName);
+            Assert.Equal(4f, player.BasePlayer.Speed);
+            Assert.False(sequencer.IsPlaying);
+        }
+
+        [Fact]
+        public void CharactersAppearFadingInAndFadeOutBackToThePool()
+        {
+            WorldKit.BootLevel();
+            WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            WorldKit.AddPosition("Pos_Hall", new Vector3(3f, 0f, 0f));
+            var helper = MMHelper.Instance;
+
+            helper.StartCoroutine(helper.Appear(ObjectType.Character, "Poole", ObjectType.Position, "Pos_Hall", true));
+            EngineLoop.RunFor(0.5f);
+            var poole = MMTools.GetObject(ObjectType.Character, "Poole");
+            var autoAction = poole.GetComponent<BaseNPCView>().characterAutoAction;
+            Assert.True(poole.activeSelf);
+            Assert.Equal(3f, poole.transform.position.x);
+            Assert.False(autoAction.fadeEnd);
+            EngineLoop.RunFor(1.5f);
+            Assert.True(autoAction.fadeEnd);
+            Assert.Same(MMTools.Player.gameObject, MMTools.GetObject(ObjectType.Character, "Utterson"));
+
+            helper.StartCoroutine(helper.Disappear("Poole"));
+            EngineLoop.RunFor(2f);
+            Assert.False(poole.activeSelf);
+            Assert.Null(MMTools.GetObject(ObjectType.Character, "Poole"));
+            Assert.Same(poole, ObjectPoolingManager.Instance.GetObject("Poole", "Poole"));
+        }
+
+        [Fact]
         public void SetCharacterDirectionTaskFailsWithoutATargetAndTurnsOne()
         {
             WorldKit.BootLevel();
