@@ -32,6 +32,10 @@ namespace Welravia.Tests
       ""entries"": [
         { ""id"": 0, ""actor"": 2, ""conversant"": 2, ""fields"": { ""Title"": ""START"", ""Sequence"": ""None()"" }, ""links"": [ 1 ] },
         { ""id"": 1, ""actor"": 2, ""conversant"": 2, ""fields"": { ""Title"": ""Gossip_1"", ""Dialogue Text"": ""A quiet house."", ""Sequence"": ""None()"" }, ""links"": [] } ] },
+    { ""id"": 5, ""actor"": 3, ""conversant"": 3, ""fields"": { ""Title"": ""GossipAuto/Poole"" },
+      ""entries"": [
+        { ""id"": 0, ""actor"": 3, ""conversant"": 3, ""fields"": { ""Title"": ""START"", ""Sequence"": ""None()"" }, ""links"": [ 1 ] },
+        { ""id"": 1, ""actor"": 3, ""conversant"": 3, ""fields"": { ""Title"": ""Gossip_1"", ""Dialogue Text"": ""Evening, sir."", ""Sequence"": ""None()"" }, ""links"": [] } ] },
     { ""id"": 3, ""actor"": 2, ""conversant"": 5, ""fields"": { ""Title"": ""Action/Letter"" },
       ""entries"": [
         { ""id"": 0, ""actor"": 2, ""conversant"": 5, ""fields"": { ""Title"": ""START"", ""Sequence"": ""None()"" }, ""links"": [ 1 ] },
@@ -111,6 +115,11 @@ namespace Welravia.Tests
             npc.AddComponent<BaseNPCView>();
             AddTriggerParts(npc).AddComponent<BaseNPCTriggerBoxVC>();
             GameObject.CreatePlaceholder("NameUI", npc.transform);
+            var autoGossipBox = GameObject.CreatePlaceholder("AutoGossipTriggerBox", npc.transform);
+            var autoGossipCollider = autoGossipBox.AddComponent<BoxCollider2D>();
+            autoGossipCollider.isTrigger = true;
+            autoGossipCollider.size = new Vector2(6f, 2f);
+            autoGossipBox.AddComponent<BaseNPCAutoGossipTriggerBoxVC>();
             ObjectPoolingManager.Instance.PushToObjectPool("NPC", npc, "Poole");
 
             foreach (var bodyType in new[] { "Utterson", "Hyde", "Poole", "Poole_Sad" })

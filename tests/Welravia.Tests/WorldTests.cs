@@ -49,6 +49,22 @@ namespace Welravia.Tests
         }
 
         [Fact]
+        public void ComingNearAnNPCShowsItsNameAndItsAutoGossip()
+        {
+            WorldKit.BootLevel();
+            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(6f, 0f, 0f));
+            WorldKit.SetStatus(GameStatus.Normal);
+            var bark = npc.transform.Find("BarkUI").GetComponent<PixelCrushers.DialogueSystem.TextMeshPro.TextMeshProBarkUI>();
+            Assert.False(npc.BaseNPC.TextName.enabled);
+
+            WorldKit.WalkTo(player, new Vector2(2.5f, 0f));
+            Assert.True(npc.BaseNPC.TextName.enabled);
+            Assert.Equal("Evening, sir.", bark.textMeshProUGUI.text);
+            Assert.False(npc.transform.Find("TriggerIcon").GetComponent<TriggerIconNewVC>().IsTriggerIconActive);
+        }
+
+        [Fact]
         public void ATapOnThePlayersGossipIconBarksItsLineAndHidesTheIconWhileItShows()
         {
             WorldKit.BootLevel();
