@@ -22,6 +22,9 @@ namespace Welravia.Tests
     { ""id"": 6, ""fields"": { ""Name"": ""Tile_Door"", ""ObjectType"": ""Tile"", ""Status"": ""Status_1"" } },
     { ""id"": 4, ""fields"": { ""Name"": ""Portal_Soho"", ""ObjectType"": ""Portal"", ""IsUnlocked"": true, ""PortalUnlockCondition"": ""true"" } }
   ],
+  ""items"": [
+    { ""id"": 1, ""fields"": { ""Name"": ""Quest_1"", ""State"": ""active"", ""Entry_Count"": 2, ""Entry_1_State"": ""success"", ""Entry_2_State"": ""active"" } }
+  ],
   ""variables"": { ""CurLevelName"": ""Level_Test"" },
   ""conversations"": [
     { ""id"": 1, ""actor"": 3, ""conversant"": 2, ""fields"": { ""Title"": ""Quest/Poole"" },
@@ -48,17 +51,13 @@ namespace Welravia.Tests
 }";
 
         /// <summary>Boots the kernel, gives the dialogue manager the level's database and lays out the level's field.</summary>
-        public static readonly System.Collections.Generic.List<string> Log = new System.Collections.Generic.List<string>();
-        private static bool _listening;
-
         public static GameObject BootLevel(string database = Database)
         {
-            if (!_listening) { _listening = true; Debug.Logged += (m, t) => { if (t != LogType.Log) Log.Add(t + ": " + m); }; }
-            Log.Clear();
             Program.Boot(null);
             // A new play session: the game's static caches of scene objects start empty, as after Unity's domain reload.
-            foreach (var field in typeof(MMTools).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
-                if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, null);
+            foreach (var type in new[] { typeof(MMTools), typeof(AutoSingletonManager<MMHelper>) })
+                foreach (var field in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+                    if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, field.FieldType.IsValueType ? System.Activator.CreateInstance(field.FieldType) : null);
             var old = Object.FindObjectOfType<DialogueSystemController>();
             if (old != null) { Object.Destroy(old.gameObject); EngineLoop.Step(); }
             var dialogueManager = new GameObject("DialogueManager");

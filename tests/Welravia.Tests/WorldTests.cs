@@ -1,7 +1,8 @@
 using System.Linq;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
 using HedgehogTeam.EasyTouch;
 using PixelCrushers.DialogueSystem;
-using uFrame.Kernel;
 using UnityEngine;
 using Xunit;
 
@@ -251,18 +252,95 @@ namespace Welravia.Tests
         {
             WorldKit.BootLevel();
             var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(5f, 0f, 0f));
-            var tree = npc.gameObject.AddComponent<BehaviorDesigner.Runtime.BehaviorTree>();
+            var tree = npc.gameObject.AddComponent<BehaviorTree>();
 
-            Assert.Equal(BehaviorDesigner.Runtime.Tasks.TaskStatus.Failure,
-                BehaviorDesigner.Runtime.TaskRunner.Run(new BehaviorDesigner.Runtime.Tasks.SetCharacterDirection(), tree));
+            Assert.Equal(TaskStatus.Failure,
+                TaskRunner.Run(new SetCharacterDirection(), tree));
 
-            var task = new BehaviorDesigner.Runtime.Tasks.SetCharacterDirection
+            var task = new SetCharacterDirection
             {
-                target = new BehaviorDesigner.Runtime.SharedGameObject { Value = npc.gameObject },
-                directionIndex = new BehaviorDesigner.Runtime.SharedInt { Value = 6 },
+                target = new SharedGameObject { Value = npc.gameObject },
+                directionIndex = new SharedInt { Value = 6 },
             };
-            Assert.Equal(BehaviorDesigner.Runtime.Tasks.TaskStatus.Success, BehaviorDesigner.Runtime.TaskRunner.Run(task, tree));
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(task, tree));
             Assert.True(npc.characterAutoAction.flipToRight);
+        }
+
+        [Fact]
+        public void WorldConditionTasksAnswerForPlacesQuestsTouchesAndThePlayer()
+        {
+            WorldKit.BootLevel();
+            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(3f, 0f, 0f));
+            var tree = npc.gameObject.AddComponent<BehaviorTree>();
+            var playerObject = new SharedGameObject { Value = player.gameObject };
+            var near = new SharedBool();
+            var hall = new SharedRect { Value = new Rect(-1f, -1f, 2f, 2f) };
+
+            Assert.Equal(TaskStatus.Failure, TaskRunner.Run(new TargetIsNearby { target = playerObject, result = near, searchRadious = 2f }, tree));
+            Assert.False(near.Value);
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new TargetIsNearby { target = playerObject, result = near, searchRadious = 4f }, tree));
+            Assert.True(near.Value);
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new TargetIsInBoundary { target = playerObject, boundary = hall }, tree));
+            Assert.Equal(TaskStatus.Failure, TaskRunner.Run(new IsInBoundary { boundary = hall }, tree));
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new IsPlayerCharacterMatch { character = FellowName.Utterson }, tree));
+            Assert.Equal(TaskStatus.Failure, TaskRunner.Run(new IsPlayerCharacterMatch { character = FellowName.Hyde }, tree));
+
+            var quest = new SharedString { Value = "Quest_1" };
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new IsQuestActive { questName = quest }, tree));
+            Assert.Equal(TaskStatus.Failure, TaskRunner.Run(new IsQuestSuccess { questName = quest }, tree));
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new IsQuestEntrySuccess { questName = quest, questEntry = new SharedInt { Value = 1 } }, tree));
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new IsQuestEntryActive { questName = quest, questEntry = new SharedInt { Value = 2 } }, tree));
+            Assert.Equal(TaskStatus.Failure, TaskRunner.Run(new IsQuestActive(), tree));
+
+            var touch = new TouchReceived { targetIsNearby = near };
+            touch.Owner = tree;
+            touch.OnAwake();
+            Assert.Equal(TaskStatus.Failure, touch.OnUpdate());
+            HedgehogTeam.EasyTouch.EasyTouch.RaiseTouchStart(new HedgehogTeam.EasyTouch.Gesture { pickedObject = npc.gameObject });
+            Assert.Equal(TaskStatus.Success, touch.OnUpdate());
+            touch.OnBehaviorComplete();
+        }
+
+        [Fact]
+        public void WorldActionTasksReadPositionsAndChangeTheField()
+        {
+            WorldKit.BootLevel();
+            WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(3f, 0f, 0f));
+            WorldKit.AddPosition("Pos_Hall", new Vector3(1f, 2f, 0f));
+            WorldKit.AddPosition("Pos_Door", new Vector3(4f, 5f, 0f));
+            var tree = npc.gameObject.AddComponent<BehaviorTree>();
+            var positions = new SharedVector3List { Value = new System.Collections.Generic.List<Vector3>() };
+            var count = new SharedInt();
+            var position = new SharedVector3();
+
+            var names = new SharedStringList { Value = new System.Collections.Generic.List<string> { "Pos_Hall", "Pos_Door" } };
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new GetPositionByName { names = names, posType = ObjectType.Position, result = positions }, tree));
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new GetSharedVector3ListCount { target = positions, result = count }, tree));
+            Assert.Equal(2, count.Value);
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new GetVector3FromVector3List { seed = positions, index = new SharedInt { Value = 1 }, result = position }, tree));
+            Assert.Equal(new Vector3(4f, 5f, 0f), position.Value);
+
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new SetCharacterDirectionByName { targetName = new SharedString { Value = "Poole" }, directionIndex = new SharedInt { Value = 6 } }, tree));
+            Assert.True(npc.characterAutoAction.flipToRight);
+            Assert.Equal(TaskStatus.Failure, TaskRunner.Run(new SetCharacterDirectionByName { targetName = new SharedString { Value = "Nobody" } }, tree));
+
+            var obstacle = npc.GetComponentInChildren<PolyNav.PolyNavObstacle>();
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new DisablePolyNav2D(), tree));
+            Assert.False(obstacle.enabled);
+
+            var element = new GameObject("Journal").AddComponent<DoozyUI.UIElement>();
+            element.elementName = "Journal";
+            element.elementCategory = "Game";
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new DoozyShowUIElement { category = new SharedString { Value = "Game" }, elemntName = new SharedString { Value = "Journal" } }, tree));
+            Assert.True(element.isVisible);
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new DoozyHideUIElement { category = new SharedString { Value = "Game" }, elemntName = new SharedString { Value = "Journal" } }, tree));
+            Assert.False(element.isVisible);
+
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new Disappear { objType = ObjectType.Character, objName = new SharedString { Value = "Poole" } }, tree));
+            EngineLoop.RunFor(2f);
+            Assert.False(npc.gameObject.activeSelf);
         }
     }
 }
