@@ -157,13 +157,18 @@ namespace Welravia.Tests
         {
             WorldKit.BootLevel();
             WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            WorldKit.Place<BaseNPCView>("Poole", new Vector3(3f, 1f, 0f));
             WorldKit.StartLevel();
             var size = Camera.main.orthographicSize;
 
-            var sequencer = DialogueManager.PlaySequence("CameraZoom(2, 0.5); CameraFade(out, 0.3); UICamPastSceneFilter(true)");
-            EngineLoop.RunFor(1f);
+            var sequencer = DialogueManager.PlaySequence("CameraZoom(2, 0.5); CameraFade(out, 0.3); CameraShake(0.2, 0.2, 1, 0.3); " +
+                "CameraFixAt(Character, Poole, 10)@1; UICameraFade(out, 0.3)@2.1; UICamFlashback(true); UICamPastSceneFilter(true)");
+            EngineLoop.RunFor(3f);
             Assert.Equal(size / 2f, Camera.main.orthographicSize, 3);
             Assert.Equal(Color.black, Camera.main.GetComponent<CameraFilter>().screenColor);
+            Assert.Equal(3f, Camera.main.transform.position.x, 2);
+            Assert.Equal(1f, Camera.main.transform.position.y, 2);
+            Assert.Equal(Color.black, GameObject.Find("UICamera").GetComponent<UICameraFilter>().screenColor);
             Assert.True(GameObject.Find("UICamera").GetComponent<CameraFilterPack_Color_Sepia>().enabled);
             Assert.False(sequencer.IsPlaying);
         }
@@ -174,8 +179,15 @@ namespace Welravia.Tests
             WorldKit.BootLevel();
             var generated = TestKit.Record<GenerateFxCommand>();
 
-            var sequencer = DialogueManager.PlaySequence("ControlRainFx(40, 0.5); GenerateFx(Smoke, Fx_Smoke, 1, 2)");
+            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            var targeted = TestKit.Record<GenerateFxToTargetCommand>();
+            var controls = TestKit.Record<ControlFxCommand>();
+            var clears = TestKit.Record<ClearFxCommand>();
+            var sequencer = DialogueManager.PlaySequence("ControlRainFx(40, 0.5); GenerateFx(Smoke, Fx_Smoke, 1, 2); GenerateFxToTarget(Glow, Fx_Glow, Character, Player); PlayFx(Smoke)@0.1; StopFx(Smoke)@0.2; ClearFx()@0.3");
             EngineLoop.RunFor(1f);
+            Assert.Same(player.gameObject, targeted.Single().TargetObject);
+            Assert.Equal(2, controls.Count);
+            Assert.Single(clears);
             var rain = Camera.main.GetComponentsInChildren<ParticleSystem>().Single();
             Assert.Equal(40f, rain.emission.rateOverTime.constant);
             Assert.Equal("Fx_Smoke", generated.Single().FxName);
