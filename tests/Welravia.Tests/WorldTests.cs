@@ -234,6 +234,26 @@ namespace Welravia.Tests
         }
 
         [Fact]
+        public void AnimationSequencerCommandsPlayAClipToItsEndAndPlaceACharacter()
+        {
+            WorldKit.BootLevel();
+            WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(3f, 0f, 0f));
+            WorldKit.AddPosition("Pos_Door", new Vector3(6f, 2f, 0f));
+            var bones = npc.body.GetComponent<SmoothMoves.BoneAnimation>();
+
+            var sequencer = DialogueManager.PlaySequence("CharacterAnimation(Poole, Bow, 1); CharacterPosition(Poole, Position, Pos_Door)");
+            EngineLoop.RunFor(0.3f);
+            Assert.True(bones.IsPlaying("Bow_1"));
+            Assert.Equal(new Vector2(6f, 2f), (Vector2)npc.transform.position);
+            Assert.True(sequencer.IsPlaying);
+            EngineLoop.RunFor(1.2f);
+            Assert.False(bones.IsPlaying("Bow_1"));
+            Assert.True(npc.characterAutoAction.animEnd);
+            Assert.False(sequencer.IsPlaying);
+        }
+
+        [Fact]
         public void CharactersAppearFadingInAndFadeOutBackToThePool()
         {
             WorldKit.BootLevel();
