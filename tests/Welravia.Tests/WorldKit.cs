@@ -20,7 +20,8 @@ namespace Welravia.Tests
     { ""id"": 7, ""fields"": { ""Name"": ""Hyde"", ""ObjectType"": ""Character"", ""Status"": ""Status_1"", ""Speed"": 4 } },
     { ""id"": 5, ""fields"": { ""Name"": ""Letter"", ""ObjectType"": ""Item"", ""Status"": ""Status_1"" } },
     { ""id"": 6, ""fields"": { ""Name"": ""Tile_Door"", ""ObjectType"": ""Tile"", ""Status"": ""Status_1"" } },
-    { ""id"": 4, ""fields"": { ""Name"": ""Portal_Soho"", ""ObjectType"": ""Portal"", ""IsUnlocked"": true, ""PortalUnlockCondition"": ""true"" } }
+    { ""id"": 4, ""fields"": { ""Name"": ""Portal_Soho"", ""ObjectType"": ""Portal"", ""IsUnlocked"": true, ""PortalUnlockCondition"": ""true"" } },
+    { ""id"": 8, ""fields"": { ""Name"": ""Portal_Lab"", ""ObjectType"": ""Portal"", ""IsUnlocked"": false, ""PortalUnlockCondition"": ""false"" } }
   ],
   ""items"": [
     { ""id"": 1, ""fields"": { ""Name"": ""Quest_1"", ""State"": ""active"", ""Entry_Count"": 2, ""Entry_1_State"": ""success"", ""Entry_2_State"": ""active"" } }
@@ -194,7 +195,6 @@ namespace Welravia.Tests
                 triggerBox.AddComponent<BaseItemTriggerBoxVC>();
             }
             var go = MMTools.CreateObject(ObjectType.Item, name, position, false, ObjectDirection.LeftDown);
-            go.transform.position = position;
             EngineLoop.RunFor(0.2f);
             return go.GetComponent<BaseItemView>();
         }

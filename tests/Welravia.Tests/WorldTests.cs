@@ -81,14 +81,18 @@ namespace Welravia.Tests
         }
 
         [Fact]
-        public void AnOpenPortalsIconTakesThePlayerToTheNextLevel()
+        public void OnlyAnOpenPortalsIconTakesThePlayerToTheNextLevel()
         {
             WorldKit.BootLevel();
             var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
             var portal = WorldKit.PlacePortal("Portal_Soho", "Soho", new Vector3(-5f, 0f, 0f));
+            var lockedPortal = WorldKit.PlacePortal("Portal_Lab", "JekyllsLab", new Vector3(0f, 4f, 0f));
             WorldKit.SetStatus(GameStatus.Normal);
             var transitions = TestKit.Record<SceneTransitionCommand>();
             var icon = portal.transform.Find("TriggerIcon").GetComponent<TriggerIconNewVC>();
+
+            WorldKit.WalkTo(player, new Vector2(0f, 3.5f));
+            Assert.False(lockedPortal.transform.Find("TriggerIcon").GetComponent<TriggerIconNewVC>().IsTriggerIconActive);
 
             WorldKit.WalkTo(player, new Vector2(-4.5f, 0f));
             Assert.True(icon.IsTriggerIconActive);
