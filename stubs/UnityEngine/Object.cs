@@ -352,9 +352,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A placeholder's null serialized fields of component or GameObject type get blank children, those
-        /// of an asset type (sprite, clip, material, mixer...) a blank asset named after the field, and arrays and
-        /// lists an empty one (as Unity's serializer leaves them).</summary>
+        /// <summary>A placeholder's null serialized fields of component or GameObject type get blank children (a
+        /// component type other than Transform that the object itself already carries gets that component, as the
+        /// prefab's reference would), those of an asset type (sprite, clip, material, mixer...) a blank asset named
+        /// after the field, and arrays and lists an empty one (as Unity's serializer leaves them).</summary>
         internal void FillSerializedFields()
         {
             foreach (var f in SerializedFields())
@@ -369,6 +370,9 @@ namespace UnityEngine
                     f.SetValue(this, Activator.CreateInstance(ft));
                 else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract)
                 {
+                    var own = typeof(Transform).IsAssignableFrom(ft) ? null
+                        : gameObject.components.FirstOrDefault(x => x != this && !x.destroyed && ft.IsInstanceOfType(x));
+                    if (own != null) { f.SetValue(this, own); continue; }
                     var child = GameObject.CreatePlaceholder(f.Name, transform);
                     f.SetValue(this, ft == typeof(Transform) ? child.transform : child.GetComponent(ft));
                 }

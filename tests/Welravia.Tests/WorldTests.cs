@@ -1,0 +1,382 @@
+using System.Linq;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using HedgehogTeam.EasyTouch;
+using PixelCrushers.DialogueSystem;
+using UnityEngine;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    [Collection("Engine")]
+    public class WorldTests
+    {
+        [Fact]
+        public void PlayerWalksWhereTheScreenIsTappedOnlyWhenControllable()
+        {
+            WorldKit.BootLevel();
+            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            WorldKit.SetStatus(GameStatus.Normal);
+            Assert.Equal("Utterson", player.BasePlayer.NameInDB);
+
+            EasyTouch.RaiseTouchUp(new Gesture { position = new Vector2(960 + 540, 540) });
+            EngineLoop.RunFor(3f);
+            Assert.Equal(5f, player.transform.position.x, 2);
+
+            WorldKit.SetStatus(GameStatus.Event);
+            Assert.False(player.BasePlayer.IsControllable);
+            EasyTouch.RaiseTouchUp(new Gesture { position = new Vector2(960, 540) });
+            EngineLoop.RunFor(3f);
+            Assert.Equal(5f, player.transform.position.x, 2);
+        }
+    
+        [Fact]
+        public void WalkingIntoAnNPCsTriggerBoxShowsItsIconAndATapStartsTheQuest()
+        {
+            WorldKit.BootLevel();
+            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(5f, 0f, 0f));
+            WorldKit.SetStatus(GameStatus.Normal);
+            var popups = TestKit.Record<ShowQuestPopupUICommand>();
+            var icon = npc.transform.Find("TriggerIcon").GetComponent<TriggerIconNewVC>();
+            Assert.False(icon.IsTriggerIconActive);
+
+            WorldKit.WalkTo(player, new Vector2(4.5f, 0f));
+            Assert.True(icon.IsTriggerIconActive);
+            Assert.Equal("Quest/Poole", icon.ConversationInfo.Name);
+
+            WorldKit.Tap(icon.gameObject);
+            Assert.Equal(1, popups.Single().QuestInfo.EntryNum);
+        }
+
+        [Fact]
+        public void ComingNearAnNPCShowsItsNameAndItsAutoGossip()
+        {
+            WorldKit.BootLevel();
+            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(6f, 0f, 0f));
+            WorldKit.SetStatus(GameStatus.Normal);
+            var bark = npc.transform.Find("BarkUI").GetComponent<PixelCrushers.DialogueSystem.TextMeshPro.TextMeshProBarkUI>();
+            Assert.False(npc.BaseNPC.TextName.enabled);
+
+            WorldKit.WalkTo(player, new Vector2(2.5f, 0f));
+            Assert.True(npc.BaseNPC.TextName.enabled);
+            Assert.Equal("Evening, sir.", bark.textMeshProUGUI.text);
+            Assert.False(npc.transform.Find("TriggerIcon").GetComponent<TriggerIconNewVC>().IsTriggerIconActive);
+        }
+
+        [Fact]
+        public void ATapOnThePlayersGossipIconBarksItsLineAndHidesTheIconWhileItShows()
+        {
+            WorldKit.BootLevel();
+            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            WorldKit.SetStatus(GameStatus.Normal);
+            var icon = player.transform.Find("TriggerIcon").GetComponent<TriggerIconNewVC>();
+            Assert.True(icon.IsTriggerIconActive);
+
+            WorldKit.Tap(icon.gameObject);
+            EngineLoop.Step();
+            Assert.False(icon.IsTriggerIconActive);
+            Assert.Equal("A quiet house.", player.transform.Find("BarkUI").GetComponent<PixelCrushers.DialogueSystem.TextMeshPro.TextMeshProBarkUI>().textMeshProUGUI.text);
+        }
+
+        [Fact]
+        public void OnlyAnOpenPortalsIconTakesThePlayerToTheNextLevel()
+        {
+            WorldKit.BootLevel();
+            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            var portal = WorldKit.PlacePortal("Portal_Soho", "Soho", new Vector3(-5f, 0f, 0f));
+            var lockedPortal = WorldKit.PlacePortal("Portal_Lab", "JekyllsLab", new Vector3(0f, 4f, 0f));
+            WorldKit.SetStatus(GameStatus.Normal);
+            var transitions = TestKit.Record<SceneTransitionCommand>();
+            var icon = portal.transform.Find("TriggerIcon").GetComponent<TriggerIconNewVC>();
+
+            WorldKit.WalkTo(player, new Vector2(0f, 3.5f));
+            Assert.False(lockedPortal.transform.Find("TriggerIcon").GetComponent<TriggerIconNewVC>().IsTriggerIconActive);
+
+            WorldKit.WalkTo(player, new Vector2(-4.5f, 0f));
+            Assert.True(icon.IsTriggerIconActive);
+            WorldKit.Tap(icon.gameObject);
+            Assert.Equal("Level_Soho", transitions.Single().LoadSceneName);
+            Assert.Equal("Level_Test", transitions.Single().UnloadSceneName);
+        }
+
+        [Fact]
+        public void AnItemsIconStartsItsActionConversation()
+        {
+            WorldKit.BootLevel();
+            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            var item = WorldKit.PlaceItem("Letter", new Vector3(0f, 3f, 0f));
+            WorldKit.SetStatus(GameStatus.Normal);
+            var actions = TestKit.Record<StartActionConversationCommand>();
+            var icon = item.transform.Find("TriggerIcon").GetComponent<TriggerIconNewVC>();
+
+            WorldKit.WalkTo(player, new Vector2(0f, 2.5f));
+            Assert.True(icon.IsTriggerIconActive);
+            WorldKit.Tap(icon.gameObject);
+            Assert.Equal("Action/Letter", actions.Single().ConversationInfo.Name);
+        }
+
+        [Fact]
+        public void SteppingOnAnEventTileStartsItsEvent()
+        {
+            WorldKit.BootLevel();
+            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            WorldKit.PlaceEventTile("Tile_Door", new Vector3(0f, -3f, 0f));
+            WorldKit.SetStatus(GameStatus.Normal);
+            var events = TestKit.Record<StartEventCommand>();
+
+            WorldKit.WalkTo(player, new Vector2(0f, -2.8f));
+            Assert.Equal("Direction/Tile_Door", events.Single().ConversationInfo.Name);
+        }
+
+        [Fact]
+        public void TheFieldCameraTakesTheLevelsBackgroundAndFollowsThePlayerUntilTheLevelEnds()
+        {
+            WorldKit.BootLevel();
+            var player = WorldKit.Place<BasePlayerView>("Player", new Vector3(2f, 1f, 0f));
+            var camera = Camera.main;
+            var mover = camera.GetComponent<CameraMoveController>();
+            mover.target = player.transform;
+            mover.isFollowing = true;
+
+            WorldKit.StartLevel();
+            Assert.Equal("UttersonsMansion_Background", camera.GetComponent<Skybox>().material.name);
+            Assert.Equal(new Vector2(2f, 1f), (Vector2)camera.transform.position);
+
+            WorldKit.SetStatus(GameStatus.Normal);
+            WorldKit.WalkTo(player, new Vector2(8f, 1f));
+            EngineLoop.RunFor(2f);
+            Assert.True(camera.transform.position.x > 4f);
+
+            TestKit.Publish(new LevelEndReadyEvent { State = LevelEndReadyEventState.End });
+            float x = camera.transform.position.x;
+            player.transform.position = new Vector3(-8f, 1f, 0f);
+            EngineLoop.RunFor(1f);
+            Assert.Equal(x, camera.transform.position.x);
+        }
+
+        [Fact]
+        public void CameraSequencerCommandsZoomAndFilterTheViewAndStop()
+        {
+            WorldKit.BootLevel();
+            WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            WorldKit.Place<BaseNPCView>("Poole", new Vector3(3f, 1f, 0f));
+            WorldKit.StartLevel();
+            var size = Camera.main.orthographicSize;
+
+            var sequencer = DialogueManager.PlaySequence("CameraZoom(2, 0.5); CameraFade(out, 0.3); CameraShake(0.2, 0.2, 1, 0.3); " +
+                "CameraFixAt(Character, Poole, 10)@1; UICameraFade(out, 0.3)@2.1; UICamFlashback(true); UICamPastSceneFilter(true)");
+            EngineLoop.RunFor(3f);
+            Assert.Equal(size / 2f, Camera.main.orthographicSize, 3);
+            Assert.Equal(Color.black, Camera.main.GetComponent<CameraFilter>().screenColor);
+            Assert.Equal(3f, Camera.main.transform.position.x, 2);
+            Assert.Equal(1f, Camera.main.transform.position.y, 2);
+            Assert.Equal(Color.black, GameObject.Find("UICamera").GetComponent<UICameraFilter>().screenColor);
+            Assert.True(GameObject.Find("UICamera").GetComponent<CameraFilterPack_Color_Sepia>().enabled);
+            Assert.False(sequencer.IsPlaying);
+        }
+
+        [Fact]
+        public void FxSequencerCommandsRainOnTheFieldAndPublishTheirFx()
+        {
+            WorldKit.BootLevel();
+            var generated = TestKit.Record<GenerateFxCommand>();
+
+            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            var targeted = TestKit.Record<GenerateFxToTargetCommand>();
+            var controls = TestKit.Record<ControlFxCommand>();
+            var clears = TestKit.Record<ClearFxCommand>();
+            var sequencer = DialogueManager.PlaySequence("ControlRainFx(40, 0.5); GenerateFx(Smoke, Fx_Smoke, 1, 2); GenerateFxToTarget(Glow, Fx_Glow, Character, Player); PlayFx(Smoke)@0.1; StopFx(Smoke)@0.2; ClearFx()@0.3");
+            EngineLoop.RunFor(1f);
+            Assert.Same(player.gameObject, targeted.Single().TargetObject);
+            Assert.Equal(2, controls.Count);
+            Assert.Single(clears);
+            var rain = Camera.main.GetComponentsInChildren<ParticleSystem>().Single();
+            Assert.Equal(40f, rain.emission.rateOverTime.constant);
+            Assert.Equal("Fx_Smoke", generated.Single().FxName);
+            Assert.Equal(new Vector3(1f, 2f, 0f), generated.Single().Position);
+            Assert.False(sequencer.IsPlaying);
+
+            DialogueManager.PlaySequence("ClearRainFx()");
+            EngineLoop.RunFor(0.2f);
+            Assert.Empty(Camera.main.GetComponentsInChildren<ParticleSystem>());
+        }
+
+        [Fact]
+        public void CharacterSequencerCommandsTurnAndHideACharacterAndStop()
+        {
+            WorldKit.BootLevel();
+            WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(5f, 0f, 0f));
+
+            var sequencer = DialogueManager.PlaySequence("CharacterDirection(Poole, 6); Disappear(Character, Poole, true, false)@0.1");
+            EngineLoop.RunFor(0.5f);
+            Assert.True(npc.characterAutoAction.flipToRight);
+            Assert.False(npc.gameObject.activeSelf);
+            Assert.False(sequencer.IsPlaying);
+        }
+
+        [Fact]
+        public void SequencerCommandsBringACharacterWalkItAndChangeThePlayer()
+        {
+            WorldKit.BootLevel();
+            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            WorldKit.AddPosition("Pos_Hall", new Vector3(3f, 0f, 0f));
+            WorldKit.AddPosition("Pos_Door", new Vector3(6f, 0f, 0f));
+            var changes = TestKit.Record<PlayerCharacterChangedEvent>();
+
+            var sequencer = DialogueManager.PlaySequence("Appear(Character, Poole, Position, Pos_Hall, false); CharacterMove(Poole, Position, Pos_Door)@0.2; ChangePlayer(Hyde)@0.1");
+            EngineLoop.RunFor(3f);
+            var poole = MMTools.GetObject(ObjectType.Character, "Poole");
+            Assert.Equal(new Vector2(6f, 0f), (Vector2)poole.transform.position);
+            Assert.Equal(FellowName.Hyde, player.BasePlayer.CharacterType);
+            Assert.Equal("Hyde", DialogueLua.GetActorField("Player", "CharacterType").AsString);
+            Assert.Equal("Hyde", changes.Single().nextPlayerName);
+            Assert.Equal(4f, player.BasePlayer.Speed);
+            Assert.False(sequencer.IsPlaying);
+        }
+
+        [Fact]
+        public void AnimationSequencerCommandsPlayAClipToItsEndAndPlaceACharacter()
+        {
+            WorldKit.BootLevel();
+            WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(3f, 0f, 0f));
+            WorldKit.AddPosition("Pos_Door", new Vector3(6f, 2f, 0f));
+            var bones = npc.body.GetComponent<SmoothMoves.BoneAnimation>();
+
+            var sequencer = DialogueManager.PlaySequence("CharacterAnimation(Poole, Bow, 1); CharacterPosition(Poole, Position, Pos_Door)");
+            EngineLoop.RunFor(0.3f);
+            Assert.True(bones.IsPlaying("Bow_1"));
+            Assert.Equal(new Vector2(6f, 2f), (Vector2)npc.transform.position);
+            Assert.True(sequencer.IsPlaying);
+            EngineLoop.RunFor(1.2f);
+            Assert.False(bones.IsPlaying("Bow_1"));
+            Assert.True(npc.characterAutoAction.animEnd);
+            Assert.False(sequencer.IsPlaying);
+        }
+
+        [Fact]
+        public void CharactersAppearFadingInAndFadeOutBackToThePool()
+        {
+            WorldKit.BootLevel();
+            WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            WorldKit.AddPosition("Pos_Hall", new Vector3(3f, 0f, 0f));
+            var helper = MMHelper.Instance;
+
+            helper.StartCoroutine(helper.Appear(ObjectType.Character, "Poole", ObjectType.Position, "Pos_Hall", true));
+            EngineLoop.RunFor(0.5f);
+            var poole = MMTools.GetObject(ObjectType.Character, "Poole");
+            var autoAction = poole.GetComponent<BaseNPCView>().characterAutoAction;
+            Assert.True(poole.activeSelf);
+            Assert.Equal(3f, poole.transform.position.x);
+            Assert.False(autoAction.fadeEnd);
+            EngineLoop.RunFor(1.5f);
+            Assert.True(autoAction.fadeEnd);
+            Assert.Same(MMTools.Player.gameObject, MMTools.GetObject(ObjectType.Character, "Utterson"));
+
+            helper.StartCoroutine(helper.Disappear("Poole"));
+            EngineLoop.RunFor(2f);
+            Assert.False(poole.activeSelf);
+            Assert.Null(MMTools.GetObject(ObjectType.Character, "Poole"));
+            Assert.Same(poole, ObjectPoolingManager.Instance.GetObject("Poole", "Poole"));
+        }
+
+        [Fact]
+        public void SetCharacterDirectionTaskFailsWithoutATargetAndTurnsOne()
+        {
+            WorldKit.BootLevel();
+            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(5f, 0f, 0f));
+            var tree = npc.gameObject.AddComponent<BehaviorTree>();
+
+            Assert.Equal(TaskStatus.Failure,
+                TaskRunner.Run(new SetCharacterDirection(), tree));
+
+            var task = new SetCharacterDirection
+            {
+                target = new SharedGameObject { Value = npc.gameObject },
+                directionIndex = new SharedInt { Value = 6 },
+            };
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(task, tree));
+            Assert.True(npc.characterAutoAction.flipToRight);
+        }
+
+        [Fact]
+        public void WorldConditionTasksAnswerForPlacesQuestsTouchesAndThePlayer()
+        {
+            WorldKit.BootLevel();
+            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(3f, 0f, 0f));
+            var tree = npc.gameObject.AddComponent<BehaviorTree>();
+            var playerObject = new SharedGameObject { Value = player.gameObject };
+            var near = new SharedBool();
+            var hall = new SharedRect { Value = new Rect(-1f, -1f, 2f, 2f) };
+
+            Assert.Equal(TaskStatus.Failure, TaskRunner.Run(new TargetIsNearby { target = playerObject, result = near, searchRadious = 2f }, tree));
+            Assert.False(near.Value);
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new TargetIsNearby { target = playerObject, result = near, searchRadious = 4f }, tree));
+            Assert.True(near.Value);
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new TargetIsInBoundary { target = playerObject, boundary = hall }, tree));
+            Assert.Equal(TaskStatus.Failure, TaskRunner.Run(new IsInBoundary { boundary = hall }, tree));
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new IsPlayerCharacterMatch { character = FellowName.Utterson }, tree));
+            Assert.Equal(TaskStatus.Failure, TaskRunner.Run(new IsPlayerCharacterMatch { character = FellowName.Hyde }, tree));
+
+            var quest = new SharedString { Value = "Quest_1" };
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new IsQuestActive { questName = quest }, tree));
+            Assert.Equal(TaskStatus.Failure, TaskRunner.Run(new IsQuestSuccess { questName = quest }, tree));
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new IsQuestEntrySuccess { questName = quest, questEntry = new SharedInt { Value = 1 } }, tree));
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new IsQuestEntryActive { questName = quest, questEntry = new SharedInt { Value = 2 } }, tree));
+            Assert.Equal(TaskStatus.Failure, TaskRunner.Run(new IsQuestActive(), tree));
+
+            var touch = new TouchReceived { targetIsNearby = near };
+            touch.Owner = tree;
+            touch.OnAwake();
+            Assert.Equal(TaskStatus.Failure, touch.OnUpdate());
+            HedgehogTeam.EasyTouch.EasyTouch.RaiseTouchStart(new HedgehogTeam.EasyTouch.Gesture { pickedObject = npc.gameObject });
+            Assert.Equal(TaskStatus.Success, touch.OnUpdate());
+            touch.OnBehaviorComplete();
+        }
+
+        [Fact]
+        public void WorldActionTasksReadPositionsAndChangeTheField()
+        {
+            WorldKit.BootLevel();
+            WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(3f, 0f, 0f));
+            WorldKit.AddPosition("Pos_Hall", new Vector3(1f, 2f, 0f));
+            WorldKit.AddPosition("Pos_Door", new Vector3(4f, 5f, 0f));
+            var tree = npc.gameObject.AddComponent<BehaviorTree>();
+            var positions = new SharedVector3List { Value = new System.Collections.Generic.List<Vector3>() };
+            var count = new SharedInt();
+            var position = new SharedVector3();
+
+            var names = new SharedStringList { Value = new System.Collections.Generic.List<string> { "Pos_Hall", "Pos_Door" } };
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new GetPositionByName { names = names, posType = ObjectType.Position, result = positions }, tree));
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new GetSharedVector3ListCount { target = positions, result = count }, tree));
+            Assert.Equal(2, count.Value);
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new GetVector3FromVector3List { seed = positions, index = new SharedInt { Value = 1 }, result = position }, tree));
+            Assert.Equal(new Vector3(4f, 5f, 0f), position.Value);
+
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new SetCharacterDirectionByName { targetName = new SharedString { Value = "Poole" }, directionIndex = new SharedInt { Value = 6 } }, tree));
+            Assert.True(npc.characterAutoAction.flipToRight);
+            Assert.Equal(TaskStatus.Failure, TaskRunner.Run(new SetCharacterDirectionByName { targetName = new SharedString { Value = "Nobody" } }, tree));
+
+            var obstacle = npc.GetComponentInChildren<PolyNav.PolyNavObstacle>();
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new DisablePolyNav2D(), tree));
+            Assert.False(obstacle.enabled);
+
+            var element = new GameObject("Journal").AddComponent<DoozyUI.UIElement>();
+            element.elementName = "Journal";
+            element.elementCategory = "Game";
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new DoozyShowUIElement { category = new SharedString { Value = "Game" }, elemntName = new SharedString { Value = "Journal" } }, tree));
+            Assert.True(element.isVisible);
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new DoozyHideUIElement { category = new SharedString { Value = "Game" }, elemntName = new SharedString { Value = "Journal" } }, tree));
+            Assert.False(element.isVisible);
+
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new Disappear { objType = ObjectType.Character, objName = new SharedString { Value = "Poole" } }, tree));
+            EngineLoop.RunFor(2f);
+            Assert.False(npc.gameObject.activeSelf);
+        }
+    }
+}
