@@ -8,71 +8,25 @@ namespace Welravia.Tests
 {
     /// <summary>
     /// The host's part for a level: the level scene's field (as the scene asset holds it), the prefabs of the player,
-    /// an NPC and a body (as the host's prefab assets hold them), and a dialogue manager with a small database.
+    /// an NPC and a body (as the host's prefab assets hold them).
     /// </summary>
     public static class WorldKit
     {
-        public const string Database = @"{
-  ""actors"": [
-    { ""id"": 1, ""fields"": { ""Name"": ""Player"", ""CharacterType"": ""Utterson"", ""IsPlayer"": true } },
-    { ""id"": 2, ""fields"": { ""Name"": ""Utterson"", ""ObjectType"": ""Character"", ""Status"": ""Status_1"", ""Speed"": 3 } },
-    { ""id"": 3, ""fields"": { ""Name"": ""Poole"", ""ObjectType"": ""Character"", ""Status"": ""Status_1"", ""Speed"": 2 } },
-    { ""id"": 7, ""fields"": { ""Name"": ""Hyde"", ""ObjectType"": ""Character"", ""Status"": ""Status_1"", ""Speed"": 4 } },
-    { ""id"": 5, ""fields"": { ""Name"": ""Letter"", ""ObjectType"": ""Item"", ""Status"": ""Status_1"" } },
-    { ""id"": 6, ""fields"": { ""Name"": ""Tile_Door"", ""ObjectType"": ""Tile"", ""Status"": ""Status_1"" } },
-    { ""id"": 4, ""fields"": { ""Name"": ""Portal_Soho"", ""ObjectType"": ""Portal"", ""IsUnlocked"": true, ""PortalUnlockCondition"": ""true"" } },
-    { ""id"": 8, ""fields"": { ""Name"": ""Portal_Lab"", ""ObjectType"": ""Portal"", ""IsUnlocked"": false, ""PortalUnlockCondition"": ""false"" } }
-  ],
-  ""items"": [
-    { ""id"": 1, ""fields"": { ""Name"": ""Quest_1"", ""State"": ""active"", ""Entry_Count"": 2, ""Entry_1_State"": ""success"", ""Entry_2_State"": ""active"" } }
-  ],
-  ""variables"": { ""CurLevelName"": ""Level_Test"" },
-  ""conversations"": [
-    { ""id"": 1, ""actor"": 3, ""conversant"": 2, ""fields"": { ""Title"": ""Quest/Poole"" },
-      ""entries"": [
-        { ""id"": 0, ""actor"": 3, ""conversant"": 2, ""fields"": { ""Title"": ""START"", ""Sequence"": ""None()"" }, ""links"": [ 1 ] },
-        { ""id"": 1, ""actor"": 3, ""conversant"": 2, ""fields"": { ""Title"": ""Quest_1_1"", ""Dialogue Text"": ""Sir."", ""Sequence"": ""None()"" }, ""links"": [] } ] },
-    { ""id"": 2, ""actor"": 2, ""conversant"": 2, ""fields"": { ""Title"": ""GossipTouch/Utterson"" },
-      ""entries"": [
-        { ""id"": 0, ""actor"": 2, ""conversant"": 2, ""fields"": { ""Title"": ""START"", ""Sequence"": ""None()"" }, ""links"": [ 1 ] },
-        { ""id"": 1, ""actor"": 2, ""conversant"": 2, ""fields"": { ""Title"": ""Gossip_1"", ""Dialogue Text"": ""A quiet house."", ""Sequence"": ""None()"" }, ""links"": [] } ] },
-    { ""id"": 5, ""actor"": 3, ""conversant"": 3, ""fields"": { ""Title"": ""GossipAuto/Poole"" },
-      ""entries"": [
-        { ""id"": 0, ""actor"": 3, ""conversant"": 3, ""fields"": { ""Title"": ""START"", ""Sequence"": ""None()"" }, ""links"": [ 1 ] },
-        { ""id"": 1, ""actor"": 3, ""conversant"": 3, ""fields"": { ""Title"": ""Gossip_1"", ""Dialogue Text"": ""Evening, sir."", ""Sequence"": ""None()"" }, ""links"": [] } ] },
-    { ""id"": 3, ""actor"": 2, ""conversant"": 5, ""fields"": { ""Title"": ""Action/Letter"" },
-      ""entries"": [
-        { ""id"": 0, ""actor"": 2, ""conversant"": 5, ""fields"": { ""Title"": ""START"", ""Sequence"": ""None()"" }, ""links"": [ 1 ] },
-        { ""id"": 1, ""actor"": 2, ""conversant"": 5, ""fields"": { ""Title"": ""Action_1"", ""Dialogue Text"": ""A letter."", ""Sequence"": ""None()"" }, ""links"": [] } ] },
-    { ""id"": 4, ""actor"": 2, ""conversant"": 6, ""fields"": { ""Title"": ""Direction/Tile_Door"" },
-      ""entries"": [
-        { ""id"": 0, ""actor"": 2, ""conversant"": 6, ""fields"": { ""Title"": ""START"", ""Sequence"": ""None()"" }, ""links"": [ 1 ] },
-        { ""id"": 1, ""actor"": 2, ""conversant"": 6, ""fields"": { ""Title"": ""Direction_1_1"", ""Dialogue Text"": ""The door."", ""Sequence"": ""None()"" }, ""links"": [] } ] }
-  ]
-}";
-
-        /// <summary>Boots the kernel, gives the dialogue manager the level's database and lays out the level's field.</summary>
-        public static GameObject BootLevel(string database = Database)
+        /// <summary>Boots the kernel (its dialogue manager with the game's database), names the level current and lays out the level's field.</summary>
+        public static GameObject BootLevel()
         {
             Program.Boot(null);
             // A new play session: the game's static caches of scene objects start empty, as after Unity's domain reload.
             foreach (var type in new[] { typeof(MMTools), typeof(AutoSingletonManager<MMHelper>) })
                 foreach (var field in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
                     if (!field.IsLiteral && !field.IsInitOnly) field.SetValue(null, field.FieldType.IsValueType ? System.Activator.CreateInstance(field.FieldType) : null);
-            var old = Object.FindObjectOfType<DialogueSystemController>();
-            if (old != null) { Object.Destroy(old.gameObject); EngineLoop.Step(); }
-            var dialogueManager = new GameObject("DialogueManager");
-            dialogueManager.SetActive(false);
-            dialogueManager.AddComponent<DialogueSystemController>().initialDatabase = DialogueDatabase.LoadFromJson(database);
-            dialogueManager.SetActive(true);
+            DialogueLua.SetVariable("CurLevelName", "Level_Test");
 
             PreparePrefabs();
             var root = GameObject.CreatePlaceholder("_GameSceneRoot");
-            root.AddComponent<GameManagerView>();
             var levelScene = root.AddComponent<LevelScene>();
             levelScene.sceneName = "Level_Test";
             levelScene.levelName = "Test";
-            GameObject.CreatePlaceholder("ConversationManager", root.transform).AddComponent<ConversationManagerView>();
             foreach (var part in new[] { "Characters", "Items", "Positions", "Tiles", "Settings", "Triggers" })
                 GameObject.CreatePlaceholder(part, root.transform.Find("Field"));
             GameObject.CreatePlaceholder("CameraBoundary", root.transform.Find("Field")).AddComponent<BoxCollider2D>().size = new Vector2(100f, 100f);
@@ -85,10 +39,10 @@ namespace Welravia.Tests
             camera.AddComponent<CameraFilter>();
             camera.AddComponent<FieldCamControlView>();
             camera.SetActive(true);
-            var uiCamera = GameObject.CreatePlaceholder("UICamera");
+            // The kernel scene's UI camera, with its camera, sepia filter and view.
+            var uiCamera = GameObject.Find("UICamera");
             uiCamera.SetActive(false);
             uiCamera.AddComponent<Camera>();
-            uiCamera.AddComponent<UICameraFilter>();
             uiCamera.AddComponent<CameraFilterPack_Color_Sepia>().enabled = false;
             uiCamera.AddComponent<UICamControlView>();
             uiCamera.SetActive(true);

@@ -322,6 +322,7 @@ namespace Welravia.Tests
             Assert.Equal(TaskStatus.Success, TaskRunner.Run(new IsPlayerCharacterMatch { character = FellowName.Utterson }, tree));
             Assert.Equal(TaskStatus.Failure, TaskRunner.Run(new IsPlayerCharacterMatch { character = FellowName.Hyde }, tree));
 
+            Lua.Run("Item[\"Quest_1\"].State = \"active\"; Item[\"Quest_1\"].Entry_1_State = \"success\"; Item[\"Quest_1\"].Entry_2_State = \"active\"");
             var quest = new SharedString { Value = "Quest_1" };
             Assert.Equal(TaskStatus.Success, TaskRunner.Run(new IsQuestActive { questName = quest }, tree));
             Assert.Equal(TaskStatus.Failure, TaskRunner.Run(new IsQuestSuccess { questName = quest }, tree));
