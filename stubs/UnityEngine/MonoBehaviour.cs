@@ -230,19 +230,22 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Steps for the given game seconds. While the game's time stands still (timeScale 0) it stops after
+        /// ten times as many frame seconds instead of running forever.</summary>
         public static void RunFor(float seconds)
         {
-            float end = Time.time + seconds;
-            while (Time.time < end - 0.0001f) Step();
+            float end = Time.time + seconds, frameEnd = Time.unscaledTime + 10f * seconds;
+            while (Time.time < end - 0.0001f && Time.unscaledTime < frameEnd) Step();
         }
 
-        /// <summary>Steps until the condition holds; false if it did not within the given simulated seconds.</summary>
+        /// <summary>Steps until the condition holds; false if it did not within the given simulated seconds (nor, while
+        /// the game's time stands still, within ten times as many frame seconds).</summary>
         public static bool RunUntil(Func<bool> condition, float maxSeconds = 60f)
         {
-            float end = Time.time + maxSeconds;
+            float end = Time.time + maxSeconds, frameEnd = Time.unscaledTime + 10f * maxSeconds;
             while (!condition())
             {
-                if (Time.time >= end) return false;
+                if (Time.time >= end || Time.unscaledTime >= frameEnd) return false;
                 Step();
             }
             return true;
