@@ -20,6 +20,18 @@ namespace Welravia.Example
             { "MainMenuScene", new[] { typeof(MenuScreenView), typeof(SubMainMenuScreenView) } },
         };
 
+        /// <summary>The minigame views at the root of a level scene's UI (a level scene holds them beside its HUD).</summary>
+        public static readonly Type[] MinigameViews =
+        {
+            typeof(MinigameUIView),
+            typeof(FindPasswordMinigameUIView),
+            typeof(ReadLetterMinigameUIView),
+            typeof(PuzzleMinigameUIView),
+            typeof(MakeDrugMinigameUIView),
+            typeof(TouchMinigameUIView),
+            typeof(SearchItemMinigameUIView),
+        };
+
         /// <summary>The kernel scene's system loaders and services, as they are in the build.</summary>
         public static readonly Type[] KernelComponents =
         {

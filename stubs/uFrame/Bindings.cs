@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
 using uFrame.Kernel;
+using uFrame.MVVM.Services;
 using uFrame.MVVM.ViewModels;
 using uFrame.MVVM.Views;
 using UniRx;
@@ -26,7 +27,8 @@ namespace uFrame.MVVM.Bindings
             return UniRx.ObservableExtensions.Subscribe(signal, executed).DisposeWith(view);
         }
 
-        /// <summary>Keeps one view per item of the collection under the parent, created by the callback.</summary>
+        /// <summary>Keeps one view per item of the collection under the parent, created by the callback. View first:
+        /// the views already under the parent come first, and their view models join the collection.</summary>
         public static IDisposable BindToViewCollection<T>(this uFrameComponent view, ModelCollection<T> collection, Func<ViewModel, ViewBase> createView,
             Action<ViewBase> added, Action<ViewBase> removed, Transform parent, bool viewFirst = false)
         {
@@ -46,7 +48,21 @@ namespace uFrame.MVVM.Bindings
                 removed?.Invoke(v);
                 UnityEngine.Object.Destroy(v.gameObject);
             }
-            foreach (var item in collection.ToList()) Add(item);
+            if (viewFirst && parent != null)
+            {
+                foreach (Transform child in parent)
+                {
+                    var childView = child.GetComponent<ViewBase>();
+                    if (childView == null) continue;
+                    var model = ViewService.FetchViewModel(childView);
+                    if (model is T item && !collection.Contains(item))
+                    {
+                        views[model] = childView;
+                        collection.Add(item);
+                    }
+                }
+            }
+            foreach (var item in collection.ToList()) if (!views.ContainsKey(item)) Add(item);
             NotifyCollectionChangedEventHandler handler = (s, e) =>
             {
                 if (e.Action == NotifyCollectionChangedAction.Reset)

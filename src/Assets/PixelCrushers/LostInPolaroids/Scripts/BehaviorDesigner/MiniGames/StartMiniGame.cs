@@ -13,6 +13,8 @@ public class StartMiniGame : Action
     public SharedInt goal;
     public SharedFloat timer;
     public MinigameCategory gameCategory;
+    public SharedInt minigameNumber;
+    public SharedString password;
     StartMinigameCommand cmd;
 
     public override void OnAwake()
@@ -25,6 +27,8 @@ public class StartMiniGame : Action
         cmd.Goal = goal.Value;
         cmd.Timer = timer.Value;
         cmd.MinigameCategory = gameCategory;
+        cmd.MinigameNumber = minigameNumber.Value;
+        cmd.Password = password.Value;
         uFrameKernel.EventAggregator.Publish<StartMinigameCommand>(cmd);
         return TaskStatus.Success;
     }

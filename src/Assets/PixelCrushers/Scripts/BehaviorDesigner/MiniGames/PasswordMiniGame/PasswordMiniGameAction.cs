@@ -30,7 +30,7 @@ namespace BehaviorDesigner.Runtime.Tasks.DialugeSystem
             }
             else
             {
-                cmd.hintType = string.Empty;
+                cmd.hintType = "Lock";
                 cmd.gdeKey = string.Empty;
             }
 

@@ -1,0 +1,291 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using BehaviorDesigner.Runtime.Tasks.DialugeSystem;
+using HedgehogTeam.EasyTouch;
+using PixelCrushers.DialogueSystem;
+using TMPro;
+using uFrame.Kernel;
+using UnityEngine;
+using UnityEngine.UI;
+using Welravia.Example;
+using Xunit;
+
+namespace Welravia.Tests
+{
+    [Collection("Engine")]
+    public class MinigameTests
+    {
+        private readonly List<string> _errors = new List<string>();
+
+        /// <summary>Boots to a level's UI as the host builds it: the UI camera and the minigame views of the level
+        /// scene, each a scene instance with the behaviour trees and serialized settings its prefab carries.</summary>
+        private GameObject BootLevelUI()
+        {
+            Program.Boot(null);
+            Debug.Logged += (m, t) => { if (t == LogType.Exception || t == LogType.Error) _errors.Add(m); };
+            var root = GameObject.CreatePlaceholder("GameUICanvas");
+            GameObject.CreatePlaceholder("UICamera", root.transform).AddComponent<Camera>();
+            var conversations = GameObject.CreatePlaceholder("ConversationManager", root.transform).AddComponent<ConversationManagerView>();
+            Unblank(conversations, "_QuestManager");
+            Unblank(conversations, "_DirectionManager");
+            foreach (var type in Program.MinigameViews)
+            {
+                var go = GameObject.CreatePlaceholder(type.Name, root.transform);
+                var container = GameObject.CreatePlaceholder("UIContainer", go.transform);
+                if (type == typeof(MinigameUIView))
+                {
+                    var chasing = GameObject.CreatePlaceholder("Chasing", go.transform);
+                    for (int i = 0; i < 4; i++) Tree(GameObject.CreatePlaceholder("Chasing" + (i + 1), chasing.transform), i);
+                }
+                if (type == typeof(TouchMinigameUIView))
+                {
+                    Tree(container, 0);
+                    Tree(container, 1).SetVariable("Level", new SharedString());
+                    var game = GameObject.CreatePlaceholder("TouchGame", container.transform);
+                    Tree(game, 0);
+                    Tree(game, 1);
+                }
+                if (type == typeof(SearchItemMinigameUIView))
+                {
+                    var manager = GameObject.CreatePlaceholder("SearchItemMinigameManager", container.transform);
+                    Tree(manager, 0).SetVariable("timer", new SharedFloat());
+                    Tree(manager, 1).SetVariable("items", new SharedGameObjectList());
+                    GlobalVariables.Instance.SetVariable("SearchItemMinigameManager", new SharedGameObject());
+                }
+                LetterCursorView cursor = null;
+                if (type == typeof(ReadLetterMinigameUIView)) cursor = BuildLetter(container);
+                var view = go.AddComponent(type);
+                if (view is ReadLetterMinigameUIView letter) SetLetter(letter, cursor);
+                if (view is MakeDrugMinigameUIView drug)
+                    drug.recipeAnswer = new List<string> { "ImageIngredient1,ImageIngredient2,ImageIngredient3,ImageIngredient4,ImageIngredient5" };
+                if (view is TouchMinigameUIView touch)
+                    Set(touch, "infos", new List<TouchGameLevelDesign> { new TouchGameLevelDesign { SpriteKey = "Sprite_Vase,Sprite_VaseBroken", LevelDesign = "Easy", BreakingSound = "Break_01" } });
+            }
+            EngineLoop.Step();
+            return root;
+        }
+
+        /// <summary>The letter board of the read-letter prefab: six keyword bars over the letter's cursive words
+        /// and the cursor that runs along the lines (speeds and lines as the prefab sets them).</summary>
+        private static LetterCursorView BuildLetter(GameObject container)
+        {
+            var game = GameObject.CreatePlaceholder("PnlGame", GameObject.CreatePlaceholder("PnlLetter", container.transform).transform);
+            var bars = GameObject.CreatePlaceholder("KeywordBars", game.transform);
+            for (int i = 1; i <= 6; i++)
+            {
+                var bar = GameObject.CreatePlaceholder("Bar_" + i, bars.transform);
+                bar.AddComponent<BoxCollider2D>().isTrigger = true;
+                bar.AddComponent<KeywordBarView>();
+            }
+            var cursorObject = GameObject.CreatePlaceholder("Cursor", game.transform);
+            cursorObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            cursorObject.AddComponent<Rigidbody2D>();
+            var cursor = cursorObject.AddComponent<LetterCursorView>();
+            Set(cursor, "_speedsPerQuest", new List<string> { "1,1,1,1" });
+            Set(cursor, "_linePosition", Enumerable.Range(0, 4).Select(i => new LinePosition { YPosition = -100f * i, EndXPosition = 325f }).ToList());
+            return cursor;
+        }
+
+        private static void SetLetter(ReadLetterMinigameUIView view, LetterCursorView cursor)
+        {
+            Unblank(view, "_Cursor", cursor);
+            Set(view, "_KeywordBarCollectionParent", cursor.transform.parent.Find("KeywordBars"));
+            Set(view, "_KeywordBarCollectionViewFirst", true);
+            var words = new List<GameObject>();
+            for (int i = 0; i < 2; i++)
+            {
+                var word = GameObject.CreatePlaceholder("Cursive" + i, view.transform);
+                word.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(-100f + 300f * i, -100f * i, 0f);
+                word.GetComponent<RectTransform>().sizeDelta = new Vector2(60f, 30f);
+                word.AddComponent<Image>();
+                words.Add(word);
+            }
+            Set(view, "_infos", new List<LetterSettingInfo> { new LetterSettingInfo { MinigameNumber = 1, LetterLength = 4, CursiveLetters = words } });
+            Set(view, "_fifthAndSixthLines", new GameObject[0]);
+            Set(view, "_seventhAndEighthLines", new GameObject[0]);
+        }
+
+        /// <summary>A serialized reference the scene sets: the blank stand-in made for it goes, the value comes.</summary>
+        private static void Unblank(Component view, string field, object value = null)
+        {
+            view.transform.Find(field).gameObject.SetActive(false);
+            Set(view, field, value);
+        }
+
+        private static BehaviorTree Tree(GameObject go, int group)
+        {
+            var tree = go.AddComponent<BehaviorTree>();
+            tree.Group = group;
+            return tree;
+        }
+
+        private static void Set(object target, string field, object value)
+        {
+            for (var t = target.GetType(); t != null; t = t.BaseType)
+            {
+                var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (f != null) { f.SetValue(target, value); return; }
+            }
+            throw new MissingFieldException(target.GetType().Name, field);
+        }
+
+        private static T View<T>(GameObject root) where T : Component { return root.GetComponentInChildren<T>(); }
+
+        private static Transform Find(Component view, string path) { return view.transform.Find("UIContainer/" + path); }
+
+        private static void Click(Component view, string path) { Find(view, path).GetComponent<Button>().onClick.Invoke(); }
+
+        /// <summary>The minigame's tree starts it, as the StartMiniGame task of its tree asset does.</summary>
+        private static void StartMinigame(MinigameCategory category, int number, float timer = 0f, int goal = 0, string password = null)
+        {
+            var task = new StartMiniGame { gameCategory = category, minigameNumber = new SharedInt { Value = number },
+                timer = new SharedFloat { Value = timer }, goal = new SharedInt { Value = goal }, password = new SharedString { Value = password } };
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(task, null));
+        }
+
+        private void AssertNoErrors() { Assert.True(_errors.Count == 0, string.Join("\n=====\n", _errors)); }
+
+        // M7: the overlay and its tasks. A tap minigame: a timer, a goal counted up, a message; the tree's state
+        // task ends Success on the goal, and Failure when the timer runs out.
+        [Fact]
+        public void MinigameOverlayCountsTheGoalAndTimesOut()
+        {
+            var root = BootLevelUI();
+            var overlay = View<MinigameUIView>(root);
+            var goalText = overlay.transform.Find("TimerPanel/GoalText").GetComponent<Text>();
+            var timerText = overlay.transform.Find("TimerPanel/PnlTimer/Time").GetComponent<Text>();
+            var starts = TestKit.Record<StartMinigameCommand>();
+            var overs = TestKit.Record<MinigameOverEvent>();
+
+            var tap = new StartTapMiniGame { gameCategory = MinigameCategory.Runaway, minigameNumber = new SharedInt { Value = 2 } };
+            GlobalVariables.Instance.SetVariable("RunawayManager", new SharedGameObject());
+            TaskRunner.Run(tap, null);
+            Assert.Equal(2, starts.Single().MinigameNumber);
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new StartMinigameTimer { timeLimit = new SharedFloat { Value = 3f } }, null));
+            Assert.Equal("0:03", timerText.text);
+            TaskRunner.Run(new SetMinigameGoal { setType = MinigameGoalType.SetMaxCount, value = new SharedInt { Value = 2 } }, null);
+            Assert.StartsWith("2", goalText.text);
+            TaskRunner.Run(new MinigameMessage { message = new SharedString { Value = "MinigameMessage_34" } }, null);
+            EngineLoop.RunFor(0.5f);
+            Assert.Equal("Touch it again", overlay.transform.Find("Panel/TextBoundary/Text").GetComponent<TextMeshProUGUI>().text);
+
+            // right moves: the goal is reached, the state task succeeds and the timer stops
+            var state = new MinigameState();
+            var result = new SharedBool();
+            state.minigameResult = result;
+            TaskRunner.Run(new SetMinigameGoal { setType = MinigameGoalType.GoalCountUp, value = new SharedInt { Value = 1 } }, null);
+            Assert.Equal(TaskStatus.Running, StartState(state));
+            TaskRunner.Run(new SetMinigameGoal { setType = MinigameGoalType.GoalCountUp, value = new SharedInt { Value = 1 } }, null);
+            Assert.Null(goalText.text);
+            TaskRunner.Run(new PublishMiniGameResult { result = MinigameResult.Success }, null);
+            Assert.Equal(TaskStatus.Success, state.OnUpdate());
+            Assert.True(result.Value);
+            EngineLoop.RunFor(4f);
+            Assert.Empty(overs);
+
+            // the end: time runs out, the minigame is over and the state task fails
+            TaskRunner.Run(new StartMinigameTimer { timeLimit = new SharedFloat { Value = 2f } }, null);
+            Assert.Equal(TaskStatus.Failure, TaskRunner.Run(new MinigameState { minigameResult = new SharedBool() }, null, 5f));
+            Assert.Single(overs);
+            AssertNoErrors();
+        }
+
+        private static TaskStatus StartState(MinigameState state)
+        {
+            state.OnAwake();
+            state.OnStart();
+            return state.OnUpdate();
+        }
+
+        // M7: a failed minigame fades the cameras out and in, runs the game's between-fade callback and the over
+        // callback of the prepare command, after the prepare countdown.
+        [Fact]
+        public void PrepareCountsDownAndAFailFadesAndRestarts()
+        {
+            var root = BootLevelUI();
+            var filters = TestKit.Record<UICameraFilterCommand>();
+            var sounds = TestKit.Record<PlayUIEffectSoundCommand>();
+            bool started = false, over = false, between = false;
+            TestKit.Publish(new PrepareMinigameCommand { MinigameStartCallback = () => started = true, MinigameOverCallback = () => over = true });
+            EngineLoop.RunFor(2.5f);
+            Assert.False(started);
+            EngineLoop.RunFor(1f);
+            Assert.True(started);
+            Assert.Equal("Minigame_ReadySound_04", sounds.Single().SoundName);
+
+            MinigameUIView.CallbackBetweenFadeWhenMinigameFail = () => between = true;
+            TaskRunner.Run(new MinigameFail(), null);
+            EngineLoop.RunFor(1.6f);
+            Assert.True(between);
+            Assert.False(over);
+            EngineLoop.RunFor(1.6f);
+            Assert.True(over);
+            Assert.Equal(new[] { Color.black, Color.gray }, filters.Select(f => f.Color));
+            AssertNoErrors();
+        }
+
+        // M7: companion tasks keep the companion in Lua; the swipe check succeeds once swipes toward the goal fill it.
+        [Fact]
+        public void CompanionTasksAndSwipeCheck()
+        {
+            BootLevelUI();
+            TaskRunner.Run(new SetCompanion { companionName = new SharedString { Value = "Poole" } }, null);
+            Assert.Equal("Poole", DialogueLua.GetVariable("LastCompanionName").AsString);
+            TaskRunner.Run(new DismissCompanion(), null);
+            Assert.Equal(string.Empty, DialogueLua.GetVariable("LastCompanionName").AsString);
+
+            var fill = GameObject.CreatePlaceholder("SwipeGauge");
+            var image = fill.AddComponent<Image>();
+            var swipe = new CheckSwipe { goal = new SharedString { Value = "Up" }, image = fill };
+            swipe.OnAwake();
+            swipe.OnStart();
+            EasyTouch.RaiseOverUIElement(new Gesture { startPosition = new Vector2(0, 0), position = new Vector2(0, -400), actionTime = 0.2f });
+            Assert.Equal(0f, image.fillAmount);
+            for (int i = 0; i < 2; i++)
+                EasyTouch.RaiseOverUIElement(new Gesture { startPosition = new Vector2(0, 0), position = new Vector2(0, 720), actionTime = 0.2f });
+            Assert.Equal(TaskStatus.Success, swipe.OnUpdate());
+            swipe.OnEnd();
+            AssertNoErrors();
+        }
+
+        // M1: the conversation's tree starts the find-password game with its number and password; a hint item opens
+        // its hint; the lock opens the lock popup; a wrong code fails, the right one wins.
+        [Fact]
+        public void FindPasswordHintLockWrongAndRightCode()
+        {
+            var root = BootLevelUI();
+            var view = View<FindPasswordMinigameUIView>(root);
+            var messages = TestKit.Record<MinigameMessageCommand>();
+            var success = TestKit.Record<MinigameSuccessEvent>();
+            StartMinigame(MinigameCategory.FindPassword, 1, password: "3964");
+            Assert.True(Find(view, "PnlStartPopup").gameObject.activeSelf);
+            Assert.Equal(1, DialogueLua.GetVariable("LastMinigameNumber").AsInt);
+            Click(view, "PnlStartPopup/ButtonStart");
+            Assert.False(Find(view, "PnlStartPopup").gameObject.activeSelf);
+
+            TaskRunner.Run(new ShowFindPasswordPopup { isHintItem = new SharedBool { Value = true }, hintType = new SharedString { Value = "Memo" }, gdeKey = new SharedString { Value = "UttersonsMansion_Bible" } }, null);
+            Assert.True(Find(view, "PnlPasswordHint/PnlMemo").gameObject.activeSelf);
+            Find(view, "PnlPasswordHint").GetComponent<Button>().onClick.Invoke();
+            Assert.False(Find(view, "PnlPasswordHint").gameObject.activeSelf);
+
+            TaskRunner.Run(new ShowFindPasswordPopup { isHintItem = new SharedBool() }, null);
+            Assert.True(Find(view, "PnlLockPopup").gameObject.activeSelf);
+            Click(view, "PnlLockPopup/ButtonCheck");
+            Assert.Equal("MinigameMessage_17", messages.Last().Message);
+            Assert.Empty(success);
+
+            foreach (var (digit, presses) in new[] { (1, 3), (2, 9), (3, 6), (4, 4) })
+                for (int i = 0; i < presses; i++) Click(view, $"PnlLockPopup/ImageLock/ChangeNumberButtons/{digit}Plus");
+            Click(view, "PnlLockPopup/ButtonCheck");
+            Assert.Equal("MinigameMessage_14", messages.Last().Message);
+            Assert.Single(success);
+            Assert.Equal(0, DialogueLua.GetVariable("LastMinigameNumber").AsInt);
+            EngineLoop.RunFor(4f);
+            AssertNoErrors();
+        }
+    }
+}
