@@ -27,7 +27,8 @@ namespace Welravia.Tests
         {
             Program.Boot(null);
             Debug.Logged += (m, t) => { if (t == LogType.Exception || t == LogType.Error) _errors.Add(m); };
-            var root = GameObject.CreatePlaceholder("GameUICanvas");
+            var scene = GameObject.CreatePlaceholder("_GameSceneRoot");
+            var root = GameObject.CreatePlaceholder("GameUICanvas", scene.transform);
             GameObject.CreatePlaceholder("UICamera", root.transform).AddComponent<Camera>();
             var conversations = GameObject.CreatePlaceholder("ConversationManager", root.transform).AddComponent<ConversationManagerView>();
             Unblank(conversations, "_QuestManager");
@@ -285,6 +286,83 @@ namespace Welravia.Tests
             Assert.Single(success);
             Assert.Equal(0, DialogueLua.GetVariable("LastMinigameNumber").AsInt);
             EngineLoop.RunFor(4f);
+            AssertNoErrors();
+        }
+    
+        /// <summary>An item of the level's field that the search game hides an answer in (a sprite with its trigger icon).</summary>
+        private static Button FieldItem(string name)
+        {
+            var item = GameObject.CreatePlaceholder("Item_" + name, GameObject.Find("_GameSceneRoot").transform);
+            item.AddComponent<SpriteRenderer>();
+            return GameObject.CreatePlaceholder("TriggerIcon", item.transform).AddComponent<Button>();
+        }
+
+        // M6: the search game shows the items to find; tapping an answer's icon finds it, a wrong item gets a
+        // message; the last one wins and finishes the game.
+        [Fact]
+        public void SearchItemFindsTheAnswersAndFinishes()
+        {
+            var root = BootLevelUI();
+            var view = View<SearchItemMinigameUIView>(root);
+            var icons = new[] { "Chair", "Fireplace", "Sofa", "BottomDrawer" }.Select(FieldItem).ToList();
+            var messages = TestKit.Record<MinigameMessageCommand>();
+            var success = TestKit.Record<MinigameSuccessEvent>();
+            var finish = TestKit.Record<FinishMinigameCommand>();
+            StartMinigame(MinigameCategory.SearchItem, 1, timer: 60f);
+            Assert.True(Find(view, "PnlGuidePopup").gameObject.activeSelf);
+            Assert.True(Find(view, "PnlSearchedItem/ImageItem4").gameObject.activeSelf);
+            var manager = Find(view, "SearchItemMinigameManager").GetComponents<BehaviorTree>()[0];
+            Assert.Equal(60f, manager.GetVariable("timer").GetValue());
+            Click(view, "PnlGuidePopup/ButtonStart");
+            Assert.False(Find(view, "PnlGuidePopup").gameObject.activeSelf);
+
+            icons[0].onClick.Invoke();
+            Assert.False(icons[0].transform.parent.gameObject.activeSelf);
+            manager.SendEvent<object>("ItemTouch", GameObject.CreatePlaceholder("Item_Clock"));
+            Assert.Equal("MinigameMessage_11", messages.Single().Message);
+
+            foreach (var icon in icons.Skip(1))
+            {
+                EngineLoop.RunFor(1.2f);
+                icon.onClick.Invoke();
+            }
+            Assert.Single(success);
+            EngineLoop.RunFor(3.5f);
+            Assert.Equal("MinigameMessage_54", messages.Last().Message);
+            Assert.Single(finish);
+            AssertNoErrors();
+        }
+
+        // M5: the tap game counts down, starts its trees on the chosen level design; when time runs out the game is
+        // over and prepared again with its retry message; the trees' success breaks the target and finishes it.
+        [Fact]
+        public void TouchGameTimesOutRetriesAndBreaksTheTarget()
+        {
+            var root = BootLevelUI();
+            var view = View<TouchMinigameUIView>(root);
+            var sounds = TestKit.Record<PlayUIEffectSoundCommand>();
+            var messages = TestKit.Record<MinigameMessageCommand>();
+            var finish = TestKit.Record<FinishMinigameCommand>();
+            var status = uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
+            var logic = view.transform.Find("UIContainer").GetComponents<BehaviorTree>().Single(t => t.Group == 1);
+            TaskRunner.Run(new StartTapMiniGame { gameCategory = MinigameCategory.Touch, minigameNumber = new SharedInt { Value = 1 }, timer = new SharedFloat { Value = 5f } }, null);
+            Assert.True(view.TouchMinigameUI.IsActive);
+            Assert.Equal(GameStatus.Minigame, status.GameStatus);
+            EngineLoop.RunFor(3.2f);
+            Assert.Equal("Easy", logic.GetVariable("Level").GetValue());
+            Assert.True(Find(view, "TouchGame/TouchGameButton/Button").GetComponent<Button>().interactable);
+
+            EngineLoop.RunFor(6f);
+            Assert.Equal(TaskStatus.Inactive, logic.ExecutionStatus);
+            EngineLoop.RunFor(4f);
+            Assert.Equal("MinigameMessage_34", messages.Single().Message);
+            EngineLoop.RunFor(4f);
+
+            TaskRunner.Run(new PublishMiniGameResult { result = MinigameResult.Success }, null);
+            EngineLoop.RunFor(3.5f);
+            Assert.Equal("Break_01", sounds.Last().SoundName);
+            Assert.Single(finish);
+            Assert.False(view.TouchMinigameUI.IsActive);
             AssertNoErrors();
         }
     }
