@@ -4,6 +4,10 @@ namespace UnityEngine
     public sealed class Canvas : Behaviour, IRequireRectTransform
     {
         public string sortingLayerName { get; set; } = "Default";
+
+        /// <summary>The camera a Screen Space - Camera canvas is drawn by (the scene sets it): a UI raycast maps the
+        /// canvas's elements to the screen through it. Without one, UI positions are screen pixels.</summary>
+        public Camera worldCamera { get; set; }
     }
 
     public sealed class CanvasGroup : Behaviour

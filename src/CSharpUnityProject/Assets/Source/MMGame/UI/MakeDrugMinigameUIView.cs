@@ -509,7 +509,7 @@ namespace Welravia
             _blockAnyTouch = true;
             this.Publish(new MinigameOverEvent
             {
-                MinigameMessageKey = string.Format("MinigameMessage_{0}", 51),
+                MinigameMessageKey = string.Format("MinigameMessage_{0}", BASE_MINIGAME_MESSAGE_NUMBER + 2),
             });
             yield return _liquidImage.DOColor(_redLiquidColor, FILL_LIQUID_TIME).WaitForCompletion();
             this.Publish(new PlayUIEffectSoundCommand { SoundName = "Medicine_Fail_02" });
