@@ -88,6 +88,7 @@ namespace Welravia.Tests
                 bar.AddComponent<KeywordBarView>();
             }
             var cursorObject = GameObject.CreatePlaceholder("Cursor", game.transform);
+            cursorObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(-325f, 0f);
             cursorObject.AddComponent<BoxCollider2D>().isTrigger = true;
             cursorObject.AddComponent<Rigidbody2D>();
             var cursor = cursorObject.AddComponent<LetterCursorView>();
@@ -453,6 +454,55 @@ namespace Welravia.Tests
             Assert.Contains(messages, m => m.Message == "MinigameMessage_49");
             Assert.Single(finish);
             Assert.False(BasePlayer.ForceBlockControl);
+            AssertNoErrors();
+        }
+    
+        // M2: the letter game lays the keyword bars over the letter's words; the cursor runs along the lines after
+        // the countdown; a touch while it is on a bar reads the keyword, letting a bar pass untouched fails and the
+        // game starts over; reading every bar to the last line wins and shows the full text.
+        [Fact]
+        public void ReadLetterTouchOnTheBarReadsMissingOneFailsAndTheLastLineWins()
+        {
+            var root = BootLevelUI();
+            var view = View<ReadLetterMinigameUIView>(root);
+            var cursor = Find(view, "PnlLetter/PnlGame/Cursor").GetComponent<RectTransform>();
+            var overs = TestKit.Record<MinigameOverEvent>();
+            var success = TestKit.Record<MinigameSuccessEvent>();
+            var finish = TestKit.Record<FinishMinigameCommand>();
+            var status = uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
+            void TouchWhenAt(float x, float y)
+            {
+                EngineLoop.RunUntil(() => cursor.anchoredPosition.y == y && cursor.anchoredPosition.x > x, 10f);
+                EasyTouch.RaiseOverUIElement(new Gesture());
+                EngineLoop.Step();
+                EasyTouch.RaiseUIElementTouchUp(new Gesture());
+            }
+
+            StartMinigame(MinigameCategory.ReadLetter, 1);
+            Assert.Equal(GameStatus.Minigame, status.GameStatus);
+            Assert.True(Find(view, "PnlStartPopup").gameObject.activeSelf);
+            Assert.True(Find(view, "PnlLetter/PnlGame/KeywordBars/Bar_2").gameObject.activeSelf);
+            Assert.False(Find(view, "PnlLetter/PnlGame/KeywordBars/Bar_3").gameObject.activeSelf);
+
+            Click(view, "PnlStartPopup/ButtonStart");
+            EngineLoop.RunFor(3.1f);
+            TouchWhenAt(-120f, 0f);
+            EngineLoop.RunUntil(() => overs.Count > 0, 10f);
+            Assert.Equal("MinigameMessage_2", overs.Single().MinigameMessageKey);
+            EngineLoop.RunFor(6f);
+            Assert.True(Find(view, "PnlStartPopup").gameObject.activeSelf);
+
+            Click(view, "PnlStartPopup/ButtonStart");
+            EngineLoop.RunFor(3.1f);
+            TouchWhenAt(-120f, 0f);
+            TouchWhenAt(180f, -100f);
+            EngineLoop.RunUntil(() => success.Count > 0, 10f);
+            Assert.Single(overs);
+            EngineLoop.RunFor(4f);
+            Assert.True(Find(view, "PnlLetter/CloseButton").GetComponent<Button>().interactable);
+            Click(view, "PnlLetter/CloseButton");
+            Assert.Single(finish);
+            Assert.False(view.ReadLetterMinigameUI.IsActive);
             AssertNoErrors();
         }
     }
