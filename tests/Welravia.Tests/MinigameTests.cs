@@ -35,6 +35,7 @@ namespace Welravia.Tests
             var conversations = GameObject.CreatePlaceholder("ConversationManager", root.transform).AddComponent<ConversationManagerView>();
             Unblank(conversations, "_QuestManager");
             Unblank(conversations, "_DirectionManager");
+            PlacePlayer(scene);
             foreach (var type in Program.MinigameViews)
             {
                 var go = GameObject.CreatePlaceholder(type.Name, root.transform);
@@ -73,6 +74,23 @@ namespace Welravia.Tests
             }
             EngineLoop.Step();
             return root;
+        }
+
+        /// <summary>The level's player, as its prefab holds it (bare: no body, no actor in a dialogue database).</summary>
+        private static void PlacePlayer(GameObject scene)
+        {
+            var player = new GameObject("Player") { tag = "Player" };
+            player.SetActive(false);
+            player.transform.SetParent(scene.transform, false);
+            player.AddComponent<BasePlayerTouchControllerVC>();
+            player.AddComponent<BasePlayerGossipVC>();
+            player.AddComponent<BasePlayerView>();
+            GameObject.CreatePlaceholder("TriggerIcon", player.transform).AddComponent<TriggerIconNewVC>();
+            GameObject.CreatePlaceholder("BarkUI", player.transform).AddComponent<PixelCrushers.DialogueSystem.TextMeshPro.TextMeshProBarkUI>();
+            var triggerBox = GameObject.CreatePlaceholder("TriggerBox", player.transform);
+            triggerBox.AddComponent<BoxCollider2D>().isTrigger = true;
+            triggerBox.AddComponent<BasePlayerTriggerBoxVC>();
+            player.SetActive(true);
         }
 
         /// <summary>The letter board of the read-letter prefab: six keyword bars over the letter's cursive words
@@ -154,10 +172,10 @@ namespace Welravia.Tests
             Assert.Equal(TaskStatus.Success, TaskRunner.Run(task, null));
         }
 
-        /// <summary>No error was logged (the level's player is the world's part and is not placed here).</summary>
+        /// <summary>No error was logged, but for the bare player's own setup (its body and actor are the world's part).</summary>
         private void AssertNoErrors()
         {
-            var errors = _errors.Where(e => e != "could not find tag player").ToList();
+            var errors = _errors.Where(e => !e.Contains("at Welravia.BasePlayerView.")).ToList();
             Assert.True(errors.Count == 0, string.Join("\n=====\n", errors));
         }
 
@@ -386,7 +404,7 @@ namespace Welravia.Tests
 
         // M3: the puzzle shows its guide, then the board; a wrong picture dropped on the question costs a try, the
         // answer wins: the board burns away, the popup closes and the minigame finishes.
-        [Fact(Skip = "needs the level's player")]
+        [Fact]
         public void PuzzleWrongPictureCostsATryAndTheAnswerWins()
         {
             var root = BootLevelUI();
