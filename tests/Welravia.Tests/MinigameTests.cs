@@ -32,6 +32,7 @@ namespace Welravia.Tests
             var uiCamera = GameObject.CreatePlaceholder("UICamera", scene.transform).AddComponent<Camera>();
             root.AddComponent<Canvas>().worldCamera = uiCamera;
             GameObject.CreatePlaceholder("EventSystem", scene.transform).AddComponent<UnityEngine.EventSystems.EventSystem>();
+            scene.AddComponent<GameManagerView>();
             var conversations = GameObject.CreatePlaceholder("ConversationManager", root.transform).AddComponent<ConversationManagerView>();
             Unblank(conversations, "_QuestManager");
             Unblank(conversations, "_DirectionManager");
@@ -64,6 +65,8 @@ namespace Welravia.Tests
                 if (type == typeof(ReadLetterMinigameUIView)) cursor = BuildLetter(container);
                 var view = go.AddComponent(type);
                 if (view is ReadLetterMinigameUIView letter) SetLetter(letter, cursor);
+                if (view is FindPasswordMinigameUIView)
+                    for (int i = 1; i <= 4; i++) Find(view, "PnlLockPopup/ImageLock/PasswordNumbers/" + i).GetComponent<TextMeshProUGUI>().text = "0";
                 if (view is MakeDrugMinigameUIView drug)
                 {
                     Find(drug, "PnlRecipeBoard/PnlCylinderBoard/ImageCylinder").gameObject.AddComponent<Image>();
@@ -265,6 +268,11 @@ namespace Welravia.Tests
             BootLevelUI();
             TaskRunner.Run(new SetCompanion { companionName = new SharedString { Value = "Poole" } }, null);
             Assert.Equal("Poole", DialogueLua.GetVariable("LastCompanionName").AsString);
+            var poole = new GameObject("Poole", typeof(IsoObject));
+            poole.GetComponent<IsoObject>().Position = new Vector3(3f, 4f, 0f);
+            MMTools.GameManager.CharacterCollection.Add(poole);
+            TaskRunner.Run(new SaveCompanionPosition { companionName = new SharedString { Value = "Poole" } }, null);
+            Assert.Equal("(3.0, 4.0, 0.0)", DialogueLua.GetVariable("LastSavedCompanionPosition").AsString);
             TaskRunner.Run(new DismissCompanion(), null);
             Assert.Equal(string.Empty, DialogueLua.GetVariable("LastCompanionName").AsString);
 
@@ -521,6 +529,47 @@ namespace Welravia.Tests
             Click(view, "PnlLetter/CloseButton");
             Assert.Single(finish);
             Assert.False(view.ReadLetterMinigameUI.IsActive);
+            AssertNoErrors();
+        }
+    
+        // M1 rules: a game saved during the lock keeps its answer and number in Lua and resumes them when the game
+        // data is loaded; the digits wrap around (0 minus one is 9).
+        [Fact]
+        public void FindPasswordResumesFromSaveAndDigitsWrap()
+        {
+            var root = BootLevelUI();
+            var view = View<FindPasswordMinigameUIView>(root);
+            var messages = TestKit.Record<MinigameMessageCommand>();
+            DialogueLua.SetVariable("LastMinigameCategory", "FindPassword");
+            DialogueLua.SetVariable("LastMinigameGoal", "9000");
+            DialogueLua.SetVariable("LastMinigameNumber", 2);
+            TestKit.Publish(new LoadGameDataEvent { State = LoadGameDataEventState.Completed });
+
+            TaskRunner.Run(new ShowFindPasswordPopup { isHintItem = new SharedBool() }, null);
+            Click(view, "PnlLockPopup/ImageLock/ChangeNumberButtons/1Minus");
+            Assert.Equal("9", Find(view, "PnlLockPopup/ImageLock/PasswordNumbers/1").GetComponent<TextMeshProUGUI>().text);
+            Click(view, "PnlLockPopup/ButtonCheck");
+            Assert.Equal("MinigameMessage_15", messages.Single().Message);
+            AssertNoErrors();
+        }
+
+        // M3 rules: the last try lost is the minigame over (its message), and the fail fades bring the guide back.
+        [Fact]
+        public void PuzzleLastTryLostStartsOver()
+        {
+            var root = BootLevelUI();
+            var view = View<PuzzleMinigameUIView>(root);
+            var overs = TestKit.Record<MinigameOverEvent>();
+            StartMinigame(MinigameCategory.Puzzle, 1, goal: 1);
+            Click(view, "PnlGuidePopup/ButtonStart");
+            var question = Find(view, "GameBoard/ImageQuestion");
+            var wrong = Find(view, "GameBoard/ImageWrong0");
+            view.OnDragStart(DropOn(wrong, question));
+            view.OnDragEnd(DropOn(wrong, question));
+            Assert.Equal("MinigameMessage_48", overs.Single().MinigameMessageKey);
+            EngineLoop.RunFor(4f);
+            Assert.True(Find(view, "PnlGuidePopup").gameObject.activeSelf);
+            Assert.False(Find(view, "GameBoard").gameObject.activeSelf);
             AssertNoErrors();
         }
     }
