@@ -52,7 +52,7 @@ namespace uFrame.MVVM.Bindings
             {
                 foreach (Transform child in parent)
                 {
-                    var childView = child.GetComponent<ViewBase>();
+                    var childView = child.GetComponents<ViewBase>().FirstOrDefault();
                     if (childView == null) continue;
                     var model = ViewService.FetchViewModel(childView);
                     if (model is T item && !collection.Contains(item))
