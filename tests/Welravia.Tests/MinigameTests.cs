@@ -17,16 +17,24 @@ using Xunit;
 namespace Welravia.Tests
 {
     [Collection("Engine")]
-    public class MinigameTests
+    public class MinigameTests : IDisposable
     {
         private readonly List<string> _errors = new List<string>();
+
+        public MinigameTests() { Debug.Logged += OnLog; }
+
+        public void Dispose() { Debug.Logged -= OnLog; }
+
+        private void OnLog(string message, LogType type)
+        {
+            if (type == LogType.Exception || type == LogType.Error) _errors.Add(message);
+        }
 
         /// <summary>Boots to a level's UI as the host builds it: the UI camera and the minigame views of the level
         /// scene, each a scene instance with the behaviour trees and serialized settings its prefab carries.</summary>
         private GameObject BootLevelUI()
         {
             Program.Boot(null);
-            Debug.Logged += (m, t) => { if (t == LogType.Exception || t == LogType.Error) _errors.Add(m); };
             var scene = GameObject.CreatePlaceholder("_GameSceneRoot");
             var root = GameObject.CreatePlaceholder("GameUICanvas", scene.transform);
             var uiCamera = GameObject.CreatePlaceholder("UICamera", scene.transform).AddComponent<Camera>();
