@@ -33,6 +33,22 @@ namespace Welravia.Example
             typeof(TimelineUIView), typeof(MapUIView), typeof(UnityEngine.EventSystems.EventSystem),
         };
 
+        /// <summary>The minigame views at the root of a level scene's UI (a level scene holds them beside its HUD).</summary>
+        public static readonly Type[] MinigameViews =
+        {
+            typeof(MinigameUIView),
+            typeof(FindPasswordMinigameUIView),
+            typeof(ReadLetterMinigameUIView),
+            typeof(PuzzleMinigameUIView),
+            typeof(MakeDrugMinigameUIView),
+            typeof(TouchMinigameUIView),
+            typeof(SearchItemMinigameUIView),
+        };
+
+        /// <summary>Views that sit deeper than the scene root: the minigame views are on the level's UI canvas (the
+        /// search game finds the level's field items two levels up, from the scene root).</summary>
+        public static readonly Dictionary<Type, string> ViewParents = MinigameViews.ToDictionary(t => t, _ => "GameUICanvas");
+
         /// <summary>Scene name (or a name prefix ending in "_", e.g. every "Level_" scene) -> the types at its root
         /// (the scenes are engine assets, not rebuilt). A uFrame scene component sits on the root object itself,
         /// tagged with its type name; the views are children.</summary>
@@ -44,7 +60,7 @@ namespace Welravia.Example
             { KernelScene, new[] { typeof(DebugUIRootView) } },
             { "LoadingScene", new[] { typeof(LoadingScene), typeof(LoadingSceneRootView) } },
             { "ChapterScene", new[] { typeof(ChapterScene), typeof(ChapterSceneRootView) } },
-            { "Level_", new[] { typeof(LevelScene) }.Concat(LevelUIViews).Concat(JournalUIViews).ToArray() },
+            { "Level_", new[] { typeof(LevelScene) }.Concat(LevelUIViews).Concat(JournalUIViews).Concat(MinigameViews).ToArray() },
         };
 
         /// <summary>Scenes whose root object has its own name: a level's root is "_GameSceneRoot" (the game finds
@@ -116,18 +132,21 @@ namespace Welravia.Example
             { typeof(PromotionPopupRootView), c => ((PromotionPopupRootView)c).promotionPopupViews = PopupViews<PromotionPopupUIView>(c, GDESchemaKeys.Game_Promotion, (v, key) => v.promotionGDEKey = key) },
             { typeof(MapUIView), c => SetField(c, "mapPieceView", MapPieces.Select(name =>
                 GameObject.CreatePlaceholder(name, c.transform.Find("UIContainer/MapPieces")).AddComponent<MapPieceView>()).ToArray()) },
-        };
-
-        /// <summary>The minigame views at the root of a level scene's UI (a level scene holds them beside its HUD).</summary>
-        public static readonly Type[] MinigameViews =
-        {
-            typeof(MinigameUIView),
-            typeof(FindPasswordMinigameUIView),
-            typeof(ReadLetterMinigameUIView),
-            typeof(PuzzleMinigameUIView),
-            typeof(MakeDrugMinigameUIView),
-            typeof(TouchMinigameUIView),
-            typeof(SearchItemMinigameUIView),
+            // The minigame prefabs' settings: the lock's digits, the drug's cylinder and recipe, the tap game's level design.
+            { typeof(ReadLetterMinigameUIView), c => LetterSettings((ReadLetterMinigameUIView)c) },
+            { typeof(FindPasswordMinigameUIView), c =>
+                {
+                    for (int i = 1; i <= 4; i++) c.transform.Find("UIContainer/PnlLockPopup/ImageLock/PasswordNumbers/" + i).GetComponent<TMPro.TextMeshProUGUI>().text = "0";
+                }
+            },
+            { typeof(MakeDrugMinigameUIView), c =>
+                {
+                    c.transform.Find("UIContainer/PnlRecipeBoard/PnlCylinderBoard/ImageCylinder").gameObject.AddComponent<UnityEngine.UI.Image>();
+                    ((MakeDrugMinigameUIView)c).recipeAnswer = new List<string> { "ImageIngredient1,ImageIngredient2,ImageIngredient3,ImageIngredient4,ImageIngredient5" };
+                }
+            },
+            { typeof(TouchMinigameUIView), c => SetField(c, "infos", new List<TouchGameLevelDesign> {
+                new TouchGameLevelDesign { SpriteKey = "Sprite_Vase,Sprite_VaseBroken", LevelDesign = "Easy", BreakingSound = "Break_01" } }) },
         };
 
         /// <summary>The kernel scene's system loaders and services, as they are in the build.</summary>
@@ -227,7 +246,7 @@ namespace Welravia.Example
             foreach (var type in views)
             {
                 if (!typeof(uFrame.Kernel.Scene).IsAssignableFrom(type))
-                    AddView(type, root.transform);
+                    AddView(type, ViewParents.TryGetValue(type, out var parent) ? root.transform.Find(parent) : root.transform);
                 else
                 {
                     if (type != typeof(uFrame.Kernel.Scene)) root.tag = type.Name;
@@ -250,7 +269,85 @@ namespace Welravia.Example
                     AddChildren(view.Find("UIContainer/ImageContainer"), "Image", 3, typeof(UnityEngine.UI.Image));
                 }
             },
+            // The minigame prefabs' behaviour trees (their groups and the variables their tasks share) and the letter board.
+            { typeof(MinigameUIView), view =>
+                {
+                    for (int i = 0; i < 4; i++) Tree(view.Find("Chasing/Chasing" + (i + 1)), i);
+                }
+            },
+            { typeof(TouchMinigameUIView), view =>
+                {
+                    Tree(view.Find("UIContainer"), 0);
+                    Tree(view.Find("UIContainer"), 1).SetVariable("Level", new BehaviorDesigner.Runtime.SharedString());
+                    Tree(view.Find("UIContainer/TouchGame"), 0);
+                    Tree(view.Find("UIContainer/TouchGame"), 1);
+                }
+            },
+            { typeof(SearchItemMinigameUIView), view =>
+                {
+                    var manager = view.Find("UIContainer/SearchItemMinigameManager");
+                    Tree(manager, 0).SetVariable("timer", new BehaviorDesigner.Runtime.SharedFloat());
+                    Tree(manager, 1).SetVariable("items", new BehaviorDesigner.Runtime.SharedGameObjectList());
+                    BehaviorDesigner.Runtime.GlobalVariables.Instance.SetVariable("SearchItemMinigameManager", new BehaviorDesigner.Runtime.SharedGameObject());
+                }
+            },
+            { typeof(ReadLetterMinigameUIView), view => LetterBoard(view.Find("UIContainer/PnlLetter/PnlGame")) },
         };
+
+        private static BehaviorDesigner.Runtime.BehaviorTree Tree(Transform on, int group)
+        {
+            var tree = on.gameObject.AddComponent<BehaviorDesigner.Runtime.BehaviorTree>();
+            tree.Group = group;
+            return tree;
+        }
+
+        /// <summary>The read-letter prefab's letter board: six keyword bars over the letter's cursive words and the
+        /// cursor that runs along the lines (speeds and lines as the prefab sets them).</summary>
+        private static void LetterBoard(Transform game)
+        {
+            for (int i = 1; i <= 6; i++)
+            {
+                var bar = GameObject.CreatePlaceholder("Bar_" + i, game.Find("KeywordBars"));
+                bar.AddComponent<BoxCollider2D>().isTrigger = true;
+                bar.AddComponent<KeywordBarView>();
+            }
+            var cursorObject = GameObject.CreatePlaceholder("Cursor", game);
+            cursorObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(-325f, 0f);
+            cursorObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            cursorObject.AddComponent<Rigidbody2D>();
+            var cursor = cursorObject.AddComponent<LetterCursorView>();
+            SetField(cursor, "_speedsPerQuest", new List<string> { "1,1,1,1" });
+            SetField(cursor, "_linePosition", Enumerable.Range(0, 4).Select(i => new LinePosition { YPosition = -100f * i, EndXPosition = 325f }).ToList());
+        }
+
+        /// <summary>The read-letter prefab's settings: its cursor and keyword bars (view first), the first letter's two
+        /// cursive words.</summary>
+        private static void LetterSettings(ReadLetterMinigameUIView view)
+        {
+            var game = view.transform.Find("UIContainer/PnlLetter/PnlGame");
+            Unblank(view, "_Cursor", game.Find("Cursor").GetComponent<LetterCursorView>());
+            SetField(view, "_KeywordBarCollectionParent", game.Find("KeywordBars"));
+            SetField(view, "_KeywordBarCollectionViewFirst", true);
+            var words = new List<GameObject>();
+            for (int i = 0; i < 2; i++)
+            {
+                var word = GameObject.CreatePlaceholder("Cursive" + i, view.transform);
+                word.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(-100f + 300f * i, -100f * i, 0f);
+                word.GetComponent<RectTransform>().sizeDelta = new Vector2(60f, 30f);
+                word.AddComponent<UnityEngine.UI.Image>();
+                words.Add(word);
+            }
+            SetField(view, "_infos", new List<LetterSettingInfo> { new LetterSettingInfo { MinigameNumber = 1, LetterLength = 4, CursiveLetters = words } });
+            SetField(view, "_fifthAndSixthLines", new GameObject[0]);
+            SetField(view, "_seventhAndEighthLines", new GameObject[0]);
+        }
+
+        /// <summary>A serialized reference the scene sets: the blank stand-in made for it goes, the value comes.</summary>
+        private static void Unblank(Component view, string field, object value)
+        {
+            view.transform.Find(field).gameObject.SetActive(false);
+            SetField(view, field, value);
+        }
 
         private static void AddChildren(Transform parent, string name, int count, Type component)
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime.Tasks.DialugeSystem;
@@ -11,6 +10,7 @@ using TMPro;
 using uFrame.Kernel;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 using Welravia.Example;
 using Xunit;
 
@@ -30,61 +30,16 @@ namespace Welravia.Tests
             if (type == LogType.Exception || type == LogType.Error) _errors.Add(message);
         }
 
-        /// <summary>Boots to a level's UI as the host builds it: the UI camera and the minigame views of the level
-        /// scene, each a scene instance with the behaviour trees and serialized settings its prefab carries.</summary>
+        /// <summary>Boots into a level scene (its minigame views, with the behaviour trees and settings their prefabs
+        /// carry, are the host's: Program.MinigameViews) and places the level's player.</summary>
         private GameObject BootLevelUI()
         {
             Program.Boot(null);
-            var scene = GameObject.CreatePlaceholder("_GameSceneRoot");
-            var root = GameObject.CreatePlaceholder("GameUICanvas", scene.transform);
-            var uiCamera = GameObject.CreatePlaceholder("UICamera", scene.transform).AddComponent<Camera>();
-            root.AddComponent<Canvas>().worldCamera = uiCamera;
-            GameObject.CreatePlaceholder("EventSystem", scene.transform).AddComponent<UnityEngine.EventSystems.EventSystem>();
-            scene.AddComponent<GameManagerView>();
-            var conversations = GameObject.CreatePlaceholder("ConversationManager", root.transform).AddComponent<ConversationManagerView>();
-            Unblank(conversations, "_QuestManager");
-            Unblank(conversations, "_DirectionManager");
+            SceneManager.LoadScene("Level_UttersonsMansion", LoadSceneMode.Additive);
+            var scene = GameObject.Find("_GameSceneRoot");
             PlacePlayer(scene);
-            foreach (var type in Program.MinigameViews)
-            {
-                var go = GameObject.CreatePlaceholder(type.Name, root.transform);
-                var container = GameObject.CreatePlaceholder("UIContainer", go.transform);
-                if (type == typeof(MinigameUIView))
-                {
-                    var chasing = GameObject.CreatePlaceholder("Chasing", go.transform);
-                    for (int i = 0; i < 4; i++) Tree(GameObject.CreatePlaceholder("Chasing" + (i + 1), chasing.transform), i);
-                }
-                if (type == typeof(TouchMinigameUIView))
-                {
-                    Tree(container, 0);
-                    Tree(container, 1).SetVariable("Level", new SharedString());
-                    var game = GameObject.CreatePlaceholder("TouchGame", container.transform);
-                    Tree(game, 0);
-                    Tree(game, 1);
-                }
-                if (type == typeof(SearchItemMinigameUIView))
-                {
-                    var manager = GameObject.CreatePlaceholder("SearchItemMinigameManager", container.transform);
-                    Tree(manager, 0).SetVariable("timer", new SharedFloat());
-                    Tree(manager, 1).SetVariable("items", new SharedGameObjectList());
-                    GlobalVariables.Instance.SetVariable("SearchItemMinigameManager", new SharedGameObject());
-                }
-                LetterCursorView cursor = null;
-                if (type == typeof(ReadLetterMinigameUIView)) cursor = BuildLetter(container);
-                var view = go.AddComponent(type);
-                if (view is ReadLetterMinigameUIView letter) SetLetter(letter, cursor);
-                if (view is FindPasswordMinigameUIView)
-                    for (int i = 1; i <= 4; i++) Find(view, "PnlLockPopup/ImageLock/PasswordNumbers/" + i).GetComponent<TextMeshProUGUI>().text = "0";
-                if (view is MakeDrugMinigameUIView drug)
-                {
-                    Find(drug, "PnlRecipeBoard/PnlCylinderBoard/ImageCylinder").gameObject.AddComponent<Image>();
-                    drug.recipeAnswer = new List<string> { "ImageIngredient1,ImageIngredient2,ImageIngredient3,ImageIngredient4,ImageIngredient5" };
-                }
-                if (view is TouchMinigameUIView touch)
-                    Set(touch, "infos", new List<TouchGameLevelDesign> { new TouchGameLevelDesign { SpriteKey = "Sprite_Vase,Sprite_VaseBroken", LevelDesign = "Easy", BreakingSound = "Break_01" } });
-            }
             EngineLoop.Step();
-            return root;
+            return scene;
         }
 
         /// <summary>The level's player, as its prefab holds it (bare: no body, no actor in a dialogue database).</summary>
@@ -102,71 +57,6 @@ namespace Welravia.Tests
             triggerBox.AddComponent<BoxCollider2D>().isTrigger = true;
             triggerBox.AddComponent<BasePlayerTriggerBoxVC>();
             player.SetActive(true);
-        }
-
-        /// <summary>The letter board of the read-letter prefab: six keyword bars over the letter's cursive words
-        /// and the cursor that runs along the lines (speeds and lines as the prefab sets them).</summary>
-        private static LetterCursorView BuildLetter(GameObject container)
-        {
-            var game = GameObject.CreatePlaceholder("PnlGame", GameObject.CreatePlaceholder("PnlLetter", container.transform).transform);
-            var bars = GameObject.CreatePlaceholder("KeywordBars", game.transform);
-            for (int i = 1; i <= 6; i++)
-            {
-                var bar = GameObject.CreatePlaceholder("Bar_" + i, bars.transform);
-                bar.AddComponent<BoxCollider2D>().isTrigger = true;
-                bar.AddComponent<KeywordBarView>();
-            }
-            var cursorObject = GameObject.CreatePlaceholder("Cursor", game.transform);
-            cursorObject.GetComponent<RectTransform>().anchoredPosition = new Vector2(-325f, 0f);
-            cursorObject.AddComponent<BoxCollider2D>().isTrigger = true;
-            cursorObject.AddComponent<Rigidbody2D>();
-            var cursor = cursorObject.AddComponent<LetterCursorView>();
-            Set(cursor, "_speedsPerQuest", new List<string> { "1,1,1,1" });
-            Set(cursor, "_linePosition", Enumerable.Range(0, 4).Select(i => new LinePosition { YPosition = -100f * i, EndXPosition = 325f }).ToList());
-            return cursor;
-        }
-
-        private static void SetLetter(ReadLetterMinigameUIView view, LetterCursorView cursor)
-        {
-            Unblank(view, "_Cursor", cursor);
-            Set(view, "_KeywordBarCollectionParent", cursor.transform.parent.Find("KeywordBars"));
-            Set(view, "_KeywordBarCollectionViewFirst", true);
-            var words = new List<GameObject>();
-            for (int i = 0; i < 2; i++)
-            {
-                var word = GameObject.CreatePlaceholder("Cursive" + i, view.transform);
-                word.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(-100f + 300f * i, -100f * i, 0f);
-                word.GetComponent<RectTransform>().sizeDelta = new Vector2(60f, 30f);
-                word.AddComponent<Image>();
-                words.Add(word);
-            }
-            Set(view, "_infos", new List<LetterSettingInfo> { new LetterSettingInfo { MinigameNumber = 1, LetterLength = 4, CursiveLetters = words } });
-            Set(view, "_fifthAndSixthLines", new GameObject[0]);
-            Set(view, "_seventhAndEighthLines", new GameObject[0]);
-        }
-
-        /// <summary>A serialized reference the scene sets: the blank stand-in made for it goes, the value comes.</summary>
-        private static void Unblank(Component view, string field, object value = null)
-        {
-            view.transform.Find(field).gameObject.SetActive(false);
-            Set(view, field, value);
-        }
-
-        private static BehaviorTree Tree(GameObject go, int group)
-        {
-            var tree = go.AddComponent<BehaviorTree>();
-            tree.Group = group;
-            return tree;
-        }
-
-        private static void Set(object target, string field, object value)
-        {
-            for (var t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(target, value); return; }
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
         }
 
         private static T View<T>(GameObject root) where T : Component { return root.GetComponentInChildren<T>(); }
@@ -414,7 +304,8 @@ namespace Welravia.Tests
         /// <summary>A drag of a UI element, dropped where another one is on the screen.</summary>
         private static Gesture DropOn(Transform dragged, Transform target)
         {
-            var screen = GameObject.Find("UICamera").GetComponent<Camera>().WorldToScreenPoint(target.position);
+            var camera = target.GetComponentInParent<Canvas>()?.worldCamera;
+            var screen = camera != null ? camera.WorldToScreenPoint(target.position) : target.position;
             return new Gesture { pickedUIElement = dragged.gameObject, position = new Vector2(screen.x, screen.y) };
         }
 
@@ -551,7 +442,7 @@ namespace Welravia.Tests
             DialogueLua.SetVariable("LastMinigameCategory", "FindPassword");
             DialogueLua.SetVariable("LastMinigameGoal", "9000");
             DialogueLua.SetVariable("LastMinigameNumber", 2);
-            TestKit.Publish(new LoadGameDataEvent { State = LoadGameDataEventState.Completed });
+            TestKit.Publish(new LoadAllDataCommand());
 
             TaskRunner.Run(new ShowFindPasswordPopup { isHintItem = new SharedBool() }, null);
             Click(view, "PnlLockPopup/ImageLock/ChangeNumberButtons/1Minus");
