@@ -58,5 +58,63 @@ namespace Welravia.Tests
             Assert.False(speed.gameObject.activeSelf);
             Assert.Equal(GameStatus.Normal, MMTools.GameManager.GameStatus);
         }
+
+        [Fact]
+        public void ASequenceSetsThePortraitTheBackgroundItsStepTheItemContinuesAndClearsTheBackground()
+        {
+            var ui = Boot();
+            Lua.Run("SetObjStatus(\"Character\", \"Poole\", \"Status_2\")");
+            var trigger = new Trigger();
+            TestKit.Publish(new FindValidConversationCommand { AvailableConversationList = "Quest/Poole", Sender = trigger });
+            TestKit.Publish(new StartEventCommand { ConversationInfo = trigger.ConversationInfo, NoPopup = true });
+            EngineLoop.RunFor(1.5f);
+            var portrait = Find<Image>(ui, "PnlDialogue/PnlNPC/NPC/Portrait/ImgIllustration");
+            var layer1 = Find<Image>(ui, "PnlDialogue/PnlBackground/Layer1");
+            var layer2 = Find<Image>(ui, "PnlDialogue/PnlBackground/Layer2");
+
+            DialogueManager.PlaySequence("SetDialoguePortrait(Poole, Angry, true, Fire); SetDialogueBackground(Sprite_DialogueBG_Street); " +
+                "ShowDialogueItem(Letter); StepDialogueBackground()@2; ClearDialogueBackground()@4; Continue()@6");
+            EngineLoop.RunFor(1.2f);
+            Assert.Equal("DI_Poole_Angry", portrait.sprite.name);
+            Assert.True(portrait.gameObject.activeSelf);
+            Assert.False(Find<Image>(ui, "PnlDialogue/PnlNPC/NPC/Portrait/ImgIllustrationCenter").gameObject.activeSelf);
+            Assert.Equal("DI_BG_Fire", Find<Image>(ui, "PnlDialogue/PnlNPC/NPC/Portrait/ImgBackground").sprite.name);
+            Assert.True(layer1.enabled);
+            Assert.Equal("DialogueBG_Street", layer1.sprite.name);
+            Assert.Equal(1f, layer1.color.a);
+            Assert.Equal("DI_Letter", Find<Image>(ui, "PnlDialogue/PnlDialogueItem/ImgDialogueItem").sprite.name);
+            Assert.True(ui.transform.Find("PnlDialogue/PnlDialogueItem").gameObject.activeSelf);
+
+            EngineLoop.RunFor(1.5f);
+            Assert.True(layer2.enabled);
+            Assert.Equal("DialogueBG_Street", layer2.sprite.name);
+            Assert.True(layer2.transform.localScale.x > 1f);
+
+            EngineLoop.RunFor(2.5f);
+            Assert.False(ui.transform.Find("PnlDialogue/PnlDialogueItem").gameObject.activeSelf);
+            Assert.False(layer1.enabled);
+            Assert.Null(layer1.sprite);
+            Assert.Equal("Sir, a man trampled a girl.", ui.dialogue.npcSubtitle.line.text);
+
+            EngineLoop.RunFor(1f);
+            Assert.Equal("I will look into it.", ui.dialogue.pcSubtitle.line.text);
+        }
+
+        [Fact]
+        public void ContinueAndCloseBeforeAnyLineAreHarmlessAndAnUnsetTimeScaleKeepsTheGameRunning()
+        {
+            var ui = Boot();
+            TestKit.Publish(new OnContinueDialogueCommand());
+            ui.Close();
+
+            DialogueLua.SetVariable("DialogueTimeScale", 0);
+            var trigger = new Trigger();
+            TestKit.Publish(new FindValidConversationCommand { AvailableConversationList = "Quest/Poole", Sender = trigger });
+            TestKit.Publish(new StartEventCommand { ConversationInfo = trigger.ConversationInfo, NoPopup = true });
+            EngineLoop.RunFor(1.5f);
+            Assert.True(DialogueManager.IsConversationActive);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Equal("Sir, a man trampled a girl.", ui.dialogue.npcSubtitle.line.text);
+        }
     }
 }

@@ -420,7 +420,6 @@ public class MMDialogueUI : TextMeshProDialogueUI
             dialogue.npcSubtitle.line = _textSubtitleNPC;
             dialogue.npcSubtitle.portraitName = _textPortraitNameNPC;
             dialogue.npcSubtitle.continueButton = _npcContinueButton;
-            subtitle.speakerInfo.Name = DialogueManager.MasterDatabase.GetActor(_curActorName).LocalizedName;
 
             SetNPCPortrait(_curActorName);
 
@@ -482,7 +481,7 @@ public class MMDialogueUI : TextMeshProDialogueUI
     
     public override void OnContinue()
     {
-        if (_curSequencer.IsPlaying == false)
+        if (_curSequencer == null || _curSequencer.IsPlaying == false)
         {
             base.OnContinue();
         }
@@ -512,8 +511,11 @@ public class MMDialogueUI : TextMeshProDialogueUI
 
     public override void Close()
     {
-        _curSequencer.FinishedSequenceHandler -= OnFinishedSequenceHandler;
-        _curSequencer = null;
+        if (_curSequencer != null)
+        {
+            _curSequencer.FinishedSequenceHandler -= OnFinishedSequenceHandler;
+            _curSequencer = null;
+        }
         
         base.Close();
 
@@ -857,7 +859,7 @@ public class MMDialogueUI : TextMeshProDialogueUI
     private void SetDialogueExtraButtons(ConversationEvent data) {
         if (data.State == ConversationEventState.Start) {
             _timeScaleButton.gameObject.SetActive(true);
-            Time.timeScale = DialogueLua.GetVariable("DialogueTimeScale").AsFloat;
+            Time.timeScale = GetDialogueTimeScale();
             _timeScaleText.text = "x" + Time.timeScale;
             if (_isCaptureSharingOn) {
                 _shareButton.gameObject.SetActive(true);
@@ -873,7 +875,7 @@ public class MMDialogueUI : TextMeshProDialogueUI
 
     private void SetDialogueExtraButtons(GameStatusChangedEvent data) {
         // 이벤트중 (카메라 무빙 중) 에만 활성화.
-        float timeScale = DialogueLua.GetVariable("DialogueTimeScale").AsFloat;
+        float timeScale = GetDialogueTimeScale();
 
         if (data.Status == GameStatus.Event) {
             _timeScaleButton.gameObject.SetActive(true);
@@ -892,7 +894,7 @@ public class MMDialogueUI : TextMeshProDialogueUI
 
     private void SetDialogueExtraButtonsActive(SetDialogueExtraButtonsActiveCommand cmd) {
         _timeScaleButton.gameObject.SetActive(cmd.ActivateDialogueExtraButtons);
-        Time.timeScale = cmd.ActivateDialogueExtraButtons == false ? 1f : DialogueLua.GetVariable("DialogueTimeScale").AsFloat;
+        Time.timeScale = cmd.ActivateDialogueExtraButtons == false ? 1f : GetDialogueTimeScale();
 
         if (cmd.ActivateDialogueExtraButtons) {
             _shareButton.gameObject.SetActive(_isCaptureSharingOn);
@@ -901,6 +903,15 @@ public class MMDialogueUI : TextMeshProDialogueUI
         }
 
         _shareButton.gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// The dialogue time scale of the save; 1, as the game initialises it (PatchService's patch 200), while the
+    /// save has none (an unset variable reads 0, which would stop the game).
+    /// </summary>
+    private static float GetDialogueTimeScale() {
+        float timeScale = DialogueLua.GetVariable("DialogueTimeScale").AsFloat;
+        return timeScale == 0f ? 1f : timeScale;
     }
 
     private void OnShareButtonClicked() {

@@ -40,7 +40,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
 
             if (charType == CharacterType.PC)
             {
-                _dialogueUI.SetPortraitFacePC(emotionName, blink);
+                _dialogueUI.SetPortraitFacePC(emotionName);
                 if (!string.IsNullOrEmpty(backgroundName))
                 {
                     _dialogueUI.SetPortraitBackgroundPC(backgroundName);
@@ -48,7 +48,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
             }
             else
             {
-                _dialogueUI.SetPortraitFaceNPC(emotionName, blink);
+                _dialogueUI.SetPortraitFaceNPC(emotionName);
                 if (!string.IsNullOrEmpty(backgroundName))
                 {
                     _dialogueUI.SetPortraitBackgroundNPC(backgroundName);
