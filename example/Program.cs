@@ -220,6 +220,8 @@ namespace Welravia.Example
             var kernel = kernelObject.AddComponent<uFrameKernel>();
             BuildScene(KernelScene);
             EngineLoop.RunUntil(() => uFrameKernel.IsKernelLoaded, 10f);
+            // The game's start (its kernel scene code, not in the scripts) loads the saved data, as GDE's data file.
+            uFrameKernel.EventAggregator.Publish(new LoadAllDataCommand());
             if (firstScene != null) SceneManager.LoadScene(firstScene, LoadSceneMode.Additive);
             return kernel;
         }
