@@ -194,6 +194,31 @@ namespace Welravia.Example
             ("LevelManager", new[] { typeof(BaseLevelManagerView) }),
         };
 
+        /// <summary>What a kernel scene object's inspector sets before it wakes: the dialogue UI's subtitle controls are
+        /// its PC and NPC panels' texts and continue buttons.</summary>
+        public static readonly Dictionary<Type, Action<Component>> PrefabSettings = new Dictionary<Type, Action<Component>>
+        {
+            { typeof(MMDialogueUI), c =>
+                {
+                    var ui = (MMDialogueUI)c;
+                    Func<string, TMPro.TextMeshProUGUI> text = path => ui.transform.Find(path).GetComponent<TMPro.TextMeshProUGUI>();
+                    Func<string, UnityEngine.UI.Button> button = path => ui.transform.Find(path).GetComponent<UnityEngine.UI.Button>();
+                    ui.dialogue.pcSubtitle = new PixelCrushers.DialogueSystem.TextMeshPro.TextMeshProSubtitleControls
+                    {
+                        line = text("PnlDialogue/PnlPC/PC/PnlSubtitle/TextSubtitle"),
+                        portraitName = text("PnlDialogue/PnlPC/PC/PnlSubtitle/PnlPCNameFrame/TextPCName"),
+                        continueButton = button("PnlDialogue/PnlPC/BtnContinue"),
+                    };
+                    ui.dialogue.npcSubtitle = new PixelCrushers.DialogueSystem.TextMeshPro.TextMeshProSubtitleControls
+                    {
+                        line = text("PnlDialogue/PnlNPC/NPC/PnlSubtitle/TextSubtitle"),
+                        portraitName = text("PnlDialogue/PnlNPC/NPC/PnlSubtitle/PnlNPCNameFrame/TextNPCName"),
+                        continueButton = button("PnlDialogue/PnlNPC/BtnContinueNPC"),
+                    };
+                }
+            },
+        };
+
         /// <summary>The GDE data file, shipped from src/Resources.</summary>
         public static string DataFile => Path.Combine(AppContext.BaseDirectory, "Resources", "gde_data.json");
 
@@ -212,7 +237,13 @@ namespace Welravia.Example
                 var kernelSceneObject = components.All(t => typeof(uFrame.MVVM.Views.ViewBase).IsAssignableFrom(t))
                     ? new GameObject(name.Substring(slash + 1))
                     : GameObject.CreatePlaceholder(name.Substring(slash + 1), parent);
-                foreach (var type in components) kernelSceneObject.AddComponent(type);
+                kernelSceneObject.SetActive(false);
+                foreach (var type in components)
+                {
+                    var component = kernelSceneObject.AddComponent(type);
+                    if (PrefabSettings.TryGetValue(type, out var settings)) settings(component);
+                }
+                kernelSceneObject.SetActive(true);
             }
             SceneManager.sceneLoaded += (scene, mode) => FillViewContent(scene);
             var kernelObject = new GameObject("uFrameKernel");

@@ -49,6 +49,7 @@ namespace Welravia.Tests
             Find<Button>(ui, "PnlDialogue/PnlNPC/BtnContinueNPC").onClick.Invoke();
             EngineLoop.RunFor(1.5f);
             Assert.Equal("I will look into it.", ui.dialogue.pcSubtitle.line.text);
+            Assert.Same(Find<TextMeshProUGUI>(ui, "PnlDialogue/PnlPC/PC/PnlSubtitle/TextSubtitle"), ui.dialogue.pcSubtitle.line);
             Assert.True(ui.dialogue.pcSubtitle.line.gameObject.activeSelf);
 
             ui.dialogue.pcSubtitle.continueButton.onClick.Invoke();
