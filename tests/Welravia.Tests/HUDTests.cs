@@ -239,6 +239,31 @@ namespace Welravia.Tests
         }
 
         [Fact]
+        public void TheTeatimePackageBoughtInTheStoreMakesTeaLimitless()
+        {
+            Program.Boot("Level_UttersonsMansion");
+            new GameDataEditor.GDEGame_SaveDataData(GameDataEditor.GDEItemKeys.Game_SaveData_SaveData).remainingFreeTeatime = 0;
+            EngineLoop.Step();
+            SetStatus(GameStatus.Normal);
+            var teatime = Object.FindObjectOfType<TeatimeHUDView>();
+            var modal = Object.FindObjectOfType<BaseModalPopupUIView>();
+            try
+            {
+                IAPHelper.BuyProduct("dorvivex.jekyllandhyde.teatimepackage");
+                Assert.False(EncryptedStorage.IsStoreProductPurchased("dorvivex.jekyllandhyde.teatimepackage"));
+                UnityEngine.Purchasing.PurchasingStandIn.ConfirmPurchase("dorvivex.jekyllandhyde.teatimepackage");
+                Assert.True(EncryptedStorage.IsStoreProductPurchased("dorvivex.jekyllandhyde.teatimepackage"));
+
+                teatime.transform.Find("UIContainer").GetComponent<Button>().onClick.Invoke();
+                Assert.Equal("Local_Teatime_DrinkTea", Child<TMPro.TextMeshProUGUI>(modal, "PanelPopupUI/PanelButton/ButtonButton1/Text").text);
+            }
+            finally
+            {
+                UnityEngine.Purchasing.PurchasingStandIn.Reset();
+            }
+        }
+
+        [Fact]
         public void AdsButtonShowsUnlessThePackageIsBoughtAndCountsItsAds()
         {
             BootLevel();
