@@ -181,39 +181,14 @@ namespace GameDataEditor
         private static Dictionary<string, Dictionary<string, object>> ParseItems(string json)
         {
             var items = new Dictionary<string, Dictionary<string, object>>();
-            using (var doc = JsonDocument.Parse(string.IsNullOrWhiteSpace(json) ? "{}" : json))
+            if (NewCore.MiniJson.Deserialize(json) is Dictionary<string, object> root)
             {
-                foreach (var entry in doc.RootElement.EnumerateObject())
+                foreach (var entry in root)
                 {
-                    if (entry.Value.ValueKind == JsonValueKind.Object)
-                    {
-                        items[entry.Name] = (Dictionary<string, object>)ToPlain(entry.Value);
-                    }
+                    if (entry.Value is Dictionary<string, object> item) items[entry.Key] = item;
                 }
             }
             return items;
-        }
-
-        private static object ToPlain(JsonElement e)
-        {
-            switch (e.ValueKind)
-            {
-                case JsonValueKind.Object:
-                    return e.EnumerateObject().ToDictionary(p => p.Name, p => ToPlain(p.Value));
-                case JsonValueKind.Array:
-                    return e.EnumerateArray().Select(ToPlain).ToList();
-                case JsonValueKind.String:
-                    return e.GetString();
-                case JsonValueKind.Number:
-                    long l;
-                    return e.TryGetInt64(out l) ? (object)l : e.GetDouble();
-                case JsonValueKind.True:
-                    return true;
-                case JsonValueKind.False:
-                    return false;
-                default:
-                    return null;
-            }
         }
     }
 }
