@@ -55,7 +55,6 @@ namespace UnityEngine.Purchasing
     {
         public decimal localizedPrice { get; internal set; }
         public string localizedPriceString { get; internal set; } = string.Empty;
-        public string isoCurrencyCode { get; internal set; } = string.Empty;
     }
 
     public class Product

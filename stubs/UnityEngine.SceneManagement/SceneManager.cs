@@ -12,8 +12,6 @@ namespace UnityEngine.SceneManagement
     {
         internal Scene(string name) { this.name = name; }
         public string name { get; }
-        public bool IsValid() { return name != null; }
-        public bool isLoaded => name != null && SceneManager.loaded.Contains(name);
 
         public GameObject[] GetRootGameObjects()
         {
@@ -39,7 +37,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() { return new Scene(activeSceneName); }
         public static Scene GetSceneAt(int index) { return new Scene(loaded[index]); }
         public static Scene GetSceneByName(string name) { return loaded.Contains(name) ? new Scene(name) : default(Scene); }
-        public static bool SetActiveScene(Scene scene) { activeSceneName = scene.name; return true; }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 
@@ -53,12 +50,6 @@ namespace UnityEngine.SceneManagement
             SceneBuilder?.Invoke(sceneName);
             if (mode == LoadSceneMode.Additive && previous != null) activeSceneName = previous;
             sceneLoaded?.Invoke(new Scene(sceneName), mode);
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
-        {
-            LoadScene(sceneName, mode);
-            return new AsyncOperation();
         }
 
         public static AsyncOperation UnloadSceneAsync(string sceneName)
@@ -90,8 +81,5 @@ namespace UnityEngine
     /// <summary>Scene loads complete at once in the stand-in.</summary>
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone => true;
-        public float progress => 1f;
-        public bool allowSceneActivation { get; set; } = true;
     }
 }

@@ -71,7 +71,6 @@ namespace UnityEngine
         public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
         // Kept as Euler angles in (x, y, z): the stand-in has no renderer that needs real rotations.
-        public Vector3 eulerAngles => new Vector3(x, y, z);
         public static Quaternion Euler(Vector3 e) { return new Quaternion(e.x, e.y, e.z, 1); }
         public static Quaternion Euler(float x, float y, float z) { return new Quaternion(x, y, z, 1); }
     }
@@ -113,7 +112,6 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         public const float Rad2Deg = 180f / PI;
-        public const float Deg2Rad = PI / 180f;
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int i) { return Math.Abs(i); }
         public static float Max(float a, float b) { return Math.Max(a, b); }
@@ -132,7 +130,6 @@ namespace UnityEngine
             return from + (to - from) * t;
         }
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-        public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }

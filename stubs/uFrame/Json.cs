@@ -21,7 +21,6 @@ namespace uFrame.Json
         public virtual float AsFloat => float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : 0f;
         public virtual double AsDouble => double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : 0d;
         public virtual bool AsBool => bool.TryParse(Value, out var v) ? v : !string.IsNullOrEmpty(Value) && Value != "0";
-        public JSONArray AsArray => this as JSONArray;
 
         /// <summary>A vector written as "x,y,z".</summary>
         public UnityEngine.Vector3 AsVector3
@@ -32,7 +31,6 @@ namespace uFrame.Json
                 return p.Length == 3 ? new UnityEngine.Vector3(p[0], p[1], p[2]) : UnityEngine.Vector3.zero;
             }
         }
-        public JSONClass AsObject => this as JSONClass;
 
         public virtual IEnumerator<JSONNode> GetEnumerator() { return Enumerable.Empty<JSONNode>().GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
