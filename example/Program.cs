@@ -130,8 +130,19 @@ namespace Welravia.Example
         {
             { typeof(PackagePopupRootView), c => ((PackagePopupRootView)c).packagePopupViews = PopupViews<PackagePopupView>(c, GDESchemaKeys.Game_StoreProduct, (v, key) => v.storeProductGDEKey = key) },
             { typeof(PromotionPopupRootView), c => ((PromotionPopupRootView)c).promotionPopupViews = PopupViews<PromotionPopupUIView>(c, GDESchemaKeys.Game_Promotion, (v, key) => v.promotionGDEKey = key) },
-            { typeof(MapUIView), c => SetField(c, "mapPieceView", MapPieces.Select(name =>
-                GameObject.CreatePlaceholder(name, c.transform.Find("UIContainer/MapPieces")).AddComponent<MapPieceView>()).ToArray()) },
+            { typeof(MapUIView), c =>
+                {
+                    var pieces = c.transform.Find("UIContainer/MapPieces");
+                    SetField(c, "_MapPieceCollectionParent", pieces);
+                    SetField(c, "_MapPieceCollectionViewFirst", true);
+                    SetField(c, "mapPieceView", MapPieces.Select(name =>
+                    {
+                        var piece = GameObject.CreatePlaceholder(name, pieces).AddComponent<MapPieceView>();
+                        piece._LevelGroup = (LevelGroup)Enum.Parse(typeof(LevelGroup), name);
+                        return piece;
+                    }).ToArray());
+                }
+            },
             // The minigame prefabs' settings: the lock's digits, the drug's cylinder and recipe, the tap game's level design.
             { typeof(ReadLetterMinigameUIView), c => LetterSettings((ReadLetterMinigameUIView)c) },
             { typeof(FindPasswordMinigameUIView), c =>
@@ -419,7 +430,7 @@ namespace Welravia.Example
                 if (ViewContent.TryGetValue(view.GetType(), out var fill)) fill(view);
         }
 
-        /// <summary>The map's six pieces, each named after its level group (the database's "LevelGroup_" + name location).</summary>
+        /// <summary>The map's six pieces, each named after its level group (the database's "LevelGroup_" + name location) and set to it.</summary>
         public static readonly string[] MapPieces = { "Mayfair", "Soho", "Westminster", "Marylebone", "Whitechapel", "Limehouse" };
 
         /// <summary>One inactive child view per item of the schema, its key set before it wakes (as a scene sets it).</summary>

@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine.UI;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using Xunit;
@@ -36,6 +37,31 @@ namespace Welravia.Tests
             Assert.True(DialogueLua.GetLocationField("LevelGroup_Soho", "IsUnlocked").AsBool);
             Assert.Equal("LevelGroup_Soho", unlocked.Single().LevelGroupName);
             Assert.Equal(GameMessageType.LevelGroup, messages.Single().MessageInfo.MessageType);
+        }
+
+        [Fact]
+        public void AnUnlockedPieceTravelsToTheGateOfItsLevelGroup()
+        {
+            JournalKit.BootLevel();
+            DialogueLua.SetVariable("CurLevelName", "UttersonsMansion");
+            DialogueLua.SetLocationField("LevelGroup_Soho", "IsUnlocked", true);
+            var transition = TestKit.Record<SceneTransitionCommand>();
+            var map = Object.FindObjectOfType<MapUIView>();
+
+            TestKit.Publish(new ShowMapUICommand());
+            var soho = Object.FindObjectsOfType<MapPieceView>().Single(p => p.name == "Soho");
+            var mayfair = Object.FindObjectsOfType<MapPieceView>().Single(p => p.name == "Mayfair");
+            Assert.True(soho.GetMapPieceButton().activeSelf);
+            Assert.True(mayfair.IsPlayerIconShow());
+
+            mayfair.GetMapPieceButton().GetComponent<Button>().onClick.Invoke();
+            Assert.Empty(transition);
+            Assert.False(map.MapUI.IsActive);
+
+            TestKit.Publish(new ShowMapUICommand());
+            soho.GetMapPieceButton().GetComponent<Button>().onClick.Invoke();
+            Assert.Equal("Level_UttersonsMansion", transition.Single().UnloadSceneName);
+            Assert.Equal("Level_Soho", transition.Single().LoadSceneName);
         }
     }
 }

@@ -7,6 +7,12 @@ namespace Welravia
     public enum LevelGroup
     {
         None,
+        Mayfair,
+        Soho,
+        Westminster,
+        Marylebone,
+        Whitechapel,
+        Limehouse,
     }
 
     /// <summary>
