@@ -41,7 +41,7 @@ namespace PixelCrushers.DialogueSystem
         /// <summary>
         /// Empties the Lua tables and fills them from the master database: Variable["name"] with each variable's
         /// initial value, and Actor["Name"], Item["Name"] (also Quest) and Location["Name"] with every field of each
-        /// asset, under their Lua table indices. Registered Lua functions stay.
+        /// asset, under their Lua table indices; then runs the database's global user script. Registered Lua functions stay.
         /// </summary>
         internal void ResetLua(DatabaseResetOptions options)
         {
@@ -63,6 +63,7 @@ namespace PixelCrushers.DialogueSystem
             {
                 AddAssetTable(DialogueLua.LocationTable, location);
             }
+            if (!string.IsNullOrEmpty(database.globalUserScript)) Lua.Run(database.globalUserScript);
         }
 
         private static void AddAssetTable(string tableName, Asset asset)

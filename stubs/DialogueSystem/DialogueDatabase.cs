@@ -4,6 +4,7 @@
 // The data file (plain JSON; every key but "id" inside "fields" is a field title):
 // {
 //   "version": "1.0",
+//   "globalUserScript": "function F() ... end",
 //   "actors":    [ { "id": 1, "fields": { "Name": "Player", "IsPlayer": true, "Name_ko": "..." } } ],
 //   "items":     [ { "id": 1, "fields": { "Name": "Quest_1", "State": "unassigned", "Entry_Count": 2 } } ],
 //   "locations": [ { "id": 1, "fields": { "Name": "LevelGroup_1", "IsUnlocked": false } } ],
@@ -22,7 +23,8 @@
 // A field's JSON type is its type: a string is text, a number a number, true/false a boolean. A localized field is
 // the field title followed by "_" and the language code ("Name_ko", "Dialogue Text_ko"). A link is the id of an
 // entry of the same conversation, or an object naming another conversation's entry. "conditions" is a Lua
-// condition (empty holds), "script" Lua code run when the entry plays.
+// condition (empty holds), "script" Lua code run when the entry plays. "globalUserScript" is the database's own Lua
+// (its functions), run each time the Lua tables are filled from the database.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -33,6 +35,7 @@ namespace PixelCrushers.DialogueSystem
     public class DialogueDatabase
     {
         public string version;
+        public string globalUserScript = string.Empty;
         public List<Actor> actors = new List<Actor>();
         public List<Item> items = new List<Item>();
         public List<Location> locations = new List<Location>();
@@ -94,6 +97,7 @@ namespace PixelCrushers.DialogueSystem
             {
                 var root = document.RootElement;
                 database.version = ReadString(root, "version");
+                database.globalUserScript = ReadString(root, "globalUserScript") ?? string.Empty;
                 foreach (var element in ReadArray(root, "actors"))
                 {
                     database.actors.Add(ReadAsset(new Actor(), element));

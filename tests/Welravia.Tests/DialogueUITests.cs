@@ -61,7 +61,7 @@ namespace Welravia.Tests
         }
 
         [Fact]
-        public void ASequenceSetsThePortraitTheBackgroundItsStepTheItemContinuesAndClearsTheBackground()
+        public void ASequenceSetsThePortraitTheBackgroundItsStepTheItemTheNarrationHeightContinuesAndClearsTheBackground()
         {
             var ui = Boot();
             Lua.Run("SetObjStatus(\"Character\", \"Poole\", \"Status_2\")");
@@ -74,7 +74,7 @@ namespace Welravia.Tests
             var layer2 = Find<Image>(ui, "PnlDialogue/PnlBackground/Layer2");
 
             DialogueManager.PlaySequence("SetDialoguePortrait(Poole, Angry, true, Fire); SetDialogueBackground(Sprite_DialogueBG_Street); " +
-                "ShowDialogueItem(Letter); StepDialogueBackground()@2; ClearDialogueBackground()@4; Continue()@6");
+                "ShowDialogueItem(Letter); MoveNarrationHeight(120); StepDialogueBackground()@2; ClearDialogueBackground()@4; Continue()@6");
             EngineLoop.RunFor(1.2f);
             Assert.Equal("DI_Poole_Angry", portrait.sprite.name);
             Assert.True(portrait.gameObject.activeSelf);
@@ -85,6 +85,7 @@ namespace Welravia.Tests
             Assert.Equal(1f, layer1.color.a);
             Assert.Equal("DI_Letter", Find<Image>(ui, "PnlDialogue/PnlDialogueItem/ImgDialogueItem").sprite.name);
             Assert.True(ui.transform.Find("PnlDialogue/PnlDialogueItem").gameObject.activeSelf);
+            Assert.Equal(120f, ((RectTransform)ui.transform.Find("PnlDialogue/PnlNPC/Narration")).anchoredPosition.y);
 
             EngineLoop.RunFor(1.5f);
             Assert.True(layer2.enabled);

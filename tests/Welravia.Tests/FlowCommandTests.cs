@@ -40,6 +40,25 @@ namespace Welravia.Tests
         }
 
         [Fact]
+        public void SetupEventEndingCompletesTheActiveEventsOfItsKindThroughTheDatabasesLua()
+        {
+            Program.Boot();
+            QuestLog.SetQuestState("Quest_1", QuestState.Active);
+            QuestLog.SetQuestState("Direction_1", QuestState.Active);
+
+            DialogueManager.PlaySequence("SetupQuestEventEnding()");
+            EngineLoop.Step();
+            Assert.Equal(QuestState.Success, QuestLog.GetQuestState("Quest_1"));
+            Assert.Equal(QuestState.Success, QuestLog.GetQuestEntryState("Quest_1", 1));
+            Assert.Equal(QuestState.Active, QuestLog.GetQuestState("Direction_1"));
+
+            DialogueManager.PlaySequence("SetupDirectionEventEnding()");
+            EngineLoop.Step();
+            Assert.Equal(QuestState.Success, QuestLog.GetQuestState("Direction_1"));
+            Assert.Equal(QuestState.Unassigned, QuestLog.GetQuestState("Quest_2"));
+        }
+
+        [Fact]
         public void StartEventStartsTheConversationWithoutTheQuestPopup()
         {
             Program.Boot();

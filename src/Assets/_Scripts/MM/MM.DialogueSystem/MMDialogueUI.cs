@@ -272,6 +272,11 @@ public class MMDialogueUI : TextMeshProDialogueUI
         eventAggregator
             .GetEvent<StepDialogueBackgroundCommand>()
             .Subscribe(_ => StepDialogueBackground());
+
+        // 나레이션 높이
+        eventAggregator
+            .GetEvent<MoveNarrationHeightCommand>()
+            .Subscribe(a => MoveNarrationHeight(a.height));
         
         // 텍스트 타임
         eventAggregator
@@ -822,6 +827,11 @@ public class MMDialogueUI : TextMeshProDialogueUI
         });
 
         sequence.Play();
+    }
+
+    private void MoveNarrationHeight(float height) {
+        var narrationRect = (RectTransform)_narration;
+        narrationRect.anchoredPosition = new Vector2(narrationRect.anchoredPosition.x, height);
     }
 
     #endregion
