@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Welravia.Example;
 using Xunit;
+using static Welravia.Tests.TestKit;
 
 namespace Welravia.Tests
 {
@@ -13,10 +14,6 @@ namespace Welravia.Tests
     [Collection("Engine")]
     public class FlowCommandTests
     {
-        private static GameManagerViewModel GameManager => uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
-
-        private static string[] LoadedScenes => Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name).ToArray();
-
         private static void StartNewGame()
         {
             Program.Boot();

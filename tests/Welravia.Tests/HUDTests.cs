@@ -6,25 +6,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Welravia.Example;
 using Xunit;
+using static Welravia.Tests.TestKit;
 
 namespace Welravia.Tests
 {
     [Collection("Engine")]
     public class HUDTests
     {
-        private static GameManagerViewModel BootLevel()
-        {
-            Program.Boot("Level_UttersonsMansion");
-            if (DialogueManager.Instance == null) new GameObject("Dialogue Manager").AddComponent<DialogueSystemController>();
-            EngineLoop.Step();
-            return uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
-        }
-
-        private static T Child<T>(Component view, string path) where T : Component
-        {
-            return view.transform.Find("UIContainer/" + path).GetComponent<T>();
-        }
-
         private static void SetStatus(GameStatus status)
         {
             TestKit.Publish(new GameStatusChangeCommand { NextStatus = status });

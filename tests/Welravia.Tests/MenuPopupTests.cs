@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Welravia.Example;
 using Xunit;
+using static Welravia.Tests.TestKit;
 
 namespace Welravia.Tests
 {
@@ -15,16 +16,9 @@ namespace Welravia.Tests
     {
         private static GameManagerViewModel BootLevelInNormalStatus()
         {
-            Program.Boot("Level_UttersonsMansion");
-            if (DialogueManager.Instance == null) new GameObject("Dialogue Manager").AddComponent<DialogueSystemController>();
-            EngineLoop.Step();
+            var gameManager = BootLevel();
             TestKit.Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Normal });
-            return uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
-        }
-
-        private static T Child<T>(Component view, string path) where T : Component
-        {
-            return view.transform.Find("UIContainer/" + path).GetComponent<T>();
+            return gameManager;
         }
 
         private static void Click(Component view, string path)

@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Welravia.Example;
 using Xunit;
+using static Welravia.Tests.TestKit;
 
 namespace Welravia.Tests
 {
@@ -17,11 +18,6 @@ namespace Welravia.Tests
             Program.Boot();
             EngineLoop.Step();
             return Object.FindObjectOfType<T>();
-        }
-
-        private static T Child<T>(Component view, string path) where T : Component
-        {
-            return view.transform.Find("UIContainer/" + path).GetComponent<T>();
         }
 
         [Fact]

@@ -8,6 +8,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Welravia.Example;
 using Xunit;
+using static Welravia.Tests.TestKit;
 using static EncryptedStorage;
 
 namespace Welravia.Tests
@@ -16,13 +17,6 @@ namespace Welravia.Tests
     public class PromotionTests
     {
         private const string PromotionProduct = "dorvivex.jekyllandhyde.package1dc";
-
-        private static GameManagerViewModel BootLevel()
-        {
-            Program.Boot("Level_UttersonsMansion");
-            EngineLoop.Step();
-            return uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
-        }
 
         private static void BackToNormal()
         {

@@ -7,16 +7,13 @@ using UnityEngine.SceneManagement;
 using UniRx;
 using Welravia.Example;
 using Xunit;
+using static Welravia.Tests.TestKit;
 
 namespace Welravia.Tests
 {
     [Collection("Engine")]
     public class SceneTransitionTests
     {
-        private static GameManagerViewModel GameManager => uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
-
-        private static string[] LoadedScenes => Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name).ToArray();
-
         private static MenuScreenView BootToMenu()
         {
             Program.Boot();

@@ -1,12 +1,33 @@
 using System.Collections.Generic;
+using System.Linq;
 using uFrame.Kernel;
 using UniRx;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Welravia.Example;
 
 namespace Welravia.Tests
 {
-    /// <summary>What the tests need around the game: the events published on the kernel, recorded.</summary>
+    /// <summary>What the tests need around the game: the events published on the kernel, recorded; the level booted;
+    /// the game manager, the loaded scenes and a view's UI child.</summary>
     public static class TestKit
     {
+        public static GameManagerViewModel GameManager => uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
+
+        public static string[] LoadedScenes => Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name).ToArray();
+
+        public static GameManagerViewModel BootLevel()
+        {
+            Program.Boot(JournalKit.Level);
+            EngineLoop.Step();
+            return GameManager;
+        }
+
+        public static T Child<T>(Component view, string path) where T : Component
+        {
+            return view.transform.Find("UIContainer/" + path).GetComponent<T>();
+        }
+
         public static List<T> Record<T>()
         {
             var list = new List<T>();
