@@ -14,15 +14,6 @@ namespace Welravia.Tests
     [Collection("Engine")]
     public class FlowCommandTests
     {
-        private static void StartNewGame()
-        {
-            Program.Boot();
-            EngineLoop.Step();
-            var starts = TestKit.Record<LevelStartReadyEvent>();
-            Object.FindObjectOfType<MenuScreenView>()._playGameButton.onClick.Invoke();
-            Assert.True(EngineLoop.RunUntil(() => starts.Any(s => s.State == LevelStartReadyEventState.End) && GameManager.GameStatus == GameStatus.Normal, 20f));
-        }
-
         [Fact]
         public void ShowEndingLeavesTheLevelForTheEndingScene()
         {

@@ -36,7 +36,7 @@ namespace Welravia.Tests
         public void GameStatusChangesReturnAndRunQueuedActionsOneAtATime()
         {
             Program.Boot(null);
-            var gameManager = uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
+            var gameManager = TestKit.GameManager;
             var changes = TestKit.Record<GameStatusChangedEvent>();
             var ran = new List<string>();
 

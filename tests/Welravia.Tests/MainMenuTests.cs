@@ -5,19 +5,13 @@ using uFrame.Kernel;
 using UnityEngine;
 using Welravia.Example;
 using Xunit;
+using static Welravia.Tests.TestKit;
 
 namespace Welravia.Tests
 {
     [Collection("Engine")]
     public class MainMenuTests
     {
-        private static MenuScreenView BootToMenu()
-        {
-            Program.Boot();
-            EngineLoop.Step();
-            return Object.FindObjectOfType<MenuScreenView>();
-        }
-
         [Fact]
         public void TapToStartShowsTheMenuAndNewGameGoesToTheFirstLevel()
         {

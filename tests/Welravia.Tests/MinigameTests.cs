@@ -278,7 +278,7 @@ namespace Welravia.Tests
             var sounds = TestKit.Record<PlayUIEffectSoundCommand>();
             var messages = TestKit.Record<MinigameMessageCommand>();
             var finish = TestKit.Record<FinishMinigameCommand>();
-            var status = uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
+            var status = TestKit.GameManager;
             var logic = view.transform.Find("UIContainer").GetComponents<BehaviorTree>().Single(t => t.Group == 1);
             TaskRunner.Run(new StartTapMiniGame { gameCategory = MinigameCategory.Touch, minigameNumber = new SharedInt { Value = 1 }, timer = new SharedFloat { Value = 5f } }, null);
             Assert.True(view.TouchMinigameUI.IsActive);
@@ -394,7 +394,7 @@ namespace Welravia.Tests
             var overs = TestKit.Record<MinigameOverEvent>();
             var success = TestKit.Record<MinigameSuccessEvent>();
             var finish = TestKit.Record<FinishMinigameCommand>();
-            var status = uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
+            var status = TestKit.GameManager;
             void TouchWhenAt(float x, float y)
             {
                 EngineLoop.RunUntil(() => cursor.anchoredPosition.y == y && cursor.anchoredPosition.x > x, 10f);

@@ -26,7 +26,7 @@ namespace Welravia.Tests
             var picker = BootMenu<BaseLanguageUIView>();
             var menu = Object.FindObjectOfType<MenuScreenView>();
             var changes = TestKit.Record<LanguageChangedEvent>();
-            var gameManager = uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
+            var gameManager = TestKit.GameManager;
             var status = gameManager.GameStatus;
             Localization.Language = "en";
 
@@ -54,7 +54,7 @@ namespace Welravia.Tests
             var modal = BootMenu<BaseModalPopupUIView>();
             var menu = Object.FindObjectOfType<MenuScreenView>();
             var resets = TestKit.Record<ResetAllDataCommand>();
-            var gameManager = uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
+            var gameManager = TestKit.GameManager;
             var status = gameManager.GameStatus;
             var button1 = Child<Button>(modal, "PanelPopupUI/PanelButton/ButtonButton1");
             var button2 = Child<Button>(modal, "PanelPopupUI/PanelButton/ButtonButton2");

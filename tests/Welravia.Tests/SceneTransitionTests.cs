@@ -14,19 +14,6 @@ namespace Welravia.Tests
     [Collection("Engine")]
     public class SceneTransitionTests
     {
-        private static MenuScreenView BootToMenu()
-        {
-            Program.Boot();
-            EngineLoop.Step();
-            return Object.FindObjectOfType<MenuScreenView>();
-        }
-
-        /// <summary>Runs the frame loop until the level has started (LevelStartReadyEvent End and the status back to Normal).</summary>
-        private static void RunUntilLevelStarted(List<LevelStartReadyEvent> starts, int count = 1)
-        {
-            Assert.True(EngineLoop.RunUntil(() => starts.Count(s => s.State == LevelStartReadyEventState.End) >= count && GameManager.GameStatus == GameStatus.Normal, 20f));
-        }
-
         /// <summary>What the loading screen shows, read when the next scene is set up (the loading scene is still there).</summary>
         private class LoadingScreen
         {
@@ -97,15 +84,6 @@ namespace Welravia.Tests
             Assert.True(DialogueLua.GetVariable("MaidAppeared").AsBool);
         }
     
-        private static List<LevelStartReadyEvent> StartNewGame()
-        {
-            var menu = BootToMenu();
-            var starts = TestKit.Record<LevelStartReadyEvent>();
-            menu._playGameButton.onClick.Invoke();
-            RunUntilLevelStarted(starts);
-            return starts;
-        }
-
         [Fact]
         public void ChangeLevelEndsTheLevelBehindAFadeAndStartsTheNext()
         {

@@ -13,8 +13,7 @@ namespace Welravia.Tests
         [Fact]
         public void SharingButtonFollowsTheOptionAndSharesAScreenshot()
         {
-            Program.Boot("Level_UttersonsMansion");
-            EngineLoop.Step();
+            TestKit.BootLevel();
             var sharing = Object.FindObjectOfType<SharingUIView>();
             var container = sharing.transform.Find("UIContainer").gameObject;
             TestKit.Publish(new SetSharingOnCommand { isSharingOn = false });

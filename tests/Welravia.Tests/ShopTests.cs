@@ -36,7 +36,7 @@ namespace Welravia.Tests
         public void ShopBuysCrownsAndPackagesOnlyWhenTheStoreConfirms()
         {
             var shop = Boot();
-            var game = uFrameKernel.Container.Resolve<GameManagerViewModel>("GameManager");
+            var game = TestKit.GameManager;
             var status = game.GameStatus;
             using (new LoopbackInternet())
             {

@@ -23,6 +23,29 @@ namespace Welravia.Tests
             return GameManager;
         }
 
+        public static MenuScreenView BootToMenu()
+        {
+            Program.Boot();
+            EngineLoop.Step();
+            return Object.FindObjectOfType<MenuScreenView>();
+        }
+
+        /// <summary>Runs the frame loop until the level has started (LevelStartReadyEvent End and the status back to Normal).</summary>
+        public static void RunUntilLevelStarted(List<LevelStartReadyEvent> starts, int count = 1)
+        {
+            Xunit.Assert.True(EngineLoop.RunUntil(() => starts.Count(s => s.State == LevelStartReadyEventState.End) >= count && GameManager.GameStatus == GameStatus.Normal, 20f));
+        }
+
+        /// <summary>New game from the main menu, run until the first level has started.</summary>
+        public static List<LevelStartReadyEvent> StartNewGame()
+        {
+            var menu = BootToMenu();
+            var starts = Record<LevelStartReadyEvent>();
+            menu._playGameButton.onClick.Invoke();
+            RunUntilLevelStarted(starts);
+            return starts;
+        }
+
         public static T Child<T>(Component view, string path) where T : Component
         {
             return view.transform.Find("UIContainer/" + path).GetComponent<T>();
