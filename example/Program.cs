@@ -55,12 +55,12 @@ namespace Welravia.Example
         public static readonly Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>
         {
             { "MainMenuScene", new[] { typeof(uFrame.Kernel.Scene), typeof(MainMenuRootView), typeof(MenuScreenView), typeof(SubMainMenuScreenView), typeof(BaseLanguageUIView),
-                typeof(BaseModalPopupUIView), typeof(BaseSystemMessageUIView), typeof(PolicyPopupView), typeof(StreamerWarningPopupView),
-                typeof(WarningPopupView), typeof(CloudServiceUIView), typeof(IAPShopUIView), typeof(PackagePopupRootView), typeof(SNSRewardUIView) } },
-            { KernelScene, new[] { typeof(DebugUIRootView) } },
+                typeof(PolicyPopupView), typeof(StreamerWarningPopupView), typeof(WarningPopupView), typeof(CloudServiceUIView) } },
+            // The screens that answer the game's data load and reset live through the menu and every level.
+            { KernelScene, new[] { typeof(DebugUIRootView) }.Concat(LevelUIViews).Concat(JournalUIViews).ToArray() },
             { "LoadingScene", new[] { typeof(LoadingScene), typeof(LoadingSceneRootView) } },
             { "ChapterScene", new[] { typeof(ChapterScene), typeof(ChapterSceneRootView) } },
-            { "Level_", new[] { typeof(LevelScene) }.Concat(LevelUIViews).Concat(JournalUIViews).Concat(MinigameViews).ToArray() },
+            { "Level_", new[] { typeof(LevelScene) }.Concat(MinigameViews).ToArray() },
         };
 
         /// <summary>Scenes whose root object has its own name: a level's root is "_GameSceneRoot" (the game finds
@@ -75,7 +75,7 @@ namespace Welravia.Example
         /// before the views (a view then goes on the object of its name that is already there).</summary>
         public static readonly Dictionary<string, string[]> ScenePaths = new Dictionary<string, string[]>
         {
-            { "Level_", JournalScenePaths() },
+            { KernelScene, JournalScenePaths() },
         };
 
         private static string[] JournalScenePaths()
@@ -239,7 +239,7 @@ namespace Welravia.Example
             EngineLoop.Reset();
             ReloadDomain();
             GDEDataManager.Init(DataFile);
-            SceneManager.SceneBuilder = BuildScene;
+            SceneManager.SceneBuilder = name => BuildScene(name);
             foreach (var (name, components) in KernelObjects)
             {
                 var slash = name.LastIndexOf('/');
@@ -260,8 +260,9 @@ namespace Welravia.Example
             var kernelObject = new GameObject("uFrameKernel");
             foreach (var type in KernelComponents) GameObject.CreatePlaceholder(type.Name, kernelObject.transform).AddComponent(type);
             var kernel = kernelObject.AddComponent<uFrameKernel>();
-            BuildScene(KernelScene);
+            FillViewContent(BuildScene(KernelScene).scene);
             EngineLoop.RunUntil(() => uFrameKernel.IsKernelLoaded, 10f);
+            EngineLoop.Step(); // every component of the kernel scene takes the loaded kernel
             // The game's start (its kernel scene code, not in the scripts) loads the saved data, as GDE's data file.
             uFrameKernel.EventAggregator.Publish(new LoadAllDataCommand());
             if (firstScene != null) SceneManager.LoadScene(firstScene, LoadSceneMode.Additive);
@@ -280,10 +281,10 @@ namespace Welravia.Example
             }
         }
 
-        private static void BuildScene(string sceneName)
+        private static GameObject BuildScene(string sceneName)
         {
             var prefix = sceneName.Contains('_') ? sceneName.Substring(0, sceneName.IndexOf('_') + 1) : null;
-            if (!Scenes.TryGetValue(sceneName, out var views) && (prefix == null || !Scenes.TryGetValue(prefix, out views))) return;
+            if (!Scenes.TryGetValue(sceneName, out var views) && (prefix == null || !Scenes.TryGetValue(prefix, out views))) return null;
             var root = GameObject.CreatePlaceholder(SceneRootNames.TryGetValue(prefix ?? sceneName, out var rootName) ? rootName : sceneName);
             if (ScenePaths.TryGetValue(sceneName, out var paths) || (prefix != null && ScenePaths.TryGetValue(prefix, out paths)))
                 foreach (var path in paths) root.transform.Find(path.Split('#')[0]).gameObject.tag = path.Contains('#') ? path.Split('#')[1] : "Untagged";
@@ -297,6 +298,7 @@ namespace Welravia.Example
                     if (root.AddComponent(type) is LevelScene level) level.levelField = root.transform.Find("Field").gameObject;
                 }
             }
+            return root;
         }
 
         /// <summary>

@@ -22,7 +22,12 @@ namespace Util
 
         public void Start()
         {
-            if (_runner == null) _runner = new GameObject("TaskManager").AddComponent<TaskRunner>();
+            if (_runner == null)
+            {
+                // The task manager's runner lives through scene changes.
+                _runner = new GameObject("TaskManager").AddComponent<TaskRunner>();
+                Object.DontDestroyOnLoad(_runner.gameObject);
+            }
             Running = true;
             _coroutine = _runner.StartCoroutine(Wrap(_routine));
         }

@@ -15,8 +15,7 @@ namespace Welravia.Tests
         [Fact]
         public void AnAchievementUnlocksOnSteamWithAMessageAndAllOfThemGiveTheIllust()
         {
-            JournalKit.BootLevel();
-            TestKit.Publish(new LoadAllDataCommand());
+            TestKit.BootLevel();
             var messages = TestKit.Record<EnqueueGameMessageCommand>();
             var illusts = TestKit.Record<UnlockIllustCommand>();
 
@@ -38,8 +37,7 @@ namespace Welravia.Tests
         [Fact]
         public void OpeningWithACategoryShowsThatAchievementsPopupByItsOrder()
         {
-            JournalKit.BootLevel();
-            TestKit.Publish(new LoadAllDataCommand());
+            TestKit.BootLevel();
             var view = Object.FindObjectOfType<AchievementUIView>();
             var contents = view.transform.Find("UIContainer/PnlPopup/PnlBoard/Contents");
 
@@ -55,8 +53,7 @@ namespace Welravia.Tests
         [Fact]
         public void AGridButtonShowsItsPopupAndUnlockedOnesCanBeHidden()
         {
-            JournalKit.BootLevel();
-            TestKit.Publish(new LoadAllDataCommand());
+            TestKit.BootLevel();
             DialogueLua.SetQuestField("Quest_1", "IsCompletedAtLeastOnce", true);
             TestKit.Publish(new RestoreAchievementItemCommand());
             Assert.True(new GDEUser_AchievementItemData("Achievement_BeginningOfStory").isUnlocked);

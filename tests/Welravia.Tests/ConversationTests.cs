@@ -5,6 +5,7 @@ using uFrame.Kernel;
 using UnityEngine;
 using Welravia.Example;
 using Xunit;
+using static Welravia.Tests.TestKit;
 
 namespace Welravia.Tests
 {
@@ -23,15 +24,22 @@ namespace Welravia.Tests
             return uFrameKernel.Container.Resolve<ConversationManagerViewModel>("ConversationManager");
         }
 
-        /// <summary>The player reads each line to its end and continues (the dialogue UI's continue).</summary>
-        private static void ReadToTheEnd()
+        [Fact]
+        public void NewGamesFirstQuestPlayedToItsEndFillsTheJournalAndTheStoryReturnsToTheMenu()
         {
-            for (int i = 0; i < 20 && DialogueManager.IsConversationActive; i++)
-            {
-                EngineLoop.RunFor(1.5f);
-                TestKit.Publish(new OnContinueDialogueCommand());
-            }
-            EngineLoop.RunFor(0.5f);
+            TestKit.StartNewGame();
+            var questJournal = Object.FindObjectOfType<QuestJournalUIView>().QuestJournal;
+
+            DialogueManager.PlaySequence("StartEvent(Quest/Poole)");
+            EngineLoop.RunFor(1.5f);
+            ReadToTheEnd();
+            Assert.Equal(GameStatus.Normal, MMTools.GameManager.GameStatus);
+            Assert.True(questJournal.ItemCollection.Single().InfoCollection.Single().IsUnlocked);
+
+            DialogueManager.PlaySequence("GoToMainMenu()");
+            Assert.True(EngineLoop.RunUntil(() => TestKit.LoadedScenes.SequenceEqual(new[] { "MainMenuScene" }), 20f));
+            EngineLoop.Step();
+            Assert.True(Object.FindObjectOfType<MenuScreenView>().IsBound);
         }
 
         [Fact]

@@ -145,37 +145,24 @@ namespace Welravia.Tests
         }
 
         [Fact]
-        public void DateAndLocationAndQuestLogShowTheSavedQuestAtLevelStart()
+        public void TheLevelStartShowsTheDateAndLocationAndTheQuestLogTheQuestPlayed()
         {
             BootLevel();
             var date = Object.FindObjectOfType<DateAndLocationUIView>();
             var questLog = Object.FindObjectOfType<QuestLogUIView>();
-            var timeMessages = TestKit.Record<ShowTimeMessageCommand>();
+            var timeMessage = Object.FindObjectOfType<GameMessageUIView>().transform.Find("UIContainer/TimeMessageUI/TimeMessageContainer");
             var timeline = TestKit.Record<OpenTimelineUICommand>();
-            Localization.Language = "en";
-            DialogueManager.MasterDatabase.locations.AddRange(DialogueDatabase.LoadFromJson(
-                "{ \"locations\": [ { \"id\": 1, \"fields\": { \"Name\": \"Soho\", \"Name_en\": \"Soho\" } } ] }").locations);
-            DialogueLua.SetVariable("CurLevelName", "Soho");
-            DialogueLua.SetVariable("LastSavedQuestFullName", "Quest_901_1");
-            DialogueLua.SetQuestField("Quest_901", "Entry_Count", 2);
-            DialogueLua.SetQuestField("Quest_901", "EventName", "The Door");
-            DialogueLua.SetQuestField("Quest_901", "Entry_2_Date", "1885-10-01");
-            QuestLog.SetQuestEntryState("Quest_901", 1, QuestState.Success);
+            Assert.Equal("UttersonsMansion", Child<TMPro.TextMeshProUGUI>(date, "TextLevelName").text);
+            Assert.Equal("10 1, 1885", Child<TMPro.TextMeshProUGUI>(date, "TextQuestDate").text);
+            Assert.Equal("10 1885, UttersonsMansion", timeMessage.Find("TextTimeMessage").GetComponent<TMPro.TextMeshProUGUI>().text);
+            EngineLoop.RunFor(6f);
+            Assert.Equal(0f, timeMessage.GetComponent<CanvasGroup>().alpha);
 
-            TestKit.Publish(new LoadAllDataCommand());
+            TestKit.PlayFirstQuest();
             Assert.True(questLog.transform.Find("UIContainer").gameObject.activeSelf);
             Assert.Equal("The Door", Child<TMPro.TextMeshProUGUI>(questLog, "TextQuestName").text);
-
-            var level = new GameObject("Level_Soho").AddComponent<LevelScene>();
-            level.levelName = "Soho";
-            TestKit.Publish(new LevelStartReadyEvent { State = LevelStartReadyEventState.Start, LevelScene = level });
-            Assert.Equal("Soho", Child<TMPro.TextMeshProUGUI>(date, "TextLevelName").text);
-            Assert.Equal("Oct 1, 1885", Child<TMPro.TextMeshProUGUI>(date, "TextQuestDate").text);
-            Assert.Equal("Oct 1885, Soho", timeMessages.Single().Message);
-
             Child<Button>(date, "ButtonTimeline").onClick.Invoke();
             Assert.Single(timeline);
-
         }
 
         [Fact]

@@ -19,9 +19,8 @@ namespace Welravia.Tests
         [Fact]
         public void AnIllustIsBoughtWithGoldAndUnlockedWhenItsQuestIsDone()
         {
-            JournalKit.BootLevel();
+            TestKit.BootLevel();
             DialogueLua.SetQuestField("Quest_1", "EntryCompletedAtLeastOnceList", "1");
-            TestKit.Publish(new LoadAllDataCommand());
             SetCurrency(CurrencyType.GOLD, 8);
             var popups = TestKit.Record<ShowModalPopupCommand>();
             var view = Object.FindObjectOfType<IllustGalleryUIView>();
@@ -39,8 +38,7 @@ namespace Welravia.Tests
         [Fact]
         public void ABuyIsRefusedWhenGoldIsShort()
         {
-            JournalKit.BootLevel();
-            TestKit.Publish(new LoadAllDataCommand());
+            TestKit.BootLevel();
             SetCurrency(CurrencyType.GOLD, 4);
             var popups = TestKit.Record<ShowModalPopupCommand>();
             var shortages = TestKit.Record<ShowPredefinedPopupCommand>();
@@ -58,15 +56,20 @@ namespace Welravia.Tests
         [Fact]
         public void PurchasedIllustsUnlockOnceTheirQuestIsDone()
         {
-            JournalKit.BootLevel();
+            TestKit.BootLevel();
             SetCurrency(CurrencyType.GOLD, 5);
-            Assert.True(PurchaseNCIAPProduct(CurrencyType.GOLD, "IAP_Illust_1"));
-            TestKit.Publish(new LoadAllDataCommand());
+            var popups = TestKit.Record<ShowModalPopupCommand>();
+            var view = Object.FindObjectOfType<IllustGalleryUIView>();
+            TestKit.Publish(new OpenIllustGalleryUICommand());
+            ShopButton(view).onClick.Invoke();
+            popups.Single().Button1Callback();
+            Assert.True(IsNCIAPProductPurchased("IAP_Illust_1"));
 
             TestKit.Publish(new UnlockAllPurchasedIllustsCommand());
             Assert.False(new GDEGame_IllustDataData("Illust_1").isUnlocked);
 
-            DialogueLua.SetQuestField("Quest_1", "EntryCompletedAtLeastOnceList", "1");
+            view.transform.Find("UIContainer/Buttons/BtnClose").GetComponent<Button>().onClick.Invoke();
+            TestKit.PlayFirstQuest();
             TestKit.Publish(new UnlockAllPurchasedIllustsCommand());
             Assert.True(new GDEGame_IllustDataData("Illust_1").isUnlocked);
         }
@@ -74,8 +77,7 @@ namespace Welravia.Tests
         [Fact]
         public void TheViewerFadesAnUnlockedIllustInAndItsCloseButtonClosesIt()
         {
-            JournalKit.BootLevel();
-            TestKit.Publish(new LoadAllDataCommand());
+            TestKit.BootLevel();
             TestKit.Publish(new UnlockIllustCommand { IllustID = "Illust_1" });
             var view = Object.FindObjectOfType<IllustGalleryUIView>();
             var popup = view.transform.Find("IllustPopup");

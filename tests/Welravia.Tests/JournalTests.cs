@@ -19,8 +19,7 @@ namespace Welravia.Tests
         [Fact]
         public void TheHudOpensTheJournalOnTheQuestTabAndTheTabsSwitchAndClose()
         {
-            JournalKit.BootLevel();
-            TestKit.Publish(new LoadAllDataCommand());
+            TestKit.BootLevel();
             var journal = Object.FindObjectOfType<JournalUIView>();
             var tabs = journal.transform.Find("UIContainer/CenterRoot/CanvasToggle/ToggleGroup");
 
@@ -40,27 +39,29 @@ namespace Welravia.Tests
         }
 
         [Fact]
-        public void AQuestJournalInfoUnlocksWithItsNoticesAndGameMessage()
+        public void AQuestsEndUnlocksItsJournalInfoAndCharacterEntryWithNoticesAndGameMessage()
         {
-            JournalKit.BootLevel();
-            TestKit.Publish(new LoadAllDataCommand());
+            TestKit.BootLevel();
             var notices = TestKit.Record<ShowNoticeInJournalCommand>();
             var messages = TestKit.Record<EnqueueGameMessageCommand>();
             var questJournal = Object.FindObjectOfType<QuestJournalUIView>().QuestJournal;
+            DialogueLua.SetActorField("Hyde", "CharInfoID", "Hyde1");
+            var characters = Object.FindObjectOfType<CharacterJournalUIView>();
+
+            TestKit.PlayFirstQuest();
+
             Assert.True(questJournal.ItemCollection.Single().IsUnlocked);
-
-            TestKit.Publish(new UnlockQuestJournalItemInfoCommand { QuestName = "Quest_1", ItemInfoGDEKey = "QuestJournalItemInfo_Letter", ShouldShowMessage = true });
-
             Assert.True(questJournal.ItemCollection.Single().InfoCollection.Single().IsUnlocked);
-            Assert.True(notices.Single().ShouldShowQuestNotice);
-            Assert.Equal(GameMessageType.QuestJournal, messages.Single().MessageInfo.MessageType);
+            Assert.True(notices.First().ShouldShowQuestNotice);
+            Assert.Contains(messages, m => m.MessageInfo.MessageType == GameMessageType.QuestJournal);
+            Assert.True(characters.CharacterJournal.ItemCollection.Single(i => i.CharInfoID == "Hyde2").IsUnlocked);
+            Assert.Equal("Hyde1,Hyde2", DialogueLua.GetActorField("Hyde", "CharInfoID").AsString);
         }
 
         [Fact]
         public void ALondonJournalItemUnlocksWithItsNoticeAndAchievement()
         {
-            JournalKit.BootLevel();
-            TestKit.Publish(new LoadAllDataCommand());
+            TestKit.BootLevel();
             var notices = TestKit.Record<ShowNoticeInJournalCommand>();
             var achievements = TestKit.Record<UnlockWelraviaAchievementCommand>();
 
@@ -74,8 +75,7 @@ namespace Welravia.Tests
         [Fact]
         public void AnUnknownLondonJournalItemIsLeftAlone()
         {
-            JournalKit.BootLevel();
-            TestKit.Publish(new LoadAllDataCommand());
+            TestKit.BootLevel();
             var notices = TestKit.Record<ShowNoticeInJournalCommand>();
 
             TestKit.Publish(new UnlockLondonJournalItemCommand { ItemGDEKey = "LondonJournalItem_Nothing" });
@@ -87,15 +87,14 @@ namespace Welravia.Tests
         [Fact]
         public void ACharacterJournalEntryUnlocksItsCharactersTabWithANotice()
         {
-            JournalKit.BootLevel();
+            TestKit.BootLevel();
             DialogueLua.SetActorField("Hyde", "CharInfoID", "Hyde1");
-            TestKit.Publish(new LoadAllDataCommand());
             var notices = TestKit.Record<ShowNoticeInJournalCommand>();
             var view = Object.FindObjectOfType<CharacterJournalUIView>();
             var hydeTab = view.transform.Find("UIContainer/Description/CharacterToggle/ToggleHyde").gameObject;
             Assert.False(hydeTab.activeSelf);
 
-            TestKit.Publish(new UnlockCharacterJournalItemInfoCommand { ItemGDEKey = "CharacterJournal_Hyde_2" });
+            TestKit.Publish(new UnlockCharacterJournalItemInfoCommand { ItemGDEKey = "CharacterJournalItem_Hyde_2" });
 
             Assert.True(view.CharacterJournal.ItemCollection.Single(i => i.CharInfoID == "Hyde2").IsUnlocked);
             Assert.Equal("Hyde1,Hyde2", DialogueLua.GetActorField("Hyde", "CharInfoID").AsString);
@@ -107,12 +106,11 @@ namespace Welravia.Tests
         [Fact]
         public void TheCharacterJournalIsRestoredFromCompletedQuestsOnlyAfterTheFirstEnding()
         {
-            JournalKit.BootLevel();
+            TestKit.BootLevel();
             DialogueLua.SetActorField("Hyde", "CharInfoID", "Hyde1");
             DialogueLua.SetQuestField("Quest_1", "IsCompletedAtLeastOnce", true);
             DialogueLua.SetQuestField("Quest_1", "EntryCompletedAtLeastOnceList", "1");
-            DialogueLua.SetQuestField("Quest_1", "Entry_1_Journal", "LondonJournalItem_Pipe,CharacterJournal_Hyde_2");
-            TestKit.Publish(new LoadAllDataCommand());
+            DialogueLua.SetQuestField("Quest_1", "Entry_1_Journal", "LondonJournalItem_Pipe,CharacterJournalItem_Hyde_2");
 
             TestKit.Publish(new RestoreCharacterJournalCommand());
             Assert.Equal("Hyde1", DialogueLua.GetActorField("Hyde", "CharInfoID").AsString);
@@ -125,7 +123,7 @@ namespace Welravia.Tests
         [Fact]
         public void AQuestJournalReloadWithoutItsItemsLogsTheMissingItemInsteadOfFailing()
         {
-            JournalKit.BootLevel();
+            TestKit.BootLevel();
             var errors = new System.Collections.Generic.List<string>();
             System.Action<string, LogType> log = (text, type) => { if (type == LogType.Error) errors.Add(text); };
             var view = Object.FindObjectOfType<QuestJournalUIView>();
@@ -141,14 +139,13 @@ namespace Welravia.Tests
         [Fact]
         public void ThePadsRightBumperTurnsTheLondonJournalPageWhenTheRightButtonIsThere()
         {
-            JournalKit.BootLevel();
-            DialogueLua.SetVariable("Chapter", 0); // the journal opens on the story's chapter: the Pipe's
-            TestKit.Publish(new LoadAllDataCommand());
+            TestKit.BootLevel();
             var london = Object.FindObjectOfType<LondonJournalUIView>();
             var pages = london.transform.Find("UIContainer/ItemList/PageButtons");
 
             TestKit.Publish(new OpenLondonJournalUICommand { ItemName = "Pipe" });
             Assert.True(london.LondonJournal.IsActive);
+            london.transform.Find("UIContainer/UpperCategory/ToggleChapter1").GetComponent<Toggle>().isOn = true; // the Pipe's chapter, 0
             Assert.Equal("1/2", pages.Find("TextPageIndex").GetComponent<TextMeshProUGUI>().text);
 
             pages.Find("ButtonLeft").gameObject.SetActive(false);

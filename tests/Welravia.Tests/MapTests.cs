@@ -12,7 +12,7 @@ namespace Welravia.Tests
         [Fact]
         public void TheMapOpensWithItsPiecesAndCloses()
         {
-            JournalKit.BootLevel();
+            TestKit.BootLevel();
             var map = Object.FindObjectOfType<MapUIView>();
 
             TestKit.Publish(new ShowMapUICommand());
@@ -24,7 +24,7 @@ namespace Welravia.Tests
         [Fact]
         public void ALevelGroupUnlocksWhenItsConditionHoldsAtTheCheck()
         {
-            JournalKit.BootLevel(); // the database's LevelGroup_Soho opens on Variable["SohoOpen"] == true
+            TestKit.BootLevel(); // the database's LevelGroup_Soho opens on Variable["SohoOpen"] == true
             var messages = TestKit.Record<EnqueueGameMessageCommand>();
             var unlocked = TestKit.Record<LevelGroupUnlockedEvent>();
 
@@ -42,7 +42,7 @@ namespace Welravia.Tests
         [Fact]
         public void AnUnlockedPieceTravelsToTheGateOfItsLevelGroup()
         {
-            JournalKit.BootLevel();
+            TestKit.BootLevel();
             DialogueLua.SetVariable("CurLevelName", "UttersonsMansion");
             DialogueLua.SetLocationField("LevelGroup_Soho", "IsUnlocked", true);
             var transition = TestKit.Record<SceneTransitionCommand>();

@@ -55,7 +55,6 @@ namespace Welravia.Tests
             Assert.True(hud.GameHUDUI.IsActive);
 
             TestKit.Publish(new OpenPauseUICommand());
-            TestKit.Publish(new LoadGDEDataCommand());
             Click(pause, buttons + "ButtonTutorial");
             Assert.False(pause.PauseUI.IsActive);
             Assert.Equal(TutorialOpenType.All, tutorials.Single().TutorialOpenType);
@@ -124,7 +123,6 @@ namespace Welravia.Tests
         {
             var gameManager = BootLevelInNormalStatus();
             var tutorial = Object.FindObjectOfType<TutorialUIView>();
-            TestKit.Publish(new LoadAllDataCommand());
 
             TestKit.Publish(new OpenTutorialCommand { Category = "Timeline", TutorialOpenType = TutorialOpenType.Accumulated });
             Assert.True(tutorial.TutorialUI.IsActive);

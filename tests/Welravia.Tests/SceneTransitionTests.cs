@@ -101,6 +101,7 @@ namespace Welravia.Tests
             Assert.Equal(GameStatus.LevelLoading, GameManager.GameStatus);
             Assert.Contains("Level_UttersonsMansion", LoadedScenes);
             RunUntilLevelStarted(starts, 2);
+            EngineLoop.RunFor(2f);
 
             Assert.Equal(Color.gray, filter.screenColor);
             Assert.Equal(new[] { LevelEndReadyEventState.Start, LevelEndReadyEventState.End }, levelEnds.Select(e => e.State));
@@ -135,7 +136,6 @@ namespace Welravia.Tests
         public void GoToMainMenuLeavesTheCurrentSceneThoughItResetsTheData()
         {
             StartNewGame();
-            TestKit.Publish(new LoadAllDataCommand()); // the level's tutorial view resets its pages only once they are loaded
             var resets = TestKit.Record<ResetAllDataCommand>();
             var transitions = TestKit.Record<SceneTransitionCommand>();
 

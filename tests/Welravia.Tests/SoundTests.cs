@@ -18,12 +18,9 @@ namespace Welravia.Tests
         [Fact]
         public void LevelStartPlaysTheLevelBgmAndTheEventLayerOverridesItUntilCleared()
         {
-            var sound = BootSound();
+            TestKit.StartNewGame();
+            var sound = Object.FindObjectOfType<GameSoundService>();
             var bgm = sound.GetComponents<AudioSource>()[0];
-            var level = new GameObject("Level_UttersonsMansion").AddComponent<LevelScene>();
-            level.levelName = "UttersonsMansion";
-
-            TestKit.Publish(new LevelStartReadyEvent { State = LevelStartReadyEventState.Start, LevelScene = level });
             EngineLoop.RunFor(1.1f);
             Assert.True(sound.setMusicEnd);
             Assert.Equal("Mansion", bgm.clip.name);
@@ -51,13 +48,13 @@ namespace Welravia.Tests
         [Fact]
         public void LevelMusicTakesItsAlternatePlayPointWhenTheConditionHoldsAndUnknownPlayPointsAreIgnored()
         {
-            var sound = BootSound();
+            var starts = TestKit.StartNewGame();
+            var sound = Object.FindObjectOfType<GameSoundService>();
             var bgm = sound.GetComponents<AudioSource>()[0];
-            var level = new GameObject("Level_UttersonsMansion").AddComponent<LevelScene>();
-            level.levelName = "UttersonsMansion";
             PixelCrushers.DialogueSystem.DialogueLua.SetQuestField("Quest_1", "State", "success");
 
-            TestKit.Publish(new LevelStartReadyEvent { State = LevelStartReadyEventState.Start, LevelScene = level });
+            PixelCrushers.DialogueSystem.DialogueManager.PlaySequence("ChangeLevel(UttersonsMansion)");
+            TestKit.RunUntilLevelStarted(starts, 2);
             EngineLoop.RunFor(1.1f);
             Assert.Equal("Tension", bgm.clip.name);
 

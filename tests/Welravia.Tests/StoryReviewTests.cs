@@ -12,11 +12,9 @@ namespace Welravia.Tests
         [Fact]
         public void TheHudOpensTheStoryReviewOnTheLastQuestsDialogueWithChaptersUpToTheCurrentOne()
         {
-            JournalKit.BootLevel();
+            TestKit.BootLevel();
             DialogueLua.SetVariable("Chapter", 1);
-            DialogueLua.SetVariable("LastSavedQuestMainName", "Quest_1");
-            DialogueLua.SetVariable("LastSavedQuestMainNameExceptExperimentJournal", "Quest_1");
-            DialogueLua.SetQuestField("Quest_1", "EntryCompletedAtLeastOnceList", "1");
+            TestKit.PlayFirstQuest();
             var view = Object.FindObjectOfType<StoryReviewUIView>();
             var contents = view.transform.Find("UIContainer/Contents/PanelContents");
 
@@ -28,6 +26,7 @@ namespace Welravia.Tests
             Assert.False(contents.Find("ToggleGroupChapter/ToggleChapter2").gameObject.activeSelf);
             Assert.True(contents.Find("ToggleGroupChapter/ToggleChapter1").GetComponent<Toggle>().isOn);
             Assert.Equal("The Door", contents.Find("PanelList/ScrollViewElementList/Viewport/Content/ToggleQuest1/TextName").GetComponent<TextMeshProUGUI>().text);
+            Assert.Contains("Sir, a man trampled a girl.", contents.Find("PanelDialogue/ScrollViewDialogue/Viewport/Content/TextDialogue").GetComponent<TextMeshProUGUI>().text);
             Assert.Contains("I will look into it.", contents.Find("PanelDialogue/ScrollViewDialogue/Viewport/Content/TextDialogue").GetComponent<TextMeshProUGUI>().text);
         }
     }

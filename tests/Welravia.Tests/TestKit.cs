@@ -18,9 +18,16 @@ namespace Welravia.Tests
 
         public static GameManagerViewModel BootLevel()
         {
-            Program.Boot(JournalKit.Level);
-            EngineLoop.Step();
+            StartNewGame();
             return GameManager;
+        }
+
+        /// <summary>The story's first quest (Poole's, as the story starts it) played to its end.</summary>
+        public static void PlayFirstQuest()
+        {
+            PixelCrushers.DialogueSystem.DialogueManager.PlaySequence("StartEvent(Quest/Poole)");
+            EngineLoop.RunFor(1.5f);
+            ReadToTheEnd();
         }
 
         public static MenuScreenView BootToMenu()
@@ -44,6 +51,17 @@ namespace Welravia.Tests
             menu._playGameButton.onClick.Invoke();
             RunUntilLevelStarted(starts);
             return starts;
+        }
+
+        /// <summary>The player reads each line to its end and continues (the dialogue UI's continue).</summary>
+        public static void ReadToTheEnd()
+        {
+            for (int i = 0; i < 20 && PixelCrushers.DialogueSystem.DialogueManager.IsConversationActive; i++)
+            {
+                EngineLoop.RunFor(1.5f);
+                Publish(new OnContinueDialogueCommand());
+            }
+            EngineLoop.RunFor(0.5f);
         }
 
         public static T Child<T>(Component view, string path) where T : Component

@@ -19,13 +19,11 @@ namespace Welravia.Tests
         [Fact]
         public void MovingToAQuestShiftsTimeBackToItsLevel()
         {
-            JournalKit.BootLevel();
-            QuestLog.SetQuestState("Quest_1", QuestState.Success);
-            QuestLog.SetQuestState("Quest_2", QuestState.Active);
-            DialogueLua.SetVariable("LastSavedQuestMainName", "Quest_2");
-            DialogueLua.SetVariable("CurSceneName", "Level_UttersonsMansion");
+            TestKit.BootLevel();
             new GDEGame_SaveDataData(GDEItemKeys.Game_SaveData_SaveData).endingCount = 1;
-            TestKit.Publish(new LoadAllDataCommand());
+            TestKit.PlayFirstQuest();
+            TestKit.PlayFirstQuest(); // its second entry completes it
+            Assert.Equal(QuestState.Success, QuestLog.GetQuestState("Quest_1"));
             var view = Object.FindObjectOfType<TimelineUIView>();
             var popups = TestKit.Record<ShowModalPopupCommand>();
             var shifts = TestKit.Record<TimeShiftEvent>();
