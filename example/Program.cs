@@ -201,7 +201,7 @@ namespace Welravia.Example
             ("Dialogue Manager/MMDialogueUI", new[] { typeof(MMDialogueUI) }),
             ("GameManager", new[] { typeof(GameManagerView) }),
             ("ConversationManager", new[] { typeof(ConversationManagerView) }),
-            ("UICamera", new[] { typeof(UICameraFilter) }),
+            ("UICamera", new[] { typeof(Camera), typeof(CameraFilterPack_Color_Sepia), typeof(UICameraFilter), typeof(UICamControlView) }),
             ("LevelManager", new[] { typeof(BaseLevelManagerView) }),
         };
 
@@ -228,6 +228,8 @@ namespace Welravia.Example
                     };
                 }
             },
+            // The UI camera's sepia filter (the past scenes' filter) is off until a sequence turns it on.
+            { typeof(CameraFilterPack_Color_Sepia), c => ((Behaviour)c).enabled = false },
         };
 
         /// <summary>The GDE data file, shipped from src/Resources.</summary>
@@ -256,6 +258,7 @@ namespace Welravia.Example
                 }
                 kernelSceneObject.SetActive(true);
             }
+            FillPrefabs();
             SceneManager.sceneLoaded += (scene, mode) => FillViewContent(scene);
             var kernelObject = new GameObject("uFrameKernel");
             foreach (var type in KernelComponents) GameObject.CreatePlaceholder(type.Name, kernelObject.transform).AddComponent(type);
@@ -270,11 +273,12 @@ namespace Welravia.Example
 
         /// <summary>
         /// What Unity's domain reload does before play: the static caches the game keeps of scene objects and view
-        /// models (MMTools) start empty, so a second boot in one process does not see the first one's objects.
+        /// models (MMTools, MMHelper's singleton) start empty, so a second boot in one process does not see the first one's objects.
         /// </summary>
         private static void ReloadDomain()
         {
-            foreach (var field in typeof(MMTools).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+            foreach (var type in new[] { typeof(MMTools), typeof(AutoSingletonManager<MMHelper>) })
+            foreach (var field in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
             {
                 if (!field.IsLiteral && !field.IsInitOnly && !field.FieldType.IsValueType) field.SetValue(null, null);
             }
@@ -287,6 +291,7 @@ namespace Welravia.Example
             var root = GameObject.CreatePlaceholder(SceneRootNames.TryGetValue(prefix ?? sceneName, out var rootName) ? rootName : sceneName);
             if (ScenePaths.TryGetValue(sceneName, out var paths) || (prefix != null && ScenePaths.TryGetValue(prefix, out paths)))
                 foreach (var path in paths) root.transform.Find(path.Split('#')[0]).gameObject.tag = path.Contains('#') ? path.Split('#')[1] : "Untagged";
+            if (prefix == "Level_") BuildField(root.transform, sceneName.Substring(prefix.Length));
             foreach (var type in views)
             {
                 if (!typeof(uFrame.Kernel.Scene).IsAssignableFrom(type))
@@ -445,6 +450,153 @@ namespace Welravia.Example
                 setKey(view, key);
                 return view;
             }).ToArray();
+        }
+
+        /// <summary>Level name -> what its scene's field holds beyond every level's parts (the Main Camera, the camera
+        /// boundary, the parts under Field and the level's entrance), by path under Field: the named positions its data
+        /// places objects at, its portals (a path without a part) with the levels they lead to, its event tiles, and the
+        /// items its search-item game names (under Minigame).</summary>
+        public static readonly Dictionary<string, (string path, Vector2 at, string levels)[]> LevelFields = new Dictionary<string, (string, Vector2, string)[]>
+        {
+            { "UttersonsMansion", new (string, Vector2, string)[] {
+                ("Positions/Pos_Hall", new Vector2(-3f, 2f), null), ("Positions/Pos_Study", new Vector2(5f, 0f), null),
+                ("Portal_Soho", new Vector2(-5f, 0f), "Soho"), ("Portal_Lab", new Vector2(0f, 4f), "JekyllsLab"),
+                ("Tiles/Tile_Door", new Vector2(0f, -3f), null),
+                ("Minigame/Item_Chair", new Vector2(-2f, -5f), null), ("Minigame/Item_Fireplace", new Vector2(-1f, -5f), null),
+                ("Minigame/Item_Sofa", new Vector2(1f, -5f), null), ("Minigame/Item_BottomDrawer", new Vector2(2f, -5f), null) } },
+        };
+
+        /// <summary>A level scene's field and its Main Camera, as the level's scene asset holds them.</summary>
+        private static void BuildField(Transform root, string level)
+        {
+            var field = root.Find("Field");
+            foreach (var part in new[] { "Characters", "Items", "Positions", "Tiles", "Settings", "Triggers", "Minigame" }) field.Find(part);
+            field.Find("CameraBoundary").gameObject.AddComponent<BoxCollider2D>().size = new Vector2(100f, 100f);
+            FieldObject(field, "Positions/Entrances/Entrance_" + level, Vector2.zero, typeof(IsoObject), typeof(Entrance)).GetComponent<Entrance>().direction = ObjectDirection.LeftDown;
+            foreach (var (path, at, levels) in LevelFields.TryGetValue(level, out var parts) ? parts : new (string, Vector2, string)[0])
+            {
+                if (path.StartsWith("Positions/")) FieldObject(field, path, at, typeof(IsoObject));
+                else if (path.StartsWith("Tiles/"))
+                {
+                    var tile = FieldObject(field, path, at);
+                    tile.SetActive(false);
+                    tile.AddComponent<BaseEventTileView>();
+                    TriggerParts(tile).AddComponent<BaseEventTileTriggerBoxVC>();
+                    LinkParts(tile);
+                    tile.SetActive(true);
+                }
+                else if (path.StartsWith("Minigame/"))
+                    GameObject.CreatePlaceholder("TriggerIcon", FieldObject(field, path, at, typeof(SpriteRenderer)).transform).AddComponent<UnityEngine.UI.Button>();
+                else
+                {
+                    var portal = FieldObject(field, path, at);
+                    portal.SetActive(false);
+                    portal.AddComponent<BasePortalView>()._LevelParameter = levels;
+                    GameObject.CreatePlaceholder("Arrow", portal.transform);
+                    TriggerParts(portal).AddComponent<BasePortalTriggerBoxVC>();
+                    LinkParts(portal);
+                    portal.SetActive(true);
+                }
+            }
+            // The field's camera and the level's UI canvas as the game draws them: 1920x1080 pixels, 100 pixels a unit.
+            root.Find("GameUICanvas").GetComponent<UnityEngine.UI.CanvasScaler>().referenceResolution = new Vector2(1920f, 1080f);
+            var camera = GameObject.CreatePlaceholder("Main Camera", root);
+            camera.SetActive(false);
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>().orthographicSize = 5.4f;
+            camera.AddComponent<Skybox>();
+            var mover = camera.AddComponent<CameraMoveController>();
+            mover.smoothing = new Vector2(5f, 5f);
+            mover.isFollowing = true;
+            camera.AddComponent<CameraFilter>();
+            camera.AddComponent<FieldCamControlView>();
+            camera.SetActive(true);
+        }
+
+        private static GameObject FieldObject(Transform field, string path, Vector2 at, params Type[] components)
+        {
+            var slash = path.LastIndexOf('/');
+            var go = GameObject.CreatePlaceholder(path.Substring(slash + 1), slash < 0 ? field : field.Find(path.Substring(0, slash)));
+            go.transform.position = at;
+            foreach (var type in components) go.AddComponent(type);
+            return go;
+        }
+
+        /// <summary>What a prefab's or field object's inspector links: its components' empty references to components
+        /// that its children carry (a view's trigger box, trigger icon and name text).</summary>
+        private static void LinkParts(GameObject go)
+        {
+            var parts = go.GetComponentsInChildren<Component>(true).Where(c => c.gameObject != go && !(c is Transform)).ToArray();
+            foreach (var component in go.GetComponents<Component>())
+                for (var t = component.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                    foreach (var field in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                        | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                        if (typeof(Component).IsAssignableFrom(field.FieldType) && (field.IsPublic || field.IsDefined(typeof(SerializeField), false)) && !field.IsNotSerialized
+                            && field.GetValue(component) == null && parts.FirstOrDefault(field.FieldType.IsInstanceOfType) is Component part) field.SetValue(component, part);
+        }
+
+        /// <summary>A field object's trigger icon, bark UI and trigger box (returned, for its trigger box view).</summary>
+        private static GameObject TriggerParts(GameObject parent)
+        {
+            GameObject.CreatePlaceholder("TriggerIcon", parent.transform).AddComponent<TriggerIconNewVC>();
+            GameObject.CreatePlaceholder("BarkUI", parent.transform).AddComponent<PixelCrushers.DialogueSystem.TextMeshPro.TextMeshProBarkUI>();
+            var triggerBox = GameObject.CreatePlaceholder("TriggerBox", parent.transform);
+            triggerBox.AddComponent<BoxCollider2D>().isTrigger = true;
+            return triggerBox;
+        }
+
+        private static bool _prefabsFilled;
+
+        /// <summary>The prefab assets the game loads from Resources (its object pool takes characters made from them), as
+        /// the host's prefabs hold them: the player's parent (tagged "Player") and the NPCs' parent, the body of each body
+        /// type the data names (its SmoothMoves clips: the data's idle animation, the code's stand and walk and a bow
+        /// played once, in each direction) and each item of the database.</summary>
+        private static void FillPrefabs()
+        {
+            if (_prefabsFilled) return;
+            _prefabsFilled = true;
+            var player = Resources.Load<GameObject>("Prefabs/Characters/Parents/Player");
+            player.tag = "Player";
+            player.AddComponent<BasePlayerTouchControllerVC>();
+            player.AddComponent<BasePlayerGossipVC>();
+            player.AddComponent<BasePlayerView>();
+            TriggerParts(player).AddComponent<BasePlayerTriggerBoxVC>();
+            player.transform.Find("TriggerBox").gameObject.tag = "PlayerTriggerBox";
+            LinkParts(player);
+
+            var npc = Resources.Load<GameObject>("Prefabs/Characters/Parents/NPC");
+            npc.AddComponent<PolyNav.PolyNavAgent>();
+            npc.AddComponent<BaseNPCView>();
+            TriggerParts(npc).AddComponent<BaseNPCTriggerBoxVC>();
+            GameObject.CreatePlaceholder("TextName", npc.transform.Find("NameUI")).AddComponent<TMPro.TextMeshProUGUI>();
+            var autoGossipBox = npc.transform.Find("AutoGossipTriggerBox").gameObject;
+            var autoGossipCollider = autoGossipBox.AddComponent<BoxCollider2D>();
+            autoGossipCollider.isTrigger = true;
+            autoGossipCollider.size = new Vector2(6f, 2f);
+            autoGossipBox.AddComponent<BaseNPCAutoGossipTriggerBoxVC>();
+            LinkParts(npc);
+
+            GDEDataManager.GetAllDataKeysBySchema(GDESchemaKeys.Game_ObjectStatusData, out var statuses);
+            foreach (var status in statuses.Select(key => new GDEGame_ObjectStatusDataData(key)).Where(s => !string.IsNullOrEmpty(s.bodyType)).GroupBy(s => s.bodyType))
+            {
+                var body = Resources.Load<GameObject>("Prefabs/Characters/Bodies/" + status.Key);
+                body.AddComponent<SkinnedMeshRenderer>();
+                body.AddComponent<SmoothMoves.BoneAnimation>().mAnimationClips = status.Select(s => s.defaultAnimationName.Split('_')[0])
+                    .Concat(new[] { "Stand", "Walk", "Bow" }).Distinct().SelectMany(clip => Enumerable.Range(0, 9).Select(i => clip + "_" + i))
+                    .Select(n => new SmoothMoves.AnimationClipSM { animationName = n, wrapMode = n.StartsWith("Bow") ? WrapMode.Once : WrapMode.ClampForever })
+                    .ToArray();
+                body.AddComponent<CharacterAutoAction>();
+            }
+
+            foreach (var actor in DialogueManager.MasterDatabase.actors.Where(a => a.LookupValue("ObjectType") == "Item"))
+            {
+                var item = Resources.Load<GameObject>("Prefabs/Items/" + actor.Name);
+                item.AddComponent<BaseItemView>();
+                var triggerBox = item.transform.Find("TriggerBox").gameObject;
+                triggerBox.AddComponent<BoxCollider2D>().isTrigger = true;
+                triggerBox.AddComponent<BaseItemTriggerBoxVC>();
+                LinkParts(item);
+            }
         }
 
         public static int Main(string[] args)

@@ -30,33 +30,12 @@ namespace Welravia.Tests
             if (type == LogType.Exception || type == LogType.Error) _errors.Add(message);
         }
 
-        /// <summary>Boots into a level scene (its minigame views, with the behaviour trees and settings their prefabs
-        /// carry, are the host's: Program.MinigameViews) and places the level's player.</summary>
+        /// <summary>New game into the first level (its minigame views, with the behaviour trees and settings their
+        /// prefabs carry, are the host's: Program.MinigameViews; its player and field items are the start's world).</summary>
         private GameObject BootLevelUI()
         {
-            Program.Boot(null);
-            SceneManager.LoadScene("Level_UttersonsMansion", LoadSceneMode.Additive);
-            var scene = GameObject.Find("_GameSceneRoot");
-            PlacePlayer(scene);
-            EngineLoop.Step();
-            return scene;
-        }
-
-        /// <summary>The level's player, as its prefab holds it (bare: no body, no actor in a dialogue database).</summary>
-        private static void PlacePlayer(GameObject scene)
-        {
-            var player = new GameObject("Player") { tag = "Player" };
-            player.SetActive(false);
-            player.transform.SetParent(scene.transform, false);
-            player.AddComponent<BasePlayerTouchControllerVC>();
-            player.AddComponent<BasePlayerGossipVC>();
-            player.AddComponent<BasePlayerView>();
-            GameObject.CreatePlaceholder("TriggerIcon", player.transform).AddComponent<TriggerIconNewVC>();
-            GameObject.CreatePlaceholder("BarkUI", player.transform).AddComponent<PixelCrushers.DialogueSystem.TextMeshPro.TextMeshProBarkUI>();
-            var triggerBox = GameObject.CreatePlaceholder("TriggerBox", player.transform);
-            triggerBox.AddComponent<BoxCollider2D>().isTrigger = true;
-            triggerBox.AddComponent<BasePlayerTriggerBoxVC>();
-            player.SetActive(true);
+            TestKit.StartNewGame();
+            return GameObject.Find("_GameSceneRoot");
         }
 
         private static T View<T>(GameObject root) where T : Component { return root.GetComponentInChildren<T>(); }
@@ -73,11 +52,10 @@ namespace Welravia.Tests
             Assert.Equal(TaskStatus.Success, TaskRunner.Run(task, null));
         }
 
-        /// <summary>No error was logged, but for the bare player's own setup (its body and actor are the world's part).</summary>
+        /// <summary>No error was logged.</summary>
         private void AssertNoErrors()
         {
-            var errors = _errors.Where(e => !e.Contains("at Welravia.BasePlayerView.")).ToList();
-            Assert.True(errors.Count == 0, string.Join("\n=====\n", errors));
+            Assert.True(_errors.Count == 0, string.Join("\n=====\n", _errors));
         }
 
         // M7: the overlay and its tasks. A tap minigame: a timer, a goal counted up, a message; the tree's state
@@ -166,11 +144,8 @@ namespace Welravia.Tests
             BootLevelUI();
             TaskRunner.Run(new SetCompanion { companionName = new SharedString { Value = "Poole" } }, null);
             Assert.Equal("Poole", DialogueLua.GetVariable("LastCompanionName").AsString);
-            var poole = new GameObject("Poole", typeof(IsoObject));
-            poole.GetComponent<IsoObject>().Position = new Vector3(3f, 4f, 0f);
-            MMTools.GameManager.CharacterCollection.Add(poole);
             TaskRunner.Run(new SaveCompanionPosition { companionName = new SharedString { Value = "Poole" } }, null);
-            Assert.Equal("(3.0, 4.0, 0.0)", DialogueLua.GetVariable("LastSavedCompanionPosition").AsString);
+            Assert.Equal("(5.0, 0.0, 0.0)", DialogueLua.GetVariable("LastSavedCompanionPosition").AsString);
             TaskRunner.Run(new DismissCompanion(), null);
             Assert.Equal(string.Empty, DialogueLua.GetVariable("LastCompanionName").AsString);
 
@@ -224,12 +199,10 @@ namespace Welravia.Tests
             AssertNoErrors();
         }
     
-        /// <summary>An item of the level's field that the search game hides an answer in (a sprite with its trigger icon).</summary>
+        /// <summary>The trigger icon of an item of the level's field that the search game hides an answer in.</summary>
         private static Button FieldItem(string name)
         {
-            var item = GameObject.CreatePlaceholder("Item_" + name, GameObject.Find("_GameSceneRoot").transform);
-            item.AddComponent<SpriteRenderer>();
-            return GameObject.CreatePlaceholder("TriggerIcon", item.transform).AddComponent<Button>();
+            return GameObject.Find("_GameSceneRoot/Field/Minigame/Item_" + name + "/TriggerIcon").GetComponent<Button>();
         }
 
         // M6: the search game shows the items to find; tapping an answer's icon finds it, a wrong item gets a
@@ -442,6 +415,7 @@ namespace Welravia.Tests
             DialogueLua.SetVariable("LastMinigameCategory", "FindPassword");
             DialogueLua.SetVariable("LastMinigameGoal", "9000");
             DialogueLua.SetVariable("LastMinigameNumber", 2);
+            TestKit.Publish(new SaveAllDataCommand());
             TestKit.Publish(new LoadAllDataCommand());
 
             TaskRunner.Run(new ShowFindPasswordPopup { isHintItem = new SharedBool() }, null);

@@ -14,64 +14,72 @@ namespace Welravia.Tests
         [Fact]
         public void PlayerWalksWhereTheScreenIsTappedOnlyWhenControllable()
         {
-            WorldKit.BootLevel();
-            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
-            WorldKit.SetStatus(GameStatus.Normal);
+            TestKit.StartNewGame();
+            var player = MMTools.Player;
             Assert.Equal("Utterson", player.BasePlayer.NameInDB);
 
-            EasyTouch.RaiseTouchUp(new Gesture { position = new Vector2(960 + 540, 540) });
-            EngineLoop.RunFor(3f);
-            Assert.Equal(5f, player.transform.position.x, 2);
+            WorldKit.WalkTo(player, new Vector2(2f, -1f));
+            Assert.Equal(2f, player.transform.position.x, 2);
 
-            WorldKit.SetStatus(GameStatus.Event);
+            TestKit.Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Event });
             Assert.False(player.BasePlayer.IsControllable);
-            EasyTouch.RaiseTouchUp(new Gesture { position = new Vector2(960, 540) });
-            EngineLoop.RunFor(3f);
-            Assert.Equal(5f, player.transform.position.x, 2);
+            WorldKit.WalkTo(player, new Vector2(-2f, -1f));
+            Assert.Equal(2f, player.transform.position.x, 2);
         }
-    
+
+        // W1, W2, W5 from the start: New game's level has the player, Poole and the portals where its scene and data put them.
         [Fact]
-        public void WalkingIntoAnNPCsTriggerBoxShowsItsIconAndATapStartsTheQuest()
+        public void NewGamesPlayerWalksToATapTalksToPooleAndLeavesByTheOpenPortal()
         {
-            WorldKit.BootLevel();
-            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
-            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(5f, 0f, 0f));
-            WorldKit.SetStatus(GameStatus.Normal);
+            var starts = TestKit.StartNewGame();
+            var player = MMTools.Player;
             var popups = TestKit.Record<ShowQuestPopupUICommand>();
-            var icon = npc.transform.Find("TriggerIcon").GetComponent<TriggerIconNewVC>();
-            Assert.False(icon.IsTriggerIconActive);
+            var transitions = TestKit.Record<SceneTransitionCommand>();
+            var pooleIcon = WorldKit.Icon(WorldKit.Character<BaseNPCView>("Poole"));
+            Assert.False(pooleIcon.IsTriggerIconActive);
+
+            WorldKit.WalkTo(player, new Vector2(0f, 3.5f));
+            Assert.Equal(new Vector2(0f, 3.5f), (Vector2)player.transform.position);
+            Assert.False(WorldKit.Icon(GameObject.Find("_GameSceneRoot/Field/Portal_Lab").transform).IsTriggerIconActive);
 
             WorldKit.WalkTo(player, new Vector2(4.5f, 0f));
-            Assert.True(icon.IsTriggerIconActive);
-            Assert.Equal("Quest/Poole", icon.ConversationInfo.Name);
-
-            WorldKit.Tap(icon.gameObject);
+            Assert.True(pooleIcon.IsTriggerIconActive);
+            Assert.Equal("Quest/Poole", pooleIcon.ConversationInfo.Name);
+            WorldKit.Tap(pooleIcon.gameObject);
+            var popup = Object.FindObjectOfType<BaseQuestPopupUIView>();
             Assert.Equal(1, popups.Single().QuestInfo.EntryNum);
+            Assert.True(popup.BaseQuestPopupUI.IsActive);
+            TestKit.Child<UnityEngine.UI.Button>(popup, "ButtonCancel").onClick.Invoke();
+
+            WorldKit.WalkTo(player, new Vector2(-4.5f, 0f));
+            var portalIcon = WorldKit.Icon(GameObject.Find("_GameSceneRoot/Field/Portal_Soho").transform);
+            Assert.True(portalIcon.IsTriggerIconActive);
+            WorldKit.Tap(portalIcon.gameObject);
+            Assert.Equal(("Level_UttersonsMansion", "Level_Soho"), (transitions.Single().UnloadSceneName, transitions.Single().LoadSceneName));
+            TestKit.RunUntilLevelStarted(starts, 2);
+            Assert.Equal(new[] { "Level_Soho" }, TestKit.LoadedScenes);
         }
 
         [Fact]
         public void ComingNearAnNPCShowsItsNameAndItsAutoGossip()
         {
-            WorldKit.BootLevel();
-            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
-            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(6f, 0f, 0f));
-            WorldKit.SetStatus(GameStatus.Normal);
+            TestKit.StartNewGame();
+            var npc = WorldKit.Character<BaseNPCView>("Poole");
             var bark = npc.transform.Find("BarkUI").GetComponent<PixelCrushers.DialogueSystem.TextMeshPro.TextMeshProBarkUI>();
             Assert.False(npc.BaseNPC.TextName.enabled);
 
-            WorldKit.WalkTo(player, new Vector2(2.5f, 0f));
+            WorldKit.WalkTo(MMTools.Player, new Vector2(1.5f, 0f));
             Assert.True(npc.BaseNPC.TextName.enabled);
             Assert.Equal("Evening, sir.", bark.textMeshProUGUI.text);
-            Assert.False(npc.transform.Find("TriggerIcon").GetComponent<TriggerIconNewVC>().IsTriggerIconActive);
+            Assert.False(WorldKit.Icon(npc).IsTriggerIconActive);
         }
 
         [Fact]
         public void ATapOnThePlayersGossipIconBarksItsLineAndHidesTheIconWhileItShows()
         {
-            WorldKit.BootLevel();
-            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
-            WorldKit.SetStatus(GameStatus.Normal);
-            var icon = player.transform.Find("TriggerIcon").GetComponent<TriggerIconNewVC>();
+            TestKit.StartNewGame();
+            var player = MMTools.Player;
+            var icon = WorldKit.Icon(player);
             Assert.True(icon.IsTriggerIconActive);
 
             WorldKit.Tap(icon.gameObject);
@@ -81,37 +89,16 @@ namespace Welravia.Tests
         }
 
         [Fact]
-        public void OnlyAnOpenPortalsIconTakesThePlayerToTheNextLevel()
-        {
-            WorldKit.BootLevel();
-            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
-            var portal = WorldKit.PlacePortal("Portal_Soho", "Soho", new Vector3(-5f, 0f, 0f));
-            var lockedPortal = WorldKit.PlacePortal("Portal_Lab", "JekyllsLab", new Vector3(0f, 4f, 0f));
-            WorldKit.SetStatus(GameStatus.Normal);
-            var transitions = TestKit.Record<SceneTransitionCommand>();
-            var icon = portal.transform.Find("TriggerIcon").GetComponent<TriggerIconNewVC>();
-
-            WorldKit.WalkTo(player, new Vector2(0f, 3.5f));
-            Assert.False(lockedPortal.transform.Find("TriggerIcon").GetComponent<TriggerIconNewVC>().IsTriggerIconActive);
-
-            WorldKit.WalkTo(player, new Vector2(-4.5f, 0f));
-            Assert.True(icon.IsTriggerIconActive);
-            WorldKit.Tap(icon.gameObject);
-            Assert.Equal("Level_Soho", transitions.Single().LoadSceneName);
-            Assert.Equal("Level_Test", transitions.Single().UnloadSceneName);
-        }
-
-        [Fact]
         public void AnItemsIconStartsItsActionConversation()
         {
-            WorldKit.BootLevel();
-            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
-            var item = WorldKit.PlaceItem("Letter", new Vector3(0f, 3f, 0f));
-            WorldKit.SetStatus(GameStatus.Normal);
+            TestKit.StartNewGame();
+            DialogueManager.PlaySequence("Appear(Item, Letter, Position, Pos_Hall)");
+            EngineLoop.RunFor(0.2f);
+            var item = MMTools.GetObject(ObjectType.Item, "Letter");
             var actions = TestKit.Record<StartActionConversationCommand>();
-            var icon = item.transform.Find("TriggerIcon").GetComponent<TriggerIconNewVC>();
+            var icon = WorldKit.Icon(item.transform);
 
-            WorldKit.WalkTo(player, new Vector2(0f, 2.5f));
+            WorldKit.WalkTo(MMTools.Player, new Vector2(-3f, 1.5f));
             Assert.True(icon.IsTriggerIconActive);
             WorldKit.Tap(icon.gameObject);
             Assert.Equal("Action/Letter", actions.Single().ConversationInfo.Name);
@@ -120,31 +107,22 @@ namespace Welravia.Tests
         [Fact]
         public void SteppingOnAnEventTileStartsItsEvent()
         {
-            WorldKit.BootLevel();
-            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
-            WorldKit.PlaceEventTile("Tile_Door", new Vector3(0f, -3f, 0f));
-            WorldKit.SetStatus(GameStatus.Normal);
+            TestKit.StartNewGame();
             var events = TestKit.Record<StartEventCommand>();
 
-            WorldKit.WalkTo(player, new Vector2(0f, -2.8f));
+            WorldKit.WalkTo(MMTools.Player, new Vector2(0f, -2.8f));
             Assert.Equal("Direction/Tile_Door", events.Single().ConversationInfo.Name);
         }
 
         [Fact]
         public void TheFieldCameraTakesTheLevelsBackgroundAndFollowsThePlayerUntilTheLevelEnds()
         {
-            WorldKit.BootLevel();
-            var player = WorldKit.Place<BasePlayerView>("Player", new Vector3(2f, 1f, 0f));
+            TestKit.StartNewGame();
+            var player = MMTools.Player;
             var camera = Camera.main;
-            var mover = camera.GetComponent<CameraMoveController>();
-            mover.target = player.transform;
-            mover.isFollowing = true;
-
-            WorldKit.StartLevel();
             Assert.Equal("UttersonsMansion_Background", camera.GetComponent<Skybox>().material.name);
-            Assert.Equal(new Vector2(2f, 1f), (Vector2)camera.transform.position);
+            Assert.Equal((Vector2)player.transform.position, (Vector2)camera.transform.position);
 
-            WorldKit.SetStatus(GameStatus.Normal);
             WorldKit.WalkTo(player, new Vector2(8f, 1f));
             EngineLoop.RunFor(2f);
             Assert.True(camera.transform.position.x > 4f);
@@ -159,10 +137,7 @@ namespace Welravia.Tests
         [Fact]
         public void CameraSequencerCommandsZoomAndFilterTheViewAndStop()
         {
-            WorldKit.BootLevel();
-            WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
-            WorldKit.Place<BaseNPCView>("Poole", new Vector3(3f, 1f, 0f));
-            WorldKit.StartLevel();
+            TestKit.StartNewGame();
             var size = Camera.main.orthographicSize;
 
             var sequencer = DialogueManager.PlaySequence("CameraZoom(2, 0.5); CameraFade(out, 0.3); CameraShake(0.2, 0.2, 1, 0.3); " +
@@ -170,8 +145,8 @@ namespace Welravia.Tests
             EngineLoop.RunFor(3f);
             Assert.Equal(size / 2f, Camera.main.orthographicSize, 3);
             Assert.Equal(Color.black, Camera.main.GetComponent<CameraFilter>().screenColor);
-            Assert.Equal(3f, Camera.main.transform.position.x, 2);
-            Assert.Equal(1f, Camera.main.transform.position.y, 2);
+            Assert.Equal(5f, Camera.main.transform.position.x, 2);
+            Assert.Equal(0f, Camera.main.transform.position.y, 2);
             Assert.Equal(Color.black, GameObject.Find("UICamera").GetComponent<UICameraFilter>().screenColor);
             Assert.True(GameObject.Find("UICamera").GetComponent<CameraFilterPack_Color_Sepia>().enabled);
             Assert.False(sequencer.IsPlaying);
@@ -180,10 +155,9 @@ namespace Welravia.Tests
         [Fact]
         public void FxSequencerCommandsRainOnTheFieldAndPublishTheirFx()
         {
-            WorldKit.BootLevel();
+            TestKit.StartNewGame();
             var generated = TestKit.Record<GenerateFxCommand>();
-
-            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
+            var player = MMTools.Player;
             var targeted = TestKit.Record<GenerateFxToTargetCommand>();
             var controls = TestKit.Record<ControlFxCommand>();
             var clears = TestKit.Record<ClearFxCommand>();
@@ -206,9 +180,8 @@ namespace Welravia.Tests
         [Fact]
         public void CharacterSequencerCommandsTurnAndHideACharacterAndStop()
         {
-            WorldKit.BootLevel();
-            WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
-            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(5f, 0f, 0f));
+            TestKit.StartNewGame();
+            var npc = WorldKit.Character<BaseNPCView>("Poole");
 
             var sequencer = DialogueManager.PlaySequence("CharacterDirection(Poole, 6); Disappear(Character, Poole, true, false)@0.1");
             EngineLoop.RunFor(0.5f);
@@ -220,16 +193,14 @@ namespace Welravia.Tests
         [Fact]
         public void SequencerCommandsBringACharacterWalkItAndChangeThePlayer()
         {
-            WorldKit.BootLevel();
-            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
-            WorldKit.AddPosition("Pos_Hall", new Vector3(3f, 0f, 0f));
-            WorldKit.AddPosition("Pos_Door", new Vector3(6f, 0f, 0f));
+            TestKit.StartNewGame();
+            var player = MMTools.Player;
             var changes = TestKit.Record<PlayerCharacterChangedEvent>();
 
-            var sequencer = DialogueManager.PlaySequence("Appear(Character, Poole, Position, Pos_Hall, false); CharacterMove(Poole, Position, Pos_Door)@0.2; ChangePlayer(Hyde)@0.1");
-            EngineLoop.RunFor(3f);
+            var sequencer = DialogueManager.PlaySequence("Appear(Character, Poole, Position, Pos_Hall, false); CharacterMove(Poole, Position, Pos_Study)@0.2; ChangePlayer(Hyde)@0.1");
+            EngineLoop.RunFor(5f);
             var poole = MMTools.GetObject(ObjectType.Character, "Poole");
-            Assert.Equal(new Vector2(6f, 0f), (Vector2)poole.transform.position);
+            Assert.Equal(new Vector2(5f, 0f), (Vector2)poole.transform.position);
             Assert.Equal(FellowName.Hyde, player.BasePlayer.CharacterType);
             Assert.Equal("Hyde", DialogueLua.GetActorField("Player", "CharacterType").AsString);
             Assert.Equal("Hyde", changes.Single().nextPlayerName);
@@ -240,16 +211,14 @@ namespace Welravia.Tests
         [Fact]
         public void AnimationSequencerCommandsPlayAClipToItsEndAndPlaceACharacter()
         {
-            WorldKit.BootLevel();
-            WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
-            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(3f, 0f, 0f));
-            WorldKit.AddPosition("Pos_Door", new Vector3(6f, 2f, 0f));
+            TestKit.StartNewGame();
+            var npc = WorldKit.Character<BaseNPCView>("Poole");
             var bones = npc.body.GetComponent<SmoothMoves.BoneAnimation>();
 
-            var sequencer = DialogueManager.PlaySequence("CharacterAnimation(Poole, Bow, 1); CharacterPosition(Poole, Position, Pos_Door)");
+            var sequencer = DialogueManager.PlaySequence("CharacterAnimation(Poole, Bow, 1); CharacterPosition(Poole, Position, Pos_Hall)");
             EngineLoop.RunFor(0.3f);
             Assert.True(bones.IsPlaying("Bow_1"));
-            Assert.Equal(new Vector2(6f, 2f), (Vector2)npc.transform.position);
+            Assert.Equal(new Vector2(-3f, 2f), (Vector2)npc.transform.position);
             Assert.True(sequencer.IsPlaying);
             EngineLoop.RunFor(1.2f);
             Assert.False(bones.IsPlaying("Bow_1"));
@@ -260,34 +229,32 @@ namespace Welravia.Tests
         [Fact]
         public void CharactersAppearFadingInAndFadeOutBackToThePool()
         {
-            WorldKit.BootLevel();
-            WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
-            WorldKit.AddPosition("Pos_Hall", new Vector3(3f, 0f, 0f));
+            TestKit.StartNewGame();
             var helper = MMHelper.Instance;
 
-            helper.StartCoroutine(helper.Appear(ObjectType.Character, "Poole", ObjectType.Position, "Pos_Hall", true));
+            helper.StartCoroutine(helper.Appear(ObjectType.Character, "Hyde", ObjectType.Position, "Pos_Hall", true));
             EngineLoop.RunFor(0.5f);
-            var poole = MMTools.GetObject(ObjectType.Character, "Poole");
-            var autoAction = poole.GetComponent<BaseNPCView>().characterAutoAction;
-            Assert.True(poole.activeSelf);
-            Assert.Equal(3f, poole.transform.position.x);
+            var hyde = MMTools.GetObject(ObjectType.Character, "Hyde");
+            var autoAction = hyde.GetComponent<BaseNPCView>().characterAutoAction;
+            Assert.True(hyde.activeSelf);
+            Assert.Equal(-3f, hyde.transform.position.x);
             Assert.False(autoAction.fadeEnd);
             EngineLoop.RunFor(1.5f);
             Assert.True(autoAction.fadeEnd);
             Assert.Same(MMTools.Player.gameObject, MMTools.GetObject(ObjectType.Character, "Utterson"));
 
-            helper.StartCoroutine(helper.Disappear("Poole"));
+            helper.StartCoroutine(helper.Disappear("Hyde"));
             EngineLoop.RunFor(2f);
-            Assert.False(poole.activeSelf);
-            Assert.Null(MMTools.GetObject(ObjectType.Character, "Poole"));
-            Assert.Same(poole, ObjectPoolingManager.Instance.GetObject("Poole", "Poole"));
+            Assert.False(hyde.activeSelf);
+            Assert.Null(MMTools.GetObject(ObjectType.Character, "Hyde"));
+            Assert.Same(hyde, ObjectPoolingManager.Instance.GetObject("Hyde", "Hyde"));
         }
 
         [Fact]
         public void SetCharacterDirectionTaskFailsWithoutATargetAndTurnsOne()
         {
-            WorldKit.BootLevel();
-            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(5f, 0f, 0f));
+            TestKit.StartNewGame();
+            var npc = WorldKit.Character<BaseNPCView>("Poole");
             var tree = npc.gameObject.AddComponent<BehaviorTree>();
 
             Assert.Equal(TaskStatus.Failure,
@@ -305,17 +272,17 @@ namespace Welravia.Tests
         [Fact]
         public void WorldConditionTasksAnswerForPlacesQuestsTouchesAndThePlayer()
         {
-            WorldKit.BootLevel();
-            var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
-            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(3f, 0f, 0f));
+            TestKit.StartNewGame();
+            var player = MMTools.Player;
+            var npc = WorldKit.Character<BaseNPCView>("Poole");
             var tree = npc.gameObject.AddComponent<BehaviorTree>();
             var playerObject = new SharedGameObject { Value = player.gameObject };
             var near = new SharedBool();
             var hall = new SharedRect { Value = new Rect(-1f, -1f, 2f, 2f) };
 
-            Assert.Equal(TaskStatus.Failure, TaskRunner.Run(new TargetIsNearby { target = playerObject, result = near, searchRadious = 2f }, tree));
+            Assert.Equal(TaskStatus.Failure, TaskRunner.Run(new TargetIsNearby { target = playerObject, result = near, searchRadious = 4f }, tree));
             Assert.False(near.Value);
-            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new TargetIsNearby { target = playerObject, result = near, searchRadious = 4f }, tree));
+            Assert.Equal(TaskStatus.Success, TaskRunner.Run(new TargetIsNearby { target = playerObject, result = near, searchRadious = 6f }, tree));
             Assert.True(near.Value);
             Assert.Equal(TaskStatus.Success, TaskRunner.Run(new TargetIsInBoundary { target = playerObject, boundary = hall }, tree));
             Assert.Equal(TaskStatus.Failure, TaskRunner.Run(new IsInBoundary { boundary = hall }, tree));
@@ -342,22 +309,19 @@ namespace Welravia.Tests
         [Fact]
         public void WorldActionTasksReadPositionsAndChangeTheField()
         {
-            WorldKit.BootLevel();
-            WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
-            var npc = WorldKit.Place<BaseNPCView>("Poole", new Vector3(3f, 0f, 0f));
-            WorldKit.AddPosition("Pos_Hall", new Vector3(1f, 2f, 0f));
-            WorldKit.AddPosition("Pos_Door", new Vector3(4f, 5f, 0f));
+            TestKit.StartNewGame();
+            var npc = WorldKit.Character<BaseNPCView>("Poole");
             var tree = npc.gameObject.AddComponent<BehaviorTree>();
             var positions = new SharedVector3List { Value = new System.Collections.Generic.List<Vector3>() };
             var count = new SharedInt();
             var position = new SharedVector3();
 
-            var names = new SharedStringList { Value = new System.Collections.Generic.List<string> { "Pos_Hall", "Pos_Door" } };
+            var names = new SharedStringList { Value = new System.Collections.Generic.List<string> { "Pos_Hall", "Pos_Study" } };
             Assert.Equal(TaskStatus.Success, TaskRunner.Run(new GetPositionByName { names = names, posType = ObjectType.Position, result = positions }, tree));
             Assert.Equal(TaskStatus.Success, TaskRunner.Run(new GetSharedVector3ListCount { target = positions, result = count }, tree));
             Assert.Equal(2, count.Value);
             Assert.Equal(TaskStatus.Success, TaskRunner.Run(new GetVector3FromVector3List { seed = positions, index = new SharedInt { Value = 1 }, result = position }, tree));
-            Assert.Equal(new Vector3(4f, 5f, 0f), position.Value);
+            Assert.Equal(new Vector3(5f, 0f, 0f), position.Value);
 
             Assert.Equal(TaskStatus.Success, TaskRunner.Run(new SetCharacterDirectionByName { targetName = new SharedString { Value = "Poole" }, directionIndex = new SharedInt { Value = 6 } }, tree));
             Assert.True(npc.characterAutoAction.flipToRight);
