@@ -476,27 +476,10 @@ namespace Welravia.Example
             foreach (var (path, at, levels) in LevelFields.TryGetValue(level, out var parts) ? parts : new (string, Vector2, string)[0])
             {
                 if (path.StartsWith("Positions/")) FieldObject(field, path, at, typeof(IsoObject));
-                else if (path.StartsWith("Tiles/"))
-                {
-                    var tile = FieldObject(field, path, at);
-                    tile.SetActive(false);
-                    tile.AddComponent<BaseEventTileView>();
-                    TriggerParts(tile).AddComponent<BaseEventTileTriggerBoxVC>();
-                    LinkParts(tile);
-                    tile.SetActive(true);
-                }
+                else if (path.StartsWith("Tiles/")) TriggerObject(FieldObject(field, path, at), typeof(BaseEventTileView), typeof(BaseEventTileTriggerBoxVC));
                 else if (path.StartsWith("Minigame/"))
                     GameObject.CreatePlaceholder("TriggerIcon", FieldObject(field, path, at, typeof(SpriteRenderer)).transform).AddComponent<UnityEngine.UI.Button>();
-                else
-                {
-                    var portal = FieldObject(field, path, at);
-                    portal.SetActive(false);
-                    portal.AddComponent<BasePortalView>()._LevelParameter = levels;
-                    GameObject.CreatePlaceholder("Arrow", portal.transform);
-                    TriggerParts(portal).AddComponent<BasePortalTriggerBoxVC>();
-                    LinkParts(portal);
-                    portal.SetActive(true);
-                }
+                else TriggerObject(FieldObject(field, path, at), typeof(BasePortalView), typeof(BasePortalTriggerBoxVC), portal => ((BasePortalView)portal)._LevelParameter = levels);
             }
             // The field's camera and the level's UI canvas as the game draws them: 1920x1080 pixels, 100 pixels a unit.
             root.Find("GameUICanvas").GetComponent<UnityEngine.UI.CanvasScaler>().referenceResolution = new Vector2(1920f, 1080f);
@@ -520,6 +503,18 @@ namespace Welravia.Example
             go.transform.position = at;
             foreach (var type in components) go.AddComponent(type);
             return go;
+        }
+
+        /// <summary>A field object that the player's trigger box meets: its view (with what its inspector sets) and its
+        /// trigger parts, the trigger box carrying its own view.</summary>
+        private static void TriggerObject(GameObject go, Type view, Type triggerBox, Action<Component> settings = null)
+        {
+            go.SetActive(false);
+            var component = go.AddComponent(view);
+            settings?.Invoke(component);
+            TriggerParts(go).AddComponent(triggerBox);
+            LinkParts(go);
+            go.SetActive(true);
         }
 
         /// <summary>What a prefab's or field object's inspector links: its components' empty references to components

@@ -10,8 +10,6 @@ using TMPro;
 using uFrame.Kernel;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
-using Welravia.Example;
 using Xunit;
 
 namespace Welravia.Tests

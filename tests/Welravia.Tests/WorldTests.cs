@@ -1,7 +1,6 @@
 using System.Linq;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
-using HedgehogTeam.EasyTouch;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using Xunit;
