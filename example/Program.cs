@@ -263,7 +263,9 @@ namespace Welravia.Example
             var kernelObject = new GameObject("uFrameKernel");
             foreach (var type in KernelComponents) GameObject.CreatePlaceholder(type.Name, kernelObject.transform).AddComponent(type);
             var kernel = kernelObject.AddComponent<uFrameKernel>();
-            FillViewContent(BuildScene(KernelScene).scene);
+            var kernelScene = BuildScene(KernelScene);
+            kernelScene.transform.Find("GameUICanvas").GetComponent<UnityEngine.UI.CanvasScaler>().referenceResolution = new Vector2(1920f, 1080f);
+            FillViewContent(kernelScene.scene);
             EngineLoop.RunUntil(() => uFrameKernel.IsKernelLoaded, 10f);
             EngineLoop.Step(); // every component of the kernel scene takes the loaded kernel
             // The game's start (its kernel scene code, not in the scripts) loads the saved data, as GDE's data file.
@@ -274,7 +276,7 @@ namespace Welravia.Example
 
         /// <summary>
         /// What Unity's domain reload does before play: the static caches the game keeps of scene objects and view
-        /// models (MMTools, MMHelper's singleton) start empty, so a second boot in one process does not see the first one's objects.
+        /// models (MMTools, MMHelper's singleton) start empty and the dialogue language is unset, so a second boot in one process does not see the first one's.
         /// </summary>
         private static void ReloadDomain()
         {
@@ -283,6 +285,7 @@ namespace Welravia.Example
             {
                 if (!field.IsLiteral && !field.IsInitOnly && !field.FieldType.IsValueType) field.SetValue(null, null);
             }
+            Localization.Language = string.Empty;
         }
 
         private static GameObject BuildScene(string sceneName)
@@ -483,8 +486,7 @@ namespace Welravia.Example
                     GameObject.CreatePlaceholder("TriggerIcon", FieldObject(field, path, at, typeof(SpriteRenderer)).transform).AddComponent<UnityEngine.UI.Button>();
                 else TriggerObject(FieldObject(field, path, at), typeof(BasePortalView), typeof(BasePortalTriggerBoxVC), portal => ((BasePortalView)portal)._LevelParameter = levels);
             }
-            // The field's camera and the level's UI canvas as the game draws them: 1920x1080 pixels, 100 pixels a unit.
-            root.Find("GameUICanvas").GetComponent<UnityEngine.UI.CanvasScaler>().referenceResolution = new Vector2(1920f, 1080f);
+            // The field's camera as the game draws it: 100 pixels a unit of the 1920x1080 UI canvas (the kernel scene's).
             var camera = GameObject.CreatePlaceholder("Main Camera", root);
             camera.SetActive(false);
             camera.tag = "MainCamera";

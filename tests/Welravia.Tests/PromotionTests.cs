@@ -134,6 +134,7 @@ namespace Welravia.Tests
         {
             var game = BootLevel();
             var opera = Object.FindObjectOfType<OperaPromotionUIView>();
+            TestKit.Publish(new GameStatusChangeCommand { NextStatus = GameStatus.Event }); // the story's sequence plays in a conversation
             DialogueManager.PlaySequence("ShowOperaPromotionUI()");
             EngineLoop.RunFor(0.1f);
             Assert.False(opera.OperaPromotionUI.IsActive);
