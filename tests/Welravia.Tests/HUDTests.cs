@@ -169,7 +169,7 @@ namespace Welravia.Tests
         public void AFreeCupOfTeaShowsTheHintBoardUntilTimeShifts()
         {
             BootLevel();
-            SetStatus(GameStatus.Normal);
+            TestKit.PlayFirstQuest();
             var teatime = Object.FindObjectOfType<TeatimeHUDView>();
             var hintBoard = Object.FindObjectOfType<HintUIView>().transform.Find("UIContainer/HintBoard").gameObject;
             var modal = Object.FindObjectOfType<BaseModalPopupUIView>();
@@ -187,6 +187,7 @@ namespace Welravia.Tests
             Assert.Equal(1, ObscuredPrefs.GetInt("Key_CumulatedUsedHint"));
             Assert.False(teaButton.interactable);
             Assert.True(hintBoard.activeSelf);
+            Assert.Equal("Go to the door.", hintBoard.transform.Find("ImageBackground/TextHint").GetComponent<TMPro.TextMeshProUGUI>().text);
 
             TestKit.Publish(new TimeShiftEvent());
             Assert.True(teaButton.interactable);

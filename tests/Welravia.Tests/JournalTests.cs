@@ -47,6 +47,8 @@ namespace Welravia.Tests
             var questJournal = Object.FindObjectOfType<QuestJournalUIView>().QuestJournal;
             DialogueLua.SetActorField("Hyde", "CharInfoID", "Hyde1");
             var characters = Object.FindObjectOfType<CharacterJournalUIView>();
+            var hydeTab = characters.transform.Find("UIContainer/Description/CharacterToggle/ToggleHyde").gameObject;
+            Assert.False(hydeTab.activeSelf);
 
             TestKit.PlayFirstQuest();
 
@@ -56,6 +58,9 @@ namespace Welravia.Tests
             Assert.Contains(messages, m => m.MessageInfo.MessageType == GameMessageType.QuestJournal);
             Assert.True(characters.CharacterJournal.ItemCollection.Single(i => i.CharInfoID == "Hyde2").IsUnlocked);
             Assert.Equal("Hyde1,Hyde2", DialogueLua.GetActorField("Hyde", "CharInfoID").AsString);
+            Assert.Equal(FellowName.Hyde, characters.CharacterJournal.CurrentCharacter);
+            Assert.Contains(notices, n => n.ShouldShowCharacterNotice);
+            Assert.True(hydeTab.activeSelf);
         }
 
         [Fact]
@@ -82,25 +87,6 @@ namespace Welravia.Tests
 
             Assert.Empty(notices);
             Assert.False(new GDEUser_LondonJournalItemData("LondonJournalItem_Pipe").isUnlocked);
-        }
-
-        [Fact]
-        public void ACharacterJournalEntryUnlocksItsCharactersTabWithANotice()
-        {
-            TestKit.BootLevel();
-            DialogueLua.SetActorField("Hyde", "CharInfoID", "Hyde1");
-            var notices = TestKit.Record<ShowNoticeInJournalCommand>();
-            var view = Object.FindObjectOfType<CharacterJournalUIView>();
-            var hydeTab = view.transform.Find("UIContainer/Description/CharacterToggle/ToggleHyde").gameObject;
-            Assert.False(hydeTab.activeSelf);
-
-            TestKit.Publish(new UnlockCharacterJournalItemInfoCommand { ItemGDEKey = "CharacterJournalItem_Hyde_2" });
-
-            Assert.True(view.CharacterJournal.ItemCollection.Single(i => i.CharInfoID == "Hyde2").IsUnlocked);
-            Assert.Equal("Hyde1,Hyde2", DialogueLua.GetActorField("Hyde", "CharInfoID").AsString);
-            Assert.Equal(FellowName.Hyde, view.CharacterJournal.CurrentCharacter);
-            Assert.True(notices.Single().ShouldShowCharacterNotice);
-            Assert.True(hydeTab.activeSelf);
         }
 
         [Fact]
