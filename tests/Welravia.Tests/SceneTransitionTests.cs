@@ -181,45 +181,47 @@ namespace Welravia.Tests
             Assert.Equal(GameStatus.Normal, GameManager.GameStatus);
         }
 
-        private static ChapterSceneRootView LoadChapterScene(string chapterDirectionKey)
+        /// <summary>A conversation's SetChapter(2), then the next level's start: the chapter intro comes first.</summary>
+        private static ChapterSceneRootView ChapterIntroAtTheNextLevel(List<LevelStartReadyEvent> starts)
         {
-            // As the level manager loads it when the chapter has changed (BaseLevelManagerView.CheckAndPlayChapterDirection).
-            TestKit.Publish(new LoadSceneCommand { SceneName = "ChapterScene", Settings = new ChapterSceneSettings { gdeChapterDirectionKey = chapterDirectionKey } });
+            Lua.Run("SetChapter(2)");
+            DialogueManager.PlaySequence("ChangeLevel(Soho)");
+            Assert.True(EngineLoop.RunUntil(() => LoadedScenes.Contains("ChapterScene"), 20f));
             EngineLoop.RunFor(1f);
+            Assert.Single(starts, s => s.State == LevelStartReadyEventState.End);
             return Object.FindObjectOfType<ChapterSceneRootView>();
         }
 
         [Fact]
-        public void ChapterIntroShowsTheChapterThenEndsItWithItsChapter()
+        public void ChapterIntroAtTheLevelStartAfterSetChapterShowsTheChapterThenTheLevelStarts()
         {
-            StartNewGame();
-            DialogueLua.SetVariable("IsChapterChanged", true);
+            var starts = StartNewGame();
             var ends = TestKit.Record<ChapterDirectionEndEvent>();
-            var achievements = TestKit.Record<UnlockWelraviaAchievementCommand>();
+            var promotions = TestKit.Record<ShowPromotionHUDCommand>();
 
-            var chapter = LoadChapterScene("ChapterDirection_2");
+            var chapter = ChapterIntroAtTheNextLevel(starts);
             var header = chapter.transform.Find("PnlChapterUI/PnlChapterHeader");
             Assert.Equal("Chapter 2", header.Find("TextChapterNum").GetComponent<TMPro.TextMeshProUGUI>().text);
             Assert.Equal("The Will", header.Find("TextChapterName").GetComponent<TMPro.TextMeshProUGUI>().text);
-            Assert.True(EngineLoop.RunUntil(() => ends.Count > 0, 20f));
+            RunUntilLevelStarted(starts, 2);
 
-            Assert.Equal(1, ends.Single().Chapter);
-            Assert.Equal(1, DialogueLua.GetVariable("Chapter").AsInt);
+            Assert.Equal(2, ends.Single().Chapter);
+            Assert.Equal(2, DialogueLua.GetVariable("Chapter").AsInt);
             Assert.False(DialogueLua.GetVariable("IsChapterChanged").AsBool);
-            Assert.Equal("ChapterTwo", achievements.Single().AchievementName);
-            Assert.Equal(0f, header.GetComponent<CanvasGroup>().alpha, 2);
+            Assert.NotEmpty(promotions);
+            Assert.Equal(new[] { "Level_Soho" }, LoadedScenes);
         }
 
         [Fact]
         public void SkippingTheChapterIntroEndsItOnceWithItsChapter()
         {
-            StartNewGame();
+            var starts = StartNewGame();
             var ends = TestKit.Record<ChapterDirectionEndEvent>();
-            var chapter = LoadChapterScene("ChapterDirection_2");
+            var chapter = ChapterIntroAtTheNextLevel(starts);
 
             chapter.transform.Find("PnlChapterUI/BtnSkip").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-            Assert.Equal(1, ends.Single().Chapter);
-            Assert.Equal(1, DialogueLua.GetVariable("Chapter").AsInt);
+            Assert.Equal(2, ends.Single().Chapter);
+            Assert.Equal(2, DialogueLua.GetVariable("Chapter").AsInt);
 
             EngineLoop.RunFor(15f);
             chapter.transform.Find("PnlChapterUI/BtnSkip").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();

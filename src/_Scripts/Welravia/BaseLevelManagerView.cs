@@ -294,6 +294,16 @@ namespace Welravia
         protected virtual void ReadyToStartLevelScene()
         {
             Debug.Log("---- ReadyToStartLevelScene ----", gameObject);
+            if (CheckAndPlayChapterDirection())
+            {
+                // The level starts once the chapter direction has ended.
+                this.OnEvent<ChapterDirectionEndEvent>().Take(1).Subscribe(_ =>
+                {
+                    this.Publish(new UnloadSceneCommand() { SceneName = "ChapterScene" });
+                    StartCoroutine(StartLevelScene());
+                }).DisposeWith(this);
+                return;
+            }
             StartCoroutine(StartLevelScene());
 
 
