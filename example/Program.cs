@@ -233,10 +233,11 @@ namespace Welravia.Example
         /// <summary>The GDE data file, shipped from src/Resources.</summary>
         public static string DataFile => Path.Combine(AppContext.BaseDirectory, "Resources", "gde_data.json");
 
-        /// <summary>Boots the game as the host does: a fresh engine, the kernel scene, then the first scene.</summary>
-        public static uFrameKernel Boot(string firstScene = "MainMenuScene")
+        /// <summary>Boots the game as the host does: a fresh engine (on a restart, the device's prefs kept), the kernel
+        /// scene, then the first scene.</summary>
+        public static uFrameKernel Boot(string firstScene = "MainMenuScene", bool restart = false)
         {
-            EngineLoop.Reset();
+            EngineLoop.Reset(restart);
             ReloadDomain();
             GDEDataManager.Init(DataFile);
             SceneManager.SceneBuilder = BuildScene;
@@ -262,6 +263,8 @@ namespace Welravia.Example
             var kernel = kernelObject.AddComponent<uFrameKernel>();
             BuildScene(KernelScene);
             EngineLoop.RunUntil(() => uFrameKernel.IsKernelLoaded, 10f);
+            // The saved version is first brought up to the game's (a save of an older version is then patched as it loads).
+            MMTools.CheckAndUpdateVersion();
             // The game's start (its kernel scene code, not in the scripts) loads the saved data, as GDE's data file.
             uFrameKernel.EventAggregator.Publish(new LoadAllDataCommand());
             if (firstScene != null) SceneManager.LoadScene(firstScene, LoadSceneMode.Additive);

@@ -251,8 +251,9 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>Destroys every object and resets time, prefs and scenes: a fresh engine for the next run.</summary>
-        public static void Reset()
+        /// <summary>Destroys every object and resets time, prefs and scenes: a fresh engine for the next run (the prefs
+        /// kept when the game only restarts on the same device).</summary>
+        public static void Reset(bool keepPrefs = false)
         {
             Resetting?.Invoke();
             foreach (var root in GameObject.roots.ToArray()) root.DestroyNow();
@@ -260,7 +261,7 @@ namespace UnityEngine
             _scheduled.Clear();
             _destroys.Clear();
             Time.Reset();
-            PlayerPrefs.DeleteAll();
+            if (!keepPrefs) PlayerPrefs.DeleteAll();
             SceneManagement.SceneManager.Reset();
             NetworkStandIn.Reset();
         }

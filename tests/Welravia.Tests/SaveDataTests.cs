@@ -103,5 +103,21 @@ namespace Welravia.Tests
             Assert.False(userInfo.shouldPatch);
             Assert.Contains("CurAdditionalQuestEventMainName", ObscuredPrefs.GetString(GameDataService.OP_KEY_DS_DATA));
         }
+
+        [Fact]
+        public void ASaveOfAnOlderVersionIsPatchedWhenTheGameStartsAgain()
+        {
+            Program.Boot();
+            EngineLoop.Step();
+            // What the older version left on the device: its version and a story saved under its variable names.
+            new GDEUser_InfoData(GDEItemKeys.User_Info_User).version = "2.6.0";
+            GDEDataManager.Save();
+            ObscuredPrefs.SetString(GameDataService.OP_KEY_DS_DATA, "Variable={[\"CurIAPQuestEventMainName\"]=\"Quest_30\"}; ");
+
+            Program.Boot(restart: true);
+            Assert.Equal("Quest_30", DialogueLua.GetVariable("CurAdditionalQuestEventMainName").AsString);
+            var userInfo = new GDEUser_InfoData(GDEItemKeys.User_Info_User);
+            Assert.Equal(("2.6.0", MMTools.GetGameVersion(), false), (userInfo.prevVersion, userInfo.version, userInfo.shouldPatch));
+        }
     }
 }
