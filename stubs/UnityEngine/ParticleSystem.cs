@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's ParticleSystem: the emission module keeps its rate; no particle is simulated or drawn.
+// Stand-in for the Unity engine's ParticleSystem: the emission module keeps its rate, Play/Stop whether it plays; no particle
+// is simulated or drawn.
 namespace UnityEngine
 {
     public sealed class ParticleSystem : Component
@@ -6,6 +7,12 @@ namespace UnityEngine
         private MinMaxCurve _rateOverTime = new MinMaxCurve(10f);
 
         internal ParticleSystem() { }
+
+        public bool isPlaying { get; private set; }
+
+        public void Play() { isPlaying = true; }
+
+        public void Stop() { isPlaying = false; }
 
         /// <summary>The emission settings; the module writes through to this particle system, as Unity's modules do.</summary>
         public EmissionModule emission => new EmissionModule(this);

@@ -178,24 +178,23 @@ namespace Welravia.Tests
         }
 
         [Fact]
-        public void FxSequencerCommandsRainOnTheFieldAndPublishTheirFx()
+        public void FxSequencerCommandsRainOnTheFieldAndGeneratePlayStopAndClearTheirFx()
         {
             WorldKit.BootLevel();
-            var generated = TestKit.Record<GenerateFxCommand>();
-
             var player = WorldKit.Place<BasePlayerView>("Player", Vector3.zero);
-            var targeted = TestKit.Record<GenerateFxToTargetCommand>();
-            var controls = TestKit.Record<ControlFxCommand>();
-            var clears = TestKit.Record<ClearFxCommand>();
-            var sequencer = DialogueManager.PlaySequence("ControlRainFx(40, 0.5); GenerateFx(Smoke, Fx_Smoke, 1, 2); GenerateFxToTarget(Glow, Fx_Glow, Character, Player); PlayFx(Smoke)@0.1; StopFx(Smoke)@0.2; ClearFx()@0.3");
-            EngineLoop.RunFor(1f);
-            Assert.Same(player.gameObject, targeted.Single().TargetObject);
-            Assert.Equal(2, controls.Count);
-            Assert.Single(clears);
+            var sequencer = DialogueManager.PlaySequence("ControlRainFx(40, 0.5); GenerateFx(Smoke, Fx_Smoke, 1, 2); GenerateFxToTarget(Glow, Fx_Glow, Character, Player, true); PlayFx(Smoke)@0.1; StopFx(Smoke)@0.2; ClearFx()@0.3");
+            EngineLoop.RunFor(0.15f);
+            var smoke = GameObject.Find("Smoke").GetComponent<ParticleSystem>();
+            Assert.Equal(new Vector3(1f, 2f, 0f), smoke.transform.position);
+            Assert.True(smoke.isPlaying);
+            Assert.True(player.transform.Find("Glow").GetComponent<ParticleSystem>().isPlaying);
+            EngineLoop.RunFor(0.1f);
+            Assert.False(smoke.isPlaying);
+            EngineLoop.RunFor(0.75f);
+            Assert.Null(GameObject.Find("Smoke"));
+            Assert.Null(GameObject.Find("Glow"));
             var rain = Camera.main.GetComponentsInChildren<ParticleSystem>().Single();
             Assert.Equal(40f, rain.emission.rateOverTime.constant);
-            Assert.Equal("Fx_Smoke", generated.Single().FxName);
-            Assert.Equal(new Vector3(1f, 2f, 0f), generated.Single().Position);
             Assert.False(sequencer.IsPlaying);
 
             DialogueManager.PlaySequence("ClearRainFx()");

@@ -46,6 +46,7 @@ namespace Welravia
         private GameObject _rainFx;
         private ParticleSystem _rainParticle;
         private ParticleSystem.EmissionModule _rainParticleEmitModule;
+        private Dictionary<string, GameObject> _fxs = new Dictionary<string, GameObject>();
 
         private void Awake()
         {
@@ -88,6 +89,20 @@ namespace Welravia
             {
                 _camera.farClipPlane = 1000;
             }).DisposeWith(this);
+
+            this.OnEvent<GenerateFxCommand>().Subscribe(e =>
+            {
+                GenerateFx(e.Name, e.FxName, e.PlayOnAwake).transform.position = e.Position;
+            }).DisposeWith(this);
+
+            this.OnEvent<GenerateFxToTargetCommand>().Subscribe(e =>
+            {
+                GenerateFx(e.Name, e.FxName, e.PlayOnAwake).transform.SetParent(e.TargetObject.transform, false);
+            }).DisposeWith(this);
+
+            this.OnEvent<ControlFxCommand>().Subscribe(e => ControlFx(e.ObjectName, e.ControlCommand)).DisposeWith(this);
+
+            this.OnEvent<ClearFxCommand>().Subscribe(_ => ClearFx()).DisposeWith(this);
         }
 
         private void OnFieldLoaded(LevelStartReadyEvent e)
@@ -220,6 +235,31 @@ namespace Welravia
             Destroy(_rainFx);
         }
         
+        public GameObject GenerateFx(string name, string fxName, bool playOnAwake)
+        {
+            var fx = Instantiate(Resources.Load<GameObject>("DirectionFx/" + fxName));
+            fx.name = name;
+            _fxs[name] = fx;
+            ControlFx(name, playOnAwake ? "play" : "stop");
+            return fx;
+        }
+
+        public void ControlFx(string name, string controlCommand)
+        {
+            var particle = _fxs[name].GetComponent<ParticleSystem>();
+            if (controlCommand == "play")
+                particle.Play();
+            else
+                particle.Stop();
+        }
+
+        public void ClearFx()
+        {
+            foreach (var fx in _fxs.Values)
+                Destroy(fx);
+            _fxs.Clear();
+        }
+
         public void RainControl(int emitCount, float duration)
         {
             if (_rainParticle == null)
