@@ -44,7 +44,7 @@ namespace Welravia.Tests
 
             Lua.Run("SetChapter(2); SetFellow(\"Jekyll\", true); SetCharacterUnlocked(\"Jekyll\", true); " +
                     "SetObjStatus(\"Character\", \"Poole\", \"Status_2\"); SetLevelGroupUnlocked(\"Soho\", true); " +
-                    "UnlockIllust(\"Illust_1\"); ShowTutorial(\"Map\"); UnlockIAPQuestEvent(\"Quest_30\")");
+                    "UnlockIllust(\"Illust_1\"); ShowTutorial(\"Map\"); UnlockIAPQuestEvent(\"Quest_30\"); SetEquip(\"Jekyll\", 1, true)");
 
             Assert.True(DialogueLua.GetVariable("IsChapterChanged").AsBool);
             Assert.True(Lua.IsTrue("IsFellowAndUnlocked(\"Jekyll\") and IsPlayerCharacterType(\"Utterson\") and IsEventUnassigned(\"Quest_1\") and not IsOnQuest() and IsFieldAdsAvailable()"));
@@ -55,6 +55,7 @@ namespace Welravia.Tests
             Assert.Equal(NormalStatusActionType.Tutorial, tutorials[0].NormalStatusActionInfo.NormalStatusActionType);
             Assert.True(DialogueLua.GetQuestField("Quest_30", "IsEventUnlocked").AsBool);
             Assert.Equal(NormalStatusActionType.IAPQuestOpen, tutorials[1].NormalStatusActionInfo.NormalStatusActionType);
+            Assert.True(DialogueLua.GetActorField("Jekyll", "Item_1").AsBool);
         }
 
         [Fact]

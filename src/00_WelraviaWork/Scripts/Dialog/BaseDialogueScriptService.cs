@@ -159,6 +159,11 @@ namespace Welravia
             DialogueLua.SetActorField(characterName, "IsPlayer", isFellow);
         }
 
+        public void SetEquip(string characterName, double index, bool isEquipped)
+        {
+            DialogueLua.SetActorField(characterName, $"Item_{index}", isEquipped);
+        }
+
         public void SetCharacterUnlocked(string characterName, bool isUnlocked)
         {
             DialogueLua.SetActorField(characterName, "IsUnlocked", isUnlocked);
