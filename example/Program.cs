@@ -56,7 +56,8 @@ namespace Welravia.Example
         {
             { "MainMenuScene", new[] { typeof(uFrame.Kernel.Scene), typeof(MainMenuRootView), typeof(MenuScreenView), typeof(SubMainMenuScreenView), typeof(BaseLanguageUIView),
                 typeof(BaseModalPopupUIView), typeof(BaseSystemMessageUIView), typeof(PolicyPopupView), typeof(StreamerWarningPopupView),
-                typeof(WarningPopupView), typeof(CloudServiceUIView), typeof(IAPShopUIView), typeof(PackagePopupRootView), typeof(SNSRewardUIView) } },
+                typeof(WarningPopupView), typeof(CloudServiceUIView), typeof(IAPShopUIView), typeof(PackagePopupRootView), typeof(SNSRewardUIView),
+                typeof(CreditScreenView) } },
             { KernelScene, new[] { typeof(DebugUIRootView) } },
             { "LoadingScene", new[] { typeof(LoadingScene), typeof(LoadingSceneRootView) } },
             { "ChapterScene", new[] { typeof(ChapterScene), typeof(ChapterSceneRootView) } },
@@ -143,6 +144,8 @@ namespace Welravia.Example
                     }).ToArray());
                 }
             },
+            // The main menu's credit button, wired to its command in the scene.
+            { typeof(MenuScreenView), c => c.transform.Find("UIContainer/Background/Menu/ButtonCredit").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(((MenuScreenView)c).ExecuteSelectCredit) },
             // The minigame prefabs' settings: the lock's digits, the drug's cylinder and recipe, the tap game's level design.
             { typeof(ReadLetterMinigameUIView), c => LetterSettings((ReadLetterMinigameUIView)c) },
             { typeof(FindPasswordMinigameUIView), c =>

@@ -3,6 +3,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 using PixelCrushers.DialogueSystem;
 using uFrame.Kernel;
 using UnityEngine;
+using UnityEngine.UI;
 using Welravia.Example;
 using Xunit;
 using static Welravia.Tests.TestKit;
@@ -39,7 +40,7 @@ namespace Welravia.Tests
         }
 
         [Fact]
-        public void ContinueGoesToTheLastSavedSceneAndCreditReturnsToTheMenu()
+        public void ContinueGoesToTheLastSavedScene()
         {
             var menu = BootToMenu();
             var transitions = TestKit.Record<SceneTransitionCommand>();
@@ -49,12 +50,22 @@ namespace Welravia.Tests
             menu._playGameButton.onClick.Invoke();
             Assert.Equal("Level_Soho", transitions.Single().LoadSceneName);
             Assert.Equal(LoadingType.Hint, transitions.Single().LoadingType);
+        }
 
+        [Fact]
+        public void CreditButtonShowsTheCreditScreenWhoseCloseReturnsToTheMenu()
+        {
+            var menu = BootToMenu();
             var root = uFrameKernel.Container.Resolve<MainMenuRootViewModel>("MainMenuRoot");
-            menu.MenuScreen.ExecuteSelectCredit();
+            var credit = Object.FindObjectOfType<CreditScreenView>();
+            Assert.False(credit.CreditScreen.IsActive);
+
+            menu.transform.Find("UIContainer/Background/Menu/ButtonCredit").GetComponent<Button>().onClick.Invoke();
             Assert.Equal(typeof(CreditScreenViewModel), root.CurrentScreenType);
-            var credit = uFrameKernel.Container.Resolve<CreditScreenController>().CreateCreditScreen();
-            credit.ExecuteClose();
+            Assert.True(credit.CreditScreen.IsActive);
+
+            credit.transform.Find("UIContainer/ButtonClose").GetComponent<Button>().onClick.Invoke();
+            Assert.False(credit.transform.Find("UIContainer").gameObject.activeSelf);
             Assert.Equal(typeof(MenuScreenViewModel), root.CurrentScreenType);
         }
     }
