@@ -323,6 +323,8 @@ namespace Welravia.Example
             { typeof(MinigameUIView), view =>
                 {
                     for (int i = 0; i < 4; i++) Tree(view.Find("Chasing/Chasing" + (i + 1)), i);
+                    foreach (var manager in new[] { "RunawayManager", "ChasingManager" })
+                        BehaviorDesigner.Runtime.GlobalVariables.Instance.SetVariable(manager, new BehaviorDesigner.Runtime.SharedGameObject());
                 }
             },
             { typeof(TouchMinigameUIView), view =>

@@ -93,7 +93,6 @@ namespace Welravia.Tests
             var overs = TestKit.Record<MinigameOverEvent>();
 
             var tap = new StartTapMiniGame { gameCategory = MinigameCategory.Runaway, minigameNumber = new SharedInt { Value = 2 } };
-            GlobalVariables.Instance.SetVariable("RunawayManager", new SharedGameObject());
             TaskRunner.Run(tap, null);
             Assert.Equal(2, starts.Single().MinigameNumber);
             Assert.Equal(TaskStatus.Success, TaskRunner.Run(new StartMinigameTimer { timeLimit = new SharedFloat { Value = 3f } }, null));
