@@ -140,6 +140,8 @@ namespace Welravia.Example
                     {
                         var piece = GameObject.CreatePlaceholder(name, pieces).AddComponent<MapPieceView>();
                         piece._LevelGroup = (LevelGroup)Enum.Parse(typeof(LevelGroup), name);
+                        // As the piece's prefab holds them: its button and point show only once its group is unlocked.
+                        foreach (var part in new[] { "BtnMapPiece", "ImagePoint" }) piece.transform.Find(part).gameObject.SetActive(false);
                         return piece;
                     }).ToArray());
                 }
@@ -319,6 +321,8 @@ namespace Welravia.Example
                     AddChildren(view.Find("UIContainer/ImageContainer"), "Image", 3, typeof(UnityEngine.UI.Image));
                 }
             },
+            // The main menu's menu panel, hidden under tap-to-start in the scene.
+            { typeof(MenuScreenView), view => view.Find("UIContainer/Background/Menu").gameObject.SetActive(false) },
             // The minigame prefabs' behaviour trees (their groups and the variables their tasks share) and the letter board.
             { typeof(MinigameUIView), view =>
                 {

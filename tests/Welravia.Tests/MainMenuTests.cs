@@ -20,7 +20,6 @@ namespace Welravia.Tests
             var starts = TestKit.Record<GameStartEvent>();
             var transitions = TestKit.Record<SceneTransitionCommand>();
             var menuGroup = menu.transform.Find("UIContainer/Background/Menu").gameObject;
-            menuGroup.SetActive(false);
             Assert.True(menu._tapToStartButton.gameObject.activeSelf);
 
             menu._tapToStartButton.onClick.Invoke();
@@ -59,6 +58,8 @@ namespace Welravia.Tests
             var root = uFrameKernel.Container.Resolve<MainMenuRootViewModel>("MainMenuRoot");
             var credit = Object.FindObjectOfType<CreditScreenView>();
             Assert.False(credit.CreditScreen.IsActive);
+            menu._tapToStartButton.onClick.Invoke();
+            EngineLoop.RunFor(1.1f);
 
             menu.transform.Find("UIContainer/Background/Menu/ButtonCredit").GetComponent<Button>().onClick.Invoke();
             Assert.Equal(typeof(CreditScreenViewModel), root.CurrentScreenType);

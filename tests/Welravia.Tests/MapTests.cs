@@ -52,6 +52,8 @@ namespace Welravia.Tests
             var soho = Object.FindObjectsOfType<MapPieceView>().Single(p => p.name == "Soho");
             var mayfair = Object.FindObjectsOfType<MapPieceView>().Single(p => p.name == "Mayfair");
             Assert.True(soho.GetMapPieceButton().activeSelf);
+            var westminster = Object.FindObjectsOfType<MapPieceView>().Single(p => p.name == "Westminster"); // locked before chapter 2
+            Assert.False(westminster.GetMapPieceButton().activeSelf || westminster.transform.Find("ImagePoint").gameObject.activeSelf);
             Assert.True(mayfair.IsPlayerIconShow());
 
             mayfair.GetMapPieceButton().GetComponent<Button>().onClick.Invoke();
