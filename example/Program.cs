@@ -55,7 +55,7 @@ namespace Welravia.Example
         public static readonly Dictionary<string, Type[]> Scenes = new Dictionary<string, Type[]>
         {
             { "MainMenuScene", new[] { typeof(uFrame.Kernel.Scene), typeof(MainMenuRootView), typeof(MenuScreenView), typeof(SubMainMenuScreenView), typeof(BaseLanguageUIView),
-                typeof(PolicyPopupView), typeof(StreamerWarningPopupView), typeof(WarningPopupView), typeof(CloudServiceUIView) } },
+                typeof(PolicyPopupView), typeof(StreamerWarningPopupView), typeof(WarningPopupView), typeof(CloudServiceUIView), typeof(CreditScreenView) } },
             // The screens that answer the game's data load and reset live through the menu and every level.
             { KernelScene, new[] { typeof(DebugUIRootView) }.Concat(LevelUIViews).Concat(JournalUIViews).ToArray() },
             { "LoadingScene", new[] { typeof(LoadingScene), typeof(LoadingSceneRootView) } },
@@ -139,10 +139,14 @@ namespace Welravia.Example
                     {
                         var piece = GameObject.CreatePlaceholder(name, pieces).AddComponent<MapPieceView>();
                         piece._LevelGroup = (LevelGroup)Enum.Parse(typeof(LevelGroup), name);
+                        // As the piece's prefab holds them: its button and point show only once its group is unlocked.
+                        foreach (var part in new[] { "BtnMapPiece", "ImagePoint" }) piece.transform.Find(part).gameObject.SetActive(false);
                         return piece;
                     }).ToArray());
                 }
             },
+            // The main menu's credit button, wired to its command in the scene.
+            { typeof(MenuScreenView), c => c.transform.Find("UIContainer/Background/Menu/ButtonCredit").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(((MenuScreenView)c).ExecuteSelectCredit) },
             // The minigame prefabs' settings: the lock's digits, the drug's cylinder and recipe, the tap game's level design.
             { typeof(ReadLetterMinigameUIView), c => LetterSettings((ReadLetterMinigameUIView)c) },
             { typeof(FindPasswordMinigameUIView), c =>
@@ -235,10 +239,11 @@ namespace Welravia.Example
         /// <summary>The GDE data file, shipped from src/Resources.</summary>
         public static string DataFile => Path.Combine(AppContext.BaseDirectory, "Resources", "gde_data.json");
 
-        /// <summary>Boots the game as the host does: a fresh engine, the kernel scene, then the first scene.</summary>
-        public static uFrameKernel Boot(string firstScene = "MainMenuScene")
+        /// <summary>Boots the game as the host does: a fresh engine (on a restart, the device's prefs kept), the kernel
+        /// scene, then the first scene.</summary>
+        public static uFrameKernel Boot(string firstScene = "MainMenuScene", bool restart = false)
         {
-            EngineLoop.Reset();
+            EngineLoop.Reset(restart);
             ReloadDomain();
             GDEDataManager.Init(DataFile);
             SceneManager.SceneBuilder = name => BuildScene(name);
@@ -268,6 +273,8 @@ namespace Welravia.Example
             FillViewContent(kernelScene.scene);
             EngineLoop.RunUntil(() => uFrameKernel.IsKernelLoaded, 10f);
             EngineLoop.Step(); // every component of the kernel scene takes the loaded kernel
+            // The saved version is first brought up to the game's (a save of an older version is then patched as it loads).
+            MMTools.CheckAndUpdateVersion();
             // The game's start (its kernel scene code, not in the scripts) loads the saved data, as GDE's data file.
             uFrameKernel.EventAggregator.Publish(new LoadAllDataCommand());
             if (firstScene != null) SceneManager.LoadScene(firstScene, LoadSceneMode.Additive);
@@ -323,10 +330,14 @@ namespace Welravia.Example
                     AddChildren(view.Find("UIContainer/ImageContainer"), "Image", 3, typeof(UnityEngine.UI.Image));
                 }
             },
+            // The main menu's menu panel, hidden under tap-to-start in the scene.
+            { typeof(MenuScreenView), view => view.Find("UIContainer/Background/Menu").gameObject.SetActive(false) },
             // The minigame prefabs' behaviour trees (their groups and the variables their tasks share) and the letter board.
             { typeof(MinigameUIView), view =>
                 {
                     for (int i = 0; i < 4; i++) Tree(view.Find("Chasing/Chasing" + (i + 1)), i);
+                    foreach (var manager in new[] { "RunawayManager", "ChasingManager" })
+                        BehaviorDesigner.Runtime.GlobalVariables.Instance.SetVariable(manager, new BehaviorDesigner.Runtime.SharedGameObject());
                 }
             },
             { typeof(TouchMinigameUIView), view =>

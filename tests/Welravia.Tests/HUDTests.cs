@@ -194,13 +194,19 @@ namespace Welravia.Tests
             Assert.False(hintBoard.activeSelf);
         }
 
+        /// <summary>New game on a device whose save has no free cups of tea left.</summary>
+        private static void StartWithoutFreeTea()
+        {
+            Program.Boot();
+            new GameDataEditor.GDEGame_SaveDataData(GameDataEditor.GDEItemKeys.Game_SaveData_SaveData).remainingFreeTeatime = 0;
+            GameDataEditor.GDEDataManager.Save();
+            StartNewGame(restart: true);
+        }
+
         [Fact]
         public void WithoutFreeCupsTeaIsOfferedForAnAdAndTheAdServiceHasNone()
         {
-            Program.Boot("Level_UttersonsMansion");
-            new GameDataEditor.GDEGame_SaveDataData(GameDataEditor.GDEItemKeys.Game_SaveData_SaveData).remainingFreeTeatime = 0;
-            EngineLoop.Step();
-            SetStatus(GameStatus.Normal);
+            StartWithoutFreeTea();
             var teatime = Object.FindObjectOfType<TeatimeHUDView>();
             var modal = Object.FindObjectOfType<BaseModalPopupUIView>();
 
@@ -217,10 +223,7 @@ namespace Welravia.Tests
         [Fact]
         public void TheTeatimePackageBoughtInTheStoreMakesTeaLimitless()
         {
-            Program.Boot("Level_UttersonsMansion");
-            new GameDataEditor.GDEGame_SaveDataData(GameDataEditor.GDEItemKeys.Game_SaveData_SaveData).remainingFreeTeatime = 0;
-            EngineLoop.Step();
-            SetStatus(GameStatus.Normal);
+            StartWithoutFreeTea();
             var teatime = Object.FindObjectOfType<TeatimeHUDView>();
             var modal = Object.FindObjectOfType<BaseModalPopupUIView>();
             try

@@ -27,15 +27,19 @@ namespace Welravia.Tests
         [Fact]
         public void PromotionShowsItsHudAndPopupAndEndsWhenItsProductIsBought()
         {
-            var game = BootLevel();
+            var starts = StartNewGame();
+            var game = GameManager;
             var hud = Object.FindObjectOfType<PromotionHUDView>();
             var root = Object.FindObjectOfType<PromotionPopupRootView>();
             var popup = root.promotionPopupViews.Single();
-            DialogueLua.SetVariable("Chapter", 2);
+            Assert.False(hud.GameHUDUI.IsActive);
 
-            TestKit.Publish(new LoadAllDataCommand());
+            Lua.Run("SetChapter(2)"); // in a conversation; the chapter's intro plays at the next level's start
+            DialogueManager.PlaySequence("ChangeLevel(Soho)");
+            RunUntilLevelStarted(starts, 2);
             Assert.True(hud.GameHUDUI.IsActive);
-            BackToNormal();
+            EngineLoop.Step();
+            BackToNormal(); // the first of the queued actions, played at the level start, is done
             Assert.True(root.BasePopupUI.IsActive);
             Assert.True(popup.gameObject.activeSelf);
             Assert.Equal(GameStatus.Popup, game.GameStatus);

@@ -30,9 +30,9 @@ namespace Welravia.Tests
             ReadToTheEnd();
         }
 
-        public static MenuScreenView BootToMenu()
+        public static MenuScreenView BootToMenu(bool restart = false)
         {
-            Program.Boot();
+            Program.Boot(restart: restart);
             EngineLoop.Step();
             return Object.FindObjectOfType<MenuScreenView>();
         }
@@ -43,10 +43,10 @@ namespace Welravia.Tests
             Xunit.Assert.True(EngineLoop.RunUntil(() => starts.Count(s => s.State == LevelStartReadyEventState.End) >= count && GameManager.GameStatus == GameStatus.Normal, 20f));
         }
 
-        /// <summary>New game from the main menu, run until the first level has started.</summary>
-        public static List<LevelStartReadyEvent> StartNewGame()
+        /// <summary>New game from the main menu (on a restart, with the device's saves), run until the first level has started.</summary>
+        public static List<LevelStartReadyEvent> StartNewGame(bool restart = false)
         {
-            var menu = BootToMenu();
+            var menu = BootToMenu(restart);
             var starts = Record<LevelStartReadyEvent>();
             menu._playGameButton.onClick.Invoke();
             RunUntilLevelStarted(starts);
