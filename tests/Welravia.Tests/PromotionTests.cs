@@ -63,17 +63,16 @@ namespace Welravia.Tests
         [Fact]
         public void NoPromotionBeforeItsChapterOrWhenTheFullPackageIsOwned()
         {
-            BootLevel();
+            var starts = StartNewGame();
             var hud = Object.FindObjectOfType<PromotionHUDView>();
             var shown = TestKit.Record<ShowPromotionHUDCommand>();
-            DialogueLua.SetVariable("Chapter", 1);
-            TestKit.Publish(new LoadAllDataCommand());
-            TestKit.Publish(new ChapterDirectionEndEvent());
-            Assert.Empty(shown);
+            Assert.False(hud.GameHUDUI.IsActive);
 
-            DialogueLua.SetVariable("Chapter", 2);
             AddProductToPurchasedStoreProductList("dorvivex.jekyllandhyde.package1");
-            TestKit.Publish(new ChapterDirectionEndEvent());
+            Lua.Run("SetChapter(2)");
+            DialogueManager.PlaySequence("ChangeLevel(Soho)");
+            RunUntilLevelStarted(starts, 2);
+            Assert.Equal(2, DialogueLua.GetVariable("Chapter").AsInt);
             Assert.Empty(shown);
             Assert.False(hud.GameHUDUI.IsActive);
         }
