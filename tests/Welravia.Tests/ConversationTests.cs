@@ -184,19 +184,14 @@ namespace Welravia.Tests
         [Fact]
         public void ASequenceTriggerPlaysTheFirstSequenceOfItsLevelWhoseConditionHolds()
         {
-            Boot();
+            var menu = BootToMenu();
             var dates = TestKit.Record<SetNextQuestDateCommand>();
-            var levelScene = new GameObject("Level_UttersonsMansion") { tag = "LevelScene" }.AddComponent<LevelScene>();
-            levelScene.levelName = "UttersonsMansion";
-            TestKit.Publish(new LevelSceneSetupEvent { State = LevelSceneSetupEventState.SetupStart });
-
-            TestKit.Publish(new RunSequenceTriggerCommand());
-            EngineLoop.Step();
+            var starts = TestKit.Record<LevelStartReadyEvent>();
+            menu._playGameButton.onClick.Invoke();
+            RunUntilLevelStarted(starts); // the level's start runs its triggers: none holds before Poole is met
             Assert.Empty(dates);
 
-            DialogueLua.SetVariable("MetPoole", true);
-            TestKit.Publish(new RunSequenceTriggerCommand());
-            EngineLoop.Step();
+            PlayFirstQuest(); // the quest's end runs the level's triggers again
             Assert.Equal(new System.DateTime(1885, 10, 3), dates.Single().NextQuestDateTime);
         }
     }

@@ -121,9 +121,8 @@ namespace Welravia.Tests
         [Fact]
         public void LevelSelectionButtonGoesToItsLevelAndClosesThePanel()
         {
-            var root = BootDebug();
-            var level = new GameObject("Level_UttersonsMansion").AddComponent<LevelScene>();
-            level.sceneName = "Level_UttersonsMansion";
+            TestKit.StartNewGame();
+            var root = Object.FindObjectOfType<DebugUIRootView>();
             var transitions = TestKit.Record<SceneTransitionCommand>();
 
             var panel = SelectTab<LevelSelectionDebugUIView>(root, "LevelSelection");
