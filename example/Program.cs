@@ -92,7 +92,7 @@ namespace Welravia.Example
             for (int i = 1; i <= 5; i++) paths.Add(review + "PanelContents/PanelList/ScrollViewElementList/Viewport/Content/ToggleQuest" + i);
             for (int i = 1; i <= 10; i++) paths.Add(review + "PanelContents/PanelDialogue/StoneIndicator/StoneNodes/ImageStone" + i);
             // The timeline's nodes, one for each quest of the database it shows, and the chapter's node.
-            foreach (var node in new[] { "Quest_1", "Quest_2", "Quest_30", "Chapter_1" })
+            foreach (var node in new[] { "Quest_1", "Quest_2", "Quest_30" }.Concat(Enumerable.Range(18, 12).Select(n => "Quest_" + n)).Append("Chapter_1"))
                 paths.Add("TimelineUIView/UIContainer/PanelBackground/PanelTimeline/ScrollViewTimeline/Viewport/Contents/" + node);
             return paths.ToArray();
         }
@@ -143,6 +143,18 @@ namespace Welravia.Example
                         foreach (var part in new[] { "BtnMapPiece", "ImagePoint" }) piece.transform.Find(part).gameObject.SetActive(false);
                         return piece;
                     }).ToArray());
+                }
+            },
+            // The achievement grid's buttons, each wired in the scene to its order's popup, which the scene holds hidden.
+            { typeof(AchievementUIView), c =>
+                {
+                    var ui = c.transform.Find("UIContainer");
+                    for (int i = 0; i < 25; i++)
+                    {
+                        var order = i;
+                        ui.Find("Buttons/Button" + (i + 1)).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => ((AchievementUIView)c).ShowPopup(order));
+                    }
+                    ui.Find("PnlPopup").gameObject.SetActive(false);
                 }
             },
             // The main menu's credit button, wired to its command in the scene.
@@ -486,6 +498,8 @@ namespace Welravia.Example
         private static void BuildField(Transform root, string level)
         {
             var field = root.Find("Field");
+            // The scene holds the field inactive: the level start turns it on once its setup has begun.
+            field.gameObject.SetActive(false);
             foreach (var part in new[] { "Characters", "Items", "Positions", "Tiles", "Settings", "Triggers", "Minigame" }) field.Find(part);
             field.Find("CameraBoundary").gameObject.AddComponent<BoxCollider2D>().size = new Vector2(100f, 100f);
             FieldObject(field, "Positions/Entrances/Entrance_" + level, Vector2.zero, typeof(IsoObject), typeof(Entrance)).GetComponent<Entrance>().direction = ObjectDirection.LeftDown;

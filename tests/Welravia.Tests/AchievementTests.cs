@@ -50,18 +50,20 @@ namespace Welravia.Tests
             Assert.False(new GDEUser_AchievementItemData("Achievement_BeginningOfStory").isVerified);
         }
 
+        // U15 from the start: Poole's quest unlocks the first achievement; the HUD opens the window, its grid button the popup.
         [Fact]
-        public void AGridButtonShowsItsPopupAndUnlockedOnesCanBeHidden()
+        public void AfterTheFirstQuestTheGridsFirstButtonShowsItsPopupAndUnlockedOnesCanBeHidden()
         {
             TestKit.BootLevel();
-            DialogueLua.SetQuestField("Quest_1", "IsCompletedAtLeastOnce", true);
-            TestKit.Publish(new RestoreAchievementItemCommand());
+            TestKit.PlayFirstQuest();
             Assert.True(new GDEUser_AchievementItemData("Achievement_BeginningOfStory").isUnlocked);
             var view = Object.FindObjectOfType<AchievementUIView>();
             var ui = view.transform.Find("UIContainer");
-            TestKit.Publish(new OpenAchievementUICommand { AchievementCategory = string.Empty });
+            Assert.False(ui.Find("PnlPopup").gameObject.activeSelf);
+            TestKit.Child<Button>(Object.FindObjectOfType<GameHUDUIView>(), "GroupGameHUD/GroupTopSideUI/TweenParent/ButtonAchievement").onClick.Invoke();
+            Assert.True(view.AchievementUI.IsActive);
 
-            view.ShowPopup(0);
+            ui.Find("Buttons/Button1").GetComponent<Button>().onClick.Invoke();
             Assert.True(ui.Find("PnlPopup").gameObject.activeSelf);
             Assert.Equal("Local_Achievement_BeginningOfStory", ui.Find("PnlPopup/PnlBoard/Contents/TextAchievementTitle").GetComponent<TextMeshProUGUI>().text);
             ui.Find("PnlPopup/PnlBoard/ButtonClosePopup").GetComponent<Button>().onClick.Invoke();

@@ -164,6 +164,39 @@ namespace Welravia.Tests
             Assert.Equal(NormalStatusActionType.KickstarterPopup, actions.Single().NormalStatusActionInfo.NormalStatusActionType);
         }
 
+        // G7 from the start: the twelve additional events that the button unlocks show in the timeline the date's button
+        // opens, and one of them plays in its level until the date's button takes the player back.
+        [Fact]
+        public void ConvenienceUnlocksAllAdditionalEventsAndTheTimelineShowsAndPlaysThem()
+        {
+            var starts = TestKit.StartNewGame();
+            var popups = TestKit.Record<ShowModalPopupCommand>();
+            SelectTab<ConvenienceDebugUIView>(Object.FindObjectOfType<DebugUIRootView>(), "Convenience").allIAPEventUnlockButton.onClick.Invoke();
+            var timelineButton = TestKit.Child<Button>(Object.FindObjectOfType<DateAndLocationUIView>(), "ButtonTimeline");
+            timelineButton.onClick.Invoke();
+            TestKit.Child<Button>(Object.FindObjectOfType<TutorialUIView>(), "ButtonClose").onClick.Invoke();
+            var timeline = Object.FindObjectOfType<TimelineUIView>();
+            Assert.True(timeline.TimelineUI.IsActive);
+
+            for (int n = 18; n <= 29; n++)
+            {
+                Assert.True(DialogueLua.GetQuestField("Quest_" + n, "IsEventUnlocked").AsBool);
+                var node = timeline.transform.Find("UIContainer/PanelBackground/PanelTimeline/ScrollViewTimeline/Viewport/Contents/Quest_" + n);
+                Assert.False(node.Find("Icon/ButtonIcon/Lock/ImageChain").gameObject.activeSelf);
+                Assert.Equal("Hidden Case " + n, Text(node, "QuestTitle/TextQuestTitle"));
+                Assert.True(node.Find("QuestTitle").gameObject.activeSelf);
+            }
+
+            timeline.transform.Find("UIContainer/PanelBackground/PanelTimeline/ScrollViewTimeline/Viewport/Contents/Quest_18/Icon/ButtonIcon").GetComponent<Button>().onClick.Invoke();
+            popups.Single().Button1Callback();
+            TestKit.RunUntilLevelStarted(starts, 2);
+            Assert.Equal(new[] { "Level_JekyllsLab" }, TestKit.LoadedScenes);
+            timelineButton.onClick.Invoke();
+            popups.Last().Button1Callback();
+            TestKit.RunUntilLevelStarted(starts, 3);
+            Assert.Equal(new[] { "Level_UttersonsMansion" }, TestKit.LoadedScenes);
+        }
+
         [Fact]
         public void ConvenienceEndingCountFieldWritesTheSavedEndingCount()
         {

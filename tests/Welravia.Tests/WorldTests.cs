@@ -59,6 +59,22 @@ namespace Welravia.Tests
             Assert.Equal(new[] { "Level_Soho" }, TestKit.LoadedScenes);
         }
 
+        // W5 from the start: the lab's portal, unlocked by Lua typed in the debug console, shows its icon and leads to the lab.
+        [Fact]
+        public void ThePortalThatLuaUnlocksShowsItsIconAndTakesThePlayerToItsLevel()
+        {
+            var starts = TestKit.StartNewGame();
+            Object.FindObjectOfType<DebugUIRootView>().transform.Find("_SelectLuaConsoleButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Object.FindObjectOfType<LuaConsoleDebugUIView>().inputLuaCommand.onEndEdit.Invoke("SetPortalUnlocked(\"Portal_Lab\", true)");
+
+            WorldKit.WalkTo(MMTools.Player, new Vector2(0f, 3.5f));
+            var icon = WorldKit.Icon(GameObject.Find("_GameSceneRoot/Field/Portal_Lab").transform);
+            Assert.True(icon.IsTriggerIconActive);
+            WorldKit.Tap(icon.gameObject);
+            TestKit.RunUntilLevelStarted(starts, 2);
+            Assert.Equal(new[] { "Level_JekyllsLab" }, TestKit.LoadedScenes);
+        }
+
         [Fact]
         public void ComingNearAnNPCShowsItsNameAndItsAutoGossip()
         {
