@@ -1,6 +1,5 @@
 using System.Linq;
 using GameDataEditor;
-using PixelCrushers.DialogueSystem;
 using TMPro;
 using UnityEngine.UI;
 using Steamworks;

@@ -176,18 +176,19 @@ namespace Welravia.Tests
             timelineButton.onClick.Invoke();
             TestKit.Child<Button>(Object.FindObjectOfType<TutorialUIView>(), "ButtonClose").onClick.Invoke();
             var timeline = Object.FindObjectOfType<TimelineUIView>();
+            var nodes = timeline.transform.Find("UIContainer/PanelBackground/PanelTimeline/ScrollViewTimeline/Viewport/Contents");
             Assert.True(timeline.TimelineUI.IsActive);
 
             for (int n = 18; n <= 29; n++)
             {
                 Assert.True(DialogueLua.GetQuestField("Quest_" + n, "IsEventUnlocked").AsBool);
-                var node = timeline.transform.Find("UIContainer/PanelBackground/PanelTimeline/ScrollViewTimeline/Viewport/Contents/Quest_" + n);
+                var node = nodes.Find("Quest_" + n);
                 Assert.False(node.Find("Icon/ButtonIcon/Lock/ImageChain").gameObject.activeSelf);
                 Assert.Equal("Hidden Case " + n, Text(node, "QuestTitle/TextQuestTitle"));
                 Assert.True(node.Find("QuestTitle").gameObject.activeSelf);
             }
 
-            timeline.transform.Find("UIContainer/PanelBackground/PanelTimeline/ScrollViewTimeline/Viewport/Contents/Quest_18/Icon/ButtonIcon").GetComponent<Button>().onClick.Invoke();
+            nodes.Find("Quest_18/Icon/ButtonIcon").GetComponent<Button>().onClick.Invoke();
             popups.Single().Button1Callback();
             TestKit.RunUntilLevelStarted(starts, 2);
             Assert.Equal(new[] { "Level_JekyllsLab" }, TestKit.LoadedScenes);
