@@ -82,6 +82,7 @@ namespace Welravia
                 if (titleParts.Length < 3)
                 {
                     UnityEngine.Debug.LogError("entry.Title : " + entry.Title);
+                    continue;
                 }
 
                 stoneDialogue.questMainName = string.Format("{0}_{1}", titleParts[0], titleParts[1]);
@@ -169,6 +170,7 @@ namespace Welravia
                 if (DialogueLua.GetQuestField(pair.Value.questMainName, "IsExperimentJournal").AsBool)
                 {
                     _experimentJournalDialogueList.Add(pair.Value);
+                    pair.Value.stoneDialogueList.Sort((x, y) => x.stoneNum.CompareTo(y.stoneNum));
                 }
             }
 
@@ -379,7 +381,8 @@ namespace Welravia
 
                     InitializeEntryCompletedAtLeastOnceListIndex();
 
-                    ShowStoneDialogue(QuestElement.entryCompletedAtLeastOnceList[_curEntryCompletedAtLeastOnceListIndex]);
+                    if (QuestElement.entryCompletedAtLeastOnceList.Count > 0)
+                        ShowStoneDialogue(QuestElement.entryCompletedAtLeastOnceList[_curEntryCompletedAtLeastOnceListIndex]);
                 }
             }
 
