@@ -124,7 +124,15 @@ public static class DSHelper
 
         for (int i = 0; i < list.Count; i++)
         {
-            _questInOrderOfGameDict.Add(list[i].LookupInt(DS_EVENT_QUEST_GAME_ORDER), list[i]);
+            int questGameOrder = list[i].LookupInt(DS_EVENT_QUEST_GAME_ORDER);
+            if (!_questInOrderOfGameDict.ContainsKey(questGameOrder))
+            {
+                _questInOrderOfGameDict.Add(questGameOrder, list[i]);
+            }
+            else
+            {
+                Debug.LogError("same key exists in questInOrderOfGameDict. questGameOrder : " + questGameOrder);
+            }
         }
     }
 
