@@ -189,7 +189,7 @@ public static class DSTools
         }
         else
         {
-            return o.ToString();
+            return Convert.ToString(o, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 
