@@ -707,7 +707,7 @@ namespace Welravia
 		public int GetCompletedEntryAtLeastOnceCount()
 		{
 			var completedList = DialogueLua.GetQuestField(MainName, "EntryCompletedAtLeastOnceList").AsString;
-			if (string.IsNullOrEmpty(completedList))
+			if (MMTools.IsNullOrEmptyOrNil(completedList))
 			{
 				return 0;
 			}
