@@ -22,6 +22,14 @@ namespace UnityEngine
 
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
 
+        public enum Axis { Horizontal, Vertical }
+
+        /// <summary>Sets the rect's size on one axis; with the anchors meeting, that is sizeDelta's.</summary>
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
+        }
+
         /// <summary>Copies the layout values of another RectTransform (for clones).</summary>
         internal void CopyLayoutFrom(RectTransform other)
         {

@@ -41,7 +41,8 @@ public static class ExtensionMethods
     /// <summary>Resizes the rect around its pivot.</summary>
     public static void SetSize(this RectTransform rectTransform, Vector2 size)
     {
-        rectTransform.sizeDelta = size;
+        rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, size.x);
+        rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, size.y);
     }
 
     public static T GetOrAddComponent<T>(this Component component) where T : Component
