@@ -35,10 +35,14 @@ namespace UnityEngine
 
         public static Resolution[] resolutions => _modes.ToArray();
 
-        /// <summary>Resizes the simulated screen (windowed or full screen looks the same here).</summary>
+        /// <summary>Whether the game runs full screen or in a window (both look the same here).</summary>
+        public static bool fullScreen { get; set; } = true;
+
+        /// <summary>Resizes the simulated screen and sets it full screen or windowed.</summary>
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             if (width <= 0 || height <= 0) return;
+            fullScreen = fullscreen;
             Camera.screenWidth = width;
             Camera.screenHeight = height;
         }

@@ -112,6 +112,7 @@ namespace Welravia.Tests
 
             Child<Toggle>(option, box + "WINMODE/Toggle").isOn = false;
             Assert.False(ObscuredPrefs.GetBool("Key_WindowedMode", true));
+            Assert.True(Screen.fullScreen);
 
             Click(option, "Panel/ButtonClose/Button");
             Assert.False(option.OptionUI.IsActive);

@@ -234,7 +234,7 @@ namespace Welravia
             _WindowMode.isOn = !enable ? false : true;
             ObscuredPrefs.SetBool("Key_WindowedMode", !enable ? false : true);
             var tmp = _ResolutionDropdown.options[_ResolutionDropdown.value].text.Split('x');
-            Screen.SetResolution(int.Parse(tmp[0]), int.Parse(tmp[1]), !enable ? false : true);
+            Screen.SetResolution(int.Parse(tmp[0]), int.Parse(tmp[1]), !enable);
         }
 
         private void SetResoultionDropdown()
@@ -265,6 +265,11 @@ namespace Welravia
                 }
             }
 
+            if (_ResolutionDropdown.options.Count == 0)
+            {
+                _ResolutionDropdown.options.Add(new Dropdown.OptionData(option.width.ToString() + "x" + option.height.ToString()));
+            }
+
             _ResolutionDropdown.onValueChanged.AddListener(delegate (int a)
             {
                 DropdownValueChangedResoultion(_ResolutionDropdown);
@@ -276,7 +281,7 @@ namespace Welravia
             string[] vs = _ResolutionDropdown.options[change.value].text.Split('x');
             ObscuredPrefs.SetInt("Key_Resolution", _ResolutionDropdown.value);
             UnityEngine.Debug.Log("win mode= "+ _WindowMode.isOn);
-            Screen.SetResolution(int.Parse(vs[0]), int.Parse(vs[1]), _WindowMode.isOn);
+            Screen.SetResolution(int.Parse(vs[0]), int.Parse(vs[1]), !_WindowMode.isOn);
         }
 
         private void SetMixerParameter(string channelName, float value)
