@@ -465,6 +465,11 @@ namespace Welravia
                 _envBGMPlayerCoroutines[i] = null;
             }
 
+            if (_envBGMPlayerCoroutines.Length < audioClipList.Count)
+            {
+                _envBGMPlayerCoroutines = new Coroutine[audioClipList.Count];
+            }
+
             for (int index = 0; index < audioClipList.Count; ++index)
             {
                 _envBGMPlayerCoroutines[index] = StartCoroutine(EnvBGMPlayer(audioClipList[index], audioClipInfoList[index]));
@@ -677,6 +682,7 @@ namespace Welravia
         private void SetEnvBGM(string playPoint, SoundLayer soundLayer)
         {
             Debug.LogFormat("playPoint : {0}, soundLayer : {1}", playPoint, soundLayer);
+            ClearEnvBGM(soundLayer);
             if (_envBGMFileDict.ContainsKey(playPoint))
             {
                 List<AudioClip> audioClips;
