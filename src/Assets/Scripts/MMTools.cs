@@ -175,7 +175,7 @@ public static class MMTools
         System.Type type = original.GetType();
         Component copy = destination.AddComponent(type);
 
-        var fields = type.GetFields(System.Reflection.BindingFlags.Public);
+        var fields = type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
         foreach (var field in fields) {
             Debug.Log("field : "+ field.Name);
             field.SetValue(copy, field.GetValue(original));
@@ -560,13 +560,13 @@ public static class MMTools
             return ObjectType.Position;
         }
 
-        objContainer = GameObject.Find("_GameSceneRoot/Field/Position/Entrances/");
+        objContainer = GameObject.Find("_GameSceneRoot/Field/Positions/Entrances/");
         objectTranform = objContainer ? objContainer.transform.Find(objName) : null;
         if (objectTranform != null) {
             return ObjectType.Position_Entrance;
         }
 
-        objContainer = GameObject.Find("_GameSceneRoot/Field/Position/QuestCancels/");
+        objContainer = GameObject.Find("_GameSceneRoot/Field/Positions/QuestCancels/");
         objectTranform = objContainer ? objContainer.transform.Find(objName) : null;
         if (objectTranform != null) {
             return ObjectType.Position_QuestCancel;
