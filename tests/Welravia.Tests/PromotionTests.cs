@@ -93,10 +93,10 @@ namespace Welravia.Tests
             Assert.Equal(GameStatus.Popup, game.GameStatus);
             var receive = popup.transform.Find("UIContainer/PanelBackground/ReceiveButton").GetComponent<Button>();
             Assert.True(receive.interactable);
-            int silver = GetCurrency(CurrencyType.SILVER);
+            int gold = GetCurrency(CurrencyType.GOLD);
 
             receive.onClick.Invoke();
-            Assert.Equal(silver + 50, GetCurrency(CurrencyType.SILVER));
+            Assert.Equal(gold + 50, GetCurrency(CurrencyType.GOLD));
             Assert.False(receive.interactable);
             Assert.True(new GDEGame_CrownEventData("CrownEvent_Chapter1").didGetReward);
             Assert.Equal(new[] { CrownEventState.GetReward, CrownEventState.End }, events.Select(e => e.CrownEventState));

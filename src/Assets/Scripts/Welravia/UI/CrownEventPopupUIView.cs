@@ -129,7 +129,7 @@ namespace Welravia
 
 		private void OnReceiveButtonClicked()
 		{
-			if(EncryptedStorage.IncreaseCurrency(EncryptedStorage.CurrencyType.SILVER, _crownEventGDEData.rewardCrown))
+			if(EncryptedStorage.IncreaseCurrency(EncryptedStorage.CurrencyType.GOLD, _crownEventGDEData.rewardCrown))
 			{
 				_crownEventGDEData.didGetReward = true;
 				GDEDataManager.Save();
