@@ -141,7 +141,8 @@ public class CameraMoveController : uFrame.Kernel.uFrameComponent
         _defaultCameraSize = _cam.orthographicSize;
 
         // Find a reference to the Field's BoxCollider2D component up at the hierarchy
-        _cameraBoundary = GameObject.Find ("_GameSceneRoot/Field/CameraBoundary").GetComponent<BoxCollider2D>();
+        var boundaryObject = GameObject.Find ("_GameSceneRoot/Field/CameraBoundary");
+        _cameraBoundary = boundaryObject != null ? boundaryObject.GetComponent<BoxCollider2D>() : null;
         if (_cameraBoundary != null)
         {
             SetOrthographicSize();
