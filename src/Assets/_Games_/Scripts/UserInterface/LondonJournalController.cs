@@ -32,7 +32,7 @@ namespace Welravia{
                     return;
                 }
 
-                if (londonJournal.ItemIndexByChapterList.ElementAtOrDefault(data.chapterNumber) == null)
+                while (londonJournal.ItemIndexByChapterList.ElementAtOrDefault(data.chapterNumber) == null)
                 {
                     londonJournal.ItemIndexByChapterList.Add(new List<int>());
                 }
@@ -111,7 +111,7 @@ namespace Welravia{
 
                                     Lua.Result levelResult = DialogueLua.GetQuestField(DSQuestList[i].Name, $"Entry_{entryIndex}_Level");
                                     string levelName = levelResult.AsString;
-                                    londonJournalItemHintInfo.LevelName = DialogueManager.MasterDatabase.GetLocation(levelName).LocalizedName;
+                                    londonJournalItemHintInfo.LevelName = DialogueManager.MasterDatabase.GetLocation(levelName)?.LocalizedName ?? "Null";
 
                                     Lua.Result triggerResult = DialogueLua.GetQuestField(DSQuestList[i].Name, $"Entry_{entryIndex}_Trigger");
                                     string triggerName = triggerResult.AsString;
@@ -143,6 +143,11 @@ namespace Welravia{
         {
             base.UnlockLondonJournalItem(londonJournal, cmd);
             var index = londonJournal.ItemCollection.ToList().FindIndex(a => string.Equals(cmd.ItemGDEKey.Split('_')[1], a.GDEData.name));
+            if (index == -1)
+            {
+                UnityEngine.Debug.LogError("londonjournalItem not found. gdeKey : " + cmd.ItemGDEKey);
+                return;
+            }
 
             UnityEngine.Debug.Log("[Unlock Item]");
             londonJournal.ItemCollection[index].GDEData.isUnlocked = true;
