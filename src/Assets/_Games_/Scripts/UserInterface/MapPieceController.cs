@@ -61,6 +61,11 @@ namespace Welravia{
                         }
 
                         Debug.Log("NextLevelName : " + nextLevelName);
+                        if (nextLevelName == null)
+                        {
+                            Debug.LogError("No loadable gate location found for levelgroup " + mapPiece.LevelGroup);
+                            return;
+                        }
                         //여기서 UnloadSceneName과 LoadSceneName를 지정해줘야한다..
                         this.Publish(new CloseMapUICommand());
                         string unloadScene = $"Level_{prevLevelName}";
