@@ -3,6 +3,7 @@ using PixelCrushers.DialogueSystem;
 using PixelCrushers.DialogueSystem.SequencerCommands;
 using Welravia;
 using System;
+using System.Globalization;
 
 namespace PixelCrushers.DialogueSystem.SequencerCommands
 {
@@ -16,7 +17,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
 
             Publish(new SetNextQuestDateCommand()
             {
-                NextQuestDateTime = Convert.ToDateTime(nextQuestDateString)
+                NextQuestDateTime = Convert.ToDateTime(nextQuestDateString, CultureInfo.InvariantCulture)
             });
             Stop();
         }
