@@ -210,7 +210,10 @@ namespace Welravia
                 }
 
                 _baseNPCTriggerBoxVC.Reset();
-                _baseNPCAutoGossipTriggerBoxVC.Reset();
+                if (_baseNPCAutoGossipTriggerBoxVC != null)
+                {
+                    _baseNPCAutoGossipTriggerBoxVC.Reset();
+                }
             }
         }
     }
