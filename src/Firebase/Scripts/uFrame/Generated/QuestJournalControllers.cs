@@ -232,7 +232,7 @@ namespace Welravia
                 return false;
             }
 
-            return resultStr.Contains(stoneNum.ToString());
+            return resultStr.Split(',').Contains(stoneNum.ToString());
         }
     }
 }
