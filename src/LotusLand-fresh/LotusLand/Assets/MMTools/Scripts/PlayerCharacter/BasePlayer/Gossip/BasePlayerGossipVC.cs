@@ -134,6 +134,8 @@ namespace Welravia
 
 			_basePlayerView.OnEvent<PlayerCharacterChangedEvent> ().Subscribe (a => {
 				_gossipTouchConversationTitle = "GossipTouch/" + a.nextPlayerName;
+				_didCheckedEventExists = false;
+				_didCheckedValidGossipExists = false;
 			}).DisposeWith (_basePlayerView);
 
 			_basePlayerView.OnEvent<ResetGameDataCommand> ().Subscribe (_ => {
