@@ -78,9 +78,10 @@ namespace Welravia
 		private void OnTriggerExit2D (Collider2D col)
 		{
 			Debug.Log ("OnTriggerExit2D", transform.parent.gameObject);
-			if (col.CompareTag ("PlayerTriggerBox")) {
-				_isPlayerInTriggerBox = false;
+			if (!col.CompareTag ("PlayerTriggerBox")) {
+				return;
 			}
+			_isPlayerInTriggerBox = false;
 			_triggerIconVC.SetTriggerIconActive (false);
 
 			if (_basePortalView.BasePortal.IsUnlocked)
