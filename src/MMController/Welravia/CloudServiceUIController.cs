@@ -220,6 +220,7 @@ namespace Welravia
             Debug.Log("Start RestoreGDEData");
             var gdeData = MiniJson.Deserialize(NPBinding.CloudServices.GetString(KEY_GDE_DATA)) as Dictionary<string, object>;
 
+            if (gdeData != null)
             foreach (var key in gdeData.Keys)
             {
                 GDEDataManager.ModifiedData[key] = gdeData[key] as Dictionary<string, object>;
