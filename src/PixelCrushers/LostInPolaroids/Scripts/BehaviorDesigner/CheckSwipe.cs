@@ -119,7 +119,7 @@ namespace BehaviorDesigner.Runtime.Tasks
             // Up
             else if (controllNumber == XBoxControll.LeftStickUp)
             {
-                if (_filledImage.fillOrigin == 0)
+                if (_filledImage.fillMethod == Image.FillMethod.Vertical && _filledImage.fillOrigin == 0)
                 {
                     AddFillratePad();
                 }
@@ -128,7 +128,7 @@ namespace BehaviorDesigner.Runtime.Tasks
             // Down
             else if (controllNumber == XBoxControll.LeftStickDown)
             {
-                if (_filledImage.fillOrigin == 1)
+                if (_filledImage.fillMethod == Image.FillMethod.Vertical && _filledImage.fillOrigin == 1)
                 {
                     AddFillratePad();
                 }
@@ -137,7 +137,7 @@ namespace BehaviorDesigner.Runtime.Tasks
             // Left
             else if (controllNumber == XBoxControll.LeftStickLeft)
             {
-                if (_filledImage.fillOrigin == 1)
+                if (_filledImage.fillMethod == Image.FillMethod.Horizontal && _filledImage.fillOrigin == 1)
                 {
                     AddFillratePad();
                 }
@@ -145,7 +145,7 @@ namespace BehaviorDesigner.Runtime.Tasks
             }
             else if (controllNumber == XBoxControll.LeftStickRight)
             {
-                if (_filledImage.fillOrigin == 0)
+                if (_filledImage.fillMethod == Image.FillMethod.Horizontal && _filledImage.fillOrigin == 0)
                 {
                     AddFillratePad();
                 }
