@@ -36,12 +36,12 @@ namespace BehaviorDesigner.Runtime.Tasks
                 }
             }
             //em_idle_man
-            if (_polyCollider == null)
+            if (_polyCollider == null && target.Value.transform.parent != null)
             {
                 _polyCollider = target.Value.transform.parent.GetComponentInChildren<PolygonCollider2D>();
             }
 
-            if (_polyObstacle == null)
+            if (_polyObstacle == null && target.Value.transform.parent != null)
             {
                 _polyObstacle = target.Value.transform.parent.GetComponentInChildren<PolyNavObstacle>();
             }
