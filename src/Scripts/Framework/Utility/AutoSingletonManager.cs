@@ -28,6 +28,12 @@ public abstract class AutoSingletonManager<T> : AutoSingletonManager where T : A
 
     public virtual void Awake()
     {
+        if (_instance != null && _instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
+
         InitInstance(false);
         DontDestroyOnLoad(gameObject);
     }
