@@ -242,6 +242,10 @@ namespace Welravia
             else if (controllNumber == XBoxControll.ChangeFocus)
             {
                 var itemNum = this.GetItemNum(_gameOrderDictIndex);
+                if (itemNum < 0)
+                {
+                    return false;
+                }
                 QuestJournalItemViewModel itemViewModel = QuestJournal.ItemCollection[itemNum];
                 var questInfoObject = _gameobjectQuestInfos[itemViewModel.InfoCollection.Count - 1];
                 GUIRefocus.SetGUIFocus(questInfoObject.popupButtons[0].gameObject);
