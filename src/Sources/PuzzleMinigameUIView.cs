@@ -366,7 +366,7 @@ namespace Welravia
             {
                 _itemBeingDragged.transform.localPosition = _compareImagePos.localPosition;
             }
-            if (_draggedByPad != null)
+            else if (_draggedByPad != null)
             {
                 _draggedByPad.localPosition = _compareImagePos.localPosition;
             }
@@ -403,6 +403,11 @@ namespace Welravia
             _blockAnyTouch = false;
             _itemBeingDragged = null;
             _draggedByPad = null;
+            if (_remainTryCount > 0)
+            {
+                SetQuickDragActive(true);
+                SelectItemByPad(_dragableItems[randomItemIndexByPad]);
+            }
             
             XBoxController.instance.Controll(XBoxControll.ChangeFocus);
         }

@@ -279,8 +279,8 @@ namespace Welravia.Tests
             return new Gesture { pickedUIElement = dragged.gameObject, position = new Vector2(screen.x, screen.y) };
         }
 
-        // M3: the puzzle shows its guide, then the board; a wrong picture dropped on the question costs a try, the
-        // answer wins: the board burns away, the popup closes and the minigame finishes.
+        // M3: the puzzle shows its guide, then the board; a wrong picture dropped on the question costs a try and the
+        // pictures can be dragged again, the answer wins: the board burns away, the popup closes and the minigame finishes.
         [Fact]
         public void PuzzleWrongPictureCostsATryAndTheAnswerWins()
         {
@@ -304,8 +304,9 @@ namespace Welravia.Tests
             EngineLoop.RunFor(3f);
             Assert.Equal("Fire_02", sounds.Last().SoundName);
             Assert.Empty(overs);
-
             var answer = Find(view, "GameBoard/ImageAnswer");
+            Assert.True(answer.GetComponent<QuickDrag>().enabled);
+
             view.OnDragStart(DropOn(answer, question));
             view.OnDragEnd(DropOn(answer, question));
             Assert.Equal("Picking_04", sounds.Last().SoundName);
