@@ -77,7 +77,7 @@ namespace  Welravia
             var lastQuestMainName = DialogueLua.GetVariable("LastSavedQuestMainName").AsString;
 
             if (QuestLog.GetQuestState(lastQuestMainName) == QuestState.Success) {
-                DialogueLua.SetVariable ("SceneNameJustBeforeAdditionalQuestEvent", "Level_"+DialogueLua.GetQuestField (lastQuestMainName, "Entry_1_Level").AsString);
+                DialogueLua.SetVariable ("SceneNameJustBeforeAdditionalQuestEvent", "Level_"+DialogueLua.GetQuestField (lastQuestMainName, "Entry_1_Level").AsString.Split (',') [0]);
                 DialogueLua.SetVariable ("PlayerPositionJustBeforeAdditionalQuestEvent", Vector3.zero);
                 DialogueLua.SetVariable ("LastQuestDateJustBeforeAdditionalQuestEvent", DialogueLua.GetQuestField (lastQuestMainName, "Entry_1_Date").AsString);
                 var lastQuestOrder = DialogueLua.GetQuestField (lastQuestMainName, "QuestGameOrder").AsInt;
