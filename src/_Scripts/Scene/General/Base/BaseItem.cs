@@ -263,7 +263,8 @@ namespace Welravia
 		{
 			base.AssignTriggerVariable();
 
-			_baseItemTriggerBoxVC = _trTriggerBox.GetComponent<BaseItemTriggerBoxVC>();
+			if (_trTriggerBox != null)
+				_baseItemTriggerBoxVC = _trTriggerBox.GetComponent<BaseItemTriggerBoxVC>();
 		}
 
 		protected override void SetupViewComponent()
