@@ -78,6 +78,7 @@ public class UICameraFilter : uFrame.Kernel.uFrameComponent
 		if (!shader || !shader.isSupported)
 		{
 			enabled = false;
+			return;
 		}
 		screenColor = Color.gray;
 
