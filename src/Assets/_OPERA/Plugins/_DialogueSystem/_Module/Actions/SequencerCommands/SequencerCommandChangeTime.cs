@@ -3,6 +3,7 @@ using PixelCrushers.DialogueSystem;
 using PixelCrushers.DialogueSystem.SequencerCommands;
 using Welravia;
 using System;
+using System.Globalization;
 using System.Collections;
 
 namespace PixelCrushers.DialogueSystem.SequencerCommands
@@ -14,7 +15,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
             string nextQuestDateString = GetParameter(0);
             Publish(new SetNextQuestDateCommand()
             {
-                NextQuestDateTime = Convert.ToDateTime(nextQuestDateString)
+                NextQuestDateTime = Convert.ToDateTime(nextQuestDateString, CultureInfo.InvariantCulture)
             });
 
             CameraFilterCommand comm = new CameraFilterCommand();
