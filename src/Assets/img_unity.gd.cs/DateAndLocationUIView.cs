@@ -176,7 +176,7 @@ namespace Welravia
                 return System.DateTime.MinValue;
             }
 
-            return System.Convert.ToDateTime(nextQuestDate);
+            return System.Convert.ToDateTime(nextQuestDate, CultureInfo.InvariantCulture);
         }
 
         private string GetNextStoneLevelName()
@@ -395,7 +395,7 @@ namespace Welravia
         {
             var questDate = DialogueLua.GetQuestField(questMainName, "Entry_1_Date").AsString;
             Debug.Log("questDate : " + questDate);
-            return System.Convert.ToDateTime(questDate);
+            return System.Convert.ToDateTime(questDate, CultureInfo.InvariantCulture);
         }
 
         private string GetStoneLevelName(string questMainName)
@@ -554,7 +554,7 @@ namespace Welravia
             Debug.Log("curEventDate : " + eventDate);
 
             {
-                var curEventDate = System.Convert.ToDateTime(eventDate);
+                var curEventDate = System.Convert.ToDateTime(eventDate, CultureInfo.InvariantCulture);
 
                 SetCurQuestDateTime(curEventDate);
 
