@@ -97,8 +97,8 @@ namespace Welravia {
         private void OnTriggerExit2D(Collider2D col) {
             if (col.CompareTag("PlayerTriggerBox")) {
                 _isPlayerInTriggerBox = false;
+                _triggerIconVC.SetTriggerIconActive(active: false, activeLoading: false);
             }
-            _triggerIconVC.SetTriggerIconActive(active: false, activeLoading: false);
         }
 
         public void CheckAndSetTriggerIconActive() {
