@@ -165,9 +165,8 @@ namespace Welravia
             if (col.CompareTag("PlayerTriggerBox"))
             {
                 _isPlayerInTriggerBox = false;
+                _triggerIconVC.SetTriggerIconActive(false);
             }
-
-            _triggerIconVC.SetTriggerIconActive(false);
         }
 
         public void CheckAndSetTriggerIconActive()
