@@ -49,7 +49,7 @@ namespace Welravia.Tests
             Assert.False(new GDEUser_AchievementItemData("Achievement_BeginningOfStory").isVerified);
         }
 
-        // U15 from the start: Poole's quest unlocks the first achievement; the HUD opens the window, its grid button the popup.
+        // From the start: Poole's quest unlocks the first achievement; the HUD opens the window, its grid button the popup.
         [Fact]
         public void AfterTheFirstQuestTheGridsFirstButtonShowsItsPopupAndUnlockedOnesCanBeHidden()
         {

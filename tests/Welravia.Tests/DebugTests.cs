@@ -164,7 +164,7 @@ namespace Welravia.Tests
             Assert.Equal(NormalStatusActionType.KickstarterPopup, actions.Single().NormalStatusActionInfo.NormalStatusActionType);
         }
 
-        // G7 from the start: the twelve additional events that the button unlocks show in the timeline the date's button
+        // From the start: the twelve additional events that the button unlocks show in the timeline the date's button
         // opens, and one of them plays in its level until the date's button takes the player back.
         [Fact]
         public void ConvenienceUnlocksAllAdditionalEventsAndTheTimelineShowsAndPlaysThem()

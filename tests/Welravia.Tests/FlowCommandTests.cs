@@ -10,7 +10,7 @@ using static Welravia.Tests.TestKit;
 
 namespace Welravia.Tests
 {
-    /// <summary>The flow sequencer commands (D5) not covered by SceneTransitionTests, PromotionTests and ConversationTests.</summary>
+    /// <summary>The flow sequencer commands not covered by SceneTransitionTests, PromotionTests and ConversationTests.</summary>
     [Collection("Engine")]
     public class FlowCommandTests
     {

@@ -56,7 +56,7 @@ namespace Welravia.Tests
             Assert.True(_errors.Count == 0, string.Join("\n=====\n", _errors));
         }
 
-        // M7: the overlay and its tasks. A tap minigame: a timer, a goal counted up, a message; the tree's state
+        // The overlay and its tasks. A tap minigame: a timer, a goal counted up, a message; the tree's state
         // task ends Success on the goal, and Failure when the timer runs out.
         [Fact]
         public void MinigameOverlayCountsTheGoalAndTimesOut()
@@ -107,7 +107,7 @@ namespace Welravia.Tests
             return state.OnUpdate();
         }
 
-        // M7: a failed minigame fades the cameras out and in, runs the game's between-fade callback and the over
+        // A failed minigame fades the cameras out and in, runs the game's between-fade callback and the over
         // callback of the prepare command, after the prepare countdown.
         [Fact]
         public void PrepareCountsDownAndAFailFadesAndRestarts()
@@ -134,7 +134,7 @@ namespace Welravia.Tests
             AssertNoErrors();
         }
 
-        // M7: companion tasks keep the companion in Lua; the swipe check succeeds once swipes toward the goal fill it.
+        // Companion tasks keep the companion in Lua; the swipe check succeeds once swipes toward the goal fill it.
         [Fact]
         public void CompanionTasksAndSwipeCheck()
         {
@@ -160,7 +160,7 @@ namespace Welravia.Tests
             AssertNoErrors();
         }
 
-        // M1: the conversation's tree starts the find-password game with its number and password; a hint item opens
+        // The conversation's tree starts the find-password game with its number and password; a hint item opens
         // its hint; the lock opens the lock popup; a wrong code fails, the right one wins.
         [Fact]
         public void FindPasswordHintLockWrongAndRightCode()
@@ -202,7 +202,7 @@ namespace Welravia.Tests
             return GameObject.Find("_GameSceneRoot/Field/Minigame/Item_" + name + "/TriggerIcon").GetComponent<Button>();
         }
 
-        // M6: the search game shows the items to find; tapping an answer's icon finds it, a wrong item gets a
+        // The search game shows the items to find; tapping an answer's icon finds it, a wrong item gets a
         // message; the last one wins and finishes the game.
         [Fact]
         public void SearchItemFindsTheAnswersAndFinishes()
@@ -238,7 +238,7 @@ namespace Welravia.Tests
             AssertNoErrors();
         }
 
-        // M5: the tap game counts down, starts its trees on the chosen level design; when time runs out the game is
+        // The tap game counts down, starts its trees on the chosen level design; when time runs out the game is
         // over and prepared again with its retry message; the trees' success breaks the target and finishes it.
         [Fact]
         public void TouchGameTimesOutRetriesAndBreaksTheTarget()
@@ -279,7 +279,7 @@ namespace Welravia.Tests
             return new Gesture { pickedUIElement = dragged.gameObject, position = new Vector2(screen.x, screen.y) };
         }
 
-        // M3: the puzzle shows its guide, then the board; a wrong picture dropped on the question costs a try and the
+        // The puzzle shows its guide, then the board; a wrong picture dropped on the question costs a try and the
         // pictures can be dragged again, the answer wins: the board burns away, the popup closes and the minigame finishes.
         [Fact]
         public void PuzzleWrongPictureCostsATryAndTheAnswerWins()
@@ -317,7 +317,7 @@ namespace Welravia.Tests
             AssertNoErrors();
         }
 
-        // M4: the drug recipe is shown (its message by the minigame number) and hidden; a right ingredient fills the
+        // The drug recipe is shown (its message by the minigame number) and hidden; a right ingredient fills the
         // cylinder, a wrong one ends the game lost and it starts over; the full recipe in order wins.
         [Fact]
         public void MakeDrugWrongIngredientLosesAndTheRecipeWins()
@@ -353,7 +353,7 @@ namespace Welravia.Tests
             AssertNoErrors();
         }
     
-        // M2: the letter game lays the keyword bars over the letter's words; the cursor runs along the lines after
+        // The letter game lays the keyword bars over the letter's words; the cursor runs along the lines after
         // the countdown; a touch while it is on a bar reads the keyword, letting a bar pass untouched fails and the
         // game starts over; reading every bar to the last line wins and shows the full text.
         [Fact]
@@ -402,7 +402,7 @@ namespace Welravia.Tests
             AssertNoErrors();
         }
     
-        // M1 rules: a game saved during the lock keeps its answer and number in Lua and resumes them when the game
+        // Find password: a game saved during the lock keeps its answer and number in Lua and resumes them when the game
         // data is loaded; the digits wrap around (0 minus one is 9).
         [Fact]
         public void FindPasswordResumesFromSaveAndDigitsWrap()
@@ -424,7 +424,7 @@ namespace Welravia.Tests
             AssertNoErrors();
         }
 
-        // M3 rules: the last try lost is the minigame over (its message), and the fail fades bring the guide back.
+        // Puzzle: the last try lost is the minigame over (its message), and the fail fades bring the guide back.
         [Fact]
         public void PuzzleLastTryLostStartsOver()
         {

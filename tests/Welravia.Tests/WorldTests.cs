@@ -26,7 +26,7 @@ namespace Welravia.Tests
             Assert.Equal(2f, player.transform.position.x, 2);
         }
 
-        // W1, W2, W5 from the start: New game's level has the player, Poole and the portals where its scene and data put them.
+        // From the start: New game's level has the player, Poole and the portals where its scene and data put them.
         [Fact]
         public void NewGamesPlayerWalksToATapTalksToPooleAndLeavesByTheOpenPortal()
         {
@@ -59,7 +59,7 @@ namespace Welravia.Tests
             Assert.Equal(new[] { "Level_Soho" }, TestKit.LoadedScenes);
         }
 
-        // W5 from the start: the lab's portal, unlocked by Lua typed in the debug console, shows its icon and leads to the lab.
+        // From the start: the lab's portal, unlocked by Lua typed in the debug console, shows its icon and leads to the lab.
         [Fact]
         public void ThePortalThatLuaUnlocksShowsItsIconAndTakesThePlayerToItsLevel()
         {
