@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Welravia
 {
     /// <summary>
-    /// An entrance of a level ("_GameSceneRoot/Field/Position/Entrances/..."): the player placed there faces its direction.
+    /// An entrance of a level ("_GameSceneRoot/Field/Positions/Entrances/..."): the player placed there faces its direction.
     /// </summary>
     public class Entrance : MonoBehaviour
     {
