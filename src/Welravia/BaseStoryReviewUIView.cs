@@ -543,6 +543,9 @@ namespace Welravia
 
             protected void OnStoneLeftClicked()
             {
+                if (QuestElement.entryCompletedAtLeastOnceList.Count == 0)
+                    return;
+
                 _stoneNodes[QuestElement.entryCompletedAtLeastOnceList[_curEntryCompletedAtLeastOnceListIndex] - 1].color = Color.white;
 
                 if (_curEntryCompletedAtLeastOnceListIndex - 1 < 0)
@@ -559,6 +562,9 @@ namespace Welravia
 
             protected void OnStoneRightClicked()
             {
+                if (QuestElement.entryCompletedAtLeastOnceList.Count == 0)
+                    return;
+
                 _stoneNodes[QuestElement.entryCompletedAtLeastOnceList[_curEntryCompletedAtLeastOnceListIndex] - 1].color = Color.white;
 
                 if (_curEntryCompletedAtLeastOnceListIndex + 1 >= QuestElement.entryCompletedAtLeastOnceList.Count)
