@@ -36,7 +36,7 @@ namespace UnityEngine
         public static Resolution[] resolutions => _modes.ToArray();
 
         /// <summary>Whether the game runs full screen or in a window (both look the same here).</summary>
-        public static bool fullScreen { get; set; } = true;
+        public static bool fullScreen { get; private set; } = true;
 
         /// <summary>Resizes the simulated screen and sets it full screen or windowed.</summary>
         public static void SetResolution(int width, int height, bool fullscreen)
