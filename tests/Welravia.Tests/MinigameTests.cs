@@ -134,7 +134,8 @@ namespace Welravia.Tests
             AssertNoErrors();
         }
 
-        // Companion tasks keep the companion in Lua; the swipe check succeeds once swipes toward the goal fill it.
+        // Companion tasks keep the companion in Lua; the swipe check succeeds once swipes toward the goal fill it,
+        // with or without its (optional) gauge image.
         [Fact]
         public void CompanionTasksAndSwipeCheck()
         {
@@ -157,6 +158,14 @@ namespace Welravia.Tests
                 EasyTouch.RaiseOverUIElement(new Gesture { startPosition = new Vector2(0, 0), position = new Vector2(0, 720), actionTime = 0.2f });
             Assert.Equal(TaskStatus.Success, swipe.OnUpdate());
             swipe.OnEnd();
+
+            var unseen = new CheckSwipe { goal = new SharedString { Value = "Up" }, image = new SharedGameObject() };
+            unseen.OnAwake();
+            unseen.OnStart();
+            for (int i = 0; i < 2; i++)
+                EasyTouch.RaiseOverUIElement(new Gesture { startPosition = new Vector2(0, 0), position = new Vector2(0, 720), actionTime = 0.2f });
+            Assert.Equal(TaskStatus.Success, unseen.OnUpdate());
+            unseen.OnEnd();
             AssertNoErrors();
         }
 

@@ -23,7 +23,8 @@ namespace BehaviorDesigner.Runtime.Tasks
         public override void OnAwake()
         {
             base.OnAwake();
-            _filledImage = image.Value.GetComponent<Image>();
+            // Without the image, an unseen one (under no canvas) keeps the swipe's progress.
+            _filledImage = image.Value != null ? image.Value.GetComponent<Image>() : new GameObject("SwipeGauge").AddComponent<Image>();
         }
 
         public override void OnStart()
