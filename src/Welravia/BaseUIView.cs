@@ -1,5 +1,6 @@
 namespace Welravia
 {
+    using System.Collections;
     using UnityEngine;
     using UniRx;
     using uFrame.Kernel;
@@ -7,9 +8,10 @@ namespace Welravia
 
     /// <summary>
     /// The view every screen, popup and HUD part derives from. Its content lives under the child "UIContainer",
-    /// which is shown while the view model is active. Show, Close and Hidden set the view model's IsActive
-    /// (Hidden and ShowDirectly are the instant forms of Close and Show) and play the animator's trigger of the
-    /// same name. The view subscribes the game's events once the kernel is loaded and hands each to its hook.
+    /// which is shown while the view model is active (after Close, until the animator's close animation ends).
+    /// Show, Close and Hidden set the view model's IsActive (Hidden and ShowDirectly are the instant forms of Close
+    /// and Show) and play the animator's trigger of the same name. The view subscribes the game's events once the
+    /// kernel is loaded and hands each to its hook.
     /// </summary>
     public class BaseUIView : BaseUIViewBase
     {
@@ -18,6 +20,8 @@ namespace Welravia
         protected Animator _animator;
 
         private bool _isInitialized;
+
+        private bool _isClosing;
 
         protected new virtual void Awake()
         {
@@ -115,7 +119,14 @@ namespace Welravia
 
             if (uiContainer != null)
             {
-                uiContainer.SetActive(active);
+                if (_isClosing)
+                {
+                    StartCoroutine(HideContainerAfterClose());
+                }
+                else
+                {
+                    uiContainer.SetActive(active);
+                }
             }
 
             if (active)
@@ -160,7 +171,25 @@ namespace Welravia
 
             SetAnimatorTrigger("Close");
 
+            _isClosing = _animator != null && _animator.isActiveAndEnabled;
             BaseUI.IsActive = false;
+            _isClosing = false;
+        }
+
+        /// <summary>
+        /// Keeps the container shown while the animator plays the close animation, then hides it unless the view
+        /// was shown again.
+        /// </summary>
+        private IEnumerator HideContainerAfterClose()
+        {
+            yield return null;
+
+            while (_animator.GetCurrentAnimatorStateInfo(0).normalizedTime < 1f)
+            {
+                yield return null;
+            }
+
+            uiContainer.SetActive(BaseUI.IsActive);
         }
 
         public override void HiddenExecuted(HiddenCommand command)

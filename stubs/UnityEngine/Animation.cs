@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's animation: Animator holds its parameters (bools and set triggers); no state
-// machine runs. WrapMode names how a clip ends.
+// machine runs and no clip plays, so the current state reads as played to its end. WrapMode names how a clip ends.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,6 +8,11 @@ namespace UnityEngine
     {
         Once = 1,
         ClampForever = 8,
+    }
+
+    public struct AnimatorStateInfo
+    {
+        public float normalizedTime { get; internal set; }
     }
 
     public class Animator : Behaviour
@@ -20,6 +25,8 @@ namespace UnityEngine
         public void SetTrigger(string name) { triggers.Add(name); }
 
         public void ResetTrigger(string name) { triggers.Remove(name); }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { normalizedTime = 1f }; }
 
         internal override void OnCloned()
         {

@@ -51,6 +51,7 @@ namespace Welravia.Tests
             Assert.Equal(LoadingType.Hint, transitions.Single().LoadingType);
         }
 
+        // The credit screen stays shown while its close animation plays, then hides.
         [Fact]
         public void CreditButtonShowsTheCreditScreenWhoseCloseReturnsToTheMenu()
         {
@@ -66,6 +67,8 @@ namespace Welravia.Tests
             Assert.True(credit.CreditScreen.IsActive);
 
             credit.transform.Find("UIContainer/ButtonClose").GetComponent<Button>().onClick.Invoke();
+            Assert.True(credit.transform.Find("UIContainer").gameObject.activeSelf);
+            EngineLoop.Step();
             Assert.False(credit.transform.Find("UIContainer").gameObject.activeSelf);
             Assert.Equal(typeof(MenuScreenViewModel), root.CurrentScreenType);
         }
